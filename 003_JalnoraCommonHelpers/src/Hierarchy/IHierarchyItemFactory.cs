@@ -1,0 +1,7 @@
+namespace Jalnora.Common.Helpers.Hierarchy
+{
+    public interface IHierarchyItemFactory
+    {
+        IHierarchyItem Create(string kind);
+    }
+}

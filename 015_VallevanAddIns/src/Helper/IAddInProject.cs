@@ -1,0 +1,10 @@
+namespace Vallevan.AddIns.Helper
+{
+    public interface IAddInProject
+    {
+        /// <summary>
+        /// Receives the path of the add-in definition file.
+        /// </summary>
+        void SetAddinDefinitionFile(string fileName);
+    }
+}

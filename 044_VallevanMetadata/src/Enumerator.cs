@@ -1,0 +1,88 @@
+namespace Vallevan.Metadata
+{
+	public enum LookupParameterType 
+	{
+		Attribute,
+		Constant
+	}
+
+	public enum ClientSideParameterType 
+	{
+		Attribute,
+		Constant
+	}
+
+	public enum ObjectType 
+	{
+		BusinessComponent,
+		DataProvider
+	}
+
+	public enum VallevanType 
+	{
+		Int,
+		Double,
+		DateTime,
+		Date,
+		String,
+		Short,
+		Long,
+		Decimal,
+		Boolean,
+		Blob,
+		VarChar,
+		Text,
+		Guid
+	}
+
+	/// <summary>
+	/// Default is kept apart from False so an unset value can be told from an explicit false.
+	/// </summary>
+	public enum BooleanDefault
+	{
+		Default,
+		True,
+		False
+	}
+
+	/// <summary>
+	/// Default means no casing rule is applied; the others name the conversion to apply.
+	/// </summary>
+	public enum Casing
+	{
+		Default,
+		LowerCase,
+		UpperCase,
+		ProperCase,
+		SentenceCase
+	}
+
+	public enum HorizontalAlign 
+	{
+		Default,
+		Right,
+		Left,
+		Center,
+		Justify
+	}
+
+	public enum Encryption
+	{
+		None,
+		Hashed,
+		Encrypted
+	}
+
+	/// <summary>
+	/// None means the report shows no total for the column.
+	/// </summary>
+	public enum ReportingAggregate 
+	{
+		None,
+		Avg,
+		CountRows,
+		Max,
+		Min,
+		Sum
+	}
+}

@@ -1,0 +1,23 @@
+using Microsoft.Build.Utilities;
+using Microsoft.Build.Framework;
+using Jalnora.KnowledgeBase;
+using Jalnora.Commands;
+using Jalnora.Common;
+using Vallevan.MsBuild.Tasks.Configuration;
+using Jalnora.Interfaces.Processes;
+using Vallevan.BusinessLogic.Project;
+
+namespace ValleVan.Tasks
+{
+    public class VallevanGenerateDatabase : VallevanTask
+    {
+        protected override ICommand CreateCommand(VallevanProject kbase)
+        {
+            // Produces the database creation program for model 1 against model 2.
+            GenerateDataBaseCommand cmd = new GenerateDataBaseCommand(kbase, 1, 2);
+            cmd.Info = "Generating Create Database program";
+            return cmd;
+        }
+
+    }
+}

@@ -1,0 +1,130 @@
+namespace Vallevan.Security.UI.Permissions
+{
+    partial class PermissionTypeWorkWith
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
+            this.permissionTypeBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.permissionTypeDataGridView = new System.Windows.Forms.DataGridView();
+            this.descriptionColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.scopeColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
+            ((System.ComponentModel.ISupportInitialize)(this.permissionTypeBindingSource)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.permissionTypeDataGridView)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // permissionTypeBindingSource
+            // 
+            this.permissionTypeBindingSource.DataSource = typeof(Vallevan.EnterpriseLibrary.Security.PermissionType);
+            // 
+            // permissionTypeDataGridView
+            // 
+            this.permissionTypeDataGridView.AllowUserToAddRows = false;
+            this.permissionTypeDataGridView.AllowUserToDeleteRows = false;
+            this.permissionTypeDataGridView.AllowUserToResizeRows = false;
+            dataGridViewCellStyle1.BackColor = System.Drawing.Color.Lavender;
+            this.permissionTypeDataGridView.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle1;
+            this.permissionTypeDataGridView.AutoGenerateColumns = false;
+            this.permissionTypeDataGridView.BackgroundColor = System.Drawing.Color.WhiteSmoke;
+            this.permissionTypeDataGridView.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.permissionTypeDataGridView.ColumnHeadersBorderStyle = System.Windows.Forms.DataGridViewHeaderBorderStyle.Single;
+            dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle2.BackColor = System.Drawing.Color.MidnightBlue;
+            dataGridViewCellStyle2.Font = new System.Drawing.Font("Tahoma", 9F);
+            dataGridViewCellStyle2.ForeColor = System.Drawing.Color.WhiteSmoke;
+            dataGridViewCellStyle2.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            dataGridViewCellStyle2.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle2.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            this.permissionTypeDataGridView.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle2;
+            this.permissionTypeDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.descriptionColumn,
+            this.scopeColumn});
+            this.permissionTypeDataGridView.DataSource = this.permissionTypeBindingSource;
+            dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle3.BackColor = System.Drawing.SystemColors.Window;
+            dataGridViewCellStyle3.Font = new System.Drawing.Font("Tahoma", 9F);
+            dataGridViewCellStyle3.ForeColor = System.Drawing.SystemColors.ControlText;
+            dataGridViewCellStyle3.SelectionBackColor = System.Drawing.Color.CadetBlue;
+            dataGridViewCellStyle3.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
+            this.permissionTypeDataGridView.DefaultCellStyle = dataGridViewCellStyle3;
+            this.permissionTypeDataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.permissionTypeDataGridView.EnableHeadersVisualStyles = false;
+            this.permissionTypeDataGridView.Location = new System.Drawing.Point(5, 5);
+            this.permissionTypeDataGridView.Name = "permissionTypeDataGridView";
+            this.permissionTypeDataGridView.ReadOnly = true;
+            this.permissionTypeDataGridView.RowHeadersVisible = false;
+            this.permissionTypeDataGridView.RowHeadersWidth = 5;
+            this.permissionTypeDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.permissionTypeDataGridView.Size = new System.Drawing.Size(503, 391);
+            this.permissionTypeDataGridView.TabIndex = 1;
+            // 
+            // descriptionColumn
+            // 
+            this.descriptionColumn.DataPropertyName = "Description";
+            this.descriptionColumn.HeaderText = "Description";
+            this.descriptionColumn.Name = "descriptionColumn";
+            this.descriptionColumn.ReadOnly = true;
+            this.descriptionColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.descriptionColumn.Width = 300;
+            // 
+            // scopeColumn
+            // 
+            this.scopeColumn.DataPropertyName = "Scope";
+            this.scopeColumn.HeaderText = "Scope";
+            this.scopeColumn.Name = "scopeColumn";
+            this.scopeColumn.ReadOnly = true;
+            this.scopeColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.scopeColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
+            this.scopeColumn.Width = 150;
+            // 
+            // PermissionTypeWorkWith
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.permissionTypeDataGridView);
+            this.Name = "PermssionTypeWorkWith2";
+            this.Padding = new System.Windows.Forms.Padding(5);
+            this.Size = new System.Drawing.Size(513, 401);
+            this.Load += new System.EventHandler(PermssionTypeWorkWith2_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.permissionTypeBindingSource)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.permissionTypeDataGridView)).EndInit();
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+
+        private System.Windows.Forms.BindingSource permissionTypeBindingSource;
+        private System.Windows.Forms.DataGridView permissionTypeDataGridView;
+        private System.Windows.Forms.DataGridViewTextBoxColumn descriptionColumn;
+        private System.Windows.Forms.DataGridViewComboBoxColumn scopeColumn;
+
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ValleVan.TemplateProject.DklDataTypes
+{
+    /// <summary>
+    /// Empty marker type standing for a model attribute in the formula signatures.
+    /// </summary>
+    public class Attribute
+    {
+    }
+}

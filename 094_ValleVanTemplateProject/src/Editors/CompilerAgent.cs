@@ -1,0 +1,9 @@
+namespace ValleVan.TemplateProject.Editors
+{
+    /// <summary>
+    /// Empty placeholder type.
+    /// </summary>
+    public class CompilerAgent
+    {
+    }
+}
