@@ -40,10 +40,3 @@ namespace Vallevan.Web.DataSource.Design
     }
 
 }
-
-namespace Vallevan.Web.DataSource
-{
-
-    public delegate void VallevanDataSourceSelectingEventHandler(object sender, System.Web.UI.WebControls.ObjectDataSourceSelectingEventArgs e);
-
-}
