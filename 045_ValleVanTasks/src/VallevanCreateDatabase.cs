@@ -1,8 +1,6 @@
 using Jalnora.KnowledgeBase;
 using Jalnora.Commands;
-using Jalnora.Common;
 using Vallevan.MsBuild.Tasks.Configuration;
-using Jalnora.Interfaces.Processes;
 using Vallevan.BusinessLogic.Project;
 using Vallevan.BusinessLogic.Commands;
 using Microsoft.Build.Utilities;

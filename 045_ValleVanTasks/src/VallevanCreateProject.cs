@@ -4,9 +4,7 @@ using Microsoft.Build.Framework;
 using System.IO;
 using Jalnora.KnowledgeBase;
 using Jalnora.Commands;
-using Jalnora.Common;
 using Vallevan.MsBuild.Tasks.Configuration;
-using Jalnora.Interfaces.Processes;
 using Vallevan.BusinessLogic.Project;
 using Vallevan.BusinessLogic.Commands;
 

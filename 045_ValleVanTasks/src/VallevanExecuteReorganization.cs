@@ -2,9 +2,7 @@ using Microsoft.Build.Utilities;
 using Microsoft.Build.Framework;
 using Jalnora.KnowledgeBase;
 using Jalnora.Commands;
-using Jalnora.Common;
 using Vallevan.MsBuild.Tasks.Configuration;
-using Jalnora.Interfaces.Processes;
 using Vallevan.BusinessLogic.Project;
 using Vallevan.BusinessLogic.Commands;
 

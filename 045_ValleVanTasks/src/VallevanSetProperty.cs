@@ -3,9 +3,7 @@ using Microsoft.Build.Utilities;
 using Microsoft.Build.Framework;
 using Jalnora.KnowledgeBase;
 using Jalnora.Commands;
-using Jalnora.Common;
 using Vallevan.MsBuild.Tasks.Configuration;
-using Jalnora.Interfaces.Processes;
 using Vallevan.BusinessLogic.Project;
 using Vallevan.BusinessLogic.Commands;
 
@@ -41,7 +39,7 @@ namespace ValleVan.Tasks
 
         protected override ICommand CreateCommand(VallevanProject kbase)
         {
-            SetPropertyCommand cmd = new SetPropertyCommand(kbase, Name, Value, model);
+            Vallevan.BusinessLogic.Commands.SetPropertyCommand cmd = new Vallevan.BusinessLogic.Commands.SetPropertyCommand(kbase, Name, Value, model);
             cmd.Info = "Setting Property";
             return cmd;
         }

@@ -179,13 +179,13 @@ namespace Vallevan.AddIns.Helper
 				System.IO.Path.Combine(projectPath,relativeOutputPath),assemblyName+extension);
 		}
 		/// <summary>
-		/// m_ProjectPath always ends with a backslash, because later paths are joined onto it.
+		/// m_ProjectPath always ends with a directory separator, because later paths are joined onto it.
 		/// </summary>
 		public void LoadDoc(string ProjectFilePath)
 		{
 			m_ProjectFilePath = ProjectFilePath;
 			m_ProjectPath = 
-				new System.IO.FileInfo(ProjectFilePath).DirectoryName+"\\";
+				new System.IO.FileInfo(ProjectFilePath).DirectoryName+Path.DirectorySeparatorChar;
 			m_Doc = new System.Xml.XmlDocument();
 			m_Doc.Load(m_ProjectFilePath);
 		}

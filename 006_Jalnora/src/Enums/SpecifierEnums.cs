@@ -9,6 +9,10 @@ namespace Jalnora.Enums
 		Check = 1,
 		Force = 2,
 		ViewLastNavigation = 3,
+		/// <summary>
+		/// Specifies every object again, whether changed or not, as Force does.
+		/// </summary>
+		Complete = Force,
 	}
 
 	public enum GXSpecifierVersion

@@ -3,7 +3,6 @@ using System.IO;
 using Jalnora.KnowledgeBase.Objects;
 using Jalnora.KnowledgeBase;
 using Jalnora.KnowledgeBase.Collections;
-using Jalnora.KnowledgeBase.Services;
 using System.Xml;
 
 namespace Vallevan.BusinessLogic.Objects
@@ -103,7 +102,7 @@ namespace Vallevan.BusinessLogic.Objects
 		{
 			get
 			{
-				return System.IO.Path.Combine(m_Path, String.Format(@"{0}\{1}.{2}", m_Name, m_Name, m_Extension));
+				return System.IO.Path.Combine(m_Path, m_Name, String.Format("{0}.{1}", m_Name, m_Extension));
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using Vallevan.BusinessLogic.Objects;
 
 
 namespace Vallevan.BusinessLogic.Project

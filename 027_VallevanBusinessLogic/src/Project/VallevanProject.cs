@@ -1,10 +1,7 @@
 using System.IO;
 using System.Collections.Generic;
-using Jalnora.KnowledgeBase.DataAccess;
 using Jalnora.KnowledgeBase.Objects;
-using Jalnora.KnowledgeBase.Services;
 using Jalnora.KnowledgeBase;
-using Jalnora.KnowledgeBase.Search;
 using Jalnora.KnowledgeBase.Collections;
 using Vallevan.BusinessLogic.Objects;
 using Vallevan.BusinessLogic.enums;

@@ -1,6 +1,4 @@
 using Jalnora.KnowledgeBase.Objects;
-using Jalnora.Core.Common.Exceptions;
-using Jalnora.KnowledgeBase.Services;
 using Vallevan.Utils;
 using Jalnora.KnowledgeBase.Properties;
 

@@ -1,7 +1,7 @@
 using Jalnora.KnowledgeBase.Table;
 using Jalnora.KnowledgeBase.Objects;
 
-namespace Jalnora.Commands.Results
+namespace Jalnora.KnowledgeBase.Attribute
 {
 	/// <summary>
 	/// Records a transaction, through a subordination, inferring attributes.

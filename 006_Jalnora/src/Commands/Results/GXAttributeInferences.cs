@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace Jalnora.Commands.Results
+namespace Jalnora.KnowledgeBase.Attribute
 {
 	/// <summary>
 	/// Ordered list. Add is internal, but the indexer setter is public. An out-of-range index

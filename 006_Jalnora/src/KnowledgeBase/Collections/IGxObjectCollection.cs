@@ -2,7 +2,6 @@
 
 
 using Jalnora.KnowledgeBase.Objects;
-using Jalnora.KnowledgeBase.Collections.Internal;
 
 #endregion
 

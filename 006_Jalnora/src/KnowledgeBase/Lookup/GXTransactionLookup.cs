@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Jalnora.KnowledgeBase.Objects;
 using Jalnora.KnowledgeBase.Transaction;
+using Jalnora.KnowledgeBase.Enums;
 
 namespace Jalnora.KnowledgeBase.Lookup
 {

@@ -65,5 +65,7 @@ namespace Jalnora.KnowledgeBase.Objects
 		Theme=25,
 		/// <summary>Objeto de tipo SDT</summary>
 		SDT=26,
+		/// <summary>Clase no definida: la fila de resumen de un comando.</summary>
+		Nodefinido=-1,
 	}
 }

@@ -15,6 +15,10 @@ namespace Jalnora.KnowledgeBase.Objects
     [Serializable, XmlInclude(typeof(GxModel))]
     public class GxModel : IGxObject
     {
+        /// <summary>
+        /// The design model, which the lookups read objects from.
+        /// </summary>
+        public const int DEFAULT_MODEL = KnowledgeBase.DESIGN_MODEL;
         private PropertyLoader m_PropertyLoader;
         private PropertyManager m_PropertyManager;
         private KnowledgeBase m_KB;

@@ -37,7 +37,7 @@ namespace Jalnora.KnowledgeBase.Properties
             {
                 realName = m_Descriptor.GetName(name);
             }
-            using (KnowledgeBase.KnowledgeBaseQuery dr =
+            using (KnowledgeBaseQuery dr =
                 m_Model.KB.ExecuteQuery(string.Format("SELECT * FROM Property WHERE MdlId={0} AND PropId=\"{1}\"", 
                     m_Model.Id, (realName ?? "").Replace("\"", "\"\""))))
             {

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 
-using Jalnora.Collections;
 using Jalnora.KnowledgeBase.Objects;
 using Jalnora.KnowledgeBase.Collections;
 using Jalnora.KnowledgeBase.Attribute;
