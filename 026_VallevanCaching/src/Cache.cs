@@ -113,9 +113,8 @@ namespace Vallevan.Caching
 
 		private void UpdateCache(string key, DataSet data, long time)
 		{
-			// The entry is removed and added again so the expiration restarts at the given number
-			// of minutes from now.
-			m_CacheManager.Remove(key);
+			// Adding over the entry replaces it and restarts the expiration at the given number of
+			// minutes from now; the key stays registered, as it would not after a Remove.
 			// The key collection is passed as the refresh action, so the cache manager reports
 			// each removal or expiry back to it and its indexes stay in step.
 			m_CacheManager.Add(key, data, GetCacheItemPriority(data), m_CacheKeyCollection, 

@@ -133,7 +133,7 @@ namespace Vallevan.Caching
 		{
 			lock (m_DataSetKeys.SyncRoot)
 			{
-				// Refresh runs on every removal, including expiry and the Remove in UpdateCache,
+				// Refresh runs on every removal, including expiry,
 				// and it assumes the key is still registered.
 				CacheKey key = (CacheKey)m_Keys[stringKey];
 
