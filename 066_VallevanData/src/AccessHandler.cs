@@ -233,7 +233,7 @@ namespace Vallevan.Data
 			return (nullFlag = reader.IsDBNull(index)) ? false : reader.GetBoolean(index);
 		}
 		
-		public override bool ProcessError(Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode) {
+		public override bool ProcessError(System.Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode) {
 			OleDbException olde = e as OleDbException;
 
 			// Anything that is not an OleDbException is rethrown with "throw e", which resets its
@@ -282,6 +282,10 @@ namespace Vallevan.Data
        #endregion
   
 		#region Helper Functions
+		public override IDbConnection NewConnection(string cs) {
+			return new OleDbConnection(cs);
+		}
+
 		public void DisposeReaders(){
 		}
 		

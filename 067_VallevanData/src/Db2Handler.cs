@@ -4,8 +4,8 @@ using System;
 using System.Data;
 using System.Data.SqlTypes;
 using Vallevan.Utils;
-using Vallevan.Collections;
 using Vallevan.Data;
+using Vallevan.Data.CommandCache;
 using IBM.Data.DB2;
 using System.Text;
 using System.Reflection;
@@ -355,6 +355,25 @@ public class Db2Handler : SqlBaseHandler, IDbmsHandler
 
 	#endregion
 
+	#region Connections and commands
+
+	public override IDbConnection NewConnection(string cs)
+	{
+		return new DB2Connection(cs);
+	}
+
+	/// <summary>
+	/// Commands are kept per thread by statement text and disposed by DisposeReaders.
+	/// </summary>
+	ICommandCache m_Cache = new CommandCacheSpeed(new Db2CommandProvider());
+
+	public override IDbCommand NewCommandFromCache(string stmt, IDbConnection connection)
+	{
+		return m_Cache.GetCommand(stmt, connection);
+	}
+
+	#endregion
+
 	#region Reader management
 
 	public void DisposeReaders()
@@ -401,5 +420,16 @@ public class Db2Handler : SqlBaseHandler, IDbmsHandler
 		return "";
 	}
 	#endregion
+}
+
+/// <summary>
+/// Makes DB2 commands for the command cache; the connection must be a DB2Connection.
+/// </summary>
+public class Db2CommandProvider : ICommandProvider
+{
+	public IDbCommand GetCommand(string stmt, IDbConnection connection)
+	{
+		return new DB2Command(stmt, (DB2Connection)connection);
+	}
 }
 }

@@ -395,12 +395,11 @@ namespace Vallevan.Data {
                     dupKey = true;
                     errCode = ErrorMask.DuplicateKey;
                     break;
-                // A missing table is reported through fileNotFound, but with the
-                // ConstraintViolation code.
+                // A missing table is reported through fileNotFound.
                 case -204:
                 case 7905:
                     fileNotFound = true;
-                    errCode = ErrorMask.ConstraintViolation;
+                    errCode = ErrorMask.FileNotFound;
                     break;
                 default:
                     return false;
@@ -411,6 +410,10 @@ namespace Vallevan.Data {
         #endregion
 
         #region Reader Management members
+
+        public override IDbConnection NewConnection(string cs) {
+            return new OleDbConnection(cs);
+        }
 
         public void DisposeReaders() {
         }

@@ -341,6 +341,11 @@ namespace Vallevan.Data
 			return false;
 		}
 
+        public override IDbConnection NewConnection(string cs)
+        {
+            return new MySqlConnection(ProcessConnectionString(cs));
+        }
+
         public void DisposeReaders()
         {
         }

@@ -136,7 +136,7 @@ namespace Vallevan.Data{
         /// after setting the matching flag. Non-MySQL exceptions are rethrown, which resets their
         /// stack trace.
         /// </summary>
-        public override bool ProcessError(Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey,ref ErrorMask  errCode) {
+        public override bool ProcessError(System.Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey,ref ErrorMask  errCode) {
             MySQLDriverCS.MySQLException sqlEx = e as MySQLDriverCS.MySQLException;
             e.ToString();
             if (sqlEx == null)
@@ -162,8 +162,7 @@ namespace Vallevan.Data{
                     dupKey = true;
                     errCode = ErrorMask.key_not_unique;
                     break;
-                // Numbers 1216 and 1217 set frgnKey, but errCode is set to already_exists, not a
-                // foreign-key value.
+                // Numbers 1216 and 1217 are foreign-key failures.
                 case 1216:
                 case 1217:
                     frgnKey = true;
@@ -178,6 +177,11 @@ namespace Vallevan.Data{
         #endregion
 
         #region IDbmsHandler Members
+
+        public override IDbConnection NewConnection(string cs)
+        {
+            return new MySQLDriverCS.MySQLConnection(cs);
+        }
 
         public void DisposeReaders()
         {

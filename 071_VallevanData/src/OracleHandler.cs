@@ -443,7 +443,7 @@ namespace Vallevan.Data
 		/// <summary>Looks for key duplication and foreign key violation errors</summary>
 		/// <returns>always returns false</returns>
 		/// <remarks>Also, sets the respective flags to true</remarks>
-		public override bool ProcessError(Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode)
+		public override bool ProcessError(System.Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode)
 		{		
 			// Anything that is not a DbException is rethrown with throw e, which resets its stack
 			// trace.
@@ -505,6 +505,11 @@ namespace Vallevan.Data
 			// Every path returns false. Callers can only tell the outcome from the flags and
 			// errCode.
 			return false;
+		}
+
+		public override IDbConnection NewConnection(string cs)
+		{
+			return new OracleConnection(cs);
 		}
 
 		public void DisposeReaders()

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Vallevan
 {
@@ -15,6 +16,7 @@ namespace Vallevan
         public Exception() : base() { }
         public Exception(string message) : base(message) { }
         public Exception(string message, System.Exception inner) : base(message, inner) { }
+        protected Exception(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -30,6 +32,7 @@ namespace Vallevan
         public ConstraintException() : base() { }
         public ConstraintException(string message) : base(message) { }
         public ConstraintException(string message, System.Exception inner) : base(message, inner) { }
+        protected ConstraintException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -43,6 +46,7 @@ namespace Vallevan
         public ReferentialIntegrityException() : base() { }
         public ReferentialIntegrityException(string message) : base(message) { }
         public ReferentialIntegrityException(string message, System.Exception inner) : base(message, inner) { }
+        protected ReferentialIntegrityException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -57,6 +61,7 @@ namespace Vallevan
         public ConcurrencyException() : base() { }
         public ConcurrencyException(string message) : base(message) { }
         public ConcurrencyException(string message, System.Exception inner) : base(message, inner) { }
+        protected ConcurrencyException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -67,6 +72,7 @@ namespace Vallevan
         public UserException() : base() { }
         public UserException(string message) : base(message) { }
         public UserException(string message, System.Exception inner) : base(message, inner) { }
+        protected UserException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -90,6 +96,7 @@ namespace Vallevan
         public ForeignKeyNotFoundException() : base() { }
         public ForeignKeyNotFoundException(string message) : base(message) { }
         public ForeignKeyNotFoundException(string message, System.Exception inner) : base(message, inner) { }
+        protected ForeignKeyNotFoundException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     public class InvalidDeleteException : global::Vallevan.ReferentialIntegrityException
@@ -97,6 +104,7 @@ namespace Vallevan
         public InvalidDeleteException() : base() { }
         public InvalidDeleteException(string message) : base(message) { }
         public InvalidDeleteException(string message, System.Exception inner) : base(message, inner) { }
+        protected InvalidDeleteException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -108,6 +116,7 @@ namespace Vallevan
         public DuplicateKeyException() : base() { }
         public DuplicateKeyException(string message) : base(message) { }
         public DuplicateKeyException(string message, System.Exception inner) : base(message, inner) { }
+        protected DuplicateKeyException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     public class AlreadyExistsException : global::Vallevan.ConstraintException
@@ -122,6 +131,7 @@ namespace Vallevan
         public IndexAlreadyExistsException() : base() { }
         public IndexAlreadyExistsException(string message) : base(message) { }
         public IndexAlreadyExistsException(string message, System.Exception inner) : base(message, inner) { }
+        protected IndexAlreadyExistsException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     public class DataChangedException : global::Vallevan.ConcurrencyException
@@ -129,6 +139,7 @@ namespace Vallevan
         public DataChangedException() : base() { }
         public DataChangedException(string message) : base(message) { }
         public DataChangedException(string message, System.Exception inner) : base(message, inner) { }
+        protected DataChangedException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     public class DataDeletedException : global::Vallevan.ConcurrencyException
@@ -143,6 +154,7 @@ namespace Vallevan
         public DataLockedException() : base() { }
         public DataLockedException(string message) : base(message) { }
         public DataLockedException(string message, System.Exception inner) : base(message, inner) { }
+        protected DataLockedException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -154,6 +166,7 @@ namespace Vallevan
         public DataNotFoundException() : base() { }
         public DataNotFoundException(string message) : base(message) { }
         public DataNotFoundException(string message, System.Exception inner) : base(message, inner) { }
+        protected DataNotFoundException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     public class EmptyNotAllowedException : global::Vallevan.Exception

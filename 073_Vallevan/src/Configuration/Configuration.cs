@@ -14,7 +14,14 @@ namespace Vallevan.Configuration
         Oracle,
         DB2,
         MySql,
-        ISeries
+        ISeries,
+
+        // Other names the configurations and reorganizations use for the same engines.
+        MsSql = SqlServer,
+        Db2 = DB2,
+        MySQL = MySql,
+        MySQLDriver = MySql,
+        DB2ISeries = ISeries
     }
 
     public interface IConfigurationProvider
@@ -28,6 +35,20 @@ namespace Vallevan.Configuration
         Data.IVallevanTransaction GetVallevanTransaction(IsolationLevel level);
         IVallevanConfiguration IVallevanConfiguration { get; set; }
         object EnterpriseLibraryConfigurationContext { get; set; }
+    }
+
+    /// <summary>
+    /// What an adapter assembly offers about itself: its configuration, its Enterprise Library
+    /// configuration source, its adapter factory, its transactions and its cache.
+    /// </summary>
+    public abstract class BusinessFrameworkContextBase
+    {
+        public abstract IVallevanConfiguration VallevanConfiguration { get; }
+        public abstract object EnterpriseLibraryConfigurationSource { get; }
+        public abstract object DataAdapterFactory { get; }
+        public abstract Data.IVallevanTransaction GetVallevanTransaction();
+        public abstract Data.IVallevanTransaction GetVallevanTransaction(IsolationLevel isolationLevel);
+        public abstract object GetCache();
     }
 
     public interface IVallevanConfiguration

@@ -52,10 +52,6 @@ private readonly IDataReader reader;
 	/// </summary>
 	public IDataReader Reader{get{return reader;}}}
 	/// <summary>
-	/// Delegate for the ReaderOpenedEvent
-	/// </summary>
-	public delegate void ReaderOpenedEventHandler(object sender, ReaderOpenedEventArgs e);
-	/// <summary>
 	/// Raised through OnReaderOpened; a Connection can subscribe its readerOpened handler to track
 	/// the last reader.
 	/// </summary>
@@ -417,4 +413,9 @@ public ErrorMask ErrorMask	{
 
 
 	
-}}
+}
+	/// <summary>
+	/// Delegate for the ReaderOpenedEvent; the connections subscribe to it as well as the commands.
+	/// </summary>
+	public delegate void ReaderOpenedEventHandler(object sender, Command.ReaderOpenedEventArgs e);
+}

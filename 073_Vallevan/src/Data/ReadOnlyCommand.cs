@@ -53,7 +53,7 @@ namespace Vallevan.Data
 				moreRows = dataReader.Read();
 			
 			}
-			catch(Exception e)
+			catch(System.Exception e)
 			{
 				dataReader = null;
 				lockErr = false;

@@ -94,7 +94,7 @@ namespace Vallevan.Data
 				OnReaderOpened(new ReaderOpenedEventArgs(dataReader));
 				moreRows = dataReader.Read();
 			}
-			catch(Exception e)
+			catch(System.Exception e)
 			{
 				dataReader = null;
 

@@ -20,7 +20,7 @@ namespace Vallevan.Data
 
 
 		#region ABSTRACT METHODS
-		public abstract bool ProcessError(Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode);
+		public abstract bool ProcessError(System.Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode);
 		#endregion ABSTRACT METHODS
 
 		#region NO EXCEPTHION (NE) METHODS
@@ -255,7 +255,7 @@ namespace Vallevan.Data
 		/// Returns true when the error category is in errMask, meaning the caller should swallow
 		/// it; e.g. a duplicate key with DuplicateKeyError in the mask returns true.
 		/// </summary>
-		public bool ProcessReaderError(Exception e, ErrorMask errMask, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey)
+		public bool ProcessReaderError(System.Exception e, ErrorMask errMask, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey)
 		{
 			ErrorMask err = ErrorMask.NoMask;
 			bool isError = ProcessError(e, ref dupKey, ref fileNotFound, ref frgnKey, ref err);
@@ -270,5 +270,34 @@ namespace Vallevan.Data
 		{
 			return cs;
 		}
+
+		#region CONNECTIONS AND COMMANDS
+
+		public abstract IDbConnection NewConnection(string cs);
+
+		/// <summary>
+		/// The handler already knows its provider, so the name adds nothing to the connection.
+		/// </summary>
+		public IDbConnection NewConnection(string cs, string providerName)
+		{
+			return NewConnection(cs);
+		}
+
+		public virtual IDbCommand NewCommand(string stmt, IDbConnection connection)
+		{
+			IDbCommand command = connection.CreateCommand();
+			command.CommandText = stmt;
+			return command;
+		}
+
+		/// <summary>
+		/// Handlers without a command cache build a new command each time.
+		/// </summary>
+		public virtual IDbCommand NewCommandFromCache(string stmt, IDbConnection connection)
+		{
+			return NewCommand(stmt, connection);
+		}
+
+		#endregion CONNECTIONS AND COMMANDS
 	}
 }

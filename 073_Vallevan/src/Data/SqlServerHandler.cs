@@ -261,7 +261,7 @@ namespace Vallevan.Data
 		#endregion METHODS_NO_EXCEPTIONS RETURNS NULL EMPTY
 
 		#region ADONET SPECIFIC METHODS
-		public override bool ProcessError(Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode)
+		public override bool ProcessError(System.Exception e, ref bool dupKey, ref bool fileNotFound, ref bool frgnKey, ref ErrorMask errCode)
 		{		
 			SqlException sqlException = e as SqlException;
 
@@ -310,18 +310,18 @@ namespace Vallevan.Data
 		}
 
 		// Devuelve un comando dependiendo el proveedor de datos
-		public IDbCommand NewCommandFromCache(string stmt, IDbConnection connection)
+		public override IDbCommand NewCommandFromCache(string stmt, IDbConnection connection)
 		{
 			return m_Cache.GetCommand(stmt, connection);
 		}
 
-		public IDbCommand NewCommand(string stmt, IDbConnection connection)
+		public override IDbCommand NewCommand(string stmt, IDbConnection connection)
 		{
 			return new SqlCommand(stmt,(SqlConnection)connection);
 		}
 
 		// Devuelve una conexion dependiendo el proveedor de datos
-		public virtual IDbConnection NewConnection(string cs)
+		public override IDbConnection NewConnection(string cs)
 		{
 			return new SqlConnection(cs);
 		}

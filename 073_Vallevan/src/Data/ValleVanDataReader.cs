@@ -77,8 +77,12 @@ namespace Vallevan.Data
         {
             get
             {
-                return m_DataReader[i];
+                return ReadRecord(i);
             }
+        }
+        public virtual object ReadRecord(int i)
+        {
+            return m_DataReader[i];
         }
 
 

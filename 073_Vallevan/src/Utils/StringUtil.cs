@@ -274,6 +274,17 @@ namespace Vallevan.Utils
         }
 
         /// <summary>
+        /// Sentence case: the first letter in uppercase and the rest in lowercase, e.g.
+        /// "sALES team" becomes "Sales team"
+        /// </summary>
+        public static string ToSentenceCase(string str)
+        {
+            if (str.Length == 0)
+                return str;
+            return str.Substring(0, 1).ToUpper() + str.Substring(1).ToLower();
+        }
+
+        /// <summary>
         /// Searches a string value inside another from a start position
         /// </summary>
         /// <param name="sSource"></param>
