@@ -2,7 +2,6 @@ using System;
 using Vallevan.EnterpriseLibrary.Reorganization;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Vallevan.Reorganization;
-using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;

@@ -168,7 +168,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
             {
                 if (PasswordsMatch(GetPasswordBytes(password), row.UserPassword))
                 {
-                    if (ValidateAnswer(newPasswordAnswer) && ValidateQuestion(newPasswordQuestion, row.Table.UserPasswordQuestionColumn.MaxLength))
+                    if (ValidateAnswer(newPasswordAnswer) && ValidateQuestion(newPasswordQuestion, ((UserDataSet.UserDataTable)row.Table).UserPasswordQuestionColumn.MaxLength))
                     {
                         {
                             row.UserPasswordAnswer = GetPasswordBytes(newPasswordAnswer.ToLower());

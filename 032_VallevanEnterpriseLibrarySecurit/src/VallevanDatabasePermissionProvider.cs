@@ -45,7 +45,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetPermissionsDataSet ds =
                 new Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetPermissionsDataSet();
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet.UserRow userRow =
-                VallevanDatabaseMembershipProvider.GetUserByName(principal.Identity.Name);
+                VallevanDatabaseMembershipProvider.GetUserByNameNullable(principal.Identity.Name);
             if (userRow != null)
             {
                 Vallevan.EnterpriseLibrary.Security.Database.DataSets.DataAdapterFactory.GetGetPermissionsDataAdapter().Fill(ds,
@@ -133,7 +133,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
             foreach (Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet.PermissionTypeRow row in ds.PermissionType)
             {
                 ret[i++] = new PermissionType(row.PermissionTypeId, row.PermissionTypeDescription,
-                    row.PermissionScope);
+                    GetScope(row.PermissionScope));
             }
             return ret;
         }
@@ -142,7 +142,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
         {
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet ds =
                 new Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet();
-            ds.PermissionType.AddPermissionTypeRow(type.Description, type.Scope);
+            ds.PermissionType.AddPermissionTypeRow(type.Description, (Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionScopeEnum)type.Scope);
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.DataAdapterFactory.GetPermissionTypeDataAdapter().Update(ds);
             m_Adapter.InvalidateCache();
         }
@@ -164,7 +164,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
                 new Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet();
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.DataAdapterFactory.GetPermissionTypeDataAdapter().Fill(ds, type.Id);
             ds.PermissionType[0].PermissionTypeDescription = type.Description;
-            ds.PermissionType[0].PermissionScope = type.Scope;
+            ds.PermissionType[0].PermissionScope = (Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionScopeEnum)type.Scope;
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.DataAdapterFactory.GetPermissionTypeDataAdapter().Update(ds);
             m_Adapter.InvalidateCache();
         }
@@ -310,8 +310,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
             row.PermissionDescription = definition.Description;
             row.PermissionTypeId = definition.PermissionTypeId;
             row.VallevanObjectName = definition.VallevanObjectName;
-            // Unlike SavePermissions, this stores an empty application id and sets no scope.
-            row.ApplicationId = "";
+            row.ApplicationId = this.ApplicationId;
             ds.Permission.AddPermissionRow(row);
             Vallevan.EnterpriseLibrary.Security.Database.DataSets.DataAdapterFactory.GetPermissionDataAdapter().Update(ds);
             m_Adapter.InvalidateCache();

@@ -6,7 +6,6 @@ using System.Data.SqlTypes;
 using Vallevan.Data;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using Vallevan.Authorization;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 {

@@ -46,7 +46,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			Initialize();
 			// A new DataStore is created on every open or delete call, so each call replaces the
 			// previous store and connection fields; only the latest ones are released by Dispose.
-			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.AccessHandler(), "System.Data.OleDb", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.AccessHandler(), "System.Data.OleDb", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			m_Disposed = false;
 			// Marks the reader as closed until an Open method runs; the delete methods leave it
 			// this way, so Dispose does not try to close a reader they never created.
@@ -281,7 +281,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			// over the thread's named data slot. Once filled from the slot it stays set for later
 			// calls on this instance.
 			if (Transaction == null) 
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

@@ -199,7 +199,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			{
 				// Joins a transaction stored in the thread's named data slot when none was set
 				// explicitly, so reads and deletes share the caller's unit of work.
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access.VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -21,7 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             // The data store is created once per adapter, yet Cleanup disposes it after every fill
             // or count, so repeated calls on one instance rely on DataStore tolerating reuse after
             // Dispose.
-            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.Db2Handler(),"IBM.Data.DB2" , Configuration.ConnectionString , VallevanTransaction.TransactionSlotName);
+            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.Db2Handler(),"IBM.Data.DB2" , Configuration.ConnectionString , Vallevan.Data.VallevanTransaction.TransactionSlotName);
             Init_order_Roleuser();
             orderString = GetOrderString(Order, true);
             reverseOrderString = GetOrderString(Order, false);
@@ -541,7 +541,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             // the query joins the caller's ambient transaction.
             if(Transaction == null)
             {
-                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             orderString = GetOrderString(Order, true);
 			reverseOrderString = GetOrderString(Order, false);
             // A new data store is created on each Open, since Dispose destroys the previous one.
-            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.Db2Handler(),"IBM.Data.DB2" , Configuration.ConnectionString , VallevanTransaction.TransactionSlotName);
+            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.Db2Handler(),"IBM.Data.DB2" , Configuration.ConnectionString , Vallevan.Data.VallevanTransaction.TransactionSlotName);
             m_Disposed = false;
             m_Closed = true;
         }
@@ -223,7 +223,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             {
                 // When no transaction was set, the reader joins the one stored in the thread's
                 // named slot.
-                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
 

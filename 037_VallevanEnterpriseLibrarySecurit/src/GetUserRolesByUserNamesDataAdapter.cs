@@ -6,7 +6,6 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	using System.Data.Common;
 
 	using Vallevan.Data;
-	using Vallevan.Tables.Util;
 	using Vallevan.EnterpriseLibrary;
 
 	using Vallevan.EnterpriseLibrary.Security;

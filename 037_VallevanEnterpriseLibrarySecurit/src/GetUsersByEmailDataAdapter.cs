@@ -138,7 +138,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		#region Constructors
 		public GetUsersByEmailDataAdapter()
 		{
-			this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.Db2Handler(), "IBM.Data.DB2", Configuration.ConnectionString, Vallevan.VallevanTransaction.TransactionSlotName);
+			this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.Db2Handler(), "IBM.Data.DB2", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			Init_order_User();
 			orderString = GetOrderString(Order, true);
 			reverseOrderString = GetOrderString(Order, false);
@@ -713,7 +713,7 @@ scmdbuf = "SELECT TM1.UserId, TM1.UserName, TM1.UserFullName, TM1.UserCanLogin, 
 			// If no transaction was passed in, attempt to get the transaction from thread-local storage.
 			// This is a concession for applications using multiple data adapters or data access components.
 			if (Transaction == null)
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 	}

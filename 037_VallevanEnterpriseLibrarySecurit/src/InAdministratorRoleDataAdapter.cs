@@ -190,7 +190,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		{
 			// The store is created once per adapter, and every fill or count ends by disposing it
 			// through Cleanup.
-			dsDefault         = new DataStore(new Db2Handler(), "IBM.Data.DB2", Vallevan.EnterpriseLibrary.Security.Database.Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName) ;
+			dsDefault         = new DataStore(new Db2Handler(), "IBM.Data.DB2", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName) ;
 
 			// Order must exist before GetOrderString runs, because a null list would throw on
 			// Count.
@@ -297,7 +297,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		/// <returns>Always 0.</returns>
 		virtual public int Fill(InAdministratorRoleDataSet dataSet, string userName)
 		{
-			Vallevan.Caching.Cache cache = Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache();
+			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
 			// The cache key is the method name, fill kind and user name. On a hit the dataset is
 			// filled from the cache and no query runs.
 			if (!cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}))
@@ -319,7 +319,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 					// applied in the read loop.
 					this.executePrivate(0, -1);
 					// Add data to cache.
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.AlmostNever);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
@@ -350,7 +350,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		/// <returns>Always 0.</returns>
 		virtual public int FillPage(InAdministratorRoleDataSet dataSet, string userName, int startRow, int maxRows)
 		{
-			Vallevan.Caching.Cache cache = Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache();
+			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
 			// The paged cache key also includes startRow and maxRows, so each page is cached
 			// separately.
 			if (!cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows))
@@ -368,7 +368,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 					// result.
 					this.executePrivate(startRow, maxRows);
 					// Add data to cache.
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.AlmostNever);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{

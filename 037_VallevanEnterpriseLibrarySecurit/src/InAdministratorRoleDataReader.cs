@@ -153,7 +153,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			orderString        = GetOrderString(Order, true ) ;
 			reverseOrderString = GetOrderString(Order, false) ;
 			// A new store is created on every Open, because Dispose disposes the previous one.
-			dsDefault         = new DataStore(new Db2Handler(), "IBM.Data.DB2", Vallevan.EnterpriseLibrary.Security.Database.Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName) ;
+			dsDefault         = new DataStore(new Db2Handler(), "IBM.Data.DB2", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName) ;
 			m_Disposed        = false;
 			// This is immediately overridden by Open, which sets m_Closed to false.
 			m_Closed          = true;

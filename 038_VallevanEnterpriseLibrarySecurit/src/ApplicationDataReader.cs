@@ -38,7 +38,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
     private void init_reader()
         {
             Initialize();
-            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName);
+            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
             m_Disposed = false;
             m_Closed = true;
         }
@@ -152,7 +152,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
             {
                 // When no transaction was set explicitly, the one stored in the thread's named
                 // data slot is picked up, so this reader joins work already running on the thread.
-                this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName));
+                this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
             

@@ -87,7 +87,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
       {
          // The store is created once per adapter, but Cleanup disposes it after every fill or
          // count.
-         dsDefault = new DataStore(new ISeriesOleDbHandler() , "System.Data.OleDb" , Vallevan.EnterpriseLibrary.Configuration.ConnectionString , VallevanTransaction.TransactionSlotName);
+         dsDefault = new DataStore(new ISeriesOleDbHandler() , "System.Data.OleDb" , Configuration.ConnectionString , VallevanTransaction.TransactionSlotName);
          Init_order_Role();
          orderString = GetOrderString(Order , true);
          reverseOrderString = GetOrderString(Order , false);
@@ -272,7 +272,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
                executePrivate(0 , -1);
                // Only reached when the query finished without throwing, so a failed read never
                // puts a partial dataset in the cache.
-               EnterpriseLibrary.Instance.GetCache().Add(dataSet , "Fill" , FillMethod.Fill , new string[]{"RoleName"} , new object[]{roleName} , Vallevan.EnterpriseLibrary.Configuration.Cache.PrettyOften);
+               EnterpriseLibrary.Instance.GetCache().Add(dataSet , "Fill" , FillMethod.Fill , new string[]{"RoleName"} , new object[]{roleName} , Configuration.Cache.PrettyOften);
             }
             finally
             {
@@ -315,7 +315,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
             try
             {
                executePrivate(startRow , maxRows);
-               EnterpriseLibrary.Instance.GetCache().Add(dataSet , "FillPage" , FillMethod.FillPage , new string[]{"RoleName"} , new object[]{roleName} , startRow , maxRows , Vallevan.EnterpriseLibrary.Configuration.Cache.PrettyOften);
+               EnterpriseLibrary.Instance.GetCache().Add(dataSet , "FillPage" , FillMethod.FillPage , new string[]{"RoleName"} , new object[]{roleName} , startRow , maxRows , Configuration.Cache.PrettyOften);
             }
             finally
             {

@@ -74,7 +74,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
        Initialize();
          orderString = GetOrderString(Order , true);
          reverseOrderString = GetOrderString(Order , false);
-       dsDefault = new DataStore(new ISeriesOleDbHandler() , "System.Data.OleDb" , Vallevan.EnterpriseLibrary.Configuration.ConnectionString , VallevanTransaction.TransactionSlotName);
+       dsDefault = new DataStore(new ISeriesOleDbHandler() , "System.Data.OleDb" , Configuration.ConnectionString , VallevanTransaction.TransactionSlotName);
        m_Disposed = false;
        // Open sets this back to false right away.
        m_Closed = true;
@@ -109,7 +109,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
          scmdbuf += " FOR FETCH ONLY" ;
          cmRoleSelect3 = connDefault.GetNewCommand(scmdbuf , false);
          cmRoleSelect3.ErrorMask = cmRoleSelect3.ErrorMask | ErrorMask.EndOfFile;
-         RoleSelect3 = cmRoleSelect3.ExecuteReader((Transaction == null) ? Vallevan.EnterpriseLibrary.Configuration.ReaderCommandBehavior : 0);
+         RoleSelect3 = cmRoleSelect3.ExecuteReader((Transaction == null) ? Configuration.ReaderCommandBehavior : 0);
 
          return RoleSelect3;
       }

@@ -6,6 +6,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	
 	using Vallevan;
 	using Vallevan.Data;
+	using Vallevan.Caching;
 	
 	using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 

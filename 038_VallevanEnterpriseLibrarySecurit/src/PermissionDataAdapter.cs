@@ -1489,7 +1489,7 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 	private void Initialize()
 	{
 		resourceManager = Vallevan.Utils.ResourceManager.Instance;
-		resourceManagerTables = new ResourceManager("Vallevan.Tables",Assembly.GetExecutingAssembly());
+		resourceManagerTables = new System.Resources.ResourceManager("Vallevan.Tables",Assembly.GetExecutingAssembly());
 		RcdFound2 = 0;
 		scmdbuf = "";
 		recordCount = 0;
@@ -1530,8 +1530,8 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 	private readonly string m_SelectString2 = "TM1.PermissionId, TM1.PermissionName, TM1.PermissionDescription, T2.PermissionScope, TM1.VallevanObjectName, T2.PermissionTypeDescription, TM1.ApplicationId, TM1.PermissionTypeId";
 	private DataStore dsDefault;
 
-	private ResourceManager resourceManager;
-	private ResourceManager resourceManagerTables;
+	private System.Resources.ResourceManager resourceManager;
+	private System.Resources.ResourceManager resourceManagerTables;
 	private ReadWriteConnection connDefault;
 	private ReadWriteCommand cmPermissionSelect1;
 	private IDataReader PermissionSelect1;

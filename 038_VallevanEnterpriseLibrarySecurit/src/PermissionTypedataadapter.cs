@@ -48,7 +48,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			PermissionTypeSet = new Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet();
 			Initialize();
-			dsDefault = new DataStore(new ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
 		}
 
 		private IDbTransaction daCurrentTransaction;
@@ -169,7 +169,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                     LoadChildPermissiontype(0, -1);
                     dataSet.AcceptChanges();
                     EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[] { }, new object[] { },
-                        Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                        Configuration.Cache.AlmostNever);
                 }
                 finally
                 {
@@ -204,7 +204,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                     LoadByPermissionTypeId(0, -1);
                     dataSet.AcceptChanges();
                     EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", Vallevan.Caching.FillMethod.FillBy, new string[] { "PermissionTypeId" }, new object[] { permissionTypeId },
-                        Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                        Configuration.Cache.AlmostNever);
                 }
                 finally
                 {
@@ -247,7 +247,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                         dataSet.AcceptChanges();
                         EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[] { }, new object[] { },
                             startRow, maxRows,
-                             Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                             Configuration.Cache.AlmostNever);
                     }
                     finally
                     {
@@ -339,7 +339,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                     }
                     // The cache is refreshed before AcceptChanges, while the row states still show
                     // what changed, and before the commit.
-                    EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                    EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, Configuration.Cache.AlmostNever);
                     dataSet.AcceptChanges();
                     connDefault.Commit();
                 }

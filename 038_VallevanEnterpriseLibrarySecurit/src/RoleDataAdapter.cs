@@ -182,7 +182,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			RoleSet = new Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet();
 			Initialize();
-			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 		}
 		#region The members of the IDataAdapter
 
@@ -1243,7 +1243,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// so adapters on the same thread share it.
 			if (Transaction == null)
 			{
-				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName));
+				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			} // Make Transaction session variable
 		}
 	} // end class RoleDataAdapter

@@ -2,18 +2,8 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Data.OleDb;
-using Vallevan.Serialization;
 using Vallevan.Data;
-using Vallevan.Data.FieldValidation;
-using Vallevan.Mobile;
 using Vallevan.EnterpriseLibrary.Security;
-using Vallevan.EnterpriseLibrary.Security.Users;
-using Vallevan.EnterpriseLibrary.Security.Roles;
-using Vallevan.EnterpriseLibrary.Security.ActivityAudits;
-using Vallevan.EnterpriseLibrary.Security.LoginAudits;
-using Vallevan.EnterpriseLibrary.Security.ApplicationLogs;
-using Vallevan.EnterpriseLibrary.Security.MetadataEntries;
-using Vallevan.EnterpriseLibrary.Security.ApplicationResources;
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 {
 	public class RoleDataReader : IDisposable

@@ -522,7 +522,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       // A deleted row's current values cannot be read, so the row is swapped for a clone of its
       // original values to supply the keys for the DELETE.
       if (_Gxremove)
-        rowRolePermission = (RolePermissionDataSet.RolePermissionRow) DataSetUtil.CloneOriginalDataRow(rowRolePermission);
+        rowRolePermission = (RolePermissionDataSet.RolePermissionRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowRolePermission);
     }
 
     private void LoadRolepermission()
@@ -540,7 +540,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       cmRolePermissionSelectRolePermissionRoleLink1.SetParameter(0, rowRolePermission["RoleId"]);
       RolePermissionSelectRolePermissionRoleLink1 = cmRolePermissionSelectRolePermissionRoleLink1.FetchData();
       if (cmRolePermissionSelectRolePermissionRoleLink1.HasMoreRows)
-        rowRolePermission.RoleName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionRoleLink1,0); // RoleName      
+        rowRolePermission["RoleName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionRoleLink1,0); // RoleName      
       RolePermissionSelectRolePermissionRoleLink1.Close();
 
       // RoleName is sentence-cased only in insert or update mode; GetByPrimaryKey sets select mode
@@ -563,8 +563,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       if (cmRolePermissionSelectRolePermissionPermissionLink1.HasMoreRows)
       {
         m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionLink1,0, ref m__PermissionTypeIdIsNull); // PermissionTypeId
-        rowRolePermission.VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,1); // VallevanObjectName
-        rowRolePermission.PermissionName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,2); // PermissionName
+        rowRolePermission["VallevanObjectName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,1); // VallevanObjectName
+        rowRolePermission["PermissionName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,2); // PermissionName
         
         
       }
@@ -582,8 +582,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
         RolePermissionSelectRolePermissionPermissionPermissionTypeLink1 = cmRolePermissionSelectRolePermissionPermissionPermissionTypeLink1.FetchData();
         if (cmRolePermissionSelectRolePermissionPermissionPermissionTypeLink1.HasMoreRows)
         {
-          rowRolePermission.PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,0); // PermissionScope
-          rowRolePermission.PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,1); // PermissionTypeDescription
+          rowRolePermission["PermissionScope"] = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,0); // PermissionScope
+          rowRolePermission["PermissionTypeDescription"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,1); // PermissionTypeDescription
           
         }
         RolePermissionSelectRolePermissionPermissionPermissionTypeLink1.Close();
@@ -635,8 +635,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
         throw new PermissionForeignKeyNotFoundException(string.Format(CultureInfo.InvariantCulture,resourceManager.GetString("inex"),resourceManagerTables.GetString("Permission")));
       }
       m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionLink1,0, ref m__PermissionTypeIdIsNull); // PermissionTypeId
-      rowRolePermission.VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,1); // VallevanObjectName
-      rowRolePermission.PermissionName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,2); // PermissionName
+      rowRolePermission["VallevanObjectName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,1); // VallevanObjectName
+      rowRolePermission["PermissionName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,2); // PermissionName
       
       RolePermissionSelectRolePermissionPermissionLink1.Close();
 
@@ -653,8 +653,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
           RolePermissionSelectRolePermissionPermissionPermissionTypeLink1.Close();
           throw new PermissionTypeForeignKeyNotFoundException(string.Format(CultureInfo.InvariantCulture,resourceManager.GetString("inex"),resourceManagerTables.GetString("PermissionType")));
         }
-        rowRolePermission.PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,0); // PermissionScope
-        rowRolePermission.PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,1); // PermissionTypeDescription
+        rowRolePermission["PermissionScope"] = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,0); // PermissionScope
+        rowRolePermission["PermissionTypeDescription"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,1); // PermissionTypeDescription
         
         RolePermissionSelectRolePermissionPermissionPermissionTypeLink1.Close();
       }
@@ -697,7 +697,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
           RolePermissionSelectRolePermissionRoleLink1.Close();
           throw new RoleForeignKeyNotFoundException(string.Format(CultureInfo.InvariantCulture,resourceManager.GetString("inex"),resourceManagerTables.GetString("Role")));
         }
-        rowRolePermission.RoleId = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionRoleLink1,0); // RoleId
+        rowRolePermission["RoleId"] = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionRoleLink1,0); // RoleId
         RolePermissionSelectRolePermissionRoleLink1.Close();
 
       }
@@ -731,8 +731,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       if (cmRolePermissionSelectrp15.HasMoreRows)
       {
         RcdFound5 = 1;
-        rowRolePermission.RoleId = dsDefault.Db.GetInt32(RolePermissionSelectrp15, 0); // RoleId
-        rowRolePermission.PermissionId = dsDefault.Db.GetInt32(RolePermissionSelectrp15, 1); // PermissionId
+        rowRolePermission["RoleId"] = dsDefault.Db.GetInt32(RolePermissionSelectrp15, 0); // RoleId
+        rowRolePermission["PermissionId"] = dsDefault.Db.GetInt32(RolePermissionSelectrp15, 1); // PermissionId
         
         sMode5 = Gx_mode;
         Gx_mode = StatementType.Select;
@@ -878,7 +878,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       cmRolePermissionSelectRolePermissionRoleLink1.SetParameter(0, rowRolePermission["RoleId"]);
       RolePermissionSelectRolePermissionRoleLink1 = cmRolePermissionSelectRolePermissionRoleLink1.FetchData();
       if (cmRolePermissionSelectRolePermissionRoleLink1.HasMoreRows)
-        rowRolePermission.RoleName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionRoleLink1,0); // RoleName      
+        rowRolePermission["RoleName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionRoleLink1,0); // RoleName      
       RolePermissionSelectRolePermissionRoleLink1.Close();
 
       if (!rowRolePermission.IsRoleNameNull())
@@ -899,8 +899,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       if (cmRolePermissionSelectRolePermissionPermissionLink1.HasMoreRows)
       {
         m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionLink1,0, ref m__PermissionTypeIdIsNull); // PermissionTypeId
-        rowRolePermission.VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,1); // VallevanObjectName
-        rowRolePermission.PermissionName = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,2); // PermissionName
+        rowRolePermission["VallevanObjectName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,1); // VallevanObjectName
+        rowRolePermission["PermissionName"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionLink1,2); // PermissionName
         
       }
       RolePermissionSelectRolePermissionPermissionLink1.Close();
@@ -915,8 +915,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
         RolePermissionSelectRolePermissionPermissionPermissionTypeLink1 = cmRolePermissionSelectRolePermissionPermissionPermissionTypeLink1.FetchData();
         if (cmRolePermissionSelectRolePermissionPermissionPermissionTypeLink1.HasMoreRows)
         {
-          rowRolePermission.PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,0); // PermissionScope
-          rowRolePermission.PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,1); // PermissionTypeDescription
+          rowRolePermission["PermissionScope"] = dsDefault.Db.GetInt32(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,0); // PermissionScope
+          rowRolePermission["PermissionTypeDescription"] = dsDefault.Db.GetString(RolePermissionSelectRolePermissionPermissionPermissionTypeLink1,1); // PermissionTypeDescription
           
         }
         RolePermissionSelectRolePermissionPermissionPermissionTypeLink1.Close();
@@ -1039,19 +1039,19 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       {
         RcdFound5 = 1;
         m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelect6, 0, ref m__PermissionTypeIdIsNull); // PermissionTypeId
-        rowRolePermission.VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelect6, 1); // VallevanObjectName
-        rowRolePermission.PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelect6, 2); // PermissionScope
-        rowRolePermission.PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelect6, 3); // PermissionTypeDescription
-        rowRolePermission.PermissionName = dsDefault.Db.GetString(RolePermissionSelect6, 4); // PermissionName
-        rowRolePermission.RoleName = dsDefault.Db.GetString(RolePermissionSelect6, 5); // RoleName
-        rowRolePermission.RoleId = dsDefault.Db.GetInt32(RolePermissionSelect6, 6); // RoleId
-        rowRolePermission.PermissionId = dsDefault.Db.GetInt32(RolePermissionSelect6, 7); // PermissionId
-        rowRolePermission.RoleName = dsDefault.Db.GetString(RolePermissionSelect6, 5); // RoleName 
+        rowRolePermission["VallevanObjectName"] = dsDefault.Db.GetString(RolePermissionSelect6, 1); // VallevanObjectName
+        rowRolePermission["PermissionScope"] = dsDefault.Db.GetInt32(RolePermissionSelect6, 2); // PermissionScope
+        rowRolePermission["PermissionTypeDescription"] = dsDefault.Db.GetString(RolePermissionSelect6, 3); // PermissionTypeDescription
+        rowRolePermission["PermissionName"] = dsDefault.Db.GetString(RolePermissionSelect6, 4); // PermissionName
+        rowRolePermission["RoleName"] = dsDefault.Db.GetString(RolePermissionSelect6, 5); // RoleName
+        rowRolePermission["RoleId"] = dsDefault.Db.GetInt32(RolePermissionSelect6, 6); // RoleId
+        rowRolePermission["PermissionId"] = dsDefault.Db.GetInt32(RolePermissionSelect6, 7); // PermissionId
+        rowRolePermission["RoleName"] = dsDefault.Db.GetString(RolePermissionSelect6, 5); // RoleName 
         m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelect6, 0, ref m__PermissionTypeIdIsNull); // PermissionTypeId
-        rowRolePermission.VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelect6, 1); // VallevanObjectName
-        rowRolePermission.PermissionName = dsDefault.Db.GetString(RolePermissionSelect6, 4); // PermissionName 
-        rowRolePermission.PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelect6, 2); // PermissionScope
-        rowRolePermission.PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelect6, 3); // PermissionTypeDescription 
+        rowRolePermission["VallevanObjectName"] = dsDefault.Db.GetString(RolePermissionSelect6, 1); // VallevanObjectName
+        rowRolePermission["PermissionName"] = dsDefault.Db.GetString(RolePermissionSelect6, 4); // PermissionName 
+        rowRolePermission["PermissionScope"] = dsDefault.Db.GetInt32(RolePermissionSelect6, 2); // PermissionScope
+        rowRolePermission["PermissionTypeDescription"] = dsDefault.Db.GetString(RolePermissionSelect6, 3); // PermissionTypeDescription 
       }
     }
 

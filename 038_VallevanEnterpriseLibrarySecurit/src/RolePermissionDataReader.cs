@@ -33,7 +33,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// Initialize must run before the data store is built, so the thread-slot transaction
 			// is resolved and the flags are reset before any connection is taken.
 			Initialize();
-			this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			this.m_Disposed=false;
 			// Marked closed until an Open method sets it false, so Dispose does not try to close a
 			// select reader that was never opened.
@@ -403,7 +403,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				// Picks up the ambient transaction stored in the named thread data slot, so a
 				// reader created without an explicit Transaction still joins work already begun on
 				// this thread; an explicitly set Transaction is never replaced.
-				this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}														
 	}

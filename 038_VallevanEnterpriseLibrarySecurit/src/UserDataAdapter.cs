@@ -89,8 +89,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			Initialize();
 			// A new data store is created on every public call and released by Cleanup. The
 			// adapter holds no connection between calls.
-			dsDefault = new DataStore(new ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.Configuration.ConnectionString,
-				Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString,
+				Vallevan.Data.VallevanTransaction.TransactionSlotName);
 		}
 		#endregion
 
@@ -196,7 +196,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			}
 			else
 			{
-				if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.Table, new string[] { }, new object[] { }))
+				if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.Table, new string[] { }, new object[] { }))
 				{
 					try
 					{
@@ -205,8 +205,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 						this.UserSet = dataSet;
 						LoadChildUser(0, -1);
 						dataSet.AcceptChanges();
-						Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill",
-							FillMethod.Table, new string[] { }, new object[] { }, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill",
+							FillMethod.Table, new string[] { }, new object[] { }, Configuration.Cache.PrettyOften);
 					}
 					finally
 					{
@@ -221,7 +221,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// The cache key is the method name plus the UserId value, so each id is cached
 			// separately.
-			if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByUserId", 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByUserId", 
 				FillMethod.Data, new string[] { "UserId" }, new object[] { userId })) 
 			{
 				// The setup runs before the try block, so an exception while opening the
@@ -238,8 +238,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserId(0, -1);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId",
-						FillMethod.Data, new string[] { "UserId" }, new object[] { userId }, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId",
+						FillMethod.Data, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -258,7 +258,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int FillByUserName(UserDataSet dataSet, string userName)
 		{
-			if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByUserName", 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByUserName", 
 				FillMethod.Partial, new string[] { "UserName" }, new object[] { userName })) 
 			{
 				InitializeMembers();
@@ -271,8 +271,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserName(0, -1);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserName",
-						FillMethod.Partial, new string[] { "UserName" }, new object[] { userName }, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserName",
+						FillMethod.Partial, new string[] { "UserName" }, new object[] { userName }, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -286,7 +286,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// Paged results are cached per user name and per start/size pair, so each page has its
 			// own entry.
-			if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPageByUserName", 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPageByUserName", 
 				FillMethod.PartialRange, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows)) 
 			{
 				InitializeMembers();
@@ -299,8 +299,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserName(startRow, maxRows);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByUserName",
-						FillMethod.PartialRange, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByUserName",
+						FillMethod.PartialRange, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -327,7 +327,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			
-			cmUserSelect1 = connDefault.GetNewCommand("SELECT COUNT(*) FROM User WHERE UserName = ?  FOR FETCH ONLY");
+			cmUserSelect1 = connDefault.GetNewCommand("SELECT COUNT(*) FROM User WHERE UserName = ?  FOR FETCH ONLY", false);
 			// Parameters are added only when the command has none, so a command handed back with
 			// parameters already present is not given a second set.
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
@@ -345,7 +345,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int FillByUserEmail(UserDataSet dataSet, string userEmail)
 		{
-			if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByUserEmail", 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByUserEmail", 
 				FillMethod.Partial, new string[] { "UserEmail" }, new object[] { userEmail })) 
 			{
 				InitializeMembers();
@@ -358,8 +358,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserEmail(0, -1);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserEmail",
-						FillMethod.Partial, new string[] { "UserEmail" }, new object[] { userEmail }, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserEmail",
+						FillMethod.Partial, new string[] { "UserEmail" }, new object[] { userEmail }, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -371,7 +371,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int FillPageByUserEmail(UserDataSet dataSet, string userEmail, int startRow, int maxRows)
 		{
-			if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPageByUserEmail", 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPageByUserEmail", 
 				FillMethod.PartialRange, new string[] { "UserEmail" }, new object[] { userEmail }, startRow, maxRows)) 
 			{
 				InitializeMembers();
@@ -384,8 +384,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserEmail(startRow, maxRows);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByUserEmail",
-						FillMethod.PartialRange, new string[] { "UserEmail" }, new object[] { userEmail }, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByUserEmail",
+						FillMethod.PartialRange, new string[] { "UserEmail" }, new object[] { userEmail }, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -412,7 +412,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			
-			cmUserSelect2 = connDefault.GetNewCommand("SELECT COUNT(*) FROM User WHERE UserEmail = ?  FOR FETCH ONLY");
+			cmUserSelect2 = connDefault.GetNewCommand("SELECT COUNT(*) FROM User WHERE UserEmail = ?  FOR FETCH ONLY", false);
 			if (cmUserSelect2.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserSelect2.IDbCommand.Parameters.Add(
@@ -445,7 +445,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int FillPage(UserDataSet dataSet, int startRow, int maxRows)
 		{
-			if (!Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.Range, new string[] { }, new object[] { }, startRow, maxRows))
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.Range, new string[] { }, new object[] { }, startRow, maxRows))
 			{
 				InitializeMembers();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -454,8 +454,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadChildUser(startRow, maxRows);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.Range, new string[] { }, new object[] { },
-						 startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.Range, new string[] { }, new object[] { },
+						 startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -482,7 +482,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			
-			cmUserSelect3 = connDefault.GetNewCommand("SELECT COUNT(*) FROM User  FOR FETCH ONLY");
+			cmUserSelect3 = connDefault.GetNewCommand("SELECT COUNT(*) FROM User  FOR FETCH ONLY", false);
 			UserSelect3 = (System.Data.IDataReader) cmUserSelect3.FetchData();
 			recordCount = UserSelect3.IsDBNull(0) ? 0 : UserSelect3.GetInt32(0) ;
 			UserSelect3.Close();
@@ -551,7 +551,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					}
 					// The cache is refreshed and changes are accepted before the commit. If the
 					// commit throws, the catch still rolls back and rethrows.
-					Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache().Update(UserSet, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Update(UserSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
 					connDefault.Commit();
 				}
@@ -641,7 +641,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			if (_Gxremove)
 			{
 				// From here on rowUser is a detached copy, not the row in the caller's data set.
-				rowUser = (UserDataSet.UserRow) DataSetUtil.CloneOriginalDataRow(rowUser);
+				rowUser = (UserDataSet.UserRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowUser);
 			}
 		}
 
@@ -649,7 +649,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// The current row's own id is excluded, so a row may keep its own name. Any other row
 			// with the same name is a conflict.
-			Vallevan.Data.ReadWriteCommand cmUserCheckUniqueIndex = connDefault.GetNewCommand("SELECT UserName FROM User WHERE ( UserName = ?) and Not ( UserId = ?)  FOR FETCH ONLY");
+			Vallevan.Data.ReadWriteCommand cmUserCheckUniqueIndex = connDefault.GetNewCommand("SELECT UserName FROM User WHERE ( UserName = ?) and Not ( UserId = ?)  FOR FETCH ONLY", false);
 			if (cmUserCheckUniqueIndex.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserCheckUniqueIndex.IDbCommand.Parameters.Add(
@@ -672,7 +672,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		private void GetByPrimaryKey()
 		{
-			Vallevan.Data.ReadWriteCommand cmUserSelect = connDefault.GetNewCommand("SELECT UserId, UserCanLogin, UserName, UserFullName, UserComment, UserCreationDate, UserEmail, UserIsApproved, UserLastActivityDate, UserLastLockoutDate, UserLastLoginDate, UserPasswordQuestion, UserLastPasswordChangedDate, UserPassword, UserPasswordAnswer FROM User WHERE UserId = ?  FOR FETCH ONLY");
+			Vallevan.Data.ReadWriteCommand cmUserSelect = connDefault.GetNewCommand("SELECT UserId, UserCanLogin, UserName, UserFullName, UserComment, UserCreationDate, UserEmail, UserIsApproved, UserLastActivityDate, UserLastLockoutDate, UserLastLoginDate, UserPasswordQuestion, UserLastPasswordChangedDate, UserPassword, UserPasswordAnswer FROM User WHERE UserId = ?  FOR FETCH ONLY", false);
 			if (cmUserSelect.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserSelect.IDbCommand.Parameters.Add(
@@ -719,7 +719,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				// FOR UPDATE keeps the row locked for the rest of the transaction opened in
 				// Update, so nothing can change it between this comparison and the write that
 				// follows.
-				Vallevan.Data.ReadWriteCommand cmUserSelect = connDefault.GetNewCommand("SELECT UserId, UserCanLogin, UserName, UserFullName, UserComment, UserCreationDate, UserEmail, UserIsApproved, UserLastActivityDate, UserLastLockoutDate, UserLastLoginDate, UserPasswordQuestion, UserLastPasswordChangedDate, UserPassword, UserPasswordAnswer FROM User WHERE UserId = ?  FOR UPDATE ");
+				Vallevan.Data.ReadWriteCommand cmUserSelect = connDefault.GetNewCommand("SELECT UserId, UserCanLogin, UserName, UserFullName, UserComment, UserCreationDate, UserEmail, UserIsApproved, UserLastActivityDate, UserLastLockoutDate, UserLastLoginDate, UserPasswordQuestion, UserLastPasswordChangedDate, UserPassword, UserPasswordAnswer FROM User WHERE UserId = ?  FOR UPDATE ", false);
 				if (cmUserSelect.IDbCommand.Parameters.Count == 0)
 				{
 					cmUserSelect.IDbCommand.Parameters.Add(
@@ -765,7 +765,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			CheckOptimisticConcurrencyUser();
 			AfterConfirmUser();
 			BeforeInsertUser();
-			Vallevan.Data.ReadWriteCommand cmUserInsert = connDefault.GetNewCommand("INSERT INTO User (UserCanLogin, UserName, UserFullName, UserPassword, UserComment, UserCreationDate, UserEmail, UserIsApproved, UserLastActivityDate, UserLastLockoutDate, UserLastLoginDate, UserPasswordQuestion, UserPasswordAnswer, UserLastPasswordChangedDate) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)");
+			Vallevan.Data.ReadWriteCommand cmUserInsert = connDefault.GetNewCommand("INSERT INTO User (UserCanLogin, UserName, UserFullName, UserPassword, UserComment, UserCreationDate, UserEmail, UserIsApproved, UserLastActivityDate, UserLastLockoutDate, UserLastLoginDate, UserPasswordQuestion, UserPasswordAnswer, UserLastPasswordChangedDate) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", false);
 			if (cmUserInsert.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserInsert.IDbCommand.Parameters.Add(
@@ -838,7 +838,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			CheckOptimisticConcurrencyUser();
 			AfterConfirmUser();
 			BeforeUpdateUser();
-			Vallevan.Data.ReadWriteCommand cmUserUpdate = connDefault.GetNewCommand("UPDATE User SET UserCanLogin=?, UserName=?, UserFullName=?, UserPassword=?, UserComment=?, UserCreationDate=?, UserEmail=?, UserIsApproved=?, UserLastActivityDate=?, UserLastLockoutDate=?, UserLastLoginDate=?, UserPasswordQuestion=?, UserPasswordAnswer=?, UserLastPasswordChangedDate=?  WHERE UserId = ?");
+			Vallevan.Data.ReadWriteCommand cmUserUpdate = connDefault.GetNewCommand("UPDATE User SET UserCanLogin=?, UserName=?, UserFullName=?, UserPassword=?, UserComment=?, UserCreationDate=?, UserEmail=?, UserIsApproved=?, UserLastActivityDate=?, UserLastLockoutDate=?, UserLastLoginDate=?, UserPasswordQuestion=?, UserPasswordAnswer=?, UserLastPasswordChangedDate=?  WHERE UserId = ?", false);
 			if (cmUserUpdate.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserUpdate.IDbCommand.Parameters.Add(
@@ -906,7 +906,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			Gx_mode = StatementType.Delete;
 			CheckOptimisticConcurrencyUser();
 			AfterConfirmUser();
-			Vallevan.Data.ReadWriteCommand cmUserDelete = connDefault.GetNewCommand("DELETE FROM User  WHERE UserId = ?");
+			Vallevan.Data.ReadWriteCommand cmUserDelete = connDefault.GetNewCommand("DELETE FROM User  WHERE UserId = ?", false);
 			if (cmUserDelete.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserDelete.IDbCommand.Parameters.Add(
@@ -937,7 +937,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// One referencing RoleUser row is enough to refuse the delete, so only the first is
 			// fetched.
-			Vallevan.Data.ReadWriteCommand cmUserCheckDeleteError = connDefault.GetNewCommand("SELECT RoleId, UserId FROM RoleUser WHERE UserId = ? FETCH FIRST 1 ROWS ONLY  FOR FETCH ONLY");
+			Vallevan.Data.ReadWriteCommand cmUserCheckDeleteError = connDefault.GetNewCommand("SELECT RoleId, UserId FROM RoleUser WHERE UserId = ? FETCH FIRST 1 ROWS ONLY  FOR FETCH ONLY", false);
 			if (cmUserCheckDeleteError.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserCheckDeleteError.IDbCommand.Parameters.Add(
@@ -963,7 +963,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// startRow and maxRows are not used in the SQL. Paging happens client-side in
 			// LoadDataUser, ordered by UserId.
 			scmdbuf = "SELECT " + m_SelectString7 + "  FROM User TM1" + m_WhereString + "  ORDER BY TM1.UserId  FOR FETCH ONLY";
-			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf);
+			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf, false);
 			if (cmUserSelect7.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserSelect7.IDbCommand.Parameters.Add(
@@ -980,7 +980,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			m_WhereString = " WHERE TM1.UserEmail = ?";
 			scmdbuf = "SELECT " + m_SelectString7 + "  FROM User TM1" + m_WhereString + "  ORDER BY TM1.UserId  FOR FETCH ONLY";
-			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf);
+			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf, false);
 			if (cmUserSelect7.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserSelect7.IDbCommand.Parameters.Add(
@@ -997,7 +997,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			m_WhereString = " WHERE TM1.UserName = ?";
 			scmdbuf = "SELECT " + m_SelectString7 + "  FROM User TM1" + m_WhereString + "  ORDER BY TM1.UserId  FOR FETCH ONLY";
-			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf);
+			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf, false);
 			if (cmUserSelect7.IDbCommand.Parameters.Count == 0)
 			{
 				cmUserSelect7.IDbCommand.Parameters.Add(
@@ -1016,7 +1016,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// stable.
 			m_WhereString = "";
 			scmdbuf = "SELECT " + m_SelectString7 + "  FROM User TM1" + m_WhereString + "  ORDER BY TM1.UserId  FOR FETCH ONLY";
-			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf);
+			cmUserSelect7 = connDefault.GetNewCommand(scmdbuf, false);
 			readerUserSelect7 = (System.Data.IDataReader) cmUserSelect7.FetchData();
 			RcdFound7 = 0;
 			ScanLoadUser();
@@ -1299,7 +1299,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		[Serializable()]
-		public class UserNotFoundException: Vallevan.Data.DataNotFoundException
+		public class UserNotFoundException: Vallevan.DataNotFoundException
 		{
 			public UserNotFoundException() : base()
 			{
@@ -1319,7 +1319,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		[Serializable()]
-		public class IUserNameIndexAlreadyExistsException: Vallevan.Data.IndexAlreadyExistsException
+		public class IUserNameIndexAlreadyExistsException: Vallevan.IndexAlreadyExistsException
 		{
 			public IUserNameIndexAlreadyExistsException() : base()
 			{
@@ -1339,7 +1339,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		[Serializable()]
-		public class UserDataLockedException: Vallevan.Data.DataLockedException
+		public class UserDataLockedException: Vallevan.DataLockedException
 		{
 			public UserDataLockedException() : base()
 			{
@@ -1359,7 +1359,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		[Serializable()]
-		public class UserDataChangedException: Vallevan.Data.DataChangedException
+		public class UserDataChangedException: Vallevan.DataChangedException
 		{
 			public UserDataChangedException() : base()
 			{
@@ -1379,7 +1379,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		[Serializable()]
-		public class RoleUserInvalidDeleteException: Vallevan.Data.InvalidDeleteException
+		public class RoleUserInvalidDeleteException: Vallevan.InvalidDeleteException
 		{
 			public RoleUserInvalidDeleteException() : base()
 			{

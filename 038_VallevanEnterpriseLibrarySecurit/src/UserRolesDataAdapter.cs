@@ -499,7 +499,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			{
 				// The same clone step as for deleted users applies here, so that RoleId and UserId
 				// stay readable when the role link is deleted.
-				rowRoleUser = (UserRolesDataSet.RoleUserRow) DataSetUtil.CloneOriginalDataRow(rowRoleUser);
+				rowRoleUser = (UserRolesDataSet.RoleUserRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowRoleUser);
 			}
 		}
 
@@ -815,7 +815,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			_Gxremove = rowUser.RowState == DataRowState.Deleted;
 			if (_Gxremove)
 			{
-				rowUser = (UserRolesDataSet.UserRow) DataSetUtil.CloneOriginalDataRow(rowUser);
+				rowUser = (UserRolesDataSet.UserRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowUser);
 			}
 		}
 
@@ -1564,7 +1564,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			this.resourceManager = Vallevan.Utils.ResourceManager.Instance;
 			// Table display names for messages come from the Vallevan.Tables resources in this
 			// assembly.
-			this.resourceManagerTables = new ResourceManager("Vallevan.Tables", typeof(UserRolesDataAdapter).Assembly);
+			this.resourceManagerTables = new System.Resources.ResourceManager("Vallevan.Tables", typeof(UserRolesDataAdapter).Assembly);
 	
 			RcdFound7 = 0;
 			scmdbuf = "";
@@ -1598,8 +1598,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		#endregion
 		#region ResourceManager
 
-		private ResourceManager resourceManager;
-		private ResourceManager resourceManagerTables;
+		private System.Resources.ResourceManager resourceManager;
+		private System.Resources.ResourceManager resourceManagerTables;
 		#endregion
 
 		#region StmtVars

@@ -25,7 +25,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private void init_reader()
 		{
 			Initialize();
-			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName);
+			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			m_Disposed = false;
 			// Marked closed until a reader is opened, so Dispose after a delete closes the
 			// connection without touching a reader.
@@ -172,7 +172,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			{
 				// With no transaction set, the one stored in the named thread data slot is picked
 				// up, so a transaction opened earlier on the same thread is joined.
-				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName));
+				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

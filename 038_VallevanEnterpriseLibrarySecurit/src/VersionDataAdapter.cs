@@ -98,7 +98,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			Initialize();
 			// The store is rebuilt on every public operation, because Cleanup disposes it at the
 			// end of each one.
-			dsDefault = new DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 		}
 
 		#region IDataAdapter Members
@@ -209,7 +209,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			{
 				// A cache hit returns without touching the database. Results are cached per method
 				// name and arguments, so a paged or keyed fill never satisfies a full fill.
-				if (!Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Retrieve( dataSet, "Fill", FillMethod.Normal, new string[ 0 ], new object[ 0 ] ))
+				if (!EnterpriseLibrary.Instance.GetCache().Retrieve( dataSet, "Fill", FillMethod.Normal, new string[ 0 ], new object[ 0 ] ))
 				{
 					try
 					{
@@ -219,7 +219,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                     
 						LoadChildVersion(0, -1);
 						dataSet.AcceptChanges();
-						Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Add( dataSet, "Fill", FillMethod.Normal, new string[ 0 ], new object[ 0 ], Configuration.Cache.PrettyOften );
+						EnterpriseLibrary.Instance.GetCache().Add( dataSet, "Fill", FillMethod.Normal, new string[ 0 ], new object[ 0 ], Configuration.Cache.PrettyOften );
 					}
 					finally
 					{
@@ -241,7 +241,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// On a cache hit, the method returns true even though no query ran. A miss for an
 			// absent key is still cached, but a later hit then reports the key as found.
-			if (!Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber } ) )
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber } ) )
 			{
 				InitializeMembers();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -254,7 +254,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByVersionNumber(0, -1);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber }, Configuration.Cache.PrettyOften );
+					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber }, Configuration.Cache.PrettyOften );
 				}
 				finally
 				{
@@ -289,7 +289,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet dataSet, int startRow, int maxRows)
 		{
-			if ( !Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Retrieve( dataSet, "FillPage", FillMethod.PageNumbered, new string[ 0 ], new object[ 0 ], startRow, maxRows ) )
+			if ( !EnterpriseLibrary.Instance.GetCache().Retrieve( dataSet, "FillPage", FillMethod.PageNumbered, new string[ 0 ], new object[ 0 ], startRow, maxRows ) )
 			{
 				InitializeMembers();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -298,7 +298,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadChildVersion(startRow, maxRows);
 					dataSet.AcceptChanges();
-					Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillPage", FillMethod.PageNumbered, new string[] {}, new object [] {}, startRow, maxRows, Configuration.Cache.PrettyOften );
+					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillPage", FillMethod.PageNumbered, new string[] {}, new object [] {}, startRow, maxRows, Configuration.Cache.PrettyOften );
 				}
 				finally
 				{
@@ -389,7 +389,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					
 					// The cache is refreshed before AcceptChanges and Commit. If the commit fails,
 					// the rollback path does not undo this cache update.
-					Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.EnterpriseLibrary.Instance.GetCache().Update( this.VersionSet, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.Cache.PrettyOften );
+					EnterpriseLibrary.Instance.GetCache().Update( this.VersionSet, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.Cache.PrettyOften );
 					// AcceptChanges runs only after every row has succeeded. After a rollback, the
 					// row states stay pending so the caller can retry.
 					dataSet.AcceptChanges();
@@ -764,7 +764,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// the named thread data slot is picked up, so adapters on the same thread share it.
 			if (Transaction == null)
 			{	
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 
@@ -838,7 +838,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private void init_reader()
 		{
 			Initialize();
-			dsDefault = new DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new Vallevan.Data.ISeriesOleDbHandler(), "System.Data.OleDb", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			m_Disposed = false;
 			m_Closed = true;
 		}
@@ -946,9 +946,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// The slot is read only when it holds a value, so a null slot leaves an unset
 			// Transaction unchanged.
 			if (Transaction == null &&
-				System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName)) != null)
+				System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName)) != null)
 			{	
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

@@ -1,7 +1,5 @@
 using Vallevan.Configuration;
 using Vallevan.Data;
-using Vallevan.EnterpriseLibrary.Security.Common;
-using Vallevan.EnterpriseLibrary.Security.Database.MySQL.Driver;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 {

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.Collections;
 using Vallevan.Data;
 using Vallevan.Utils;
-using Vallevan.Log;
 using Vallevan.Caching;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 
@@ -45,8 +44,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	    public GetRolePermissionByRolesDataAdapter()
 	    {
 			dsDefault = new DataStore(new MySQLDriverHandler(), "MySQLDriverCS",
-			    Vallevan.EnterpriseLibrary.Security.Database.Configuration.ConnectionString,
-				Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName);
+			    Configuration.ConnectionString,
+				Vallevan.Data.VallevanTransaction.TransactionSlotName);
 
 	        // Order must exist before GetOrderString runs, because that method reads
 	        // ListOrder.Count and throws on null.
@@ -200,7 +199,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	    {
 			// The cache is checked first, keyed by method name and parameter values. On a hit the
 			// dataset is filled from the cache and the database is not touched.
-			Vallevan.Caching.Cache cacheStore = Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache();
+			Vallevan.Caching.Cache cacheStore = EnterpriseLibrary.Instance.GetCache();
 			
 			if ( !cacheStore.Retrieve( dataSet, "Fill", FillMethod.Fill, new string[]{"ApplicationId", "RoleName"}, new object[] { applicationId, roleName } ) )
 			{
@@ -226,7 +225,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					
            			// The result is cached only after the query succeeds. An exception skips the
            			// Add and goes straight to Cleanup.
-           			cacheStore.Add( dataSet, "Fill", FillMethod.Fill, new string[]{"ApplicationId", "RoleName"}, new object[] { applicationId, roleName }, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+           			cacheStore.Add( dataSet, "Fill", FillMethod.Fill, new string[]{"ApplicationId", "RoleName"}, new object[] { applicationId, roleName }, Configuration.Cache.PrettyOften);
            		}
 				finally
 				{
@@ -239,7 +238,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		
 	    public virtual int FillPage(RolePermissionDataSet dataSet, string applicationId, string[] roleName, int startRow, int maxRows)
 	    {
-			Vallevan.Caching.Cache cacheStore = Vallevan.EnterpriseLibrary.Security.Database.EnterpriseLibrary.Instance.GetCache();
+			Vallevan.Caching.Cache cacheStore = EnterpriseLibrary.Instance.GetCache();
 			
 			// The cache key also includes startRow and maxRows, so each page is cached separately.
 			if ( !cacheStore.Retrieve( dataSet, "FillPage", FillMethod.FillPage, new string[]{"ApplicationId", "RoleName"}, new object[] { applicationId, roleName }, startRow, maxRows ) )
@@ -258,7 +257,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
            			// startRow is a zero-based offset and maxRows is the page size.
            			this.executePrivate(startRow, maxRows );
 					
-           			cacheStore.Add( dataSet, "FillPage", FillMethod.FillPage, new string[]{"ApplicationId", "RoleName"}, new object[] { applicationId, roleName }, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+           			cacheStore.Add( dataSet, "FillPage", FillMethod.FillPage, new string[]{"ApplicationId", "RoleName"}, new object[] { applicationId, roleName }, startRow, maxRows, Configuration.Cache.PrettyOften);
            		}
 				finally
 				{
@@ -551,7 +550,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private void Initialize()
 		{
        		resourceManager = Vallevan.Utils.ResourceManager.Instance;
-       		resourceManagerTables = new ResourceManager("Vallevan.Tables", Assembly.GetExecutingAssembly());
+       		resourceManagerTables = new System.Resources.ResourceManager("Vallevan.Tables", Assembly.GetExecutingAssembly());
 
 			// All buffers are reset so nothing from a previous call leaks into this one.
 			AV8Applica = "";
@@ -582,14 +581,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// The thread-slot transaction is used only when no transaction was set explicitly.
 			if ( this.Transaction == null)
 			{
-           		this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName ));
+           		this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.Data.VallevanTransaction.TransactionSlotName ));
 			}
 		}
 		// DataStore for the MySQL server
 		private DataStore dsDefault;
 		// Resources
-	    private	ResourceManager resourceManager;
-	    private ResourceManager resourceManagerTables;
+	    private	System.Resources.ResourceManager resourceManager;
+	    private System.Resources.ResourceManager resourceManagerTables;
 		// Database Connections
 		ReadWriteConnection connDefault;
 		// Command

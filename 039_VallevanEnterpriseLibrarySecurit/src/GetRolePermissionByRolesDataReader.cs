@@ -6,7 +6,6 @@ using System.Data.OleDb;
 using System.Collections;
 using Vallevan.Data;
 using Vallevan.Utils;
-using Vallevan.Log;
 using Vallevan.Caching;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 
@@ -48,8 +47,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     	    reverseOrderString = GetOrderString(Order, false);
 
 			dsDefault = new DataStore(new MySQLDriverHandler(), "MySQLDriverCS",
-			    Vallevan.EnterpriseLibrary.Security.Database.Configuration.ConnectionString,
-				Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName);
+			    Configuration.ConnectionString,
+				Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			// m_Closed is set true here and then set false by Open right after this returns.
 			m_Disposed = false;
 			m_Closed = true;
@@ -111,7 +110,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	
 			// With no transaction, the configured reader behavior is used. Under a transaction,
 			// CommandBehavior.Default is used instead.
-			RolePermissionSelect3 = cmRolePermissionSelect3.ExecuteReader(daCurrentTransaction == null ? Vallevan.EnterpriseLibrary.Security.Database.Configuration.ReaderCommandBehavior : CommandBehavior.Default );
+			RolePermissionSelect3 = cmRolePermissionSelect3.ExecuteReader(daCurrentTransaction == null ? Configuration.ReaderCommandBehavior : CommandBehavior.Default );
 			return RolePermissionSelect3;
 		}
 		public void Dispose()
@@ -263,7 +262,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// is kept for later Open calls.
 			if ( this.Transaction == null)
 			{
-           		this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName ));
+           		this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.Data.VallevanTransaction.TransactionSlotName ));
 			}
 		}
 

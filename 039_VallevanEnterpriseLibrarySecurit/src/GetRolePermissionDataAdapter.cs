@@ -81,7 +81,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		public GetRolePermissionDataAdapter()
 		{
-			dsDefault = new Vallevan.Data.DataStore (new Vallevan.Data.MySQLDriverHandler(),"MySQLDriverCS",Vallevan.Caching.Configuration.ConnectionString,VallevanTransaction.TransactionSlotName);
+			dsDefault = new Vallevan.Data.DataStore (new Vallevan.Data.MySQLDriverHandler(),"MySQLDriverCS",Configuration.ConnectionString,Vallevan.Data.VallevanTransaction.TransactionSlotName);
 
 			Init_order_Getrolepermission();
 			orderString = GetOrderString (Order, true);
@@ -168,7 +168,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolePermissionDataSet dataSet,string roleName,string permissionName,string applicationId
 			)
 		{
-			if (Vallevan.Caching.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,"Fill", Vallevan.Caching.FillMethod.Fill,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId}) == false)
+			if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,"Fill", Vallevan.Caching.FillMethod.Fill,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId}) == false)
 			{
 
 				this.Initialize();
@@ -191,7 +191,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				{
 				
 					executePrivate (0,-1);
-					Vallevan.Caching.EnterpriseLibrary.Instance.GetCache().Add(dataSet,"Fill", Vallevan.Caching.FillMethod.Fill,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId},Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet,"Fill", Vallevan.Caching.FillMethod.Fill,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId},Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -206,7 +206,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			,int startRow,int maxRows
 			)
 		{
-			if (Vallevan.Caching.EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,"FillPage", Vallevan.Caching.FillMethod.FillPage,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId},startRow,maxRows) == false)
+			if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,"FillPage", Vallevan.Caching.FillMethod.FillPage,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId},startRow,maxRows) == false)
 			{
 				this.Initialize();
 
@@ -229,7 +229,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				{
 				
 					executePrivate (startRow,maxRows);
-					Vallevan.Caching.EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillPage", Vallevan.Caching.FillMethod.FillPage,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId},startRow,maxRows,Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillPage", Vallevan.Caching.FillMethod.FillPage,new String[] {"RoleName","PermissionName","ApplicationId"},new object[] {roleName,permissionName,applicationId},startRow,maxRows,Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -487,7 +487,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_ApplicationId = "";
 			
 			if (Transaction == null)
-				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData (System.Threading.Thread.GetNamedDataSlot (VallevanTransaction.TransactionSlotName));
+				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData (System.Threading.Thread.GetNamedDataSlot (Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

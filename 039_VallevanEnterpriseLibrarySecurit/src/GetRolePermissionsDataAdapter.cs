@@ -73,7 +73,7 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 	{
 		// The store is created once per adapter, yet every fill path ends in Cleanup, which
 		// disposes it; later calls reuse that same disposed instance.
-		dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName );
+		dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
 		Init_order_Rolepermission();
 		// Order is empty here, so both strings start as empty and the query carries no ORDER BY
 		// until Order is filled and a fill runs.
@@ -517,24 +517,24 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 	 	// at maxRows rows even if more arrive.
 	 	while ( cmRolePermissionSelect2.HasMoreRows && current != maxRows )
 	   {
-			m_RoleName = dsDefault.Db.GetString(RolePermissionSelect2, 0, out m__RoleNameIsNull);
-			m_PermissionId = dsDefault.Db.GetInt32(RolePermissionSelect2, 1, out m__PermissionIdIsNull);
-			m_RoleId = dsDefault.Db.GetInt32(RolePermissionSelect2, 2, out m__RoleIdIsNull);
-			m_VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelect2, 3, out m__VallevanObjectNameIsNull);
-			m_PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelect2, 4, out m__PermissionScopeIsNull);
-			m_PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelect2, 5, out m__PermissionTypeDescriptionIsNull);
-			m_PermissionName = dsDefault.Db.GetString(RolePermissionSelect2, 6, out m__PermissionNameIsNull);
-			m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelect2, 7, out m__PermissionTypeIdIsNull);
-			m_ApplicationId = dsDefault.Db.GetString(RolePermissionSelect2, 8, out m__ApplicationIdIsNull);
+			m_RoleName = dsDefault.Db.GetString(RolePermissionSelect2, 0, ref m__RoleNameIsNull);
+			m_PermissionId = dsDefault.Db.GetInt32(RolePermissionSelect2, 1, ref m__PermissionIdIsNull);
+			m_RoleId = dsDefault.Db.GetInt32(RolePermissionSelect2, 2, ref m__RoleIdIsNull);
+			m_VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelect2, 3, ref m__VallevanObjectNameIsNull);
+			m_PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelect2, 4, ref m__PermissionScopeIsNull);
+			m_PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelect2, 5, ref m__PermissionTypeDescriptionIsNull);
+			m_PermissionName = dsDefault.Db.GetString(RolePermissionSelect2, 6, ref m__PermissionNameIsNull);
+			m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelect2, 7, ref m__PermissionTypeIdIsNull);
+			m_ApplicationId = dsDefault.Db.GetString(RolePermissionSelect2, 8, ref m__ApplicationIdIsNull);
 			// These columns are read a second time with the same indexes; the values do not
 			// change.
-			m_RoleName = dsDefault.Db.GetString(RolePermissionSelect2, 0, out m__RoleNameIsNull);
-			m_VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelect2, 3, out m__VallevanObjectNameIsNull);
-			m_PermissionName = dsDefault.Db.GetString(RolePermissionSelect2, 6, out m__PermissionNameIsNull);
-			m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelect2, 7, out m__PermissionTypeIdIsNull);
-			m_ApplicationId = dsDefault.Db.GetString(RolePermissionSelect2, 8, out m__ApplicationIdIsNull);
-			m_PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelect2, 4, out m__PermissionScopeIsNull);
-			m_PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelect2, 5, out m__PermissionTypeDescriptionIsNull);
+			m_RoleName = dsDefault.Db.GetString(RolePermissionSelect2, 0, ref m__RoleNameIsNull);
+			m_VallevanObjectName = dsDefault.Db.GetString(RolePermissionSelect2, 3, ref m__VallevanObjectNameIsNull);
+			m_PermissionName = dsDefault.Db.GetString(RolePermissionSelect2, 6, ref m__PermissionNameIsNull);
+			m_PermissionTypeId = dsDefault.Db.GetInt32(RolePermissionSelect2, 7, ref m__PermissionTypeIdIsNull);
+			m_ApplicationId = dsDefault.Db.GetString(RolePermissionSelect2, 8, ref m__ApplicationIdIsNull);
+			m_PermissionScope = dsDefault.Db.GetInt32(RolePermissionSelect2, 4, ref m__PermissionScopeIsNull);
+			m_PermissionTypeDescription = dsDefault.Db.GetString(RolePermissionSelect2, 5, ref m__PermissionTypeDescriptionIsNull);
  			rowRolePermission = this.GetRolePermissionsSet.RolePermission.NewRolePermissionRow();
 			// PermissionTypeId and ApplicationId are read but not copied into the row.
 			rowRolePermission["RoleName"] = ((m__RoleNameIsNull) ? DBNull.Value : (object) m_RoleName);
@@ -684,7 +684,7 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 		{
 			// If no transaction was set, the one stored in the thread's named slot is used, so
 			// fills on that thread join it.
-			this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		} // if
 	} //Initialize
 	#endregion Initialize

@@ -46,7 +46,7 @@ public class GetRolePermissionsDataReader : IDisposable
   		reverseOrderString = GetOrderString(Order, false);
 
 	  	// A new store is created on every Open, since Dispose releases it.
-	  	dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName );
+	  	dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
 	  	m_Disposed = false;
 		m_Closed = true;
 	} //init_reader
@@ -264,7 +264,7 @@ public class GetRolePermissionsDataReader : IDisposable
 		if (Transaction == null) 
 		{
 			// Falls back to the transaction in the thread's named slot when none was set.
-			this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		} // if
 	} //Initialize
 	#endregion Query-Objects

@@ -22,7 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         {
             // The data store is created once here, but Cleanup disposes it at the end of every
             // fill and count, so later calls reuse that same DataStore instance after its Dispose.
-            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(),  "MySQLDriverCS", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName );
+            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(),  "MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
             
 							
 			// Order starts empty, so both order strings are empty and queries carry no ORDER BY
@@ -500,7 +500,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// Falls back to the transaction stored in the thread's named data slot, so a fill
 			// takes part in an ambient transaction opened on the same thread.
 			if (Transaction == null)
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
         }
 		#endregion Initialize method
 

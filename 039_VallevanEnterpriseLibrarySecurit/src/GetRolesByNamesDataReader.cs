@@ -27,7 +27,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			reverseOrderString = GetOrderString( Order, false );
             // A fresh DataStore is created on every Open, because Dispose releases the previous
             // one.
-            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(),  "MySQLDriverCS", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName );
+            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(),  "MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
 			// Each Open resets m_Disposed, so the same instance can be disposed again after
 			// reopening.
 			m_Disposed = false;
@@ -209,7 +209,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// Picks up the thread-slot transaction before Open requests the connection with
 			// daCurrentTransaction.
 			if (Transaction == null)
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
         }
 		#endregion Initialize method
 

@@ -19,8 +19,8 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 {	GetUniqueVallevanObjectsDataSet GetUniqueVallevanObjectsSet;
 	IDbTransaction daCurrentTransaction;
 	DataStore dsDefault;
-	ResourceManager resourceManager;
-	ResourceManager resourceManagerTables;
+	System.Resources.ResourceManager resourceManager;
+	System.Resources.ResourceManager resourceManagerTables;
 	ReadWriteConnection connDefault;
 	ReadWriteCommand cmPermissionSelect1;
 	IDataReader PermissionSelect1;
@@ -517,7 +517,7 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 	}
 	void Initialize()
 	{
-	resourceManager = ResourceManager.Instance;
+	resourceManager = Vallevan.Utils.ResourceManager.Instance;
 	resourceManagerTables = new System.Resources.ResourceManager("Vallevan.Tables", System.Reflection.Assembly.GetExecutingAssembly());
 	AV8Applica = "";
 	scmdbuf = "";

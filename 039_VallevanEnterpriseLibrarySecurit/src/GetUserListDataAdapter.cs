@@ -9,7 +9,6 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	using System.Resources;
 	using System.Threading;
 	using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
- 	using Vallevan.EnterpriseLibrary.Security.Database.DataSets.MySQL; 
 	using Vallevan;
 	using Vallevan.Data;
 	using Vallevan.Utils;
@@ -150,7 +149,7 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			// Changes: Instantiate the datastore 
 			dsDefault = new DataStore(new MySQLDriverHandler(),
-					"MySQLDriverCS", Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataSets.VallevanTransaction.TransactionSlotName);
+					"MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 
 			// Changes: Setup the default ordering 
 			Init_order_User();

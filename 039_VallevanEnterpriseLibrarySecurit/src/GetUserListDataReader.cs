@@ -4,7 +4,6 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	using System.Collections;
 	using System.Data;
 	using System.Threading;
-	using Vallevan.EnterpriseLibrary.Security.Database.DataSets.MySQL;
 	using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 	using Vallevan;
 	using Vallevan.Data;
@@ -133,7 +132,7 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 			// Changes: Instantiate the datastore 
 			dsDefault = new DataStore(new MySQLDriverHandler(),
-					"MySQLDriverCS", Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataSets.VallevanTransaction.TransactionSlotName);
+					"MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			m_Disposed = false;
 			// Open sets m_Closed back to false right after this call returns.
 			m_Closed = true;

@@ -97,7 +97,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			// The data store joins the thread-slot transaction by the same slot name that
 			// Initialize reads from.
-			dsDefault = new DataStore(new MySQLDriverHandler(), "MySQLDriverCS", Vallevan.EnterpriseLibrary.Security.Configuration.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
             Init_order_User();
             orderString=GetOrderString(this.Order,true);
             reverseOrderString=GetOrderString(this.Order,false);
@@ -335,7 +335,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                 // Cache the DataSet
                 cachePolicy.Add(dataSet, "Fill", FillMethod.UnPaged
                     , new string[] { "UserName" }, new object[] { userName }
-                    , Vallevan.EnterpriseLibrary.Security.Configuration.Configuration.Cache.PrettyOften);
+                    , Configuration.Cache.PrettyOften);
 			}
 			finally
 			{
@@ -379,7 +379,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                 // Cache the DataSet
                 cachePolicy.Add(dataSet, "FillPage", FillMethod.Paged
                     , new string[] { "UserName" }, new object[] { userName }, startRow, maxRows
-                    , Vallevan.EnterpriseLibrary.Security.Configuration.Configuration.Cache.PrettyOften);
+                    , Configuration.Cache.PrettyOften);
 			}
 			finally
 			{

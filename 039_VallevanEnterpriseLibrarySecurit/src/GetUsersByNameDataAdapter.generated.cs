@@ -8,7 +8,6 @@ using System.Threading;
 using System.Data.Common;
 using Vallevan.Data; 
 using Vallevan.Utils; 
-using Vallevan.Logging;
 using Vallevan.Caching;
 using Vallevan.EnterpriseLibrary; 
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets; 
@@ -191,7 +190,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				try
 				{
 					executePrivate(0, -1);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.UserDataSetStringSqlString, new string[]{"UserName"}, new object[]{userName}, Vallevan.EnterpriseLibrary.Security.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.UserDataSetStringSqlString, new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -215,7 +214,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				try
 				{
 					executePrivate(startRow, maxRows);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.UserDataSetStringSqlStringIntegerInteger, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.UserDataSetStringSqlStringIntegerInteger, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{

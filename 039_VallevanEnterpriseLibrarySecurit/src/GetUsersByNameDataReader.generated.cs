@@ -5,7 +5,6 @@ using System.Collections;
 using System.Threading; 
 using System.Data.Common;
 using Vallevan.Data; 
-using Vallevan.DataAccess; 
 using Vallevan.Utils;	
 using Vallevan.EnterpriseLibrary; 
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;

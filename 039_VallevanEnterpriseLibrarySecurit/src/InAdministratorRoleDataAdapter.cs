@@ -60,7 +60,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         {
             // The data store is tied to the named transaction slot, so work on this thread can
             // join a transaction stored there.
-            this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, Vallevan.VallevanTransaction.TransactionSlotName);
+            this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 
             // Order starts empty, so both order strings are empty until Order is filled and a fill
             // method rebuilds them.
@@ -625,7 +625,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             {
                 // When no transaction is set, the one stored in the thread's named data slot is
                 // used, which may be null.
-                this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
 

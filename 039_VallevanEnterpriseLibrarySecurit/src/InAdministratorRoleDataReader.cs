@@ -45,7 +45,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             reverseOrderString = GetOrderString(this.Order, false);
             // A new data store is created on every Open, so a reused instance does not carry the
             // previous one.
-            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, Vallevan.VallevanTransaction.TransactionSlotName);
+            dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
             m_Disposed = false;
             // Initialize has just set m_Closed to false; it is reset to true here, and Open sets
             // it false again.
@@ -245,7 +245,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             // may be null.
             if (this.Transaction == null)
             {
-                this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
 

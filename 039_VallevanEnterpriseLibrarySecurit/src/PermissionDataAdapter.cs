@@ -832,7 +832,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			if (_Gxremove)
 			{
 				// rowPermission now refers to this copy, not the row in the caller's table.
-				rowPermission = (PermissionDataSet.PermissionRow)DataSetUtil.CloneOriginalDataRow(rowPermission);
+				rowPermission = (PermissionDataSet.PermissionRow)Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowPermission);
 			}
 		}
 

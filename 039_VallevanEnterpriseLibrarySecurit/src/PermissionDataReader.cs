@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using Configuration = Vallevan.EnterpriseLibrary.Security.Configuration;
-using VallevanTransaction = Vallevan.Data.Transaction;
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 {
 	#region Permission
@@ -326,7 +325,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			{
 				// The slot holds null when no ambient transaction exists, and then the connection
 				// is obtained without a transaction.
-				this.Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.Transaction.TransactionSlotName));
+				this.Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 	    }
     }

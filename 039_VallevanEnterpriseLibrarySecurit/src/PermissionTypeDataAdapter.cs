@@ -13,7 +13,6 @@ using Microsoft.Practices.EnterpriseLibrary.Common;
 using Vallevan.Caching;
 using Vallevan.Utils;
 using Vallevan.Data;
-using Vallevan.Exceptions;
 
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 using System.Data.Common;
@@ -39,7 +38,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 	{
 		PermissionTypeSet = new PermissionTypeDataSet();
 		Initialize() ;
-        dsDefault = new DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Vallevan.EnterpriseLibrary.Security.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+        dsDefault = new DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
 	}
 
 	#region Properties
@@ -179,7 +178,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 						FillMethod.All, 
 						new string[0], 
 						new object[0],
-                        Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                        Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
@@ -228,7 +227,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 					FillMethod.ByPK, 
 					new string[]{ "PermissionTypeId" }, 
 					new object[]{permissionTypeId},
-                    Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                    Configuration.Cache.AlmostNever);
 			}
 			finally
 			{
@@ -291,7 +290,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 					new object[0],
 					startRow,
 					maxRows,
-                    Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever);
+                    Configuration.Cache.AlmostNever);
 			}
 			finally
 			{
@@ -409,7 +408,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 			    // The cache is refreshed before AcceptChanges and Commit, so it already holds the
 			    // saved rows. If the commit then fails, the rollback does not undo this cache
 			    // update.
-			    EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, (long)Vallevan.EnterpriseLibrary.Security.Configuration.Cache.AlmostNever );
+			    EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, (long)Configuration.Cache.AlmostNever );
 				// AcceptChanges runs only after every row has been written, so a failure leaves
 				// the row states in place and the same Update can be retried.
 				dataSet.AcceptChanges() ;
@@ -471,7 +470,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 		{
 			// A deleted DataRow throws when its current values are read, so the delete path works
 			// on a copy built from the original values.
-			rowPermissionType = (PermissionTypeDataSet.PermissionTypeRow)DataSetUtil.CloneOriginalDataRow(rowPermissionType);
+			rowPermissionType = (PermissionTypeDataSet.PermissionTypeRow)Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowPermissionType);
 		}
 
 	}

@@ -1,5 +1,4 @@
 using System;
-using Vallevan.ApplicationBlocks.Transaction;
 using Vallevan.Data;
 using System.Data;
 using System.Data.Common;

@@ -10,7 +10,6 @@ using System.Data.Common;
 using Vallevan.Caching;
 using Vallevan.Data;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
-using Vallevan.Security;
 using Vallevan.Utils;
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 {
@@ -697,7 +696,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			_Gxremove = (rowRolePermission.RowState == DataRowState.Deleted);
 			if (_Gxremove)
 			{
-				rowRolePermission = (RolePermissionDataSet.RolePermissionRow)DataSetUtil.CloneOriginalDataRow(rowRolePermission);
+				rowRolePermission = (RolePermissionDataSet.RolePermissionRow)Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowRolePermission);
 			}
 		}
 		private void LoadRolepermission()

@@ -587,7 +587,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			{
 			    // A deleted row throws when its current values are read, so the original version
 			    // is cloned to get RoleId and UserId for the DELETE.
-			    rowRoleUser = (RoleUsersDataSet.RoleUserRow)DataSetUtil.CloneOriginalDataRow(rowRoleUser);
+			    rowRoleUser = (RoleUsersDataSet.RoleUserRow)Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowRoleUser);
 			}
 		}
 

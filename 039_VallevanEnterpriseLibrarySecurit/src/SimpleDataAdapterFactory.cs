@@ -4,7 +4,6 @@ using Microsoft.Practices.EnterpriseLibrary.PolicyInjection;
 
 using Vallevan.Configuration;
 using Vallevan.Data;
-using Vallevan.EnterpriseLibrary.Security.Common;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL

@@ -41,7 +41,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			Initialize();
 			dsDefault = new DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, 
-			Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName
+			Vallevan.Data.VallevanTransaction.TransactionSlotName
 			);
 			m_Disposed = false;
 			// Marks the reader closed so that Dispose skips closing a reader when only a delete
@@ -204,7 +204,7 @@ public IDataReader OpenByUserName(string userName)
 				// The transaction is taken from the thread's named data slot, so a transaction
 				// another caller stored there is joined without being passed in. An explicitly set
 				// Transaction is kept because this runs only while the property is null.
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -627,7 +627,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			{
 				// The same rule applies as for users: a deleted RoleUser row is swapped for a copy
 				// of its original values, so RoleId and UserId stay readable.
-				rowRoleUser =(UserRolesDataSet.RoleUserRow) DataSetUtil.CloneOriginalDataRow(rowRoleUser);
+				rowRoleUser =(UserRolesDataSet.RoleUserRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowRoleUser);
 			}
 		}
 
@@ -930,7 +930,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				// A deleted DataRow throws when its current values are read. For that reason a
 				// copy built from the Original version replaces it, and the later steps read their
 				// keys and values from that copy.
-				rowUser =(UserRolesDataSet.UserRow) DataSetUtil.CloneOriginalDataRow(rowUser);
+				rowUser =(UserRolesDataSet.UserRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowUser);
 			}
 		}
 

@@ -51,7 +51,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// transaction, which is then used to get the connection.
 			Initialize();
 			dsDefault = new DataStore(new MySQLDriverHandler(), "MySQLDriverCS",
-				Vallevan.EnterpriseLibrary.Security.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+				Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
 			m_Disposed = false;
 			// Init marks the reader closed. Each Open method then sets it open right after, so
 			// Dispose closes only a reader that an Open method actually started.

@@ -9,7 +9,6 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
   using Vallevan.Utils;
   using Vallevan.Data;
-  using Vallevan.Data.Exceptions;
   using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
   using Vallevan.Caching;
 
@@ -536,7 +535,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
       // update.
       _Gxremove = rowVersion.RowState == DataRowState.Deleted;
       if (_Gxremove)
-        rowVersion = (VersionDataSet.VersionRow)DataSetUtil.CloneOriginalDataRow(rowVersion);
+        rowVersion = (VersionDataSet.VersionRow)Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowVersion);
     }
 
     private void GetByPrimaryKey()

@@ -6,7 +6,6 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
   using System.Threading;
 
   using Vallevan.Data;
-  using Vallevan.Data.Exceptions;
   using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 
   /// <summary>

@@ -10,8 +10,6 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 
    using Vallevan.Caching;
    using Vallevan.Data;
-   using Vallevan.Data.Common;
-   using Vallevan.Data.Oracle;
    using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
    using Vallevan.Utils;
 

@@ -43,7 +43,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			// from the thread slot, is settled before the connection is requested.
 			Initialize();
 			// Create Instance of DataStore Class
-			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.OracleHandler(), "System.Data.OracleClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.OracleHandler(), "System.Data.OracleClient", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 			m_Disposed = false;
 			m_Closed = true;
 		}
@@ -148,7 +148,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			// An explicitly assigned transaction wins; only when none is set is it taken from the
 			// thread's named data slot, which may also be null.
 			if ((this.Transaction == null)) {
-				this.Transaction = ((System.Data.IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
+				this.Transaction = ((System.Data.IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName))));
 			}
 		}
 	}

@@ -6,7 +6,6 @@ using Vallevan.Utils;
 using Microsoft.Practices.EnterpriseLibrary.PolicyInjection;
 using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
-using Vallevan.EnterpriseLibrary.Data;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 {

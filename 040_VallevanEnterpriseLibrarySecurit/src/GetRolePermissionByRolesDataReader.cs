@@ -4,7 +4,6 @@ using System.Data;
 using Vallevan.Data;
 using Vallevan.Utils;
 using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters;
-using Vallevan.EnterpriseLibrary.Data;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 {

@@ -7,7 +7,6 @@ using Vallevan;
 using Vallevan.Caching;
 using Vallevan.Data;
 using Vallevan.Utils;
-using Vallevan.Utils.ErrorHandling;
 
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 using Vallevan.EnterpriseLibrary.Security;

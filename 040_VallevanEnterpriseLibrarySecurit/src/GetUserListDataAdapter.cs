@@ -11,7 +11,7 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
   protected	System.Data.IDbTransaction daCurrentTransaction = null;
 
     public GetUserListDataAdapter() {
-      dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.OracleHandler() , "System.Data.OracleClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName );
+      dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.OracleHandler() , "System.Data.OracleClient", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
       Init_order_User();
       orderString = GetOrderString(Order, true);
       reverseOrderString = GetOrderString(Order, false);
@@ -458,7 +458,7 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
       m_UserPassword = new byte [1];
       #endregion
 
-      if(Transaction==null) Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+      if(Transaction==null) Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 
       #endregion Inicialization
     }

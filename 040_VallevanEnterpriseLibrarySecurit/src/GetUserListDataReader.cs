@@ -11,7 +11,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
       Initialize();
       orderString = GetOrderString(Order, true);
       reverseOrderString = GetOrderString(Order, false);
-      dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.OracleHandler() , "System.Data.OracleClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName );
+      dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.OracleHandler() , "System.Data.OracleClient", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
       m_Disposed = false;
       m_Closed = true;
     }
@@ -198,7 +198,7 @@ public void Close()
       m_Disposed = false;
       m_Closed = false;
 
-      if(Transaction==null) Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+      if(Transaction==null) Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 
       #endregion Inicialization
     }

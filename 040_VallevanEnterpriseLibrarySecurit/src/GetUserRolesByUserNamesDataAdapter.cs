@@ -1,7 +1,6 @@
 using System;
 using Vallevan.Utils;
 using Vallevan.Data;
-using Vallevan.Collections;
 using System.Data;
 using System.Data.Common;
 using System.Resources;

@@ -2,18 +2,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 using System;
 using System.Data;
 using System.Text;
-using Vallevan.Threading;
 using Vallevan.Data;
 using Vallevan.Utils;
-using Vallevan.Logging;
-using Vallevan.Reporting;
 using Vallevan.Caching;
 using System.Resources;
 using System.Collections;
 using System.Data.Common;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 using Vallevan;
-using Configuration = Vallevan.EnterpriseLibrary.Security.Configuration;
 
 /// <summary>
 /// Reads User rows whose e-mail matches a prefix pattern, with optional paging, filter and sort.

@@ -204,7 +204,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 				orderString = GetOrderString(this.Order, true);
 				reverseOrderString = GetOrderString(this.Order, false);
 				try {executePrivate(0, -1);
-				EnterpriseLibrary.Instance.GetCache().Add(dataSet, @"Fill", FillMethod.Fill, new string[] {"RoleName","UserName"}, new object[] {roleName,userName}, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+				EnterpriseLibrary.Instance.GetCache().Add(dataSet, @"Fill", FillMethod.Fill, new string[] {"RoleName","UserName"}, new object[] {roleName,userName}, Configuration.Cache.PrettyOften);
 				} finally {
 				    Cleanup();
 				}
@@ -222,7 +222,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 				orderString = GetOrderString(this.Order, true);
 				reverseOrderString = GetOrderString(this.Order, false);
 				try {executePrivate(startRow, maxRows);
-				EnterpriseLibrary.Instance.GetCache().Add(dataSet, @"FillPage", FillMethod.FillPage, new string[] {"RoleName","UserName"}, new object[] {roleName,userName}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+				EnterpriseLibrary.Instance.GetCache().Add(dataSet, @"FillPage", FillMethod.FillPage, new string[] {"RoleName","UserName"}, new object[] {roleName,userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				} finally {
 				    Cleanup();
 				}

@@ -8,7 +8,6 @@ using Vallevan.Utils;
 using System.Resources;
 using System.Reflection;
 using System.Threading;
-using Vallevan.EnterpriseLibrary.Configuration;
 using Vallevan.EnterpriseLibrary;
 using Vallevan.EnterpriseLibrary.Security;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;

@@ -5,7 +5,6 @@ using Vallevan.Utils;
 using System.Resources;
 using System.Threading;
 using System.Data;
-using Vallevan.EnterpriseLibrary.Configuration;
 using Vallevan.EnterpriseLibrary;
 using Vallevan.EnterpriseLibrary.Security;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;

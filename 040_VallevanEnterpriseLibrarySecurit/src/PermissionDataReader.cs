@@ -8,7 +8,6 @@ using Vallevan.Data;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using System.Configuration;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
-using Vallevan.EnterpriseLibrary.Common.Caching;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 {

@@ -521,7 +521,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				// A deleted row's fields cannot be read in their current version. A clone holding
 				// the original values is used instead, so the id and values stay readable for the
 				// delete statement and the events.
-				rowPermissionType = (PermissionTypeDataSet.PermissionTypeRow)DataSetUtil.CloneOriginalDataRow(rowPermissionType);
+				rowPermissionType = (PermissionTypeDataSet.PermissionTypeRow)Vallevan.Utils.DataSetUtil.CloneOriginalDataRow(rowPermissionType);
 			}
 		}
 		/// <summary>

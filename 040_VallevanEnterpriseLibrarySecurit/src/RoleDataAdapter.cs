@@ -124,7 +124,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		{
 			this.RoleSet = new Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet();
 			Initialize();
-			this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.OracleHandler(), "System.Data.OracleClient", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle.Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle.VallevanTransaction.TransactionSlotName);
+			this.dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.OracleHandler(), "System.Data.OracleClient", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle.Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 		}
 		#endregion
 
@@ -1162,7 +1162,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			// Falls back to the transaction stored in the thread's named data slot. This lets the
 			// adapter join an ambient transaction opened on the same thread.
 			if (Transaction == null)
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle.VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 		#region CLASS EXCEPTIONS

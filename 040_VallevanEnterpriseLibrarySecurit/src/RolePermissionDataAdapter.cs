@@ -551,7 +551,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			{
 				// The values of a deleted DataRow cannot be read in its current version. The clone
 				// holds the original values so the key can still be bound in the DELETE.
-				rowRolePermission = (Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet.RolePermissionRow) DataSetUtil.CloneOriginalDataRow( rowRolePermission);
+				rowRolePermission = (Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet.RolePermissionRow) Vallevan.Utils.DataSetUtil.CloneOriginalDataRow( rowRolePermission);
 			}
 		}
 

@@ -14,7 +14,6 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 	using Vallevan;
 	using DataSets = Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 	using DataAdapters = Vallevan.EnterpriseLibrary.Security.Database.DataAdapters;
-	using EnterpriseLibrary = Vallevan.EnterpriseLibrary.Security.EnterpriseLibrary;
 	using Vallevan.Utils;
 	
 	/// <summary>
@@ -63,7 +62,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			// A new DataStore is built on every call with the Oracle handler, the configured
 			// connection string and the thread's transaction slot. Cleanup disposes it, so every
 			// public method pairs InitializeMembers with Cleanup.
-			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.OracleHandler(),"System.Data.OracleClient",Vallevan.EnterpriseLibrary.Security.Database.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new Vallevan.Data.DataStore(new Vallevan.Data.OracleHandler(),"System.Data.OracleClient",Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
 
 		}
 
@@ -176,7 +175,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadChildRoleuser(0, -1);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Caching.FillMethod.Fill, new string [] {}, new Object[] {}, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Caching.FillMethod.Fill, new string [] {}, new Object[] {}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -207,7 +206,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadByRoleIdUserId(0, -1);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdUserId", Caching.FillMethod.FillByPrimaryKey, new string [] {"RoleId", "UserId"}, new Object[] {roleId, userId}, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdUserId", Caching.FillMethod.FillByPrimaryKey, new string [] {"RoleId", "UserId"}, new Object[] {roleId, userId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -236,7 +235,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadByRoleId(0, -1);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", Caching.FillMethod.FillByForeignKey, new string [] {"RoleId"}, new Object[] {roleId}, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", Caching.FillMethod.FillByForeignKey, new string [] {"RoleId"}, new Object[] {roleId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -264,7 +263,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadByRoleId(startRow, maxRows);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByRoleId", Caching.FillMethod.FillPageByForeignKey, new string [] {"RoleId"}, new Object[] {roleId}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByRoleId", Caching.FillMethod.FillPageByForeignKey, new string [] {"RoleId"}, new Object[] {roleId}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -327,7 +326,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadByUserId(0, -1);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", Caching.FillMethod.FillByForeignKey, new string [] {"UserId"}, new Object[] {userId}, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", Caching.FillMethod.FillByForeignKey, new string [] {"UserId"}, new Object[] {userId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -354,7 +353,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadByUserId(startRow, maxRows);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByUserId", Caching.FillMethod.FillPageByForeignKey, new string [] {"UserId"}, new Object[] {userId}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPageByUserId", Caching.FillMethod.FillPageByForeignKey, new string [] {"UserId"}, new Object[] {userId}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -433,7 +432,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadChildRoleuser(startRow, maxRows);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Caching.FillMethod.FillPage, new string [] {}, new Object[] {}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Caching.FillMethod.FillPage, new string [] {}, new Object[] {}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -540,14 +539,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 
 					// The cache is refreshed before AcceptChanges, while the rows still carry
 					// their change states.
-					EnterpriseLibrary.Instance.GetCache().Update( RoleUsersSet, (long)Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Update( RoleUsersSet, (long)Configuration.Cache.PrettyOften);
 					
 					dataSet.AcceptChanges();
 					// Commit comes after AcceptChanges. If Commit fails, the rollback runs but the
 					// data set has already accepted its changes.
 					this.connDefault.Commit();
 				}
-				catch (Exception)
+				catch (System.Exception)
 				{
 					this.connDefault.Rollback();
 					throw;
@@ -1494,7 +1493,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			// used, so work joins a transaction already started on the same thread.
 			if (Transaction == null)
 			{
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -544,7 +544,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                     dataSet.AcceptChanges();
 				    connDefault.Commit();
                 }
-                catch ( Exception )
+                catch ( System.Exception )
                 {
                     connDefault.Rollback();
                     // A bare throw keeps the original stack trace for the caller.
@@ -1328,7 +1328,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             {
             }
 
-            public UserNotFoundException(string message, Exception inner) 
+            public UserNotFoundException(string message, System.Exception inner) 
                 :
                 base(message, inner) 
             {
@@ -1356,7 +1356,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             {
             }
 
-            public IUserNameIndexAlreadyExistsException(string message, Exception inner) 
+            public IUserNameIndexAlreadyExistsException(string message, System.Exception inner) 
                 :
                 base(message, inner) 
             {
@@ -1384,7 +1384,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             {
             }
 
-            public UserDataLockedException(string message, Exception inner) 
+            public UserDataLockedException(string message, System.Exception inner) 
                 :
                 base(message, inner) 
             {
@@ -1412,7 +1412,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             {
             }
 
-            public UserDataChangedException(string message, Exception inner) 
+            public UserDataChangedException(string message, System.Exception inner) 
                 :
                 base(message, inner) 
             {
@@ -1440,7 +1440,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             {
             }
 
-            public RoleUserInvalidDeleteException(string message, Exception inner) 
+            public RoleUserInvalidDeleteException(string message, System.Exception inner) 
                 :
                 base(message, inner) 
             {

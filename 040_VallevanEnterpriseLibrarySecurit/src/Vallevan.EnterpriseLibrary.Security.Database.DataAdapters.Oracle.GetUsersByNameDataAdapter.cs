@@ -228,7 +228,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                     this.executePrivate(0, (-1));
                     cache.Add(dataSet, "Fill", FillMethod.FillWithArguments, new string[] {
                                 "UserName"}, new object[] {
-                                userName}, Vallevan.EnterpriseLibrary.Configuration.Cache.PrettyOften);
+                                userName}, Configuration.Cache.PrettyOften);
                 }
                 finally {
                     this.Cleanup();
@@ -253,7 +253,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                     this.executePrivate(startRow, maxRows);
                     cache.Add(dataSet, "FillPage", FillMethod.FillPageWithArguments, new string[] {
                                 "UserName"}, new object[] {
-                                userName}, startRow, maxRows, Vallevan.EnterpriseLibrary.Configuration.Cache.PrettyOften);
+                                userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
                 }
                 finally {
                     this.Cleanup();
@@ -531,7 +531,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         }
         
         public GetUsersByNameDataAdapter() {
-            dsDefault = new DataStore((new OracleDbms()), "System.Data.OracleClient", Vallevan.EnterpriseLibrary.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+            dsDefault = new DataStore((new OracleDbms()), "System.Data.OracleClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
             this.Init_order_User();
             orderString = GetOrderString(Order, true);
             reverseOrderString = GetOrderString(Order, false);
@@ -547,7 +547,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 
         private void Initialize() {
             resourceManager = Vallevan.Utils.ResourceManager.Instance;
-            resourceManagerTables = new ResourceManager("Vallevan.Tables", Assembly.GetExecutingAssembly());
+            resourceManagerTables = new System.Resources.ResourceManager("Vallevan.Tables", Assembly.GetExecutingAssembly());
             AV8UserNam = "";
             scmdbuf = "";
             m_WhereString = "";

@@ -30,8 +30,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		private String m_WhereString;
 		private bool _Gxremove;
 		private DataStore dsDefault;
-		private ResourceManager resourceManager;
-		private ResourceManager resourceManagerTables;
+		private System.Resources.ResourceManager resourceManager;
+		private System.Resources.ResourceManager resourceManagerTables;
 		private ReadWriteConnection connDefault;
 		private ReadWriteCommand cmVersionSelect1;
 		private IDataReader VersionSelect1;
@@ -852,7 +852,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			// slot is used, which may also be null.
 			if(this.Transaction == null)
 			{
-				this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.VallevanTransaction.TransactionSlotName));
+				this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 
 		}

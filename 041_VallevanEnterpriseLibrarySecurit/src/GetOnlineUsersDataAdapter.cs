@@ -53,7 +53,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 
 		public GetOnlineUsersDataAdapter ()
 		{
-			dsDefault = new DataStore(new SqlServer2005Handler(), "System.Data.SqlClient", Vallevan.EnterpriseLibrary.Security.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new SqlServer2005Handler(), "System.Data.SqlClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
 			Init_order_User();
 			orderString = GetOrderString(Order, true);
 			reverseOrderString = GetOrderString(Order, false);
@@ -204,7 +204,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 					executePrivate(0,-1);
 					// The result is cached only after executePrivate returns; a failing query
 					// caches nothing.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.WithParameters, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, Vallevan.EnterpriseLibrary.Security.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.WithParameters, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -228,7 +228,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				try
 				{
 					executePrivate(startRow,maxRows);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.Page, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.Page, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{

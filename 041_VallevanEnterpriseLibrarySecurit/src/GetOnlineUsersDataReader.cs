@@ -41,7 +41,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			this.Initialize();
 			orderString = GetOrderString(Order, true);
 			reverseOrderString = GetOrderString(Order, false);
-			dsDefault = new DataStore(new SqlServer2005Handler(), "System.Data.SqlClient", Vallevan.EnterpriseLibrary.Security.Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
+			dsDefault = new DataStore(new SqlServer2005Handler(), "System.Data.SqlClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
 			this.m_Disposed = false;
 			this.m_Closed = true;
 		}
@@ -100,7 +100,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			cmUserSelect3.ErrorMask=cmUserSelect3.ErrorMask | ErrorMask.RecordNotFoundOnConnectionObject;
 			// Outside a transaction the configured behaviour applies; inside one Default is used
 			// so the reader does not close the shared connection.
-			UserSelect3 = cmUserSelect3.ExecuteReader(daCurrentTransaction==null?Vallevan.EnterpriseLibrary.Security.Configuration.ReaderCommandBehavior:CommandBehavior.Default);
+			UserSelect3 = cmUserSelect3.ExecuteReader(daCurrentTransaction==null?Configuration.ReaderCommandBehavior:CommandBehavior.Default);
 			return UserSelect3;
 		}
 		public void Dispose()

@@ -259,7 +259,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                     cache = EnterpriseLibrary.Instance.GetCache();
                     // Results are cached only after both queries have succeeded. A failure reaches
                     // the finally block without adding anything to the cache.
-                    cache.Add(dataSet, "Fill", FillMethod.Fill, new string[] { "UserName" }, new object[] { userName }, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften);
+                    cache.Add(dataSet, "Fill", FillMethod.Fill, new string[] { "UserName" }, new object[] { userName }, Configuration.Cache.PrettyOften);
                 } finally {
                     Cleanup();
                 }
@@ -285,7 +285,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                 try {
                     this.executePrivate(startRow, maxRows);
                     cache = EnterpriseLibrary.Instance.GetCache();
-                    cache.Add(dataSet, "FillPage", FillMethod.FillPage, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows, Vallevan.EnterpriseLibrary.Security.Database.Configuration.Cache.PrettyOften );
+                    cache.Add(dataSet, "FillPage", FillMethod.FillPage, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows, Configuration.Cache.PrettyOften );
                 } finally {
                     Cleanup();
                 }

@@ -8,7 +8,6 @@ using System.Threading;
 using Vallevan;
 using Vallevan.Caching;
 using Vallevan.Data;
-using Vallevan.Data.Generator;
 using Vallevan.Utils;
 
 using Vallevan.EnterpriseLibrary.Security;

@@ -41,8 +41,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		string[] AV8UserNam;
 		string m_UserName;
 		DataStore dsDefault;
-		ResourceManager resourceManager;
-		ResourceManager resourceManagerTables;
+		System.Resources.ResourceManager resourceManager;
+		System.Resources.ResourceManager resourceManagerTables;
 		ReadWriteConnection connDefault;
 		ReadWriteCommand cmUserSelect1;
 		IDataReader UserSelect1;
@@ -441,7 +441,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		private void Initialize()
 		{
 			resourceManager = Vallevan.Utils.ResourceManager.Instance;
-			resourceManagerTables = new ResourceManager("Vallevan.Tables", Assembly.GetExecutingAssembly());
+			resourceManagerTables = new System.Resources.ResourceManager("Vallevan.Tables", Assembly.GetExecutingAssembly());
 			scmdbuf = "";
 			m_RecordCount =  0;
 			sDynWhereString="";

@@ -37,7 +37,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
         private void init_reader()
         {
             Initialize();
-            dsDefault = new DataStore(new Vallevan.Data.SqlServer2005Handler(), "System.Data.SqlClient", Configuration.ConnectionString, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer.VallevanTransaction.TransactionSlotName);
+            dsDefault = new DataStore(new Vallevan.Data.SqlServer2005Handler(), "System.Data.SqlClient", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName);
             m_Disposed = false;
             m_Closed = true;
         }
@@ -154,7 +154,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
                 // Joins a transaction already stored in the thread's named data slot, so this
                 // reader sees uncommitted rows of that work; an explicitly set Transaction takes
                 // precedence.
-                Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer.VallevanTransaction.TransactionSlotName));
+                Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
     }

@@ -102,6 +102,11 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
 			return (T)BaseGet(name);
 		}
 
+		public void Add(T element)
+		{
+			BaseAdd(element, true);
+		}
+
 		protected override bool OnDeserializeUnrecognizedElement(string elementName, XmlReader reader)
 		{
 			if (elementName != AddElementName)

@@ -1,0 +1,285 @@
+#pragma warning disable 1591
+
+namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
+    
+    
+    /// <summary>
+    ///Represents a strongly typed in-memory cache of data.
+    ///</summary>
+    public class RoleUsersDataSet : global::System.Data.DataSet {
+        
+        private RoleUserDataTable tableRoleUser;
+        
+        public RoleUsersDataSet() {
+            this.BeginInit();
+            this.InitClass();
+            this.EndInit();
+        }
+        
+        [global::System.ComponentModel.DesignerSerializationVisibility(global::System.ComponentModel.DesignerSerializationVisibility.Content)]
+        public RoleUserDataTable RoleUser {
+            get {
+                return this.tableRoleUser;
+            }
+        }
+        
+        public override global::System.Data.DataSet Clone() {
+            RoleUsersDataSet cln = ((RoleUsersDataSet)(base.Clone()));
+            cln.InitVars();
+            return cln;
+        }
+        
+        internal void InitVars() {
+            this.tableRoleUser = ((RoleUserDataTable)(base.Tables["RoleUser"]));
+            if ((this.tableRoleUser != null)) {
+                this.tableRoleUser.InitVars();
+            }
+        }
+        
+        private void InitClass() {
+            this.DataSetName = "RoleUsersDataSet";
+            this.Namespace = "http://www.tempuri.org/RoleUsers";
+            this.tableRoleUser = new RoleUserDataTable();
+            base.Tables.Add(this.tableRoleUser);
+            this.ExtendedProperties.Add("DataAdapterName", "RoleUsersDataAdapter");
+            this.ExtendedProperties.Add("DataSetName", "RoleUsersDataSet");
+            this.ExtendedProperties.Add("DataAdapterInterfaceName", "IRoleUsersDataAdapter");
+            this.ExtendedProperties.Add("ObjectName", "RoleUsers");
+            this.ExtendedProperties.Add("ObjectDescription", "RoleUsers");
+            this.ExtendedProperties.Add("ObjectType", "BusinessComponent");
+            this.ExtendedProperties.Add("DataChangeFrequency", "PrettyOften");
+            this.ExtendedProperties.Add("CachePriority", "Medium");
+        }
+        
+        /// <summary>
+        ///Represents the strongly named DataTable class.
+        ///</summary>
+        public class RoleUserDataTable : global::System.Data.DataTable, global::System.Collections.IEnumerable {
+            
+            private global::System.Data.DataColumn columnRoleId;
+            
+            private global::System.Data.DataColumn columnUserId;
+            
+            private global::System.Data.DataColumn columnUserName;
+            
+            private global::System.Data.DataColumn columnUserFullName;
+            
+            public RoleUserDataTable() {
+                this.TableName = "RoleUser";
+                this.BeginInit();
+                this.InitClass();
+                this.EndInit();
+            }
+            
+            public global::System.Data.DataColumn RoleIdColumn {
+                get {
+                    return this.columnRoleId;
+                }
+            }
+            
+            public global::System.Data.DataColumn UserIdColumn {
+                get {
+                    return this.columnUserId;
+                }
+            }
+            
+            public global::System.Data.DataColumn UserNameColumn {
+                get {
+                    return this.columnUserName;
+                }
+            }
+            
+            public global::System.Data.DataColumn UserFullNameColumn {
+                get {
+                    return this.columnUserFullName;
+                }
+            }
+            
+            [global::System.ComponentModel.Browsable(false)]
+            public int Count {
+                get {
+                    return this.Rows.Count;
+                }
+            }
+            
+            public RoleUserRow this[int index] {
+                get {
+                    return ((RoleUserRow)(this.Rows[index]));
+                }
+            }
+            
+            public void AddRoleUserRow(RoleUserRow row) {
+                this.Rows.Add(row);
+            }
+            
+            public RoleUserRow AddRoleUserRow(int roleId, int userId) {
+                RoleUserRow rowRoleUserRow = ((RoleUserRow)(this.NewRow()));
+                object[] columnValuesArray = new object[] {
+                        roleId,
+                        userId,
+                        null,
+                        null};
+                rowRoleUserRow.ItemArray = columnValuesArray;
+                this.Rows.Add(rowRoleUserRow);
+                return rowRoleUserRow;
+            }
+            
+            public RoleUserRow FindByRoleIdUserId(int roleId, int userId) {
+                return ((RoleUserRow)(this.Rows.Find(new object[] {
+                            roleId,
+                            userId})));
+            }
+            
+            public virtual global::System.Collections.IEnumerator GetEnumerator() {
+                return this.Rows.GetEnumerator();
+            }
+            
+            public override global::System.Data.DataTable Clone() {
+                RoleUserDataTable cln = ((RoleUserDataTable)(base.Clone()));
+                cln.InitVars();
+                return cln;
+            }
+            
+            protected override global::System.Data.DataTable CreateInstance() {
+                return new RoleUserDataTable();
+            }
+            
+            internal void InitVars() {
+                this.columnRoleId = base.Columns["RoleId"];
+                this.columnUserId = base.Columns["UserId"];
+                this.columnUserName = base.Columns["UserName"];
+                this.columnUserFullName = base.Columns["UserFullName"];
+            }
+            
+            private void InitClass() {
+                this.columnRoleId = new global::System.Data.DataColumn("RoleId", typeof(int), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnRoleId);
+                this.columnRoleId.AllowDBNull = false;
+                this.columnUserId = new global::System.Data.DataColumn("UserId", typeof(int), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnUserId);
+                this.columnUserId.AllowDBNull = false;
+                this.columnUserName = new global::System.Data.DataColumn("UserName", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnUserName);
+                this.columnUserName.AllowDBNull = true;
+                this.columnUserName.MaxLength = 255;
+                this.columnUserFullName = new global::System.Data.DataColumn("UserFullName", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnUserFullName);
+                this.columnUserFullName.AllowDBNull = true;
+                this.columnUserFullName.MaxLength = 128;
+                this.PrimaryKey = new global::System.Data.DataColumn[] {
+                            this.columnRoleId,
+                            this.columnUserId};
+            }
+            
+            public RoleUserRow NewRoleUserRow() {
+                return ((RoleUserRow)(this.NewRow()));
+            }
+            
+            protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
+                return new RoleUserRow(builder);
+            }
+            
+            protected override global::System.Type GetRowType() {
+                return typeof(RoleUserRow);
+            }
+            
+            public void RemoveRoleUserRow(RoleUserRow row) {
+                this.Rows.Remove(row);
+            }
+        }
+        
+        /// <summary>
+        ///Represents strongly named DataRow class.
+        ///</summary>
+        public class RoleUserRow : global::System.Data.DataRow {
+            
+            private RoleUserDataTable tableRoleUser;
+            
+            internal RoleUserRow(global::System.Data.DataRowBuilder rb) : 
+                    base(rb) {
+                this.tableRoleUser = ((RoleUserDataTable)(this.Table));
+            }
+            
+            public int RoleId {
+                get {
+                    return ((int)(this[this.tableRoleUser.RoleIdColumn]));
+                }
+                set {
+                    this[this.tableRoleUser.RoleIdColumn] = value;
+                }
+            }
+            
+            public bool IsRoleIdNull() {
+                return this.IsNull(this.tableRoleUser.RoleIdColumn);
+            }
+            
+            public void SetRoleIdNull() {
+                this[this.tableRoleUser.RoleIdColumn] = global::System.Convert.DBNull;
+            }
+            
+            public int UserId {
+                get {
+                    return ((int)(this[this.tableRoleUser.UserIdColumn]));
+                }
+                set {
+                    this[this.tableRoleUser.UserIdColumn] = value;
+                }
+            }
+            
+            public bool IsUserIdNull() {
+                return this.IsNull(this.tableRoleUser.UserIdColumn);
+            }
+            
+            public void SetUserIdNull() {
+                this[this.tableRoleUser.UserIdColumn] = global::System.Convert.DBNull;
+            }
+            
+            public string UserName {
+                get {
+                    try {
+                        return ((string)(this[this.tableRoleUser.UserNameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("Cannot get value UserName because it is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableRoleUser.UserNameColumn] = value;
+                }
+            }
+            
+            public bool IsUserNameNull() {
+                return this.IsNull(this.tableRoleUser.UserNameColumn);
+            }
+            
+            public void SetUserNameNull() {
+                this[this.tableRoleUser.UserNameColumn] = global::System.Convert.DBNull;
+            }
+            
+            public string UserFullName {
+                get {
+                    try {
+                        return ((string)(this[this.tableRoleUser.UserFullNameColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("Cannot get value UserFullName because it is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableRoleUser.UserFullNameColumn] = value;
+                }
+            }
+            
+            public bool IsUserFullNameNull() {
+                return this.IsNull(this.tableRoleUser.UserFullNameColumn);
+            }
+            
+            public void SetUserFullNameNull() {
+                this[this.tableRoleUser.UserFullNameColumn] = global::System.Convert.DBNull;
+            }
+            
+        }
+    }
+}
+
+#pragma warning restore 1591
