@@ -187,7 +187,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
     /// Looks in the connectionStrings section, then the appSettings entry of the same name, then
     /// the value passed to SetConnectionString.
     /// </summary>
-    public class DefaultConfigurationProvider : IConfigurationProvider, Vallevan.Configuration.IConfigurationProvider
+    public class DefaultConfigurationProvider : IConfigurationProvider
     {
         private string m_ConnectionString;
         public void SetConnectionString(string sConnStr) { this.m_ConnectionString = sConnStr; }
@@ -229,7 +229,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
         }
     }
 
-    public class CommandLineConfigurationProvider : IConfigurationProvider, Vallevan.Configuration.IConfigurationProvider
+    public class CommandLineConfigurationProvider : IConfigurationProvider
     {
         private string m_ConnectionString;
         public void SetConnectionString(string sConnStr) { this.m_ConnectionString = sConnStr; }
