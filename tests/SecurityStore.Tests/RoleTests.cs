@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Web.Security;
+using Xunit;
+
+namespace SecurityStore.Tests
+{
+	/// <summary>
+	/// Roles through System.Web.Security.Roles, configured (App.config) with the database role provider.
+	/// </summary>
+	public class RoleTests
+	{
+		public RoleTests()
+		{
+			SecurityDatabase.Create();
+		}
+
+		static void CreateUser(string name)
+		{
+			MembershipCreateStatus status;
+			Membership.CreateUser(name, "pass1", name + "@example.org", null, null, true, out status);
+			Assert.Equal(MembershipCreateStatus.Success, status);
+		}
+
+		[Fact]
+		public void RolesAndTheirUsers()
+		{
+			CreateUser("gil");
+			CreateUser("hal");
+			// Role names are stored in sentence case.
+			Roles.CreateRole("writers");
+			Roles.CreateRole("Readers");
+			Assert.True(Roles.RoleExists("Writers"));
+			Assert.Contains("Writers", Roles.GetAllRoles());
+
+			Roles.AddUsersToRoles(new[] { "gil", "hal" }, new[] { "Writers", "Readers" });
+			Assert.True(Roles.IsUserInRole("gil", "Writers"));
+			Assert.Equal(new[] { "gil", "hal" }, Roles.GetUsersInRole("Readers").OrderBy(n => n).ToArray());
+			Assert.Equal(new[] { "Readers", "Writers" }, Roles.GetRolesForUser("hal").OrderBy(n => n).ToArray());
+
+			Roles.RemoveUsersFromRoles(new[] { "hal" }, new[] { "Writers" });
+			Assert.False(Roles.IsUserInRole("hal", "Writers"));
+			Assert.True(Roles.IsUserInRole("hal", "Readers"));
+			Assert.Equal(new[] { "gil" }, Roles.GetUsersInRole("Writers"));
+
+			// A role with users is kept when asked to refuse populated roles.
+			Assert.Throws<Vallevan.Exception>(() => Roles.DeleteRole("Writers", true));
+			Assert.True(Roles.DeleteRole("Writers", false));
+			Assert.False(Roles.RoleExists("Writers"));
+			Assert.Equal(new[] { "Readers" }, Roles.GetRolesForUser("gil"));
+
+			// A user in a role is deleted with its memberships.
+			Assert.True(Membership.DeleteUser("gil"));
+			Assert.Equal(new[] { "hal" }, Roles.GetUsersInRole("Readers"));
+		}
+	}
+}
