@@ -36,14 +36,14 @@ namespace Jalnora.TemplateEngine
 		/// The call's result is discarded. The collection wraps the expression in an expression
 		/// statement.
 		/// </summary>
-		public static void InvokeMethod(CodeMemberMethod start, CodeExpression target, string method, CodeExpression[] parameters)
+		public static void InvokeMethod(CodeMemberMethod start, CodeExpression target, string method, params CodeExpression[] parameters)
 		{
 			CodeMethodInvokeExpression invokeMethod;
 			invokeMethod = new CodeMethodInvokeExpression(target, method, parameters);
 			start.Statements.Add(invokeMethod);
 		}
 
-		public static void InvokeMethod(CodeStatementCollection statements, CodeExpression target, string method, CodeExpression[] parameters)
+		public static void InvokeMethod(CodeStatementCollection statements, CodeExpression target, string method, params CodeExpression[] parameters)
 		{
 			CodeMethodInvokeExpression invokeMethod;
 			invokeMethod = new CodeMethodInvokeExpression(target, method, parameters);

@@ -165,9 +165,9 @@ namespace Jalnora.TemplateEngine
 			constructor.Name=className;
 			constructor.Attributes = System.CodeDom.MemberAttributes.Final | System.CodeDom.MemberAttributes.Public;
 
-			// Line directives are emitted when enabled, unless debugging is on without DebugDkt;
-			// the helper methods below apply the same rule.
-			if (m_GenerateLineCompilerDirective)
+			// Line directives are emitted when enabled, unless debugging is on without DebugDkt,
+			// and never for VB; the helper methods below apply the same rule.
+			if (m_GenerateLineCompilerDirective && template.Directives.Language.Id != Jalnora.Template.Helper.LanguageId.VisualBasic)
 			{
 				if ((!m_GenerateDebug)||(m_DebugDkt))
 				{

@@ -950,7 +950,7 @@ namespace Vallevan.Metadata
 					{
 						foreach(LookupInfoParameter liParam in li.LookupParameters)
 						{
-							if (liParam.ParameterType == LookupInfoParameterType.attribute &&
+							if (liParam.ParameterType == LookupParameterType.Attribute &&
 								liParam.AttributeItem.Name == this.Name)
 								return li;
 						}	
@@ -1001,7 +1001,7 @@ namespace Vallevan.Metadata
 					{
 						foreach(ClientSideParameter csp in att.ClientSideEvent.InputParameters)
 						{
-							if (csp.ParameterType == ClientSideParameterType.attribute &&
+							if (csp.ParameterType == ClientSideParameterType.Attribute &&
 								csp.AttributeItem.Name == this.Name)
 								return true;
 						}	
@@ -1131,7 +1131,7 @@ namespace Vallevan.Metadata
 		{
 			foreach(LookupInfoParameter liParam in this.DataProviderParametersForValueList)
 			{
-				if(liParam.ParameterType == LookupInfoParameterType.attribute &&
+				if(liParam.ParameterType == LookupParameterType.Attribute &&
 					liParam.AttributeItem.Name.ToUpper() == name.ToUpper()
 					)
 				{
@@ -1152,7 +1152,7 @@ namespace Vallevan.Metadata
 					{
 						foreach(LookupInfoParameter liParam in att.DataProviderParametersForValueList)
 						{
-							if (liParam.ParameterType == LookupInfoParameterType.attribute && liParam.AttributeItem.Name == this.Name)
+							if (liParam.ParameterType == LookupParameterType.Attribute && liParam.AttributeItem.Name == this.Name)
 								return true;
 						}	
 					}

@@ -18,11 +18,10 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Resources;
 
-using Vallevan.Addins.Definition;
+using Vallevan.AddIns.Definition;
 using Vallevan.Layouts;
 using Vallevan.Layouts.AbstractRepresentation;
 using Vallevan.Metadata;
-using Vallevan.Metadata.Collections;
 using Vallevan.Metadata.SerializedInfo;
 using Vallevan.Metadata.Designers;
 
@@ -939,7 +938,7 @@ namespace Vallevan.Metadata
 							if (metadataNode.InnerText != null && metadataNode.InnerText.Length > 0)
 							{
 								#region Load using styles
-								Loader.LoadLayoutsFromString(metadataNode.InnerText, ref levelItems, ref canvasItems);
+								Vallevan.Layouts.Loader.LoadLayoutsFromString(metadataNode.InnerText, ref levelItems, ref canvasItems);
 								#endregion
 								//assigning layouts to levels
 								foreach(Level lvl in fo.Levels)
@@ -1571,6 +1570,12 @@ namespace Vallevan.Metadata
 		{
 			string aux = "";
 
+			// A code base is a file URI; read as a path it is only refused where ':' may not
+			// stand in a path.
+			if(path.StartsWith("file:"))
+			{
+				path = new Uri(path).LocalPath;
+			}
 			try
 			{
 				aux = new System.IO.FileInfo(path).FullName;

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using Jalnora.Architecture.BusinessFramework;
 using Jalnora.Helper;
 
 namespace Vallevan.Metadata

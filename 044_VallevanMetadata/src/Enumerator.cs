@@ -12,10 +12,20 @@ namespace Vallevan.Metadata
 		Constant
 	}
 
+	/// <summary>
+	/// A loaded framework object is a BusinessComponent or a DataProvider; the other names are
+	/// the kinds of classes the generators tell apart.
+	/// </summary>
 	public enum ObjectType 
 	{
 		BusinessComponent,
-		DataProvider
+		DataProvider,
+		Object,
+		BusinessObject,
+		BusinessFrameworkClass,
+		ClassAsynch,
+		Ent,
+		Ent_Table
 	}
 
 	public enum VallevanType 
@@ -32,7 +42,30 @@ namespace Vallevan.Metadata
 		Blob,
 		VarChar,
 		Text,
-		Guid
+		Guid,
+		// Names of database column types the generators map; the schema loader gives only the
+		// names above.
+		Bool,
+		BitBoolean,
+		Int01,
+		TinyInt,
+		SmallInt,
+		Int16,
+		Int32,
+		Integer,
+		Int64,
+		Numeric,
+		Float,
+		Real,
+		Money,
+		Currency,
+		Time,
+		Timestamp,
+		NVarChar,
+		Memo,
+		Image,
+		Xml,
+		Hierarchyid
 	}
 
 	/// <summary>

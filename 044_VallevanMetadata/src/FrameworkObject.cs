@@ -1180,6 +1180,7 @@ namespace Vallevan.Metadata
 
 		#endregion
 
+		[NonSerialized]
 		private Vallevan.Metadata.Forms.Form m_FormDP= null;
 
 		private List<AttributeItem> m_GroupByAttributes = null;

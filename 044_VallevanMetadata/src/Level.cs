@@ -23,8 +23,13 @@ namespace Vallevan.Metadata
 		private string m_Description;
 		private FrameworkObject m_FrameworkObject;
 		private Hashtable customProperties;
+		// The form models are built on demand and hold drawing objects, so they stay in the
+		// domain that built them.
+		[NonSerialized]
 		private Forms.Form m_Form;
+		[NonSerialized]
 		private Forms.Form m_FormWin;
+		[NonSerialized]
 		private Forms.Form m_FormWeb;
 		private bool m_EditInDataGrid = true;
 		private List<string> columns;

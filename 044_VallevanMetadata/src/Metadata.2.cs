@@ -4,10 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Vallevan.Don;
 using Vallevan.Metadata;
 using Vallevan.Metadata.Helper;
-using Vallevan.TemplateEngine;
 
 namespace Vallevan.Metadata {
 	[Serializable]
@@ -250,7 +248,7 @@ namespace Vallevan.Metadata {
 		private Level FindInLevel(Level lvl, string name) {
 			
 			foreach(IStructureItem item in lvl.Items) {
-				if(item.Type == StructureItemType.Level) {
+				if(item.Type == ItemType.Level) {
 					if(item.Name == name) {
 						return (Level)item;}
 					Level found = FindInLevel((Level)item, name);
@@ -646,7 +644,7 @@ namespace Vallevan.Metadata {
 							// Only parameters of type Attribute are resolved to an AttributeItem;
 							// other types keep just their text value.
 							LookupInfoParameter lookupInfoParameter = new LookupInfoParameter(node.Attributes["dkdata:ParameterType"].Value, node.Attributes["Value"].Value);
-							if (lookupInfoParameter.ParameterType == LookupInfoParameterType.Attribute) {
+							if (lookupInfoParameter.ParameterType == LookupParameterType.Attribute) {
 								AttributeItem ai = FindAttributeByName(lookupInfoParameter.ParameterValue);
 								if (ai == null)
 									ai = new AttributeItem(lookupInfoParameter.ParameterValue, false, false);

@@ -11,7 +11,6 @@ using System.ComponentModel.Design.Serialization;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using Jalnora.Architecture.BusinessFramework;
 using Jalnora.Helper;
 
 namespace Vallevan.Metadata
@@ -508,7 +507,7 @@ namespace Vallevan.Metadata
 		/// Case-insensitive lookup using ToUpper in the current culture. Only parameters of type
 		/// Attribute are checked, and each one must have a non-null AttributeItem.
 		/// </summary>
-		public Jalnora.Architecture.BusinessFramework.AttributeItem	FindAttributeInputByName(string name)
+		public AttributeItem	FindAttributeInputByName(string name)
 		{
 			foreach(ClientSideParameter pj in this.InputParameters)
 			{
@@ -522,7 +521,7 @@ namespace Vallevan.Metadata
 			}
 			return null;
 		}
-		public Jalnora.Architecture.BusinessFramework.AttributeItem	FindAttributeOutputByName(string name)
+		public AttributeItem	FindAttributeOutputByName(string name)
 		{
 			foreach(ClientSideParameter pj in this.OutputParameters)
 			{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using ValleVan.Mapping;
 
 
 namespace Vallevan.Metadata

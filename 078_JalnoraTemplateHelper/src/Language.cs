@@ -13,7 +13,7 @@ namespace Jalnora.Template.Helper
 	/// </summary>
 	public enum LanguageId
 	{
-		CSharp = 1, VisualBasic = 2
+		CSharp = 1, VisualBasic = 2, All = CSharp | VisualBasic
 	}
 
 	[Serializable()]

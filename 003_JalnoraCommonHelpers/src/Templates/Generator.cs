@@ -20,7 +20,7 @@ namespace Jalnora.Common.Helpers.Templates
             TemplateCompiler templateCompiler = Compile(templateFile, out errors);
             if (templateCompiler != null)
             {
-                Template headerTemplate = GetTemplate(templateCompiler);
+                TemplateEngine.Template headerTemplate = GetTemplate(templateCompiler);
                 if (headerTemplate != null)
                 {
                     SetProperties(properties, headerTemplate);
@@ -33,7 +33,7 @@ namespace Jalnora.Common.Helpers.Templates
             return false;
         }
 
-        private static void SetProperties(Dictionary<string, object> properties, Template headerTemplate)
+        private static void SetProperties(Dictionary<string, object> properties, TemplateEngine.Template headerTemplate)
         {
             foreach (KeyValuePair<string, object> prop in properties)
             {
@@ -41,9 +41,9 @@ namespace Jalnora.Common.Helpers.Templates
             }
         }
 
-        private static Template GetTemplate(TemplateCompiler templateCompiler)
+        private static TemplateEngine.Template GetTemplate(TemplateCompiler templateCompiler)
         {
-            Template headerTemplate = templateCompiler.CreateInstance();
+            TemplateEngine.Template headerTemplate = templateCompiler.CreateInstance();
             return headerTemplate;
         }
 

@@ -383,10 +383,10 @@ namespace Vallevan.AddIns.Definition
         public string ProjectPath;
 
         [XmlIgnoreAttribute()]
-        public object ProjectManager = null;
+        public IProjectManager ProjectManager = null;
 
 		[XmlIgnoreAttribute()]
-		public object IProject = null;
+		public IProject IProject = null;
 
 	}
 }

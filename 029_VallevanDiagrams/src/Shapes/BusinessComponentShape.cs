@@ -13,7 +13,6 @@ namespace Vallevan.Diagrams.Shapes
 
 	using Netron.GraphLib;
 	using Netron.GraphLib.Attributes;
-	using Netron.GraphLib.Configuration;
 
 	using Vallevan.Diagrams.AbstractRepresentation;
 	using Vallevan.Diagrams.Utils;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 
-using Jalnora.Elderen.Common.Entities.Attributes;
-using Vallevan.BusinessComponentStructure;
-using Vallevan.Forms.FormObjects;
 
 namespace Vallevan.Metadata.Forms
 {

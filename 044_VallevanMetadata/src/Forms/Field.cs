@@ -1,11 +1,4 @@
 using System.Windows.Forms;
-using Jalnora.Elderen.Common.Entities;
-using Jalnora.Elderen.Common.Entities.Attributes;
-using Jalnora.Elderen.Common.Parts;
-using Jalnora.Elderen.Common.Parameters;
-using Vallevan.Forms.FormObjects;
-using Vallevan.Properties;
-using Vallevan.BusinessComponentStructure;
 
 namespace Vallevan.Metadata.Forms
 {

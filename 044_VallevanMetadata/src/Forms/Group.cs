@@ -1,4 +1,3 @@
-using Vallevan.Forms.FormObjects;
 
 namespace Vallevan.Metadata.Forms
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Jalnora.Elderen.Common.Entities;
-using Vallevan.BusinessComponentStructure;
-using Vallevan.Forms.FormObjects;
 
 namespace Vallevan.Metadata.Forms
 {

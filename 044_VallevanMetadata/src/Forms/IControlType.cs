@@ -11,7 +11,7 @@ namespace Vallevan.Metadata.Forms
 			get;
 		}
 
-		System.Drawing.Size Size
+		Size Size
 		{
 			get;
 		}

@@ -1,4 +1,4 @@
-using ValleVan.Metadata.Badger;
+using Vallevan.Metadata;
 
 namespace Vallevan.Metadata.Forms
 {

@@ -1,6 +1,5 @@
 using System;
-using ValleVan.Metadata.Badger;
-using ValleVan.Metadata.Delphi;
+using Vallevan.Metadata;
 
 namespace Vallevan.Metadata.Forms
 {
@@ -32,7 +31,7 @@ namespace Vallevan.Metadata.Forms
 
             // The settings file is optional and is read from the Config folder under the add-ins
             // data directory.
-            System.IO.FileInfo fileInfo = new System.IO.FileInfo(System.IO.Path.Combine(System.IO.Path.Combine(new ValleVan.Metadata.Badger.FileUtilAddins().AddInsDataDirectory, @"Config\"), fileName));
+            System.IO.FileInfo fileInfo = new System.IO.FileInfo(System.IO.Path.Combine(System.IO.Path.Combine(new Vallevan.Metadata.FileUtilAddins().AddInsDataDirectory, @"Config\"), fileName));
 
             // Without the file, default settings built from the namespace are returned.
             if (fileInfo.Exists)

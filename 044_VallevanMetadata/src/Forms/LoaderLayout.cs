@@ -13,7 +13,6 @@ using Vallevan.Metadata.Adapters;
 using Vallevan.Metadata.Forms.Infragistics;
 using Vallevan.AddIns.Definition;
 using Vallevan.AddIns.Definition.Objects;
-using Jalnora.Template.Architecture.Metadata;
 
 
 namespace Vallevan.Metadata.Forms

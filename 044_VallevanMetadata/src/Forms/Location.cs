@@ -163,6 +163,19 @@ namespace Vallevan.Metadata.Forms
         public Size() : this(0, 0) { }	
 		#endregion
 
+        /// <summary>
+        /// Control types that measure with System.Drawing give their size as a copy.
+        /// </summary>
+        public static implicit operator Size(System.Drawing.Size size)
+        {
+            return new Size(size.Width, size.Height);
+        }
+
+        public static implicit operator System.Drawing.Size(Size size)
+        {
+            return new System.Drawing.Size(size.Width, size.Height);
+        }
+
         #region Properties
 
         public int Height

@@ -25,6 +25,8 @@ namespace Vallevan.AbstractRepresentation.BC
         S,
         FK,
         None,
+        Informational = I,
+        ForeignKey = FK
     }
     public enum BusinessComponentItemType
     {
@@ -59,6 +61,7 @@ namespace Vallevan.AbstractRepresentation.BC
         PrimaryKey = 1,
         CandidateKey = 2,
         Duplicate = 3,
+        PK = PrimaryKey
     }
 
 }

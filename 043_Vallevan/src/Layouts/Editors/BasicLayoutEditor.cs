@@ -1,7 +1,6 @@
 using Vallevan.AbstractRepresentation.BC;
 using Vallevan.AbstractRepresentation.DataSource;
 using Vallevan.Layouts.AbstractRepresentation;
-using Vallevan.Definition.BC;
 using System.ComponentModel.Design;
 
 namespace Vallevan.Layouts.Editors

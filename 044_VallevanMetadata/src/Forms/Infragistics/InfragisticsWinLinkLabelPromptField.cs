@@ -1,5 +1,4 @@
-using ValleVan.Metadata.Badger;
-using ValleVan.Metadata.Delphi;
+using Vallevan.Metadata;
 using System.Windows.Forms;
 
 namespace Vallevan.Metadata.Forms.Infragistics
@@ -31,7 +30,7 @@ namespace Vallevan.Metadata.Forms.Infragistics
 			}
 		}
 
-		public System.Drawing.Size Size
+		public Size Size
 		{
 			get 
 			{ 

@@ -1,5 +1,4 @@
-using ValleVan.Metadata.Badger;
-using ValleVan.Metadata.Delphi;
+using Vallevan.Metadata;
 
 namespace Vallevan.Metadata.Forms.Infragistics
 {
@@ -23,7 +22,7 @@ namespace Vallevan.Metadata.Forms.Infragistics
 			}
 		}
 
-		public System.Drawing.Size Size
+		public Size Size
 		{
 			get 
 			{

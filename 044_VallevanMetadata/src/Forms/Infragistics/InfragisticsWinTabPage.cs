@@ -1,4 +1,4 @@
-using ValleVan.Metadata.Badger;
+using Vallevan.Metadata;
 
 namespace Vallevan.Metadata.Forms.Infragistics
 {
@@ -22,7 +22,7 @@ namespace Vallevan.Metadata.Forms.Infragistics
 			}
 		}
 
-		public System.Drawing.Size Size
+		public Size Size
 		{
 			get 
 			{

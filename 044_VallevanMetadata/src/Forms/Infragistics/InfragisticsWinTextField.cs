@@ -1,6 +1,5 @@
 using System;
-using ValleVan.Metadata.Badger;
-using ValleVan.Metadata.Delphi;
+using Vallevan.Metadata;
 
 namespace Vallevan.Metadata.Forms.Infragistics
 {
@@ -37,7 +36,7 @@ namespace Vallevan.Metadata.Forms.Infragistics
 			}
 		}
 
-		public System.Drawing.Size Size
+		public Size Size
 		{
 			get 
 			{ 

@@ -1,4 +1,4 @@
-using ValleVan.Metadata.Badger;
+using Vallevan.Metadata;
 namespace Vallevan.Metadata.Forms.Standard
 {
 	/// <summary>
@@ -28,7 +28,7 @@ namespace Vallevan.Metadata.Forms.Standard
 			}
 		}
 
-		public System.Drawing.Size Size
+		public Size Size
 		{
 			get 
 			{

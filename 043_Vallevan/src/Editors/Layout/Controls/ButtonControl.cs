@@ -1,6 +1,6 @@
 using System;
 using Vallevan.Patterns;
-using Vallevan.Addins.Definition;
+using Vallevan.AddIns.Definition;
 using System.Windows.Forms;
 using Vallevan.LayoutEditor.Controls;
 using Jalnora.Common.Properties;

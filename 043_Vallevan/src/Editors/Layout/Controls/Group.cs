@@ -5,7 +5,7 @@ using Vallevan.LayoutEditor.Controls;
 using System.Drawing;
 using Jalnora.Common.Properties;
 using Interop.Vallevan;
-using Vallevan.Addins.Definition;
+using Vallevan.AddIns.Definition;
 
 namespace Vallevan.Editors.Layout.Controls
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel.Design;
-using Infragistics.Win.Layout;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Vallevan.Layouts.AbstractRepresentation;
@@ -268,7 +267,7 @@ namespace Vallevan.Editors.Layout.Editor
             if (attItem != null)
             {
                 attributeControl.AttributeItem = attItem;
-                if (attributeControl.LabelPosition != AttributeLabelPosition.None)
+                if (attributeControl.LabelPosition != LabelPosition.None)
                 {
                     attributeControl.Component.Label.Text = attItem.Description;
                 }

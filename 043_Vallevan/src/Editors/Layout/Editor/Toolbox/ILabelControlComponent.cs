@@ -1,4 +1,3 @@
-using Infragistics.Shared;
 using System.Windows.Forms;
 using Vallevan.Editors.Layout.Editor.Toolbox;
 

@@ -1,0 +1,7 @@
+namespace Jalnora.Common.Helpers.Generics
+{
+    public interface IFactoryElement
+    {
+        object New();
+    }
+}

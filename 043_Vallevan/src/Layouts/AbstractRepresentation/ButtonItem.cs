@@ -1,0 +1,6 @@
+namespace Vallevan.Layouts.AbstractRepresentation
+{
+    public class ButtonItem : Item
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using Vallevan.Metadata;
+using Vallevan.Metadata.Forms;
+using Xunit;
+
+namespace Metadata.Tests
+{
+    public class FormLayoutTests
+    {
+        private static List<string> Describe(Form form)
+        {
+            List<string> controls = new List<string>();
+            foreach (FormControl control in form.GetAllChildControls())
+            {
+                if (control is Field || control is Grid)
+                    controls.Add(control.Name + " " + control.ControlTypeName + " " + control.Location.TableLocation);
+            }
+            return controls;
+        }
+
+        [Fact]
+        public void BuildsWinAndWebFormsFromSavedLayout()
+        {
+            BusinessFramework framework = new BusinessFramework(ShopFramework.AssemblyPath);
+            framework.LoadObjectsLayouts(ShopFramework.WriteOrderLayouts());
+            Level order = framework.FindFrameworkObjectByName("Order").RootLevel;
+
+            Assert.Equal(new[] {
+                "OrderDate Infragistics.Win.UltraWinEditors.UltraDateTimeEditor [x: 0, y: 1, sx:1, sy:1]",
+                "CustomerId Infragistics.Win.UltraWinEditors.UltraNumericEditor [x: 1, y: 0, sx:1, sy:1]",
+                "Paid Infragistics.Win.UltraWinEditors.UltraCheckEditor [x: 3, y: 0, sx:1, sy:1]",
+                "LevelOrderLine Infragistics.Win.UltraWinGrid.UltraGrid [x: 0, y: 3, sx:1, sy:1]" },
+                Describe(LoaderLayout.GetForm(order, new UISettings("Shop.Controls"), "2005.1")));
+            Assert.Equal(new[] {
+                "OrderDate Infragistics.WebUI.WebDataInput.WebDateTimeEdit [x: 0, y: 1, sx:1, sy:1]",
+                "CustomerId Infragistics.WebUI.WebDataInput.WebTextEdit [x: 1, y: 0, sx:1, sy:1]",
+                "Paid System.Web.UI.WebControls.CheckBox [x: 3, y: 0, sx:1, sy:1]",
+                "LevelOrderLine Infragistics.WebUI.UltraWebGrid.UltraWebGrid [x: 0, y: 3, sx:1, sy:1]" },
+                Describe(LoaderLayout.GetWebForm(order, new UISettings("Shop.Controls"), "2005.1")));
+            Assert.Equal(new[] { "Product", "Quantity" }, LoaderLayout.GetGridColumns(order.FrameworkObject.FindLevelByLevelName("OrderLine")).ToArray());
+        }
+
+        [Fact]
+        public void WithoutSavedLayoutEveryFieldButTheAutonumberedKeyIsShown()
+        {
+            BusinessFramework framework = new BusinessFramework(ShopFramework.AssemblyPath);
+            Level order = framework.FindFrameworkObjectByName("Order").RootLevel;
+
+            List<string> form = Describe(LoaderLayout.GetForm(order, new UISettings("Shop.Controls"), "2005.1"));
+
+            Assert.Equal(new[] { "OrderDate", "CustomerId", "CustomerName", "Paid", "LevelOrderLine" }, form.ConvertAll(c => c.Split(' ')[0]).ToArray());
+            Assert.Equal("CustomerName Infragistics.Win.Misc.UltraLabel [x: 1, y: 2, sx:1, sy:1]", form[2]);
+            Assert.Equal(new[] { "LineNumber", "Product", "Quantity" }, LoaderLayout.GetGridColumns(order.FrameworkObject.FindLevelByLevelName("OrderLine")).ToArray());
+        }
+    }
+}
