@@ -4,8 +4,6 @@ namespace Vallevan.Security.Database.Reorganization
 	using System.Drawing;
 	using System.Threading;
 	using System.Windows.Forms;
-	using Vallevan.EnterpriseLibrary.Configuration;
-	using Vallevan.EnterpriseLibrary.Data;
 	using Vallevan.Utilities;
 	using System.Reflection;
 	using Vallevan.Reorganization;

@@ -2,11 +2,9 @@ namespace Vallevan.Security.Database.Reorganization
 {
 	using System.IO;
 	using Vallevan.Utilities;
-	using Vallevan.EnterpriseLibrary.Data;
 	using Vallevan.EnterpriseLibrary.Security;
 	using Vallevan.EnterpriseLibrary.Security.Database;
 	using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
-	using Vallevan.EnterpriseLibrary.Configuration;	
 
 
 	class DeveloperConsoleCommandLine : CommandLineParser

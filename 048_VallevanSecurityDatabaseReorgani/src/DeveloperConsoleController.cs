@@ -3,7 +3,6 @@ namespace Vallevan.Security.Database.Reorganization
 	using System;
 	using System.Text;
 	using Vallevan.Data;
-	using Vallevan.EnterpriseLibrary.Data;
 	using Vallevan.EnterpriseLibrary.Security;
 	using Vallevan.EnterpriseLibrary.Security.Database;
 	using Vallevan.EnterpriseLibrary.Security.Database.DataSets;

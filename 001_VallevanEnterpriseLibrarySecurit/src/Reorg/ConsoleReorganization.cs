@@ -20,7 +20,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access.Reorg
             {
                 reorg.Execute();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Console.WriteLine(ex.Message);
                 return 4;

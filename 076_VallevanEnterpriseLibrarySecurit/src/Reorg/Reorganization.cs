@@ -6,7 +6,6 @@ using Vallevan.Configuration;
 
 using Vallevan.Data;
 
-using Vallevan.Diagnostics;
 
 using Vallevan.Reorganization;
 

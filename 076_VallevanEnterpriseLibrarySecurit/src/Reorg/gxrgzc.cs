@@ -5,10 +5,10 @@ using System.Data;
 using System.Globalization;
 
 using System.Resources;
+using ResourceManager = System.Resources.ResourceManager;
 
 
 
-using Vallevan.Diagnostics;
 
 using Vallevan.Utils;
 

@@ -1,8 +1,8 @@
 using System.Resources;
+using ResourceManager = System.Resources.ResourceManager;
 
 
 
-using Vallevan.Diagnostics;
 
 using Vallevan.Utils;
 

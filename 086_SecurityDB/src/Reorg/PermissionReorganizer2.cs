@@ -1,18 +1,13 @@
 using Vallevan;
 using Vallevan.Data;
 using Vallevan.Reorganization;
-using Vallevan.Reorganization.Functions;
 using System;
 using System.Reflection;
 using System.Resources;
 using System.Globalization;
 using System.Data;
 using System.Data.OleDb;
-using Vallevan.Cryptography;
-using Vallevan.Visual;
-using Vallevan.Calendar;
 using Vallevan.Utils;
-using Vallevan.Reports;
 
 namespace SecurityDB.Reorg
 {

@@ -5,7 +5,6 @@ namespace SecurityDB.Reorg
 	using System.Data;
 	using Vallevan.Data;
 	using Vallevan.Utils;
-	using Vallevan.Xml;
 	using Vallevan.Configuration;
 
 	/// <summary>

@@ -22,7 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Reorg
 			{
 					reorg.Execute();
 			}
-			catch(Exception ex)
+			catch(System.Exception ex)
 			{
 				Console.WriteLine(ex.Message);
 				return 4;

@@ -1,7 +1,6 @@
 using System;
 using Vallevan.Configuration;
 using Vallevan.Data;
-using Vallevan.Resources;
 using Vallevan.Reorganization;
 
 #pragma warning disable 1591
@@ -21,7 +20,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Reorg
             DataStore reorgDataStore = null;
 			// One store and connection serve all tasks, so their statements run on the same
 			// connection.
-			reorgDataStore = new DataStore(new MySQLDriverHandler(),"MySQLDriverCS", EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Configuration.ConnectionString,
+			reorgDataStore = new DataStore(new MySQLDriverHandler(),"MySQLDriverCS", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Configuration.ConnectionString,
  				"_Reorganization.VallevanTransaction");
 			// With auto-commit on, each statement is applied as it runs; the commit at the end
 			// covers only what is still pending.
@@ -42,8 +41,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Reorg
 
         public Vallevan.Configuration.IConfigurationProvider ConfigurationProvider
         {
-            get { return EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Configuration.ConfigurationProvider; }
-            set { EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Configuration.ConfigurationProvider = value; }
+            get { return Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Configuration.ConfigurationProvider; }
+            set { Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Configuration.ConfigurationProvider = value; }
         }
 
         public DatabaseEngineType DatabaseEngineType { get { return DatabaseEngineType.MySQL; } }

@@ -253,6 +253,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Reorg
 			AddMsg(string.Format(CultureInfo.InvariantCulture, resourceManager.GetString("rgzd1c"), "User"));
 			AddMsg(string.Format(CultureInfo.InvariantCulture, resourceManager.GetString("rgzd1c"), "Version"));
 			AddMsg(string.Format(CultureInfo.InvariantCulture, resourceManager.GetString("rgzctnt"), "3"));
+			// The foreign keys of an earlier run would refuse the drops of the tables they reference;
+			// gxrgzc adds them again.
+			cmdBuffer=" SET FOREIGN_KEY_CHECKS = 0 ";
+			RGZ = connDefault.GetCommand(cmdBuffer, false);
+			RGZ.ExecuteStmt();
 
 			AddMsg(string.Format(CultureInfo.InvariantCulture, resourceManager.GetString("filecrea"), "Application", ""));
 			cmdBuffer=" DROP TABLE `Application` ";
@@ -346,6 +351,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Reorg
 			cmdBuffer=" CREATE TABLE `Version` (`VersionNumber` mediumint NOT null , PRIMARY KEY(`VersionNumber`))  TYPE=InnoDB ";
 			RGZ = connDefault.GetCommand(cmdBuffer, false);
 			RGZ.IDbCommand.CommandTimeout = 0;
+			RGZ.ExecuteStmt();
+			cmdBuffer=" SET FOREIGN_KEY_CHECKS = 1 ";
+			RGZ = connDefault.GetCommand(cmdBuffer, false);
 			RGZ.ExecuteStmt();
 			// Cleanup is empty, and the connection obtained in the constructor is not closed here.
 			this.Cleanup();

@@ -1,9 +1,6 @@
 using System;
-using Vallevan.Resources;
 using Vallevan.Data;
 using Vallevan.Configuration;
-using Vallevan.Exceptions;
-using Vallevan.Resolver;
 using Vallevan.Reorganization;
 
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle.Reorg

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Vallevan.Resources;
 using Vallevan.Data;
 using Vallevan.Reorganization;
 using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle.Reorg;

@@ -1,10 +1,9 @@
 using System;
 using System.Text;
 using System.Resources;
+using ResourceManager = System.Resources.ResourceManager;
 using System.Reflection;
 using Vallevan.Data;
-using Vallevan.Preferences;
-using Vallevan.Trace;
 using Vallevan.Utils;
 using Vallevan.Reorganization;
 

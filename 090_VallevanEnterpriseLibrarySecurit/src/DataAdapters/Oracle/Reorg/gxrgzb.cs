@@ -2,8 +2,6 @@ using System;
 using System.Reflection;
 using System.Resources;
 using System.Globalization;
-using Vallevan.Resources;
-using Vallevan.Resolver;
 using Vallevan.Data;
 using Vallevan.Utils;
 using Vallevan.Reorganization;

@@ -1,7 +1,5 @@
 using System.Reflection;
 using System.Resources;
-using Vallevan.Resources;
-using Vallevan.Resolver;
 using Vallevan.Data;
 using Vallevan.Utils;
 using Vallevan.Reorganization;
