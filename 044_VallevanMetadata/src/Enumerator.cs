@@ -20,7 +20,6 @@ namespace Vallevan.Metadata
 	{
 		BusinessComponent,
 		DataProvider,
-		Object,
 		BusinessObject,
 		BusinessFrameworkClass,
 		ClassAsynch,

@@ -19,7 +19,7 @@ namespace Vallevan.Security.DeveloperConsole
 				// Any parse failure is caught below, showing the raw command line with usage help.
 				command.Parse(args,false);	
 			}
-			catch(Exception ex)
+			catch(System.Exception ex)
 			{
 				MessageBox.Show(Environment.CommandLine +"\n"+command.GetUsage());
 				// Exit code 1 stops startup, so the window never opens with unparsed arguments.

@@ -32,7 +32,7 @@ namespace Vallevan.Security.PermissionLoaderConsole {
 				// here: the usage text is shown in a message box rather than on the console, and
 				// the exit code is 1.
 				parameters.Parse(args, false);
-			} catch(Exception) {
+			} catch(System.Exception) {
 				MessageBox.Show(parameters.GetUsage());
 				return 1;
 			}
@@ -47,7 +47,7 @@ namespace Vallevan.Security.PermissionLoaderConsole {
 				// Flushing is needed so the log file holds the result before exit; nothing else
 				// flushes the listener.
 				Trace.Flush();
-			} catch(Exception exc) {
+			} catch(System.Exception exc) {
 				Trace.WriteLine(String.Format("Error adding permissions: {0}", exc.Message));
 				Trace.WriteLine(exc.StackTrace);
 				Trace.Flush();

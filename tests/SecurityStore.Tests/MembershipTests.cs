@@ -14,7 +14,7 @@ namespace SecurityStore.Tests
 	{
 		public MembershipTests()
 		{
-			SecurityDatabase.Create();
+			SecurityDatabase.Create("secstore_tests");
 		}
 
 		static MembershipUser Create(string name, string email)

@@ -21,7 +21,7 @@ namespace SecurityStore.Tests
 
 		public PermissionTests()
 		{
-			SecurityDatabase.Create();
+			SecurityDatabase.Create("secstore_tests");
 			provider = PermissionFactory.GetPermissionProvider("PermissionProvider",
 				new FileConfigurationSource(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "entlib.config")));
 		}

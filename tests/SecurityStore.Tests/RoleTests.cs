@@ -12,7 +12,7 @@ namespace SecurityStore.Tests
 	{
 		public RoleTests()
 		{
-			SecurityDatabase.Create();
+			SecurityDatabase.Create("secstore_tests");
 		}
 
 		static void CreateUser(string name)

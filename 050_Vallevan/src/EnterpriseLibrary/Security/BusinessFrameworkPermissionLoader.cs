@@ -50,7 +50,7 @@ namespace Vallevan.EnterpriseLibrary.Security
 
         // Plain objects use four numbers, base to base+3; any other object type uses only base.
         // Attribute rights follow right after.
-        if (frameworkObject.ObjectType == ObjectType.Object)
+        if (frameworkObject.ObjectType == ObjectType.BusinessComponent)
         {
           permissionList.Add(new PermissionDefinition(frameworkObject.ObjectName + ".Insert", operationBase++, "Insert " + frameworkObject.ObjectDescription, frameworkObject.ObjectName, PermissionHelper.DATA_INSERTION, PermissionType.ClassSecurity));
           permissionList.Add(new PermissionDefinition(frameworkObject.ObjectName + ".Update", operationBase++, "Update " + frameworkObject.ObjectDescription, frameworkObject.ObjectName, PermissionHelper.DATA_MODIFICATION, PermissionType.ClassSecurity));
