@@ -106,7 +106,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 			// filled by the server for the requested page.
 			return RemoteMembershipUser.GetRemoteMembershipUserCollection(
 				this.Name, 
-				remoteServer.FindUsersByName(
+				remoteServer.FindUsersByEmail(
 					emailToMatch, 
 					pageIndex, 
 					pageSize, 

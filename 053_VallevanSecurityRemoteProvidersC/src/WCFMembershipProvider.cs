@@ -74,7 +74,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 
 		public override MembershipUserCollection FindUsersByEmail(string emailToMatch, int pageIndex, int pageSize, out int totalRecords)
 		{
-			return RemoteMembershipUser.GetRemoteMembershipUserCollection(Name, wcfMembershipProxy.FindUsersByName(emailToMatch, pageIndex, pageSize, out totalRecords));
+			return RemoteMembershipUser.GetRemoteMembershipUserCollection(Name, wcfMembershipProxy.FindUsersByEmail(emailToMatch, pageIndex, pageSize, out totalRecords));
 		}
 
 		public override MembershipUserCollection FindUsersByName(string usernameToMatch, int pageIndex, int pageSize, out int totalRecords)

@@ -10,7 +10,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WSE
 		int AuthenticationProviderType { get; set; }
 		string WindowsAuthenticationMethod { get; set; }
 
-		bool Authorize(string username, string context);
+		bool Authorize(string context);
 
 		string[] GetPermissions();
 

@@ -91,10 +91,9 @@ namespace Vallevan.Security.RemoteProvidersClient.WSE
 
 		/// <remarks/>
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("Vallevan.Security.RemoteProvidersServer/RemotePermissionProvider/Authorize", RequestNamespace="Vallevan.Security.RemoteProvidersServer/RemotePermissionProvider", ResponseNamespace="Vallevan.Security.RemoteProvidersServer/RemotePermissionProvider", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public bool Authorize(string username, string context)
+		public bool Authorize(string context)
 		{
 			object[] results = this.ValidatedProxy.Invoke("Authorize", new object[] {
-																username,
 																context});
 			return ((bool)(results[0]));
 		}

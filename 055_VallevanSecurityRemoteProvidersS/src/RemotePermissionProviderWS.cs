@@ -7,7 +7,6 @@ using System.Web.Services;
 using System.Web.Services.Protocols;
 using Vallevan.EnterpriseLibrary.Security;
 using Vallevan.EnterpriseLibrary.Security.Permissions;
-using Vallevan.EnterpriseLibrary.Security.Roles;
 
 
 namespace Vallevan.Security.RemoteProvidersServer

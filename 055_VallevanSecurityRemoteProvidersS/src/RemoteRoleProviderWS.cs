@@ -23,6 +23,18 @@ namespace Vallevan.Security.RemoteProvidersServer
         }
 
         [WebMethod]
+        public string GetApplicationName()
+        {
+            return this.m_InnerProvider.ApplicationName;
+        }
+
+        [WebMethod]
+        public void SetApplicationName(string value)
+        {
+            this.m_InnerProvider.ApplicationName = value;
+        }
+
+        [WebMethod]
         public void AddUsersToRoles(string[] usernames, string[] roleNames)
         {
             this.m_InnerProvider.AddUsersToRoles(usernames, roleNames);

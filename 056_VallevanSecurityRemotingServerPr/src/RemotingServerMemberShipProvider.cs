@@ -2,10 +2,11 @@ using System;
 using System.Web.Security;
 using System.Security.Permissions;
 using Vallevan.EnterpriseLibrary.Security;
+using Vallevan.EnterpriseLibrary.Security.Remoting;
 
 namespace Vallevan.Security.RemotingServerProvider
 {
-	public class RemotingServerMembershipProvider: MarshalByRefObject
+	public class RemotingServerMembershipProvider: MarshalByRefObject, IRemotingServerMembershipProvider
 	{
         protected MembershipProvider m_InnerProvider;
         public MembershipProvider InnerProvider

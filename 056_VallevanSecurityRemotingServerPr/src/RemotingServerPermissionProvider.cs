@@ -2,12 +2,14 @@ using System;
 using Vallevan.EnterpriseLibrary.Security;
 using System.Security.Permissions;
 using Vallevan.EnterpriseLibrary.Security.Permissions;
+using Vallevan.EnterpriseLibrary.Security.Remoting;
 using System.Threading;
 
 namespace Vallevan.Security.RemotingServerProvider
 {
-	public partial class RemotingServerPermissionProvider: MarshalByRefObject
+	public partial class RemotingServerPermissionProvider: MarshalByRefObject, IRemotingServerPermissionProvider
 	{
+        protected IPermissionProvider m_InnerProvider;
         public RemotingServerPermissionProvider()
         {
             

@@ -1,9 +1,10 @@
 using System;
 using System.Web.Security;
+using Vallevan.EnterpriseLibrary.Security.Remoting;
 
 namespace Vallevan.Security.RemotingServerProvider
 {
-	public class RemotingServerRoleProvider: MarshalByRefObject
+	public class RemotingServerRoleProvider: MarshalByRefObject, IRemotingServerRoleProvider
 	{
         protected RoleProvider m_InnerProvider;
         public RoleProvider InnerProvider

@@ -1,0 +1,1 @@
+<%@ WebService Class="Vallevan.Security.RemoteProvidersServer.RemotePermissionProvider, Vallevan.Security.RemoteProvidersServer" %>

@@ -1,0 +1,1 @@
+<%@ WebService Class="Vallevan.Security.RemoteProvidersServer.RemotePermissionProviderWSE, Vallevan.Security.RemoteProvidersServer" %>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" %>
+<%@ Register TagPrefix="vallevan" Namespace="Vallevan.Web" Assembly="Vallevan.Web" %>
+<script runat="server">
+	void Page_Load(object sender, EventArgs e)
+	{
+		Tabs.AddTab("Users", "", "UsersPanel");
+		Tabs.AddTab("Roles", "", "RolesPanel");
+		Tabs.AddTab("Permissions", "", "PermissionsPanel");
+	}
+</script>
+<html>
+<head><title>Tabs</title></head>
+<body>
+<form runat="server">
+  <vallevan:TabControl ID="Tabs" runat="server" />
+  <div id="UsersPanel">Users</div>
+  <div id="RolesPanel">Roles</div>
+  <div id="PermissionsPanel">Permissions</div>
+</form>
+</body>
+</html>
