@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Jalnora.ReverseEngineering.Core;
 using Jalnora.ReverseEngineering.Core.Warnings;
 using Jalnora.ReverseEngineering.Core.DB;
-using Jalnora.ReverseEngineering.Core.Util.Types.DataTypeConverter;
 using Jalnora.ReverseEngineering.Config.Util;
 
 namespace Jalnora.ReverseEngineering.Controls

@@ -3,6 +3,7 @@ namespace Jalnora.ReverseEngineering.Controls
 	using System;
 	using System.Drawing;
 	using System.Collections;
+	using System.Collections.Specialized;
 	using System.ComponentModel;
 	using System.Windows.Forms;
 

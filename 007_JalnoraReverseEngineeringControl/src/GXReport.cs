@@ -9,7 +9,7 @@ namespace Jalnora.ReverseEngineering.Controls
 
 	using Jalnora.ReverseEngineering.Core;
 	using Jalnora.ReverseEngineering.Core.Util;
-	using Interop.MSHtmMst;
+	using global::Interop.MSHtmMst;
 	
 	/// <summary>
 	/// Summary description for GXReport.

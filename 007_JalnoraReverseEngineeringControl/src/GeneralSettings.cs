@@ -41,7 +41,9 @@ namespace Jalnora.ReverseEngineering.Controls
 
 			// Depends on the grid's internal child-control layout: Tab handling is attached to a
 			// child of the grid's active control.
-			settingsGrid.ActiveControl.Controls[1].KeyDown += new KeyEventHandler(GeneralSettings_KeyDown);
+			// Mono's grid has no active control until it gets the focus, and then no Tab hook.
+			if (settingsGrid.ActiveControl != null)
+				settingsGrid.ActiveControl.Controls[1].KeyDown += new KeyEventHandler(GeneralSettings_KeyDown);
 		}
 
 		/// <summary> 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
+using System.Data;
 using System.Windows.Forms;
 
 using Jalnora.ReverseEngineering.Data;
@@ -65,7 +66,9 @@ namespace Jalnora.ReverseEngineering.Controls
 			passTxt.KeyDown+=new KeyEventHandler(MetadataCreator_KeyDown);
 			// Hooks Tab handling on the grid's inner view control, found by child index 1. The
 			// same index is used to host the password box.
-			connSettings.ActiveControl.Controls[1].KeyDown+=new KeyEventHandler(MetadataCreator_KeyDown);
+			// Mono's grid has no active control until it gets the focus, and then no Tab hook.
+			if (connSettings.ActiveControl != null)
+				connSettings.ActiveControl.Controls[1].KeyDown+=new KeyEventHandler(MetadataCreator_KeyDown);
 			// Requires the grid to have a selected item with a parent, or this throws.
 			this.RefreshGridItemsList();
 
@@ -433,6 +436,8 @@ namespace Jalnora.ReverseEngineering.Controls
 		private void connSettings_SelectedGridItemChanged(object sender, SelectedGridItemChangedEventArgs e)
 		{
 			Control control=connSettings.ActiveControl;
+			if (control == null)
+				return;
 
 			// The masked box is placed over the grid's edit area only while Password is selected.
 			if (e.NewSelection.Label.Equals("Password"))

@@ -272,7 +272,8 @@ namespace Jalnora.ReverseEngineering.Controls
 			RuleGrid.PropertySort = PropertySort.NoSort;
 			allGridItems = RuleGrid.SelectedGridItem.Parent.GridItems;
 
-			if (addListener)
+			// Mono's grid has no active control until it gets the focus, and then no Tab hook.
+			if (addListener && RuleGrid.ActiveControl != null)
 				RuleGrid.ActiveControl.Controls[1].KeyDown +=new KeyEventHandler(RuleGrid_KeyDown);
 
 			RuleGrid.PropertySort = PropertySort.Categorized;

@@ -26,7 +26,10 @@ namespace Jalnora.ReverseEngineering.KBase
 			string connString = "";
 			try
 			{
-				Type pubFactType = Type.GetTypeFromProgID("GXPublicFactory.ConnectionFactory");
+				// Where COM can't activate the factory (as under Mono), the setting
+				// "app.GXPublicFactory" names its class.
+				string factoryType = Jalnora.ReverseEngineering.Config.Config.Get("app", "GXPublicFactory");
+				Type pubFactType = factoryType.Equals("") ? Type.GetTypeFromProgID("GXPublicFactory.ConnectionFactory") : Type.GetType(factoryType, true);
 				object pubFactObj = Activator.CreateInstance(pubFactType);
 				Object[] ctorArgs = new object[2];
 				ctorArgs[0] = kbPath;

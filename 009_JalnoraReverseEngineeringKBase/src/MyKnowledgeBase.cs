@@ -4,6 +4,7 @@ using Jalnora.KnowledgeBase;
 using Jalnora.KnowledgeBase.Objects;
 using Jalnora.KnowledgeBase.Collections;
 using Jalnora.ReverseEngineering.Config;
+using Logger = Jalnora.ReverseEngineering.Config.Logger;
 
 namespace Jalnora.ReverseEngineering.KBase
 {

@@ -26,10 +26,14 @@ namespace ImportDialog
     }
 
     [STAThread]
-		static void Main() 
+		static void Main(string[] args) 
   {
     GxImportDialog dlg= new GxImportDialog();
-    dlg.GenerateContent(@"c:\test\test.xpz", @"c:\test\test.out");
+    // The export file and the list to write may be given on the command line.
+    if (args.Length == 2)
+      dlg.GenerateContent(args[0], args[1]);
+    else
+      dlg.GenerateContent(@"c:\test\test.xpz", @"c:\test\test.out");
     
 	}
 

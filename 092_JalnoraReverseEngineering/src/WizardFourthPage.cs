@@ -13,6 +13,7 @@ using MessageBox = System.Windows.Forms.MessageBox;
 using System.Windows.Forms;
 using Panel = System.Windows.Forms.Panel;
 using Splitter = System.Windows.Forms.Splitter;
+using GXReport = Jalnora.ReverseEngineering.Controls.GXReport;
 
 namespace Jalnora.ReverseEngineering
 {

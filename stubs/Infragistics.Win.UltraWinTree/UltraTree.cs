@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
 {
-	public class UltraTree : TreeView, ISupportInitialize
+	public partial class UltraTree : TreeView, ISupportInitialize
 	{
 		private TreeNodesCollection nodes;
 		private ColumnSettings columnSettings = new ColumnSettings();

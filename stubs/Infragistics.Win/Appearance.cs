@@ -4,7 +4,7 @@ namespace Infragistics.Win
 	/// <summary>
 	/// Image is an Image, or an index into the owning control's ImageList.
 	/// </summary>
-	public class Appearance
+	public partial class Appearance
 	{
 		private object image;
 

@@ -3,7 +3,7 @@ using System;
 
 namespace Infragistics.Win
 {
-	public class FontData
+	public partial class FontData
 	{
 		private DefaultableBoolean bold;
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 namespace Infragistics.Win
 {
-	public class ValueList
+	public partial class ValueList
 	{
 		private ValueListItemsCollection items = new ValueListItemsCollection();
 

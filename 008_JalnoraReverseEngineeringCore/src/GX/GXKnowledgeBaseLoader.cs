@@ -1,10 +1,8 @@
 using System;
 using System.Text;
-using Jalnora.Core;
 using Jalnora.KnowledgeBase;
 using Jalnora.KnowledgeBase.Collections;
 using Jalnora.KnowledgeBase.Objects;
-using Jalnora.KnowledgeBase.Descriptors;
 using Jalnora.ReverseEngineering.Config;
 using Jalnora.ReverseEngineering.Config.Logger;
 using Jalnora.ReverseEngineering.Config.Util;
@@ -19,10 +17,10 @@ namespace Jalnora.ReverseEngineering.Core.GX
 	/// Opens the knowledge base, imports export files into it and copies its tables into the GX and
 	/// DB models held by DVGSystemClass.
 	/// </summary>
-	public class GXKnowledgeBaseLoader : IGXKnowledgeBaseLoader, IRuntimeListener
+	public class GXKnowledgeBaseLoader : IGXKnowledgeBaseLoader, Jalnora.ReverseEngineering.KBase.IRuntimeListener
 	{
 		private MyKnowledgeBase kb;
-		private GXDataView currentDataview;
+		private Jalnora.ReverseEngineering.KBase.GXDataView currentDataview;
 		private bool kbOpened;
 
 		public GXKnowledgeBaseLoader()
@@ -207,7 +205,7 @@ namespace Jalnora.ReverseEngineering.Core.GX
 
 		public bool IsTrialVersion()
 		{
-			return kb.KBType == MyKnowledgeBase.KnowledgeBaseTypes.Empty;	
+			return kb.KBType == MyKnowledgeBase.KnowledgeBaseTypes.Trial;	
 		}
 		
 		public void SetKBObjectNameLength(int newLength)
@@ -465,7 +463,7 @@ namespace Jalnora.ReverseEngineering.Core.GX
 				bool currenDVExist = (currentDataview != null);
 				foreach (GXSubordination subord in subordinations)
 				{
-					GXDataView subordDataView = kb.GetDataviewForTable(subord.SuperTable.Name);
+					Jalnora.ReverseEngineering.KBase.GXDataView subordDataView = kb.GetDataviewForTable(subord.SuperTable.Name);
 					bool subordDVExist = (subordDataView != null);
 
 					string subordSupertableName;

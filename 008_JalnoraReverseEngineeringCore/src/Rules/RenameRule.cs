@@ -133,8 +133,8 @@ namespace Jalnora.ReverseEngineering.Core.Rules
     {
       CustomProperty myProp = null;
       properties = new CustomPropertyCollection();
-      // This list registers no "Matching" property, yet ObjectToProperties, PropertiesToObject and
-      // RefreshProperties all look it up by that key.
+      // The "Matching" property that ObjectToProperties, PropertiesToObject and RefreshProperties
+      // look up is added by the Rule constructor after this list.
       myProp = new CustomProperty("ObjName", "Name",
         "Enter the name of the Table, Attribute or Index you want to rename",
         "Rule Information", "", false, true);

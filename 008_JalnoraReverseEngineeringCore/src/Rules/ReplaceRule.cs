@@ -147,7 +147,7 @@ namespace Jalnora.ReverseEngineering.Core.Rules
 
 		/// <summary>
 		/// The properties are added in display order: ToReplace, ReplaceWith, RuleScope, ObjName,
-		/// TableName. No "Matching" property is registered here either.
+		/// TableName. The Rule constructor adds the "Matching" property after them.
 		/// </summary>
 		public override void InitializeProperties()
 		{

@@ -1,0 +1,4 @@
+namespace Jalnora.ReverseEngineering.Config
+{
+	public enum ControlSizes {Small, Medium, Large}
+}

@@ -1,0 +1,55 @@
+// Stand-in for Infragistics' grid (Infragistics.Win.UltraWinGrid): a grid bound to a DataSet, DataTable or DataView shows the rows of its table (of the data set's first table without a parent), with one band per table and child relation and one column per data column; only the members this project calls.
+using System.Data;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+	public partial class UltraGrid
+	{
+		private void BindData(object value)
+		{
+			DataTable table = null;
+			if (value is DataTable)
+				table = (DataTable)value;
+			else if (value is DataView)
+				table = ((DataView)value).Table;
+			else if (value is DataSet)
+			{
+				foreach (DataTable candidate in ((DataSet)value).Tables)
+				{
+					if (candidate.ParentRelations.Count == 0)
+					{
+						table = candidate;
+						break;
+					}
+				}
+			}
+			layout.BandsSerializer.Clear();
+			if (table == null)
+			{
+				view.DataSource = null;
+				return;
+			}
+			view.AllowUserToAddRows = false;
+			view.AutoGenerateColumns = true;
+			view.DataSource = value is DataView ? value : table;
+			AddBand(table.TableName, table, -1);
+		}
+
+		private void AddBand(string key, DataTable table, int parentIndex)
+		{
+			UltraGridBand band = new UltraGridBand(key, parentIndex);
+			int index = layout.BandsSerializer.Add(band);
+			foreach (DataColumn dataColumn in table.Columns)
+			{
+				UltraGridColumn column = new UltraGridColumn(dataColumn.ColumnName);
+				if (parentIndex < 0)
+					column.ViewColumn = view.Columns[dataColumn.ColumnName];
+				column.Header.Caption = dataColumn.Caption;
+				band.Columns.AddRange(new object[] { column });
+			}
+			foreach (DataRelation relation in table.ChildRelations)
+				AddBand(relation.RelationName, relation.ChildTable, index);
+		}
+	}
+}
