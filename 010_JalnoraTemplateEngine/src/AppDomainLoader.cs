@@ -55,6 +55,7 @@ namespace Jalnora.TemplateEngine
 		public static Template CreateInstance(string assemblyName, string className)
 		{
 			RemoteLoader remoteLoader=GetRemoteLoader();
+			remoteLoader.ReferencedAssemblyList=m_ReferencedAssemblyList;
 			Template result=remoteLoader.CreateTemplateInstance(assemblyName , className);
 			// The path is recorded so that Unload can delete the file afterwards.
 			if (!m_LoadedAssemblyList.ContainsKey(assemblyName))
@@ -93,7 +94,6 @@ namespace Jalnora.TemplateEngine
 				assemblyForLocalAppDomain=Assembly.GetExecutingAssembly();
 				m_RemoteLoader=
 					(RemoteLoader)m_AppDomain.CreateInstanceAndUnwrap(assemblyForLocalAppDomain.FullName, typeof(RemoteLoader).FullName);
-				RemoteLoader.m_ReferencedAssemblyList=m_ReferencedAssemblyList;
 			}
 			return m_RemoteLoader;
 		}

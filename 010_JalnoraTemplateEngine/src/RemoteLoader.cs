@@ -13,6 +13,18 @@ namespace Jalnora.TemplateEngine
 	{
 		public static ArrayList m_ReferencedAssemblyList=new ArrayList();
 
+		/// <summary>
+		/// Hands the parent's list to both resolve handlers of the child domain.
+		/// </summary>
+		public ArrayList ReferencedAssemblyList
+		{
+			set
+			{
+				m_ReferencedAssemblyList=value;
+				AppDomainLoader.ReferencedAssemblyList=value;
+			}
+		}
+
 		public override object InitializeLifetimeService()
 		{
 			return null;

@@ -33,7 +33,6 @@ namespace Jalnora.TemplateEngine
 		private string m_AssemblyPath;
 		private Assembly m_CompiledAssembly;
 		private ArrayList m_ReferencedAssemblyList = new ArrayList();
-		private TemplateFileInfo m_TemplateFileInfo;
 
 		public TemplateCompiler(string templatePath) : this(templatePath, true)
 		{
@@ -97,21 +96,6 @@ namespace Jalnora.TemplateEngine
 			set { m_GenerateLineCompilerDirective = value; }
 		}
 
-		public List<string> CustomImportNamespaces
-		{
-			get { return m_CustomImportNamespaces; }
-		}
-
-		public List<string> CustomSearchPaths
-		{
-			get { return m_CustomSearchPaths; }
-		}
-
-		public TemplateFileInfo TemplateFileInfo
-		{
-			get { return m_TemplateFileInfo; }
-		}
-
 		public bool Parse(out TemplateObject templateObject)
 		{
 			using (FileStream stream = File.Open(m_TemplatePath, FileMode.Open, FileAccess.Read, FileShare.Read))
@@ -154,10 +138,9 @@ namespace Jalnora.TemplateEngine
 			ArrayList referencedTemplates = new ArrayList();
 			referencedTemplates.Add(fullPath);
 			ArrayList referencedIncludes = new ArrayList();
-			m_TemplateFileInfo = new TemplateFileInfo(fullPath);
 
 			TemplateGenerator generator = new TemplateGenerator(m_GenerateDebug, true, m_BreakPoints, m_GenerateLineCompilerDirective, m_CustomImportNamespaces, m_CustomSearchPaths);
-			CodeCompileUnit unit = generator.GenerateTemplateCode(className, template, m_Errors, refAssemblies, m_UseMetadata, m_UseTemplateHelper, referencedTemplates, referencedIncludes, m_TemplateFileInfo);
+			CodeCompileUnit unit = generator.GenerateTemplateCode(className, template, m_Errors, refAssemblies, m_UseMetadata, m_UseTemplateHelper, referencedTemplates, referencedIncludes, new TemplateFileInfo());
 			if (m_Errors.Count > 0)
 			{
 				return;
@@ -298,16 +281,15 @@ namespace Jalnora.TemplateEngine
 		}
 
 		/// <summary>
-		/// Looks for an assembly beside the template, in the custom search paths, the parser
-		/// directories, the engine's directory and the add-ins bin directory; a name found in none
-		/// of them is left for the compiler to resolve.
+		/// Looks for an assembly beside the template, in the parser directories, the engine's
+		/// directory and the add-ins bin directory; a name found in none of them is left for the
+		/// compiler to resolve.
 		/// </summary>
 		private string FindAssembly(string name, string templatePath)
 		{
 			string fileName = name.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || name.EndsWith(".exe", StringComparison.OrdinalIgnoreCase) ? name : name + ".dll";
 			ArrayList directories = new ArrayList();
 			directories.Add(Path.GetDirectoryName(templatePath));
-			directories.AddRange(m_CustomSearchPaths);
 			directories.AddRange(PathUtil.ParserDirectories);
 			directories.Add(PathUtil.ParserCurrentDirectory);
 			directories.Add(PathUtil.AddInsBinDirectory);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using Jalnora.Template.Helper;
 
 namespace Jalnora.TemplateEngine
@@ -156,20 +155,12 @@ namespace Jalnora.TemplateEngine
 	}
 
 	/// <summary>
-	/// Write times of the files a compiled template was built from.
+	/// Write times of the sub-templates and includes a compiled template was built from.
 	/// </summary>
 	[Serializable]
 	public class TemplateFileInfo
 	{
-		public string SourcePath;
-		public DateTime LastWriteTime;
 		public Hashtable ReferencedTemplatesInfo = new Hashtable();
 		public Hashtable ReferencedIncludesFilesInfo = new Hashtable();
-
-		public TemplateFileInfo(string sourcePath)
-		{
-			SourcePath = sourcePath;
-			LastWriteTime = File.GetLastWriteTime(sourcePath);
-		}
 	}
 }

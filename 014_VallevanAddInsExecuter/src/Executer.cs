@@ -256,7 +256,7 @@ namespace Vallevan.AddIns.Executer
                 // named after the file without its extension.
                 string designerPath = Path.Combine(Path.GetDirectoryName(AddInsDefinitionFile), Path.GetFileNameWithoutExtension(AddInsDefinitionFile) + @"\Designer\");
                 TypeLoader.AddAssemblies(designerPath);  // Add designer's path for it's assemblies
-                TypeLoader.AddAssembly(new FileUtilAddins().GetType().Assembly); // Add Addins.Helper assembly
+                TypeLoader.AddAssembly(new FileUtil().GetType().Assembly); // Add Addins.Helper assembly
 
                 // If has no absolute path, set to addins path
                 if (!File.Exists(AddInsDefinitionFile))

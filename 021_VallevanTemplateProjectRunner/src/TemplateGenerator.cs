@@ -10,6 +10,7 @@ using Vallevan.AddIns.Helper;
 using Microsoft.MSDN;
 using System.Xml.XPath;
 using Jalnora.Template.Helper;
+using Language = Jalnora.Template.Helper.Language;
 using Microsoft.Win32;
 using Vallevan.AddIns.AddInsInterface;
 using Vallevan.Metadata;
@@ -256,7 +257,7 @@ namespace Vallevan.TemplateProjectRunner
 
             // VB projects other than wap and class get an empty root namespace, because the VB
             // startup object below is qualified with the namespace explicitly.
-            if (settings.AddInsInfo.SelectedLanguage.Id == LanguageId.VBNET && outputProject.Type != ProjectType.wap && outputProject.Type != ProjectType.@class)
+            if (settings.AddInsInfo.SelectedLanguage.Id == LanguageId.VisualBasic && outputProject.Type != ProjectType.wap && outputProject.Type != ProjectType.@class)
             {
                 projectManager.SetRootNamespace("");
             }
@@ -866,7 +867,7 @@ namespace Vallevan.TemplateProjectRunner
                     // A code-behind target written for C# is renamed for VB by dropping the last
                     // three characters. "Form.cs" becomes "Form.vb", so the dependent-upon link
                     // matches the generated file.
-                    if (templateInfo.CodeBehindFor.EndsWith(".cs") && settings.AddInsInfo.SelectedLanguage.Id == LanguageId.VBNET)
+                    if (templateInfo.CodeBehindFor.EndsWith(".cs") && settings.AddInsInfo.SelectedLanguage.Id == LanguageId.VisualBasic)
                         templateInfo.CodeBehindFor = templateInfo.CodeBehindFor.Substring(0, templateInfo.CodeBehindFor.Length - 3) + ".vb";
 
                     maindependent = (string)GetFileName(vallevanObjectName, templateInfo.CodeBehindFor, subVallevanObjectName, settings.BusinessFramework.Namespace);

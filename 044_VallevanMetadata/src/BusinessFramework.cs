@@ -45,6 +45,8 @@ namespace Vallevan.Metadata
 		/// </summary>
 		private static BusinessFramework m_CurrentBusinessFramework = null;
 		
+		// Not copied to other domains, which load it again from frameworkAssemblyPath.
+		[NonSerialized]
 		private Assembly frameworkAssembly;
 
 		private FrameworkObject[] objectCollection;					//Objects loaded without errors
@@ -58,6 +60,7 @@ namespace Vallevan.Metadata
 
 		#region Second Assembly (If Metadata Project Is 2 project separated)
 
+		[NonSerialized]
 		private Assembly secondFrameworkAssembly;
 		private string secondFrameworkAssemblyPath;
 		

@@ -9,10 +9,13 @@ namespace Vallevan.AddIns.Helper
 	{
 		public const string MSBUILD_NAMESPACE = "http://schemas.microsoft.com/developer/msbuild/2003";
 		private object dte=null;
+		// The loaded document stays in this domain; a copy in another domain has none.
+		[NonSerialized]
 		private System.Xml.XmlNamespaceManager m_NamespaceManager=null;
 		private string m_ProjectFilePath;
 		private string m_ProjectOutputFilePath;
 		private string m_ProjectPath;
+		[NonSerialized]
 		private System.Xml.XmlDocument m_Doc=null;
 
 		public ProjectManagerFromFile()

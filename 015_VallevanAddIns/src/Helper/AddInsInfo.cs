@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Jalnora.Template.Helper;
+using Language = Jalnora.Template.Helper.Language;
 using Vallevan.Metadata;
 using EnvDTE;
 

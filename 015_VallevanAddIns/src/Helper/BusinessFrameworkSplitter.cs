@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using EnvDTE;
 using VSLangProj;
-using Jalnora.Template.Base;
 using Jalnora.Template.Helper;
+using Language = Jalnora.Template.Helper.Language;
 using Vallevan.Metadata;
 
 namespace Vallevan.AddIns.Helper
@@ -44,7 +44,7 @@ namespace Vallevan.AddIns.Helper
 			// read before the null check below, so a null sourceProject throws here.
 			if (sourceProject.Kind==PrjKind.prjKindVBProject)
             {
-                language = (Language)Language.FilterLanguages(LanguageId.VB)[0];
+                language = (Language)Language.FilterLanguages(LanguageId.VisualBasic)[0];
             }
             else
             {

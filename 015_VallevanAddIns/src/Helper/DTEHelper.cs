@@ -9,6 +9,7 @@ using EnvDTE80;
 using VSLangProj;
 using VsWebSite;
 using Jalnora.Template.Helper;
+using Language = Jalnora.Template.Helper.Language;
 using Jalnora.VisualStudio.Framework;
 using Microsoft.VisualStudio.Shell.Interop;
 
