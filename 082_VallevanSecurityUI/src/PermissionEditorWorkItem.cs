@@ -29,7 +29,7 @@ namespace Vallevan.Security.UI
 			IUICommandDefinitionAdapterService toolbarAdapter = Services.Get<IUICommandDefinitionToolbarAdapterService>();
 			
 			UICommandDefinitionContainer commands = new UICommandDefinitionContainer(this);
-			commands.Add(Constants.StandardCommandDefinitions.GetBasicFormCommands("Main"));
+			commands.Add(Vallevan.Practices.CompositeUI.Constants.StandardCommandDefinitions.GetBasicFormCommands("Main"));
 
 			ExtendedWindowSmartPartInfo wsmartPartInfo = new ExtendedWindowSmartPartInfo();
 			wsmartPartInfo.WorkItem = this;

@@ -12,7 +12,7 @@ namespace Vallevan.Security.UI
 			: base()
 		{
 			UICommandDefinitionContainer.Add(
-				Constants.StandardCommandDefinitions.GetCommandDefinitions(
+				Vallevan.Practices.CompositeUI.Constants.StandardCommandDefinitions.GetCommandDefinitions(
 				Site, Constants.Command.Tasks, Constants.Command.Select, Constants.Command.Refresh));
 		}
 

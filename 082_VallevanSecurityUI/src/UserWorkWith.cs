@@ -115,7 +115,7 @@ namespace Vallevan.Security.UI
                 membershipUserDataGridView.DataSource = membershipUserBindingSource;
 
                 // Both filters are trimmed, so surrounding spaces do not change the search.
-                m_Controller.AddUsersToState(e.NewValue, pageSize, textBoxUserName.Text.Trim(), this.textBoxEmail.Text.Trim(), out totalRows);
+                m_Controller.AddUsersToState(loadedRows, pageSize, textBoxUserName.Text.Trim(), this.textBoxEmail.Text.Trim(), out totalRows);
 
                 loadedRows = Data.Count;
                 membershipUserBindingSource.DataSource = Data;
@@ -136,14 +136,15 @@ namespace Vallevan.Security.UI
         }
 
         /// <summary>
-        /// Controller data is cleared first, so the fetch does not add to the old list. The page
-        /// argument is loadedRows / pageSize; with 130 rows loaded that is 2. loadedRows itself is
-        /// left unchanged here.
+        /// Controller data is cleared first, so the fetch does not add to the old list: the list
+        /// starts again from its first page.
         /// </summary>
         private void Reload()
         {  
             m_Controller.Data = null;
+            loadedRows = 0;
             m_Controller.AddUsersToState(loadedRows / pageSize, pageSize, textBoxUserName.Text.Trim(), this.textBoxEmail.Text.Trim(), out totalRows);
+            loadedRows = m_Controller.Data.Count;
 
             membershipUserBindingSource.DataSource = m_Controller.Data;
         }
@@ -151,9 +152,9 @@ namespace Vallevan.Security.UI
         [CommandHandler("Delete")]
         public void Delete(object sender, EventArgs e)
         {
-            // Delete is ignored unless a row is selected and the controller's work item status is
-            // Inactive.
-            if (CurrentDataRow != null && m_Controller.WorkItem.Status == WorkItemStatus.Inactive)
+            // Delete is ignored unless a row is selected and the controller's work item is the
+            // active one.
+            if (CurrentDataRow != null && m_Controller.WorkItem.Status == WorkItemStatus.Active)
             {
                 m_Controller.Delete(CurrentDataRow);
                 Reload();
@@ -163,6 +164,8 @@ namespace Vallevan.Security.UI
         [CommandHandler("ResetPassword")]
         public void toolStripBtnResetPassword_Click(object sender, EventArgs e)
         {
+            if (CurrentDataRow != null)
+                MessageBox.Show(String.Format("{0}: {1}", CurrentDataRow.UserName.ToUpper(), m_Controller.ResetPassword(CurrentDataRow)), AppDomain.CurrentDomain.FriendlyName);
         }
 
         [CommandHandler("Display")]

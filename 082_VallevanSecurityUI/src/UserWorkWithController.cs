@@ -63,17 +63,17 @@ namespace Vallevan.Security.UI
             int pageIndex = 0;
             if (startRow != 0)
             {
-                // GetAllUsers takes a page index while the Find calls get startRow directly; with
-                // startRow 60 and pageSize 60 the index is (60 + 60) / 60 = 2.
-                pageIndex = (startRow + pageSize) / pageSize;
+                // The provider calls take a page index: with startRow 60 and pageSize 60 the index
+                // is 1.
+                pageIndex = startRow / pageSize;
             }
             if (userName.Trim() != string.Empty)
             {
-                userCollection = Membership.Provider.FindUsersByName(userName, startRow, pageSize, out totalRows);
+                userCollection = Membership.Provider.FindUsersByName(userName, pageIndex, pageSize, out totalRows);
             }
             else if (userEmail.Trim() != string.Empty)
             {
-                userCollection = Membership.Provider.FindUsersByEmail(userEmail, startRow, pageSize, out totalRows);
+                userCollection = Membership.Provider.FindUsersByEmail(userEmail, pageIndex, pageSize, out totalRows);
             }
              else
             {
@@ -120,6 +120,14 @@ namespace Vallevan.Security.UI
         public bool Unlock(MembershipUser membershipUser)
         {
             return membershipUser.UnlockUser();
+        }
+
+        /// <summary>
+        /// Returns the new password the provider made.
+        /// </summary>
+        public string ResetPassword(MembershipUser membershipUser)
+        {
+            return membershipUser.ResetPassword();
         }
         #endregion
     }

@@ -88,7 +88,7 @@ namespace Vallevan.Security.UI.Permissions
             smartPartInfo = new ExtendedWindowSmartPartInfo();
             smartPartInfo.Title = m_ResourceManager.GetString("Permissions");
             smartPartInfo.Description = m_ResourceManager.GetString("Permissions");
-            smartPartInfo.Icon = Resources.PermissionType;
+            smartPartInfo.Icon = Properties.Resources.PermissionType;
             smartPartInfo.Modal = true;
             smartPartInfo.StartPosition = FormStartPosition.CenterParent;
             smartPartinfoProvider = new SmartPartInfoProvider();

@@ -43,7 +43,7 @@ namespace Vallevan.Security.UI.Permissions
             smartPartInfo = new ExtendedWindowSmartPartInfo();
             smartPartInfo.Title = m_ResourceManager.GetString("PermissionsType");
             smartPartInfo.Description = m_ResourceManager.GetString("PermissionsType");
-            smartPartInfo.Icon = Resources.PermissionType;
+            smartPartInfo.Icon = Properties.Resources.PermissionType;
             // Opens as a modal dialog centred on its parent.
             smartPartInfo.Modal = true;
             smartPartInfo.StartPosition = FormStartPosition.CenterParent;

@@ -20,7 +20,7 @@ namespace Vallevan.Security.UI.Permissions
                         new UICommandDefinition("Update", ResourceManager.GetString("toolUpdate"), Site + ".Tasks", 1, Keys.Return, ""),
                         new UICommandDefinition("Delete", ResourceManager.GetString("toolDelete"), Site + ".Tasks", 2, Keys.Delete, ""),
                         new UICommandDefinition("Refresh", ResourceManager.GetString("toolRefresh"), Site + ".Tasks", 3, Keys.F5, ""),
-                         new UICommandDefinition("ImportPermissions", ResourceManager.GetString("ImportPermissions"), Site + ".Tasks", Resources.Import, null, "")
+                         new UICommandDefinition("ImportPermissions", ResourceManager.GetString("ImportPermissions"), Site + ".Tasks", Properties.Resources.Import, null, "")
                          });
         }
         protected override void OnRunStarted()

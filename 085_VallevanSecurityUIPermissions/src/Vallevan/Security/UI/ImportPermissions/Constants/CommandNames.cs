@@ -1,5 +1,3 @@
-using ValleVanLibrary.DataAccess;
-using ValleVanLibrary;
 using Vallevan.Security.UI.Permissions;
 
 namespace Vallevan.Security.UI.ImportPermissions.Constants
