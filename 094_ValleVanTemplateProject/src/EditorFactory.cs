@@ -100,7 +100,7 @@ namespace ValleVan.TemplateProject
 
             // Creates a fresh text buffer and code window through the local registry, sets the
             // buffer on the window, and hands both back to the shell as document data and view.
-            ILocalRegistry localRegistry = (ILocalRegistry)Package.GetUIService(typeof(SLocalRegistry));
+            ILocalRegistry localRegistry = (ILocalRegistry)TemplateProject.Package.GetUIService(typeof(SLocalRegistry));
             object obj;
             Microsoft.VisualStudio.OLE.Interop.IObjectWithSite objWithSite;
             Guid txtViewIID = typeof(IVsTextLines).GUID;

@@ -29,5 +29,16 @@ namespace ValleVan.TemplateProject
         public const uint cmdTemplateDefineProperty = 0x25a;
         public const uint cmdOpenSubtemplate = 0x25b;
         public const uint cmdDefineSubtemplate = 0x25c;        
+
+        // The template editor handles the commands above under these names.
+        public const uint cmdRefreshTemplate = cmdTemplateEditorCompile;
+        public const uint cmdExtract = cmdTemplateEditorRun;
+        public const uint cmdidTemplateCollapseTo = cmdTemplateEditorOnlyOutput;
+        public const uint cmdidOutputCollapseTo = cmdTemplateEditorTemplateCode;
+        public const uint cmdidLaunchOutput = cmdTemplateViewLastOutput;
+        public const uint cmdidGeneratedCode = cmdTemplateViewTemplateCode;
+        public const uint cmdidTemplateProperty = cmdTemplateDefineProperty;
+        public const uint cmdidCallSubTemplate = cmdOpenSubtemplate;
+        public const uint cmdidSubTemplate = cmdDefineSubtemplate;
     };
 }

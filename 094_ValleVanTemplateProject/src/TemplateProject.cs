@@ -12,6 +12,7 @@ using Dklc = Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using EnvDTE;
 using ValleVan.TemplateProject.ToolWindows;
+using SelectionContainer = Microsoft.VisualStudio.Shell.SelectionContainer;
 
 namespace ValleVan.TemplateProject
 {

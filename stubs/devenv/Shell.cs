@@ -515,6 +515,7 @@ namespace VisualStudio.StandIn
 				}
 			}
 			form.Show();
+			form.BringToFront();
 			form.Activate();
 			shell.OnFrameShown(this);
 			return 0;

@@ -4,6 +4,8 @@ using System.Windows.Forms.Design;
 using Jalnora.Common.Properties;
 using Jalnora.Common.Controls.Properties;
 using Jalnora.Common.Descriptors;
+using PropertyValueChangedEventArgs = Jalnora.Common.Controls.Properties.PropertyValueChangedEventArgs;
+using PropertyValueChangedEventHandler = Jalnora.Common.Controls.Properties.PropertyValueChangedEventHandler;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Diagnostics;

@@ -114,8 +114,8 @@ namespace Jalnora.Common.Controls.Editors
             // no editor is chosen.
             if (propertyEditor == null)
                 propertyEditor = GetDefaultEditor(propertyType, node, column);
-            // When no editor is found, e.RepositoryItem is left unchanged and the column's own
-            // editor is used.
+            // When no editor is found, GetEditor gives it; by default that is the column's own
+            // editor.
             if (propertyEditor != null)
             {
                 e.RepositoryItem = (RepositoryItem)propertyEditor.GetItem(propertyValue, this);
@@ -123,6 +123,8 @@ namespace Jalnora.Common.Controls.Editors
                 e.RepositoryItem.KeyPress += new KeyPressEventHandler(RepositoryItem_KeyPress);
                 e.RepositoryItem.KeyUp += new KeyEventHandler(RepositoryItem_KeyUp);
             }
+            else
+                e.RepositoryItem = GetEditor(node, e.Column);
         }
 
         private void editor_KeyDown(object sender, KeyEventArgs e)
@@ -215,7 +217,7 @@ namespace Jalnora.Common.Controls.Editors
 			bool set = SetValue(node, e.Column.Name, e.Value, out displayString);
 			if (set)
 			{
-				node.Cells[treeList1.Columns.IndexOf(e.Column)].Text = displayString;
+				node[treeList1.Columns.IndexOf(e.Column)].Text = displayString;
 				OnAfterCellEdit(node, e.Column.Name, e.Value);
 				OnNodeColumnEdited(node, e.Column.Name, e.Value);
 				Dirty = true;
@@ -238,7 +240,7 @@ namespace Jalnora.Common.Controls.Editors
 		{
 			TreeListColumn column = GetColumn(columnName);
 			if (column != null)
-				return node.Cells[column.AbsoluteIndex].Text;
+				return node[column.AbsoluteIndex].Text;
 			else
 				return "";
 		}
@@ -319,6 +321,24 @@ namespace Jalnora.Common.Controls.Editors
         /// </summary>
         /// <param name="column"></param>
         /// <returns></returns>
+        /// <summary>
+        /// True when focusing the column must not open its editor.
+        /// </summary>
+        public virtual bool CancelAutomaticEdit(TreeListColumn column)
+        {
+            return !EditOnFocus(column);
+        }
+
+        /// <summary>
+        /// Fills the combo with the values of an enumeration.
+        /// </summary>
+        public static void LoadTypeCombo(RepositoryItemComboBox combo, Type enumType)
+        {
+            combo.Items.Clear();
+            foreach (object value in Enum.GetValues(enumType))
+                combo.Items.Add(value);
+        }
+
         public virtual bool EditOnFocus(TreeListColumn column)
         {
             return false;
@@ -332,7 +352,7 @@ namespace Jalnora.Common.Controls.Editors
         private void treeList1_ShowingEditor(object sender, CancelEventArgs e)
         {
             TreeListColumn column = GetFocusedColumn();
-            if (!controledFocus && !EditOnFocus(column))
+            if (!controledFocus && CancelAutomaticEdit(column))
                 e.Cancel = true;
 
             treeList1.Styles["FocusedCell"].ForeColor = System.Drawing.SystemColors.WindowText;
@@ -458,7 +478,7 @@ namespace Jalnora.Common.Controls.Editors
 		/// Column values are set before InsertNode, which builds the tree row from
 		/// node.GetCellValues().
 		/// </summary>
-		private void AddNode(StructPosition pos, StructNode node)
+		public void AddNode(StructPosition pos, StructNode node)
 		{
 			// Update columns values on item.
 			UpdateColumnsValues(node);
@@ -508,7 +528,7 @@ namespace Jalnora.Common.Controls.Editors
 			// The column name is used as the property name on the item's Data.
 			string propname = column.Name;		// The column name is the property name
 			object val = node.GetPropertyValue(target, propname);
-			ExecuteCommand(new CmdSetText(node, column.AbsoluteIndex, val));
+			ExecuteCommand(new CmdSetText(node, column.AbsoluteIndex, GetDisplayString(node, propname, val)));
 		}
 
 		protected void UpdateColumnValue(StructNode node, string columnName)
@@ -591,12 +611,12 @@ namespace Jalnora.Common.Controls.Editors
 		{
             OnSelectionChanged();
         }
-        protected virtual void OnSelectionChanged()
+        public virtual void OnSelectionChanged()
         {
             if (SelectionChangedEvent != null)
                 SelectionChangedEvent(this, new StructNodesEventArgs(GetSelectedNodes() as IEnumerable<StructNode>));
         }
-        private void SetColumnEditor(string column, RepositoryItem editor)
+        protected void SetColumnEditor(string column, RepositoryItem editor)
         {
             treeList1.Columns[column].ColumnEdit = editor;
         }
@@ -696,10 +716,10 @@ namespace Jalnora.Common.Controls.Editors
 		/// The other fields are optional.</param>
 		/// <param name="nodetype">The node type name to add.</param>
 		/// <returns>null if it cannot be inserted, the adequate XTL node otherwise.</returns>
-		public object	AddNode(StructPosition pos, string nodetype)
+		public object	AddNode(StructPosition pos, object nodetype)
 		{
 			// Ok, let's differentiate between items with associated objects, and items without.
-			StructNode node = CreateNode(nodetype, null);
+			StructNode node = CreateNode(nodetype);
 			if (node != null)
 			{
 				AddNode(pos, node);
@@ -841,6 +861,14 @@ namespace Jalnora.Common.Controls.Editors
 		/// <param name="nodetype">A node type to look for on the associated FactoryNodeTypes.</param>
 		/// <param name="item"></param>
 		/// <returns></returns>
+		/// <summary>
+		/// A node of the given type; by default the type names an item kind of the factory.
+		/// </summary>
+		public virtual StructNode CreateNode(object nodetype)
+		{
+			return CreateNode(nodetype as string, null);
+		}
+
 		public virtual StructNode CreateNode(string nodetype, IHierarchyItem item)
 		{
 			if (item == null)
@@ -1169,7 +1197,7 @@ namespace Jalnora.Common.Controls.Editors
             return null;
         }
 
-		protected virtual RepositoryItem GetEditor(StructNode node, TreeListColumn column)
+		public virtual RepositoryItem GetEditor(StructNode node, TreeListColumn column)
 		{
 			return column.ColumnEdit;
 		}
@@ -1183,7 +1211,7 @@ namespace Jalnora.Common.Controls.Editors
 		/// <summary>
 		/// Returns null when no node is focused.
 		/// </summary>
-		public virtual StructPosition GetInsertPosition(string type)
+		public virtual StructPosition GetInsertPosition(object type)
 		{
 			StructNode node = GetCurrentNode();
 			if (node == null)
@@ -1247,7 +1275,7 @@ namespace Jalnora.Common.Controls.Editors
 		/// <summary>
 		/// Gets the default node type for insertion - if there's no more specific node type to fetch
 		/// </summary>		
-		public virtual string GetDefaultInsertType()
+		public virtual object GetDefaultInsertType()
 		{
 			StructNode node = GetCurrentNode();
 			if (node == null)
@@ -1290,7 +1318,7 @@ namespace Jalnora.Common.Controls.Editors
 		/// Right-click selects the clicked node and focuses the first column. No menu is shown
 		/// here.
 		/// </summary>
-		protected virtual void OnContextMenu(MouseEventArgs e)
+		public virtual void OnContextMenu(MouseEventArgs e)
 		{
 			// Select the clicked node and item
 			TreeListHitInfo hit = treeList1.CalcHitInfo (new Point (e.X,e.Y));

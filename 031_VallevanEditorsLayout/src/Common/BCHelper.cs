@@ -121,7 +121,7 @@ namespace Vallevan.Editors.Layout.Common
 				// An empty local description falls back to the general one.
 				att.Description = currentAttribute.LocalDescription.Length > 0 ? currentAttribute.LocalDescription : currentAttribute.Description;
 				att.Decimals = currentAttribute.Decimals;
-				att.DataType = currentAttribute.Type;
+				att.DataType = (GxDataType)currentAttribute.Type;
 				att.Length = currentAttribute.Length;
 				att.IsEnumeration = currentAttribute.IsEnum;
 				att.MimeType = currentAttribute.MimeType;

@@ -484,7 +484,7 @@ namespace ValleVan.TemplateProject.Editors
         #endregion
         public uint GetFlags()
         {
-            uint a1 = (uint)_UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)_UpdateCompletionFlags.CSF_NOCASEMATCHING;            
+            uint a1 = (uint)UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)UpdateCompletionFlags.CSF_NOCASEMATCHING;            
             return a1;
         }
 

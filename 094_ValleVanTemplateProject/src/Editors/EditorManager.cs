@@ -15,7 +15,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.VisualStudio.Package;
 
 using Jalnora.Helper;
 using Jalnora.TemplateEngine;
@@ -27,6 +26,7 @@ using EnvDTE;
 using Vallevan.Metadata;
 using Microsoft.VisualStudio.Shell;
 using VallevanExt;
+using SelectionContainer = Microsoft.VisualStudio.Shell.SelectionContainer;
 
 
 namespace ValleVan.TemplateProject.Editors
@@ -275,7 +275,7 @@ namespace ValleVan.TemplateProject.Editors
                 if (iStartRegionLine != iCurrentRegionStartLine || iStartRegionIndex != iCurrentRegionEndIndex)
                 {
                     NewHiddenRegion hiddenRegion = new NewHiddenRegion();
-                    hiddenRegion.iType = (int)HIDDEN_REGION_TYPES.hrtCollapsible;
+                    hiddenRegion.iType = (int)HIDDEN_REGION_TYPE.hrtCollapsible;
                     hiddenRegion.tsHiddenText.iStartIndex = iCurrentRegionEndIndex;
                     hiddenRegion.tsHiddenText.iStartLine = iCurrentRegionStartLine;
                     hiddenRegion.pszBanner = "Output Code";
@@ -347,7 +347,7 @@ namespace ValleVan.TemplateProject.Editors
                 if (iCurrentRegionEndIndex != iLineLengthLast || iCurrentRegionStartLine != iLines)
                 {
                     NewHiddenRegion hiddenRegion3 = new NewHiddenRegion();
-                    hiddenRegion3.iType = (int)HIDDEN_REGION_TYPES.hrtCollapsible;
+                    hiddenRegion3.iType = (int)HIDDEN_REGION_TYPE.hrtCollapsible;
                     hiddenRegion3.pszBanner = "Output Code";
                     hiddenRegion3.tsHiddenText.iStartIndex = iCurrentRegionEndIndex;
                     hiddenRegion3.tsHiddenText.iStartLine = iCurrentRegionStartLine;
@@ -449,8 +449,8 @@ namespace ValleVan.TemplateProject.Editors
                     case 1561:
                         // 3 means supported and enabled (OLECMDF 1|2); 17 means supported and
                         // invisible (1|16); 4 adds the latched state.
-                        uint f = (uint)(uint)tagOLECMDF.OLECMDF_ENABLED;
-                        f |= (uint)tagOLECMDF.OLECMDF_SUPPORTED;
+                        uint f = (uint)(uint)OLECMDF.OLECMDF_ENABLED;
+                        f |= (uint)OLECMDF.OLECMDF_SUPPORTED;
                         prgCmds[0].cmdf = f;
                         return VSConstants.S_OK;
                 }
@@ -533,7 +533,7 @@ namespace ValleVan.TemplateProject.Editors
 
                 if ((uint)prgCmds[0].cmdID == 337)  /* View.ViewDesigner*/
                 {
-                    prgCmds[0].cmdf = (uint)(uint)tagOLECMDF.OLECMDF_ENABLED;
+                    prgCmds[0].cmdf = (uint)(uint)OLECMDF.OLECMDF_ENABLED;
                     // Reports "not supported" so no designer view is offered for templates.
                     return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
                 }
@@ -866,7 +866,7 @@ namespace ValleVan.TemplateProject.Editors
 
         private IVsExpansionManager GetExpansionManager()
         {
-            IVsTextManager2 textMgr2 = Package.GetUIService(typeof(SVsTextManager)) as IVsTextManager2;
+            IVsTextManager2 textMgr2 = TemplateProject.Package.GetUIService(typeof(SVsTextManager)) as IVsTextManager2;
             IVsExpansionManager expansionMgr;
             textMgr2.GetExpansionManager(out expansionMgr);
             return expansionMgr;
@@ -1288,6 +1288,26 @@ namespace ValleVan.TemplateProject.Editors
 
         #endregion
 
+
+        /// <summary>
+        /// Compiles the template, with debug information when it is to be debugged, and lists
+        /// the errors in the output window, each at its line of the template.
+        /// </summary>
+        private void UICompile(bool bDebug)
+        {
+            m_TemplateCompiler.GenerateDebug = bDebug;
+            BatchCompile();
+            IVsOutputWindowPane pane = TemplateProject.DefaultOutputWindowPane;
+            pane.Clear();
+            foreach (object error in m_TemplateCompiler.Errors)
+            {
+                string message;
+                int line = GetErrorLine(error.ToString(), out message);
+                pane.OutputString(line > 0 ? m_Moniker + "(" + line + "): error:" + message + "\n" : error + "\n");
+            }
+            pane.OutputString("Compile: " + m_TemplateCompiler.Errors.Count + " error(s)\n");
+            pane.Activate();
+        }
 
         private void BatchCompile()
         {
@@ -1853,7 +1873,7 @@ namespace ValleVan.TemplateProject.Editors
                 // dwState is overwritten below with the caller's state. 0 means collapsed and 1
                 // means expanded.
                 hiddenRegion.dwState = 0;
-                hiddenRegion.iType = (int)HIDDEN_REGION_TYPES.hrtCollapsible;
+                hiddenRegion.iType = (int)HIDDEN_REGION_TYPE.hrtCollapsible;
                 hiddenRegion.pszBanner = regionName.Length == 0 ? "Template Code" : regionName;
                 TextSpan span = new TextSpan();
                 span.iStartIndex = iCurrentRegionStartIndex;
@@ -1904,7 +1924,7 @@ namespace ValleVan.TemplateProject.Editors
         {
             if (File.Exists(fileName))
             {
-                IVsUIShellOpenDocument shell = (IVsUIShellOpenDocument)Package.GetUIService(typeof(SVsUIShellOpenDocument));
+                IVsUIShellOpenDocument shell = (IVsUIShellOpenDocument)TemplateProject.Package.GetUIService(typeof(SVsUIShellOpenDocument));
                 if (shell != null)
                 {
                     Guid guidViewNil = Guid.Empty;

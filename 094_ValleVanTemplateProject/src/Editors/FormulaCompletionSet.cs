@@ -220,7 +220,7 @@ namespace ValleVan.TemplateProject.Editors
         public uint GetFlags()
         {
             uint f;            
-            f = (uint)_UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)_UpdateCompletionFlags.CSF_NOCASEMATCHING;            
+            f = (uint)UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)UpdateCompletionFlags.CSF_NOCASEMATCHING;            
             return f;
         }
 

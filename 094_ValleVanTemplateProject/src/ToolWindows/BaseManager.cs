@@ -81,7 +81,7 @@ namespace ValleVan.TemplateProject.ToolWindows
                 if (this.m_TipWindow != null)
                     return this.m_TipWindow;
 
-                ILocalRegistry localRegistry = (ILocalRegistry)Package.GetUIService(typeof(SLocalRegistry));
+                ILocalRegistry localRegistry = (ILocalRegistry)TemplateProject.Package.GetUIService(typeof(SLocalRegistry));
                 Guid IID_IVsTipWindow = new Guid("794767F6-538A-4CD3-B29E-6C76C79A7C9C");
                 IntPtr ivsTipWindowObj = IntPtr.Zero;
                 // The HRESULT of CreateInstance is not checked here, unlike the calls in
@@ -410,7 +410,7 @@ namespace ValleVan.TemplateProject.ToolWindows
                         {
                             this.NextCommandTarget.Exec(ref pguidCmdGroup, nCmdID, nCmdexecopt, pvaIn, pvaOut);
                             this.UpdateParameterPosition((UInt16)32);
-                            this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)_UPDATETIPWINDOWFLAGS.UTW_CONTEXTCHANGED);
+                            this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)TipWindowFlags.UTW_CONTEXTCHANGED);
                             return VSConstants.S_OK;
                         }
                         else
@@ -492,13 +492,13 @@ namespace ValleVan.TemplateProject.ToolWindows
                     {
                         if (this.UpdateMethodInfo(tokensInWord))
                         {
-                            this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)_UPDATETIPWINDOWFLAGS.UTW_CONTEXTCHANGED);
+                            this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)TipWindowFlags.UTW_CONTEXTCHANGED);
                             this.m_MethodData.SetDisplay(true);
                         }
                     }
                     break;
                 case (UInt16)')':
-                    this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)_UPDATETIPWINDOWFLAGS.UTW_CONTENTCHANGED);
+                    this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)TipWindowFlags.UTW_CONTENTCHANGED);
                     break;
                 // These operators trigger nothing here; they fall out of the switch without
                 // action.
@@ -510,7 +510,7 @@ namespace ValleVan.TemplateProject.ToolWindows
                     if (this.m_MethodData.IsDisplayed())
                     {
                         this.UpdateParameterPosition(a);
-                        this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)_UPDATETIPWINDOWFLAGS.UTW_CONTEXTCHANGED);
+                        this.m_View.UpdateTipWindow((IVsTipWindow)this.TipWindow, (uint)TipWindowFlags.UTW_CONTEXTCHANGED);
                     }
                     break;
             }

@@ -1,8 +1,7 @@
 using System;
 using System.Reflection;
 using System.Collections;
-using Tbl = VallevanExtensions;
-using ExtMetadata = ValleVan.Metadata;
+using ExtMetadata = Vallevan.Metadata;
 using Interop;
 using Interop.Vallevan;
 

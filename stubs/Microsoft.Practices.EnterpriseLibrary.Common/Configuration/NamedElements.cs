@@ -131,7 +131,9 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
 			}
 			T element = (T)Activator.CreateInstance(dataType);
 			element.DeserializeFrom(reader);
-			BaseAdd(element, true);
+			// Mono reads a section a second time once System.Web has started: the entry read again
+			// replaces the first.
+			BaseAdd(element, false);
 			return true;
 		}
 

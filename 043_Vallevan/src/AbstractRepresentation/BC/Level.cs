@@ -35,6 +35,11 @@ namespace Vallevan.AbstractRepresentation.BC
             set { description = value; }
         }
 
+        /// <summary>
+        /// True for the component's root level.
+        /// </summary>
+        public bool IsRoot { get; set; }
+
         public List<IBusinessComponentItem> Items
         {
             get { return items; }

@@ -1,6 +1,6 @@
 using System;
 using Interop.Vallevan;
-using Vallevan.Addins.Definition;
+using Vallevan.AddIns.Definition;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Drawing;
 
@@ -196,7 +196,7 @@ namespace Vallevan.Actions
 
         #region IProvidePropertyBuilder Members
 
-        public int ExecuteBuilder(int dispid, string bstrGuidBldr, object pdispApp, int hwndBldrOwner, ref object pvarValue, out bool pfRetVal)
+        public int ExecuteBuilder(int dispid, string bstrGuidBldr, object pdispApp, IntPtr hwndBldrOwner, ref object pvarValue, out bool pfRetVal)
         {
 
             throw new Exception("The method or operation is not implemented.");

@@ -1,18 +1,13 @@
 namespace Vsip.CalviZo {
     using System;
-    using Jalnora.FrameworkDE.AddInParser;
     using System.Drawing;
     using System.Collections;
     using System.ComponentModel;
     using System.Windows.Forms;
     using Vallevan.AddIns.Definition;
-    using Jalnora.FrameworkDE.StructEditor;
+    using Jalnora.Common.Controls.Editors;
     using System.Linq;
     using Vallevan.Utils;
-    using Vallevan.Addins.Editor.ControlBuilder;
-    using Jalnora.Template.Repository;
-    using Jalnora.Template.Data.EnterpriseBusinessRules.EnterpriseBusinessRulesFolder;
-    using Jalnora.Template.Repository.Analysis.MetaData;
     /// <summary>
     /// Summary description for EditAddinDialog.
     /// </summary>                          
@@ -45,7 +40,7 @@ namespace Vsip.CalviZo {
         {
             InitializeComponent();
             // Forwards the panel's selection to the pane unless a load is in progress.
-            this.panel3.SelectionChanged += new EventHandler(panel3_SelectionChanged);
+            this.panel3.SelectionChanged += new EventHandler<StructNodesEventArgs>(panel3_SelectionChanged);
         }
 
         public IParentDesigner Designer

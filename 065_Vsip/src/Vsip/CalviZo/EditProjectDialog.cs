@@ -5,12 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Jalnora.Common.Controls;
-using Jalnora.Common.Forms;
-using Jalnora.VisualStudio.Designer.Framework;
-using Jalnora.FrameworkDE.StructEditor;
-using Jalnora.Common.Helpers.Structures;
-using Jalnora.FrameworkDE.Framework;
-using Jalnora.Vallevan.BusinessObjects;
+using Jalnora.Common.Controls.Editors;
 using Vsip.CalviZo.UIAdapters;
 
 namespace Vsip.CalviZo
@@ -34,7 +29,7 @@ namespace Vsip.CalviZo
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
-      editor.SelectionChanged +=new EventHandler(editor_SelectionChanged);
+      editor.SelectionChanged += new EventHandler<StructNodesEventArgs>(editor_SelectionChanged);
     }
 
     public EditorPane MyPane

@@ -3,11 +3,9 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Jalnora.VisualStudio.Designer.Framework;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 
 using Vallevan.AddIns.Definition;
-using Jalnora.FrameworkDE.Framework;
 
 namespace Vsip.CalviZo
 {
@@ -46,7 +44,7 @@ namespace Vsip.CalviZo
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
-      editor.SelectionChanged +=new EventHandler(editor_SelectionChanged);
+      editor.SelectionChanged += new EventHandler<StructNodesEventArgs>(editor_SelectionChanged);
     }
 
     public EditorPane MyPane
@@ -180,8 +178,8 @@ namespace Vsip.CalviZo
       this.category = cat;  
       // These handlers are attached on every LoadData call, so loading the same panel twice makes
       // each add or delete run its refresh twice.
-      editor.NodeAdded += new Jalnora.FrameworkDE.StructEditor.AddNodeHandler(editor_NodeAdded);
-      editor.NodeDeleted +=new Jalnora.FrameworkDE.StructEditor.DeleteNodeHandler(editor_NodeDeleted);	
+      editor.NodeAdded += delegate(object sender, StructNodeEventArgs e) { editor_NodeAdded(e.Node); };
+      editor.NodeDeleted += delegate(object sender, StructNodeEventArgs e) { editor_NodeDeleted(e.Node); };	
     }
 
     public bool Flush()

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using System.Runtime.InteropServices;
 using DevExpress.XtraEditors.Repository;
 using Microsoft.VisualStudio;
@@ -16,7 +16,7 @@ namespace Vsip.CalviZo
 	/// Tree editor for the add-in's output projects, with one root node per project. It is also the
 	/// IDE command target for Delete and command 0x2010 while it has focus.
 	/// </summary>
-	public class ListProjectsEditor :  Jalnora.FrameworkDE.StructEditor.StructEditor, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget
+	public class ListProjectsEditor :  Jalnora.Common.Controls.Editors.StructEditor, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget
 	{
 		public ListProjectsEditor()
 		{
@@ -24,8 +24,8 @@ namespace Vsip.CalviZo
 
 			TreeList.StateImageList=this.imageList1;
 
-			this.NodeAdded += new AddNodeHandler(ListProjectsEditor_NodeAdded);
-			this.NodeDeleted +=new DeleteNodeHandler(ListProjectsEditor_NodeDeleted);
+			this.NodeAdded += delegate(object sender, StructNodeEventArgs e) { ListProjectsEditor_NodeAdded(e.Node); };
+			this.NodeDeleted += delegate(object sender, StructNodeEventArgs e) { ListProjectsEditor_NodeDeleted(e.Node); };
 
 
 			this.AddColumn("Id", 300);
@@ -130,7 +130,7 @@ namespace Vsip.CalviZo
 
 			if (this.definition!=null && this.definition.OutputProjects != null)
 			{
-				CalviZo.UIAdapters.Project p;
+				UIAdapters.Project p;
 				SimpleOutputProjectNode n;
 
 				foreach (Vallevan.AddIns.Definition.OutputProject outputProject  in definition.OutputProjects)
@@ -188,7 +188,7 @@ namespace Vsip.CalviZo
 
 		#region Abstract overrides
 
-		public override Jalnora.FrameworkDE.StructEditor.StructNode CreateNode(object nodetype)
+		public override Jalnora.Common.Controls.Editors.StructNode CreateNode(object nodetype)
 		{
 			// The node type is ignored: every new node wraps a fresh, empty OutputProject.
 			return new SimpleOutputProjectNode(this, new Vsip.CalviZo.UIAdapters.Project(new Vallevan.AddIns.Definition.OutputProject()));
@@ -379,12 +379,12 @@ namespace Vsip.CalviZo
 			}
 		}
 
-		private void ListProjectsEditor_NodeAdded(Jalnora.FrameworkDE.StructEditor.StructNode node)
+		private void ListProjectsEditor_NodeAdded(Jalnora.Common.Controls.Editors.StructNode node)
 		{
 			
 		}
 
-		private void ListProjectsEditor_NodeDeleted(Jalnora.FrameworkDE.StructEditor.StructNode node)
+		private void ListProjectsEditor_NodeDeleted(Jalnora.Common.Controls.Editors.StructNode node)
 		{
 			
 		}

@@ -9,9 +9,8 @@ using System.Xml.Xsl;
 using System.Reflection;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using DevExpress.Utils;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Repository;
 using Vallevan.AddIns.Definition;
 using Microsoft.VisualStudio;
@@ -26,7 +25,7 @@ namespace Vsip.CalviZo
 	/// Tree editor for metadata property groups. The groups shown come from configuration.xml.
 	/// Groups already in the metadata are matched to them by GetId.
 	/// </summary>
-	public class MetadataPropertiesEditor :  Jalnora.FrameworkDE.StructEditor.StructEditor, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget
+	public class MetadataPropertiesEditor :  Jalnora.Common.Controls.Editors.StructEditor, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget
 	{
 		private bool dirty = false;
 		private Vallevan.AddIns.Definition.AddinMetadata metadata;

@@ -20,6 +20,15 @@ namespace Vsip.CalviZo
 		public const int cmdShowCSharp				= 0x2050;
 		public const int cmdShowVB				    = 0x2060;
 
+		/// <summary>
+		/// The project editor's commands, under the names it handles them by.
+		/// </summary>
+		public const int IDMX_EDITORINSERT = cmdAddTemplate;
+		public const int IDMX_EDITORADDENVIRONMENT = cmdAddReference;
+		public const int IDMX_EDITOROPENT = cmdOpenTemplate;
+		public const int IDMX_EDITORSETCSHARP = cmdShowCSharp;
+		public const int IDMX_EDITORSETVB = cmdShowVB;
+
     /// <summary>
     /// Unlike the commands above these are mutable statics, not constants.
     /// </summary>

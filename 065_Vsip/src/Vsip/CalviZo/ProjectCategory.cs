@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Jalnora.VisualStudio.Designer.Framework;
 
 using Vsip.CalviZo.UIAdapters;
 

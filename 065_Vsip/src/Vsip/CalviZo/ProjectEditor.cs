@@ -6,13 +6,12 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Vsip.CalviZo.StructEditor;
 using Vallevan.AddIns.Definition;
 using Jalnora.Common.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors;
-using Jalnora.VisualStudio.Framework.Interfaces;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
@@ -25,7 +24,7 @@ namespace Vsip.CalviZo
 	/// <summary>
 	/// Summary description for ProjectEditor.
 	/// </summary>
-	public class ProjectEditor : Jalnora.FrameworkDE.StructEditor.StructEditor, IOleCommandTarget
+	public class ProjectEditor : Jalnora.Common.Controls.Editors.StructEditor, IOleCommandTarget
 	{
 		/// <summary>
 		/// Indexes into imageList1, which is the tree's state image list; each value must match the
@@ -106,21 +105,21 @@ namespace Vsip.CalviZo
 				{
 					RepositoryItemComboBox cb = new RepositoryItemComboBox();
 					((RepositoryItemButtonEdit)cb).TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-					Jalnora.FrameworkDE.StructEditor.StructEditor.LoadTypeCombo(cb, typeof(CodeClass));
+					Jalnora.Common.Controls.Editors.StructEditor.LoadTypeCombo(cb, typeof(CodeClass));
 					return cb;
 				}
 				else if(node is StructEditor.ReferenceNode)
 				{
 					RepositoryItemComboBox cb1 = new RepositoryItemComboBox();
 					((RepositoryItemButtonEdit)cb1).TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-					Jalnora.FrameworkDE.StructEditor.StructEditor.LoadTypeCombo(cb1, typeof(ProjectReference));
+					Jalnora.Common.Controls.Editors.StructEditor.LoadTypeCombo(cb1, typeof(ProjectReference));
 					return cb1;
 				}
 				else if(node is StructEditor.OutputProjectNode)
 				{
 					RepositoryItemComboBox cb1 = new RepositoryItemComboBox();
 					((RepositoryItemButtonEdit)cb1).TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-					Jalnora.FrameworkDE.StructEditor.StructEditor.LoadTypeCombo(cb1, typeof(Vallevan.AddIns.Helper.ProjectType));
+					Jalnora.Common.Controls.Editors.StructEditor.LoadTypeCombo(cb1, typeof(Vallevan.AddIns.Helper.ProjectType));
 					return cb1;
 				}
 				else 
@@ -177,7 +176,7 @@ namespace Vsip.CalviZo
 			foreach(TreeListNode tn in node.TreeNode.Nodes)
 			{
 				StructEditor.TemplateNode tnode = tn.Tag as StructEditor.TemplateNode;
-				templates.Add(tnode.Template);
+				templates.Add(tnode.Template.InnerTemplate);
 			}
 			// The setter refills the group's existing list in place rather than swapping in this
 			// one.
@@ -414,10 +413,10 @@ namespace Vsip.CalviZo
 					case PkgCmdIDList.IDMX_EDITORSETCSHARP:
 						// QueryStatus shows only the switch to the language not in use, so exactly
 						// one of C# and VB is offered.
-						this.outputProject.Language = Jalnora.Template.Helper.LanguageId.CS;						
+						this.outputProject.Language = Jalnora.Template.Helper.LanguageId.CSharp;						
 						break;
 					case PkgCmdIDList.IDMX_EDITORSETVB:		
-						this.outputProject.Language = Jalnora.Template.Helper.LanguageId.VB;						
+						this.outputProject.Language = Jalnora.Template.Helper.LanguageId.VisualBasic;						
 						break;
 
 					// Insert and Add Environment run the same code; QueryStatus shows Insert for
@@ -496,13 +495,13 @@ namespace Vsip.CalviZo
 				switch (prgCmds[0].cmdID)
 				{
 					case PkgCmdIDList.IDMX_EDITORSETCSHARP:		
-						if(this.outputProject.Language == Jalnora.Template.Helper.LanguageId.VB)
+						if(this.outputProject.Language == Jalnora.Template.Helper.LanguageId.VisualBasic)
 							cmdf |= OLECMDF.OLECMDF_ENABLED; 
 						else
 							cmdf |= OLECMDF.OLECMDF_INVISIBLE; 
 						break;
 					case PkgCmdIDList.IDMX_EDITORSETVB:
-						if(this.outputProject.Language == Jalnora.Template.Helper.LanguageId.CS)
+						if(this.outputProject.Language == Jalnora.Template.Helper.LanguageId.CSharp)
 							cmdf |= OLECMDF.OLECMDF_ENABLED; 
 						else
 							cmdf |= OLECMDF.OLECMDF_INVISIBLE; 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Jalnora.VisualStudio.Designer.Framework;
 
 using Vallevan.AddIns.Definition;
 

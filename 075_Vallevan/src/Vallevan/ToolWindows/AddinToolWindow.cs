@@ -511,7 +511,7 @@ namespace Vallevan.ToolWindows
 				}
 				string type = "";
 				this.m_CurrentSelected.GetMetadataType(ref type);
-				Vallevan.Addins.Definition.ISupportMetadataUI ui = m_CurrentSelected as Vallevan.Addins.Definition.ISupportMetadataUI;
+				Vallevan.AddIns.Definition.ISupportMetadataUI ui = m_CurrentSelected as Vallevan.AddIns.Definition.ISupportMetadataUI;
 				if(ui != null)
 					this.pictureBox1.Image = ui.GetIcon();
 				else

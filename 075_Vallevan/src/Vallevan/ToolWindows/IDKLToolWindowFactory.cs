@@ -1,5 +1,5 @@
 using Microsoft.VisualStudio.Shell.Interop;
-using Vallevan.Addins.Definition;
+using Vallevan.AddIns.Definition;
 namespace Vallevan.ToolWindows
 {
 	///<summary>

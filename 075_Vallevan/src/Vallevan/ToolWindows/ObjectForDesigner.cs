@@ -1,5 +1,5 @@
 using Jalnora.Common.Properties;
-using Vallevan.Addins.Definition;
+using Vallevan.AddIns.Definition;
 
 namespace Vallevan.ToolWindows
 {

@@ -11,8 +11,7 @@ namespace Vallevan.ToolWindows
 	using Microsoft.VisualStudio.Shell;
 	using Microsoft.VisualStudio.Shell.Interop;
 	using Microsoft.VisualStudio.OLE.Interop;
-	using Vallevan.Addins.Definition;
-	using Vallevan.Addins.Definition.DefinitionHelpers;
+	using Vallevan.AddIns.Definition;
 	using Objects;
 	using Services;
 

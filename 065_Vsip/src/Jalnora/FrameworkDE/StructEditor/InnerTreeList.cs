@@ -1,7 +1,7 @@
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
-namespace Jalnora.FrameworkDE.StructEditor
+namespace Jalnora.Common.Controls.Editors
 {
 	/// <summary>
 	/// Summary description for InnerTreeList.

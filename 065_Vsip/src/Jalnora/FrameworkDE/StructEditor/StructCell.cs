@@ -1,6 +1,6 @@
 using System;
 
-namespace Jalnora.FrameworkDE.StructEditor
+namespace Jalnora.Common.Controls.Editors
 {
 	/// <summary>
 	/// A cell within the StructEditor.

@@ -1,8 +1,11 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using DevExpress.XtraTreeList.Nodes;
+using Jalnora.Common.Helpers.Hierarchy;
+using Jalnora.Common.Properties;
 
-namespace Jalnora.FrameworkDE.StructEditor
+namespace Jalnora.Common.Controls.Editors
 {
 	/// <summary>
 	/// Wraps one TreeListNode row. The node's Tag points back to this object, and there is one cell
@@ -15,6 +18,7 @@ namespace Jalnora.FrameworkDE.StructEditor
     private int m_ColCount;
     private object m_PropertyObject;
     private StructCell[] m_Cells;
+    private IHierarchyItem m_HierarchyItem;
 
     public StructNode(StructEditor editor)
 		{
@@ -29,6 +33,48 @@ namespace Jalnora.FrameworkDE.StructEditor
         m_Cells[i] = new StructCell();
         m_Cells[i].Initialize(this, i);
       }
+    }
+
+    /// <summary>
+    /// A node for a hierarchy item: it edits the item's data, one property per column.
+    /// </summary>
+    public StructNode(StructEditor editor, IHierarchyItem item) : this(editor)
+    {
+      m_HierarchyItem = item;
+      if (item != null)
+        m_PropertyObject = item.Data;
+    }
+
+    public IHierarchyItem HierarchyItem
+    {
+      get { return m_HierarchyItem; }
+    }
+
+    /// <summary>
+    /// The edited object when it sets its own values.
+    /// </summary>
+    public ICustomAccessor Accessor
+    {
+      get { return m_PropertyObject as ICustomAccessor; }
+    }
+
+    public object[] GetCellValues()
+    {
+      object[] values = new object[m_ColCount];
+      for (int i = 0; i < m_ColCount; i++)
+        values[i] = m_Cells[i].Text;
+      return values;
+    }
+
+    /// <summary>
+    /// The value of the named property of target, or null when it has none.
+    /// </summary>
+    public virtual object GetPropertyValue(object target, string propertyName)
+    {
+      if (target == null)
+        return null;
+      PropertyDescriptor descriptor = PropertyAccessor.GetDescriptor(target, propertyName);
+      return descriptor == null ? null : descriptor.GetValue(target);
     }
 
     public virtual StructEditor Editor

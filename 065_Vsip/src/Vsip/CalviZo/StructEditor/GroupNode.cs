@@ -1,4 +1,4 @@
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Vallevan.AddIns.Definition;
 
 
@@ -14,7 +14,7 @@ namespace Vsip.CalviZo.StructEditor
     private PropertiesGroup group;
     private int index;
 
-    public GroupNode(string name, Jalnora.FrameworkDE.StructEditor.StructEditor editor, PropertiesGroup group, int iconIndex) : base(editor)
+    public GroupNode(string name, Jalnora.Common.Controls.Editors.StructEditor editor, PropertiesGroup group, int iconIndex) : base(editor)
     {
       this.group = group;
       this.name = name;

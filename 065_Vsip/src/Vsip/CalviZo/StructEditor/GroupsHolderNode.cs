@@ -1,4 +1,4 @@
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Jalnora.Common;
 
 namespace Vsip.CalviZo.StructEditor
@@ -12,7 +12,7 @@ namespace Vsip.CalviZo.StructEditor
     private string name;
     private int index;
 
-    public GroupsHolderNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, string name, int iconIndex) : base(editor)
+    public GroupsHolderNode(Jalnora.Common.Controls.Editors.StructEditor editor, string name, int iconIndex) : base(editor)
     {
       this.name = name;
       this.index = iconIndex;

@@ -1,10 +1,9 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Jalnora.Template.Helper;
 using Vsip.CalviZo.UIAdapters;
-using Jalnora.Common.Controls.ItemSelector;
 
 namespace Vsip.CalviZo.StructEditor
 {
@@ -14,7 +13,7 @@ namespace Vsip.CalviZo.StructEditor
 	/// </summary>
 	public class OutputProjectNode : SimpleOutputProjectNode
 	{
-		public OutputProjectNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, Vsip.CalviZo.UIAdapters.Project project) : base (editor, project)
+		public OutputProjectNode(Jalnora.Common.Controls.Editors.StructEditor editor, Vsip.CalviZo.UIAdapters.Project project) : base (editor, project)
 		{
 		}
 
@@ -75,7 +74,7 @@ namespace Vsip.CalviZo.StructEditor
 
 			// Set after base.Update, so it replaces the icon 0 set there: 10 for C#, 11 for any
 			// other language.
-			if (project.Language == LanguageId.CSHARP)
+			if (project.Language == LanguageId.CSharp)
 				Editor.ExecuteCommand(new CmdSetIcon(this, 10));
 			else
 				Editor.ExecuteCommand(new CmdSetIcon(this, 11));

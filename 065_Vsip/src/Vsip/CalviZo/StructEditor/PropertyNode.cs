@@ -1,6 +1,6 @@
 using System;
 
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Vallevan.AddIns.Definition;
 
 namespace Vsip.CalviZo.StructEditor
@@ -13,7 +13,7 @@ namespace Vsip.CalviZo.StructEditor
 		private bool updating;
 		private Property property;
 
-		public PropertyNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, Property property) : base(editor)
+		public PropertyNode(Jalnora.Common.Controls.Editors.StructEditor editor, Property property) : base(editor)
 		{
 			this.property = property;
 			this.property.PropertyChanged +=new EventHandler(property_PropertyChanged);

@@ -1,6 +1,6 @@
 using System;
 using DevExpress.XtraTreeList;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Vallevan.AddIns.Definition;
 
 namespace Vsip.CalviZo.StructEditor
@@ -13,7 +13,7 @@ namespace Vsip.CalviZo.StructEditor
 		private bool updating;
 		private OutputProjectReference reference;
 
-		public ReferenceNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, OutputProjectReference reference) : base(editor)
+		public ReferenceNode(Jalnora.Common.Controls.Editors.StructEditor editor, OutputProjectReference reference) : base(editor)
 		{
 			this.reference = reference;
 			PropertiesObject = reference;

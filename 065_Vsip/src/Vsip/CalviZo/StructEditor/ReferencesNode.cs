@@ -1,6 +1,6 @@
 using System;
 using DevExpress.XtraTreeList;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Vallevan.AddIns.Definition;
 
 namespace Vsip.CalviZo.StructEditor
@@ -13,7 +13,7 @@ namespace Vsip.CalviZo.StructEditor
 	{
 		private OutputProject project;
 		
-		public ReferencesNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, OutputProject def) : base(editor)
+		public ReferencesNode(Jalnora.Common.Controls.Editors.StructEditor editor, OutputProject def) : base(editor)
 		{
 			this.project = def;
 		}

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 using Vsip.CalviZo.UIAdapters;
 
 namespace Vsip.CalviZo.StructEditor
@@ -19,7 +19,7 @@ namespace Vsip.CalviZo.StructEditor
 		bool updating = false;
 		
 
-		public SimpleOutputProjectNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, Vsip.CalviZo.UIAdapters.Project project) : base(editor)
+		public SimpleOutputProjectNode(Jalnora.Common.Controls.Editors.StructEditor editor, Vsip.CalviZo.UIAdapters.Project project) : base(editor)
 		{
 			this.project = project;
 			this.PropertiesObject = project;

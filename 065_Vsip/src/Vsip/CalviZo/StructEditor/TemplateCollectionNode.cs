@@ -1,6 +1,6 @@
 using System.Collections;
 using DevExpress.XtraTreeList.Nodes;
-using Jalnora.FrameworkDE.StructEditor;
+using Jalnora.Common.Controls.Editors;
 
 namespace Vsip.CalviZo.StructEditor
 {
@@ -15,7 +15,7 @@ namespace Vsip.CalviZo.StructEditor
 		private ArrayList templates;
 		
 
-		public TemplateCollectionNode(Jalnora.FrameworkDE.StructEditor.StructEditor editor, string name, int iIndex, ArrayList templates)  : base(editor)
+		public TemplateCollectionNode(Jalnora.Common.Controls.Editors.StructEditor editor, string name, int iIndex, ArrayList templates)  : base(editor)
 		{
 			this.name = name;
 			this.icon = iIndex;

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.Shell.Interop;
+using VisualStudio.StandIn;
+
+namespace VisualStudio.Tests
+{
+	/// <summary>
+	/// Does Visual Studio's part for the packages: a shell (stubs/devenv) in a folder of its own
+	/// that sites each package, opens documents with the editor factories the packages register,
+	/// shows tool windows and selects objects. With VS_SHOTS set to a folder, Shot saves a
+	/// screenshot of the screen there.
+	/// </summary>
+	public class Example : IDisposable
+	{
+		public readonly string Folder;
+		public readonly StandInShell Shell;
+
+		public Example()
+		{
+			Folder = Path.Combine(Path.GetTempPath(), "vs-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Folder);
+			Shell = new StandInShell(Path.Combine(Folder, "Solution.sln"));
+		}
+
+		public T Load<T>() where T : IVsPackage, new()
+		{
+			T package = new T();
+			Shell.LoadPackage(package);
+			return package;
+		}
+
+		public string Write(string name, string text)
+		{
+			string path = Path.Combine(Folder, name);
+			File.WriteAllText(path, text);
+			return path;
+		}
+
+		/// <summary>
+		/// Opens a document with that editor and shows its window.
+		/// </summary>
+		public WindowFrame Open(string moniker, Guid editor, IVsHierarchy hierarchy)
+		{
+			WindowFrame frame = Shell.OpenDocument(moniker, editor, hierarchy, 0);
+			((IVsWindowFrame)frame).Show();
+			Pump();
+			return frame;
+		}
+
+		public static void Pump()
+		{
+			for (int i = 0; i < 5; i++)
+				Application.DoEvents();
+		}
+
+		/// <summary>
+		/// The first control of that type in the control and its children.
+		/// </summary>
+		public static T Find<T>(Control control) where T : class
+		{
+			if (control is T)
+				return control as T;
+			foreach (Control child in control.Controls)
+			{
+				T found = Find<T>(child);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		public static void Shot(string name)
+		{
+			string folder = Environment.GetEnvironmentVariable("VS_SHOTS");
+			if (string.IsNullOrEmpty(folder))
+				return;
+			Pump();
+			Process.Start("import", "-window root " + Path.Combine(folder, name + ".png")).WaitForExit();
+		}
+
+		public void Dispose()
+		{
+			foreach (WindowFrame frame in new List<WindowFrame>(Shell.Frames))
+			{
+				if (frame.Form != null)
+					frame.Form.Dispose();
+			}
+			try
+			{
+				Directory.Delete(Folder, true);
+			}
+			catch (IOException)
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,284 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Interop.Vallevan;
+using Jalnora.VisualStudio.Framework.Hierarchy;
+using Microsoft.VisualStudio.OLE.Interop;
+using Microsoft.VisualStudio.Shell.Interop;
+using VisualStudio.StandIn;
+using Xunit;
+
+namespace VisualStudio.Tests
+{
+	public class VisualStudioTests
+	{
+		private static TreeListNode NodeWithText(TreeListNodes nodes, string text)
+		{
+			foreach (TreeListNode node in nodes)
+			{
+				if ((string)node.GetValue(0) == text)
+					return node;
+				TreeListNode found = NodeWithText(node.Nodes, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private static void Edit(TreeList tree, string text)
+		{
+			tree.ActiveEditor.EditValue = text;
+			tree.CloseEditor();
+		}
+
+		[Fact]
+		public void TemplateEditorCompilesRunsAndCompletes()
+		{
+			using (Example vs = new Example())
+			{
+				string template = vs.Write("Hello.dkt",
+					"<%@ Template Language=\"C#\" TargetLanguage=\"C#\" Description=\"Greeting\" %>\r\n" +
+					"<%@ Property Name=\"Name\" Type=\"System.String\" %>\r\n" +
+					"// Hello <%= Name %>\r\n" +
+					"<% for (int i = 0; i < 2; i++) { %>\r\n" +
+					"public class Greeting<%= i %> { }\r\n" +
+					"<% } %>\r\n");
+				vs.Load<ValleVan.TemplateProject.TemplateProject>();
+				WindowFrame frame = vs.Open(template, typeof(ValleVan.TemplateProject.EditorFactory).GUID, null);
+				TextView view = ((CodeWindow)frame.DocView).View;
+				Guid commands = new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5");
+
+				// Compile, then run: the output opens in its own window.
+				view.Exec(commands, 0x21a);
+				Assert.Contains("Compile: 0 error(s)", vs.Shell.OutputText);
+				view.Exec(commands, 0x21b);
+				WindowFrame output = vs.Shell.Frames.First(f => f.Moniker != null && f.Moniker.EndsWith("Hello.dkt.cs"));
+				string rendered = ((TextBuffer)output.DocData).Text;
+				Assert.Contains("public class Greeting0 { }", rendered);
+				Assert.Contains("public class Greeting1 { }", rendered);
+				Example.Shot("094-template-output");
+
+				// The code the template compiles to.
+				view.Exec(commands, 0x23b);
+				WindowFrame generated = vs.Shell.Frames.First(f => f.Moniker != null && f.Moniker.EndsWith("Hello.dkt.gen.cs"));
+				Assert.Contains("class", ((TextBuffer)generated.DocData).Text);
+
+				// Typing a type name and '.' lists its members.
+				((Microsoft.VisualStudio.TextManager.Interop.IVsTextView)view).SetCaretPos(6, 0);
+				view.Type("<% System.IO.Path.");
+				Assert.Contains("Combine", view.CompletionEntries);
+				Assert.Contains("GetFileName", view.CompletionEntries);
+				((IVsWindowFrame)frame).Show();
+				Example.Shot("094-template-completion");
+			}
+		}
+
+		private const string Definition =
+			"<?xml version=\"1.0\"?>\r\n<AddInDefinition xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">\r\n" +
+			"  <Configuration Name=\"Shop\" Description=\"Shop generator\" />\r\n" +
+			"  <OutputProjects>\r\n    <OutputProject Id=\"Business\" Type=\"ClassLibrary\">\r\n" +
+			"      <BusinessComponentTemplates>\r\n        <Template TemplateFile=\"Entity.dkt\" OutputFile=\"Entity.cs\" />\r\n      </BusinessComponentTemplates>\r\n" +
+			"    </OutputProject>\r\n  </OutputProjects>\r\n</AddInDefinition>\r\n";
+
+		[Fact]
+		public void ProjectEditorAddsATemplateAndSaves()
+		{
+			using (Example vs = new Example())
+			{
+				string file = vs.Write("Shop.dktp", Definition);
+				vs.Load<Vsip.CalviZo.CalviZo>();
+				WindowFrame frame = vs.Open(file, typeof(Vsip.CalviZo.EditorFactory).GUID, null);
+				Vsip.CalviZo.EditorPane pane = (Vsip.CalviZo.EditorPane)frame.DocView;
+
+				TreeView categories = Example.Find<TreeView>(pane.Designer);
+				categories.SelectedNode = categories.Nodes.Cast<TreeNode>().Single(n => n.Text == "Output Projects").Nodes[0];
+				Example.Pump();
+				TreeList tree = Example.Find<TreeList>(Example.Find<Vsip.CalviZo.ProjectEditor>(pane.Designer));
+				tree.FocusedNode = NodeWithText(tree.Nodes, "Business Component Templates");
+				Guid commands = new Guid("fdc7f79d-1c73-4cf3-a5f7-b911de247e1f");
+				Assert.Equal(0, pane.Exec(ref commands, Vsip.CalviZo.PkgCmdIDList.cmdAddTemplate, 0, IntPtr.Zero, IntPtr.Zero));
+				Edit(tree, "Invoice");
+				Example.Shot("065-project-editor");
+				vs.Shell.Save(frame);
+
+				string saved = File.ReadAllText(file);
+				Assert.Contains("TemplateFile=\"Entity.dkt\"", saved);
+				Assert.Contains("TemplateFile=\"Invoice.dkt\"", saved);
+			}
+		}
+
+		[Fact]
+		public void ActionsEditorAddsAnActionAndSavesTheXml()
+		{
+			using (Example vs = new Example())
+			{
+				string file = vs.Write("Actions.xml", "<?xml version=\"1.0\"?>\r\n<Actions>\r\n  <Action Name=\"Print\" UseInSet=\"true\" />\r\n</Actions>\r\n");
+				vs.Load<Vsip.CalviZo.CalviZo>();
+				WindowFrame frame = vs.Open(file, typeof(Vsip.CalviZo.Actions.ActionEditorFactory).GUID, null);
+				ActionEditorControl.ActionsEditor editor = ((Jalnora.VisualStudio.Framework.Editors.EditorWindowPane<ActionEditorControl.ActionsEditor>)frame.DocView).Editor;
+				TreeList tree = Example.Find<TreeList>(editor);
+				Assert.NotNull(NodeWithText(tree.Nodes, "Print"));
+
+				tree.FocusedNode = tree.Nodes[0];
+				Assert.True(editor.ExecuteNewItem());
+				Edit(tree, "Approve");
+				Assert.True(editor.IsDirty);
+				Example.Shot("065-actions-editor");
+				vs.Shell.Save(frame);
+
+				string saved = File.ReadAllText(file);
+				Assert.Contains("Name=\"Print\"", saved);
+				Assert.Contains("Name=\"Approve\"", saved);
+				Assert.False(editor.IsDirty);
+			}
+		}
+
+		[Fact]
+		public void ToolWindowShowsAndSavesAnObjectsAddinMetadata()
+		{
+			using (Example vs = new Example())
+			{
+				string addin = vs.Write("Services.dktp",
+					"<?xml version=\"1.0\"?>\r\n<AddInDefinition xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">\r\n" +
+					"  <Configuration Name=\"Services\" />\r\n  <Metadata>\r\n    <Properties ApplyTo=\"BC\" ApplyIn=\"\">\r\n" +
+					"      <Property Name=\"Namespace\" FriendlyName=\"Namespace\" Type=\"System.String\" DefaultValue=\"Shop\" Description=\"Namespace of the service\" />\r\n" +
+					"      <Property Name=\"Publish\" FriendlyName=\"Publish\" Type=\"System.Boolean\" DefaultValue=\"False\" />\r\n" +
+					"    </Properties>\r\n  </Metadata>\r\n</AddInDefinition>\r\n");
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				kb.AddAddin(addin);
+				KnowledgeBaseObject customer = new KnowledgeBaseObject("Customer", "BC", null);
+				Microsoft.VisualStudio.Shell.SelectionContainer selection = new Microsoft.VisualStudio.Shell.SelectionContainer();
+				selection.SelectedObjects = selection.SelectableObjects = new object[] { customer };
+				Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+				vs.Shell.Select(kb, 1, selection);
+
+				Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
+				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
+				Vallevan.ToolWindows.AddinToolWindowPane pane = (Vallevan.ToolWindows.AddinToolWindowPane)package.FindToolWindow(typeof(Vallevan.ToolWindows.AddinToolWindowPane), 0, false);
+				PropertyGrid grid = Example.Find<PropertyGrid>(pane.ToolWindow);
+				object shown = grid.SelectedObject;
+				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(shown);
+				Assert.Equal("Shop", properties["Namespace"].GetValue(shown));
+				Example.Shot("075-addin-metadata");
+
+				properties["Namespace"].SetValue(shown, "Shop.Orders");
+				Assert.Contains("Shop.Orders", customer.Metadata);
+				Assert.Contains("Namespace", customer.Metadata);
+			}
+		}
+
+		[Fact]
+		public void LayoutEditorOpensAComponentsLayout()
+		{
+			using (Example vs = new Example())
+			{
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				kb.AddAttribute("Customer", "CustomerId", GxType.gxtNumber, 6, "Customer").Key = true;
+				kb.AddAttribute("Customer", "CustomerName", GxType.gxtCharacter, 40, "Name");
+				kb.AddAttribute("Customer", "CustomerBirth", GxType.gxtDate, 8, "Birth date");
+				KnowledgeBaseComponent component = new KnowledgeBaseComponent("Customer",
+					"<Level><Name>Customer</Name><Attribute><Name>CustomerId</Name><Key/></Attribute>" +
+					"<Attribute><Name>CustomerName</Name></Attribute><Attribute><Name>CustomerBirth</Name></Attribute></Level>", kb);
+				vs.Load<Vallevan.Editors.Layout.LayoutEditor>();
+				WindowFrame frame = vs.Open("Customer", typeof(Vallevan.Editors.Layout.EditorFactory).GUID, component);
+				Vallevan.Editors.Layout.EditorPane pane = (Vallevan.Editors.Layout.EditorPane)frame.DocView;
+
+				Assert.Equal("Customer", pane.Editor.Level.Name);
+				string[] attributes = pane.Editor.Level.Items.Select(i => i.Name).ToArray();
+				Assert.Equal(new[] { "CustomerId", "CustomerName", "CustomerBirth" }, attributes);
+				Assert.NotNull(pane.Editor.RootForm);
+				Example.Shot("031-layout-editor");
+			}
+		}
+
+		[Fact]
+		public void FacadeAddsGeneratedFilesToTheProjectFile()
+		{
+			using (Example vs = new Example())
+			{
+				string projectFile = vs.Write("Shop.csproj",
+					"<Project ToolsVersion=\"3.5\" xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">\r\n" +
+					"  <PropertyGroup>\r\n    <OutputType>Library</OutputType>\r\n    <AssemblyName>Shop</AssemblyName>\r\n  </PropertyGroup>\r\n" +
+					"  <ItemGroup>\r\n    <Compile Include=\"Program.cs\" />\r\n  </ItemGroup>\r\n</Project>\r\n");
+				vs.Write("Program.cs", "class Program { }");
+				string[] files = {
+					vs.Write("CustomerDataSet.xsd", "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" />"),
+					vs.Write("CustomerDataSet.cs", "partial class CustomerDataSet { }"),
+					vs.Write("CustomerDataSet.Designer.cs", "partial class CustomerDataSet { }"),
+					vs.Write("Framework.xml", "<Framework />") };
+				EnvDTE.Project project = ((EnvDTE.DTE)vs.Shell).Solution.AddFromFile(projectFile, false);
+
+				using (VsProjectFacade facade = new VsProjectFacade(project))
+				{
+					Assert.True(facade.AddExistingFiles(files));
+					Assert.True(facade.IsDocumentInProject(files[1]));
+					Assert.False(facade.IsDocumentInProject(files[2]));
+				}
+				string saved = File.ReadAllText(projectFile);
+				Assert.Contains("<Compile Include=\"CustomerDataSet.cs\"", saved);
+				Assert.Contains("<EmbeddedResource Include=\"CustomerDataSet.xsd\"", saved);
+				Assert.Contains("<EmbeddedResource Include=\"Framework.xml\"", saved);
+				Assert.DoesNotContain("Designer.cs", saved);
+			}
+		}
+
+		[Fact]
+		public void ConfigureDialogPicksAnAdapterTypeAndFillMethod()
+		{
+			Vallevan.Web.DataSource.VallevanDataSource source = new Vallevan.Web.DataSource.VallevanDataSource();
+			DesignSite site = new DesignSite(typeof(CustomersAdapter).Assembly);
+			using (Vallevan.Web.DataSource.Design.VallevanDataSourceForm form = new Vallevan.Web.DataSource.Design.VallevanDataSourceForm())
+			{
+				form.Initialize(site, source);
+				form.Show();
+				Example.Pump();
+				ComboBox adapters = (ComboBox)form.Controls.Find("comboBoxComponent", true)[0];
+				ComboBox methods = (ComboBox)form.Controls.Find("comboFillMethod", true)[0];
+				adapters.SelectedItem = typeof(CitiesAdapter);
+				adapters.SelectedItem = typeof(CustomersAdapter);
+				Assert.Equal(new[] { "Fill", "FillByCity" }, methods.Items.Cast<object>().Select(m => methods.GetItemText(m)).OrderBy(n => n).ToArray());
+				methods.SelectedIndex = methods.FindStringExact("FillByCity");
+				Example.Shot("064-configure-dialog");
+				form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+			}
+			Assert.Equal(typeof(CustomersAdapter), source.DataAdapterType);
+			Assert.Equal("FillByCity", source.FillMethodName);
+		}
+	}
+
+	// Test input: a typed data set and its adapter, as the data source finds them in a web project.
+	public class CustomersDataSet : DataSet
+	{
+		public CustomersDataSet()
+		{
+			DataTable customers = Tables.Add("Customers");
+			customers.Columns.Add("Id", typeof(int));
+			customers.Columns.Add("City", typeof(string));
+		}
+	}
+
+	public class CitiesAdapter : CustomersAdapter
+	{
+	}
+
+	public class CustomersAdapter : IDataAdapter
+	{
+		public void Fill(CustomersDataSet dataSet) { }
+		public int GetRecordCount() { return 0; }
+		public void FillByCity(CustomersDataSet dataSet, string city) { }
+		public int GetRecordCountByCity(string city) { return 0; }
+		int IDataAdapter.Fill(DataSet dataSet) { return 0; }
+		public DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType) { return null; }
+		public IDataParameter[] GetFillParameters() { return new IDataParameter[0]; }
+		public int Update(DataSet dataSet) { return 0; }
+		public MissingMappingAction MissingMappingAction { get { return MissingMappingAction.Passthrough; } set { } }
+		public MissingSchemaAction MissingSchemaAction { get { return MissingSchemaAction.Add; } set { } }
+		public ITableMappingCollection TableMappings { get { return new System.Data.Common.DataTableMappingCollection(); } }
+	}
+}
