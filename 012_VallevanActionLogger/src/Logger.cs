@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Collections;
-using Jalnora.Template.Base;
 
 namespace Vallevan.ActionLogger
 {

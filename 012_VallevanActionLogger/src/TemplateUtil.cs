@@ -14,7 +14,7 @@ namespace Vallevan.ActionLogger
         /// <param name="templateName">Path of the template.</param>
         /// <param name="outputName">Path of the generated file.</param>
         /// <param name="properties">Pairs of property name and value to set on the template.</param>
-        public static void ApplyTemplate(string templateName, string outputName, object[] properties)
+        public static void ApplyTemplate(string templateName, string outputName, params object[] properties)
         {
             // A null compiler means compilation failed and the errors were already shown, so
             // nothing is written and no output file is created.

@@ -1,7 +1,4 @@
 using System;
-using Jalnora.Template.Parser.Base;
-using Jalnora.Template.Parser;
-using Jalnora.Utilities;
 using Vallevan.Metadata;
 using System.IO;
 using System.Xml;
@@ -76,7 +73,7 @@ namespace Vallevan.ActionLogger
 		
 	}
 
-	public enum TestType {Test,Setup,TearDown};
+	public enum TestType {Default,Test,Setup,TearDown};
 
 
 }

@@ -16,7 +16,7 @@ namespace Vallevan.AddIns.HelpGenerator
 			get
 			{
 				// Flags combine, so the add-in is offered for both C# and VB projects.
-				return LanguageId.CSharp | LanguageId.VBasic;
+				return LanguageId.CSharp | LanguageId.VisualBasic;
 			}
 		}
 

@@ -9,6 +9,7 @@ using Vallevan.AddIns.Helper;
 using EnvDTE;
 using Vallevan.Metadata;
 using System.Diagnostics;
+using Process = System.Diagnostics.Process;
 
 namespace Vallevan.AddIns.HelpGenerator
 {

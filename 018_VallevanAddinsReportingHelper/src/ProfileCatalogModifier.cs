@@ -24,7 +24,7 @@ namespace Vallevan.Addins.ReportingHelper
 
             // Keeps only the directory of the project file, since the catalog is expected beside
             // it.
-            fileName = fileName.Substring(0, fileName.LastIndexOf("\\"));
+            fileName = Path.GetDirectoryName(fileName);
 
 
             string dllName = settings.AddInsInfo.SelectedProjectName + ".dll";

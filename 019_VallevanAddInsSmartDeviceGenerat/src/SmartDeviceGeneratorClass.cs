@@ -15,6 +15,7 @@ using Vallevan.Metadata;
 using EnvDTE;
 using VSLangProj;
 using _DTE = EnvDTE._DTE;
+using Language = Jalnora.Template.Helper.Language;
 
 namespace Vallevan.AddIns.SmartDeviceGenerator
 {
@@ -104,8 +105,8 @@ namespace Vallevan.AddIns.SmartDeviceGenerator
 				projectDataSet = ((Project)settings.DataSetsProject.GetObject());
 			}
 			templatesPath = settings.TemplatesPath;
-			this.ExecuteBatch(projectManager.Dte, projectDataAdapters, settings.BusinessFramework, settings.AddInsInfo, projectDataSet, (Project)settings.VallevanProject.GetObject());
-			this.PostExecuteBatch(projectManager.Dte, projectDataAdapters, settings.AddInsInfo, projectDataSet, (Project)settings.VallevanProject.GetObject());
+			this.ExecuteBatch((_DTE)projectManager.Dte, projectDataAdapters, settings.BusinessFramework, settings.AddInsInfo, projectDataSet, (Project)settings.VallevanProject.GetObject());
+			this.PostExecuteBatch((_DTE)projectManager.Dte, projectDataAdapters, settings.AddInsInfo, projectDataSet, (Project)settings.VallevanProject.GetObject());
         }
 
 		public void ExecuteBatch(_DTE dte, Project selectedProject,

@@ -17,6 +17,7 @@ using Vallevan.Metadata;
 
 using Label=System.Windows.Forms.Label;
 using TextBox=System.Windows.Forms.TextBox;
+using Language=Jalnora.Template.Helper.Language;
 
 namespace Vallevan.AddIns.SmartDeviceGeneratorComponent
 {

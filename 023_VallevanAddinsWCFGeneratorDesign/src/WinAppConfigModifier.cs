@@ -113,12 +113,12 @@ namespace Vallevan.Addins.WCFGenerator.Designers
 
             string baseUri = protocol + @"localhost" + serverPort + @"/" + serverProjectName;
 
-            EnvDTE.Project clientProject = DTEHelper.GetProjectByName(projectManager.Dte, applicationClientProjectName);
+            EnvDTE.Project clientProject = DTEHelper.GetProjectByName((EnvDTE._DTE)projectManager.Dte, applicationClientProjectName);
 
             string configPath = clientProject.FullName;
 
             // Strips the project file name, leaving the project directory.
-            configPath = configPath.Substring(0, configPath.LastIndexOf(@"\"));
+            configPath = Path.GetDirectoryName(configPath);
 
             //if app config is not there, return because
             //if it is a library project, there's no need to configure it

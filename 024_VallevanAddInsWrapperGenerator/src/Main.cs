@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using EnvDTE;
 using Vallevan.AddIns.Helper;
-using Vallevan.AddIns.Templates.Runner;
 using Vallevan.AddIns.AddInsInterface;
 using Vallevan.Metadata;
 using Jalnora.Template.Helper;
@@ -15,7 +14,7 @@ namespace Vallevan.AddIns.WrapperGenerator
 		{
 			get
 			{
-				return LanguageId.Csharp;
+				return LanguageId.CSharp;
 			}
 		}
 		public ProjectType ProjectTypes
@@ -33,7 +32,7 @@ namespace Vallevan.AddIns.WrapperGenerator
             // DataSetsProject is optional; when it is null the wrapper receives a null dataset
             // project instead of a dereference failing here.
             Project sourceProjectDataSet = settings.DataSetsProject != null ? (Project)settings.DataSetsProject.GetObject() : null;
-            ExecuteBatch(projectManager.Dte, sourceProject, settings.BusinessFramework, settings.AddInsInfo, sourceProjectDataSet, (Project)settings.VallevanProject.GetObject());
+            ExecuteBatch((_DTE)projectManager.Dte, sourceProject, settings.BusinessFramework, settings.AddInsInfo, sourceProjectDataSet, (Project)settings.VallevanProject.GetObject());
         }
 
         /// <summary>

@@ -6,6 +6,8 @@ using System.CodeDom.Compiler;
 using System.Windows.Forms;
 
 using EnvDTE;
+using Language = Jalnora.Template.Helper.Language;
+using CodeNamespace = System.CodeDom.CodeNamespace;
 
 using Jalnora.Template.Helper;
 

@@ -1,5 +1,5 @@
 using System;
-using ValleVan.Metadata;
+using Vallevan.Metadata;
 using System.ServiceProcess;
 
 namespace Vallevan.AddIns.WSEDataAdapterFactory.Designers

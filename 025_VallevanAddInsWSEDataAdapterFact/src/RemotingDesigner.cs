@@ -575,12 +575,12 @@ namespace Vallevan.AddIns.WSEDataAdapterFactory.Designers
 			// with, so the server project name combo is bound to an empty list.
 			SetProjectDependencies();
 
-            cmbProject.DataSource = DTEHelper.GetProjectsNames(m_DTE,Jalnora.Template.Helper.LanguageId.Cs,ProjectType.ClassLibrary,null,null);
+            cmbProject.DataSource = DTEHelper.GetProjectsNames((EnvDTE._DTE)m_DTE,Jalnora.Template.Helper.LanguageId.CSharp,ProjectType.ClassLibrary,null,null);
 			
-			m_WindowsServiceProjects = DTEHelper.GetProjectsNames(m_DTE,Jalnora.Template.Helper.LanguageId.VB,ProjectType.WindowsService,null,null);
-			m_ConsoleApplicationProjects = DTEHelper.GetProjectsNames(m_DTE,Jalnora.Template.Helper.LanguageId.VB,ProjectType.ConsoleApplication,null,null);
-			m_WebApplicationProjects = DTEHelper.GetProjectsNames(m_DTE,Jalnora.Template.Helper.LanguageId.Cs,ProjectType.ElderenWebApplication,null,null);
-			m_RemotingClientProjects  = DTEHelper.GetProjectsNames(m_DTE,Jalnora.Template.Helper.LanguageId.Cs,ProjectType.RemotingClient,null,null);
+			m_WindowsServiceProjects = DTEHelper.GetProjectsNames((EnvDTE._DTE)m_DTE,Jalnora.Template.Helper.LanguageId.VisualBasic,ProjectType.WindowsService,null,null);
+			m_ConsoleApplicationProjects = DTEHelper.GetProjectsNames((EnvDTE._DTE)m_DTE,Jalnora.Template.Helper.LanguageId.VisualBasic,ProjectType.ConsoleApplication,null,null);
+			m_WebApplicationProjects = DTEHelper.GetProjectsNames((EnvDTE._DTE)m_DTE,Jalnora.Template.Helper.LanguageId.CSharp,ProjectType.ElderenWebApplication,null,null);
+			m_RemotingClientProjects  = DTEHelper.GetProjectsNames((EnvDTE._DTE)m_DTE,Jalnora.Template.Helper.LanguageId.CSharp,ProjectType.RemotingClient,null,null);
 			
 			// If no remoting client project exists, a default name is offered so the combo never
 			// starts empty.

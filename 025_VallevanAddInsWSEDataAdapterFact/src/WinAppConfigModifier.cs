@@ -60,9 +60,9 @@ namespace Vallevan.AddIns.WSEDataAdapterFactory.Designers
 
             Project myProject = Vallevan.AddIns.Helper.DTEHelper.GetProjectByName((_DTE)projectManager.Dte, appProject);
             string projectDir = myProject.FullName;
-            // FullName is the project file path; cutting at the last backslash leaves its folder,
+            // FullName is the project file path; its directory name is the project folder,
             // e.g. C:\Src\App\App.csproj becomes C:\Src\App.
-            projectDir = projectDir.Substring(0, projectDir.LastIndexOf("\\"));
+            projectDir = Path.GetDirectoryName(projectDir);
 
             string fileName = projectDir + "\\app.config";
 

@@ -80,6 +80,9 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return key; }
 		}
 
+		/// <summary>
+		/// The column on screen, which takes the settings made so far.
+		/// </summary>
 		internal DataGridViewColumn ViewColumn
 		{
 			get { return viewColumn; }
@@ -87,6 +90,12 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				viewColumn = value;
 				header.ViewColumn = value;
+				if (value == null)
+					return;
+				CellActivation = cellActivation;
+				Hidden = hidden;
+				if (format != null)
+					Format = format;
 			}
 		}
 
@@ -176,7 +185,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal DataGridViewColumn ViewColumn
 		{
-			set { viewColumn = value; }
+			set
+			{
+				viewColumn = value;
+				if (value != null && caption != null)
+					value.HeaderText = caption;
+			}
 		}
 
 		public string Caption

@@ -1,4 +1,4 @@
-// Stand-in for Infragistics' grid (Infragistics.Win.UltraWinGrid): a grid bound to a DataSet, DataTable or DataView shows the rows of its table (of the data set's first table without a parent), with one band per table and child relation and one column per data column; only the members this project calls.
+// Stand-in for Infragistics' grid (Infragistics.Win.UltraWinGrid): a grid bound to a DataSet, DataTable or DataView shows the rows of its table (of the data set's first table without a parent), with one band per table and child relation and one column per data column, the first band's columns showing on screen; only the members this project calls.
 using System.Data;
 using System.Windows.Forms;
 
@@ -32,8 +32,22 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			view.AllowUserToAddRows = false;
 			view.AutoGenerateColumns = true;
+			view.DataBindingComplete -= new DataGridViewBindingCompleteEventHandler(view_DataBindingComplete);
+			view.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(view_DataBindingComplete);
 			view.DataSource = value is DataView ? value : table;
 			AddBand(table.TableName, table, -1);
+		}
+
+		/// <summary>
+		/// The columns on screen exist once bound: the first band's columns show through them from
+		/// then on.
+		/// </summary>
+		private void view_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+		{
+			if (layout.BandsSerializer.Count == 0)
+				return;
+			foreach (UltraGridColumn column in ((UltraGridBand)layout.BandsSerializer[0]).Columns)
+				column.ViewColumn = view.Columns[column.Key];
 		}
 
 		private void AddBand(string key, DataTable table, int parentIndex)
@@ -43,8 +57,6 @@ namespace Infragistics.Win.UltraWinGrid
 			foreach (DataColumn dataColumn in table.Columns)
 			{
 				UltraGridColumn column = new UltraGridColumn(dataColumn.ColumnName);
-				if (parentIndex < 0)
-					column.ViewColumn = view.Columns[dataColumn.ColumnName];
 				column.Header.Caption = dataColumn.Caption;
 				band.Columns.AddRange(new object[] { column });
 			}

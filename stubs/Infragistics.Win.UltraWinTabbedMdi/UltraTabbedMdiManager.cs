@@ -88,11 +88,17 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 				tab = new MdiTab(child, tabGroup);
 				tabGroup.Tabs.Add(tab);
 				child.FormClosed += new FormClosedEventHandler(child_FormClosed);
+				child.Shown += new EventHandler(child_Shown);
 				child.WindowState = FormWindowState.Maximized;
 			}
 			activeTab = tab;
 			if (TabSelected != null)
 				TabSelected(this, new MdiTabEventArgs(tab));
+		}
+
+		private void child_Shown(object sender, EventArgs e)
+		{
+			((Form)sender).WindowState = FormWindowState.Maximized;
 		}
 
 		private void child_FormClosed(object sender, FormClosedEventArgs e)

@@ -11,7 +11,7 @@ using Vallevan.Metadata;
 
 namespace Vallevan.AddIns.Remoting.Actions
 {
-    public class MergeClientXml : IAction
+    public class MergeClientXml : IAction, IRunnerAction
     {
         private TypedSettings m_TypedSettings;
 
@@ -23,7 +23,7 @@ namespace Vallevan.AddIns.Remoting.Actions
         {
             m_TypedSettings = new TypedSettings(settings.PropertyBag, settings.BusinessFramework);
 
-            Project vallevanClientProject = DTEHelper.GetProjectByName(projectManager.Dte, m_TypedSettings.ClientProject);
+            Project vallevanClientProject = DTEHelper.GetProjectByName((_DTE)projectManager.Dte, m_TypedSettings.ClientProject);
             ProjectItem appConfigItem = DTEHelper.FindItemByName("app.config", vallevanClientProject);
 
             if (appConfigItem != null)

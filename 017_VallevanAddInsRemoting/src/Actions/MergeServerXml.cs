@@ -22,7 +22,7 @@ namespace Vallevan.AddIns.Remoting.Actions
         {
             m_TypedSettings = new TypedSettings(settings.PropertyBag, settings.BusinessFramework);
 
-            Project vallevanServerProject = DTEHelper.GetProjectByName(projectManager.Dte, m_TypedSettings.RemotingServerProject);
+            Project vallevanServerProject = DTEHelper.GetProjectByName((_DTE)projectManager.Dte, m_TypedSettings.RemotingServerProject);
             ProjectItem appConfigItem = DTEHelper.FindItemByName("app.config", vallevanServerProject);
 
             if (appConfigItem != null)

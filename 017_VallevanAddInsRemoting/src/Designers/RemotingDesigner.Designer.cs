@@ -464,27 +464,27 @@ namespace Vallevan.AddIns.Remoting.Designers
             this.cmbStartupType.ValueMember = "ServiceStartMode";
             SetProjectDependencies();
 
-            cmbProject.DataSource = DTEHelper.GetProjectsNames(m_DTE,
+            cmbProject.DataSource = DTEHelper.GetProjectsNames((_DTE)m_DTE,
                 Jalnora.Template.Helper.LanguageId.CSharp | Jalnora.Template.Helper.LanguageId.VisualBasic,
                 ProjectType.Class,
                 null, null);
 
-            m_WindowsServiceProjects = DTEHelper.GetProjectsNames(m_DTE,
+            m_WindowsServiceProjects = DTEHelper.GetProjectsNames((_DTE)m_DTE,
                 Jalnora.Template.Helper.LanguageId.CSharp,
                 ProjectType.WindowsService,
                 null, null);
 
-            m_ConsoleApplicationProjects = DTEHelper.GetProjectsNames(m_DTE,
+            m_ConsoleApplicationProjects = DTEHelper.GetProjectsNames((_DTE)m_DTE,
                 Jalnora.Template.Helper.LanguageId.CSharp,
                 ProjectType.ConsoleApplication,
                 null, null);
 
-            m_WebApplicationProjects = DTEHelper.GetProjectsNames(m_DTE,
+            m_WebApplicationProjects = DTEHelper.GetProjectsNames((_DTE)m_DTE,
                 Jalnora.Template.Helper.LanguageId.CSharp | Jalnora.Template.Helper.LanguageId.VisualBasic,
                 ProjectType.WebApplication,
                 null, null);
 
-            m_RemotingClientProjects = DTEHelper.GetProjectsNames(m_DTE,
+            m_RemotingClientProjects = DTEHelper.GetProjectsNames((_DTE)m_DTE,
                 Jalnora.Template.Helper.LanguageId.CSharp | Jalnora.Template.Helper.LanguageId.VisualBasic,
                 ProjectType.RemotingClient,
                 null, null);

@@ -27,11 +27,11 @@ namespace Vallevan.Addins.Remoting.Designers
 
             // Remote Server Project Settings
             string remoteServerClientName = propertyTable["ClientProject"].ToString();
-            EnvDTE.Project remoteServerClientProject = Vallevan.AddIns.Helper.DTEHelper.GetProjectByName(projectManager.Dte, remoteServerClientName);
+            EnvDTE.Project remoteServerClientProject = Vallevan.AddIns.Helper.DTEHelper.GetProjectByName((EnvDTE._DTE)projectManager.Dte, remoteServerClientName);
             string remoteServerClientDir = remoteServerClientProject.FullName;
-            // FullName is the project file path, so cutting at the last backslash leaves its
-            // directory, e.g. C:\src\Client\Client.csproj gives C:\src\Client.
-            remoteServerClientDir = remoteServerClientDir.Substring(0, remoteServerClientDir.LastIndexOf(@"\"));
+            // FullName is the project file path, so its directory name is the project folder,
+            // e.g. C:\src\Client\Client.csproj gives C:\src\Client.
+            remoteServerClientDir = Path.GetDirectoryName(remoteServerClientDir);
 
             // A client without an app.config is left alone rather than given a new file.
             if (!File.Exists(remoteServerClientDir + @"\app.config")) { return; }

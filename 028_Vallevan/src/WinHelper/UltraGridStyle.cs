@@ -16,6 +16,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 using Microsoft.Practices.EnterpriseLibrary.Security;
 using Infragistics.Win.UltraWinMaskedEdit;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace Vallevan.WinHelper
 {

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
 using Vallevan.Metadata;
-using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win.UltraWinDock;
@@ -119,7 +118,7 @@ namespace FendaVex
 			{
 				cmdLine.Parse(args);
 			}
-			catch(ValleVan.Utilities.CommandLineParser.UsageException e)
+			catch(Vallevan.Utilities.CommandLineParser.UsageException e)
 			{
 				MessageBox.Show(cmdLine.GetUsage(e.Message));
 			}

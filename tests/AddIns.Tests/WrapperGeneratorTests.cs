@@ -1,0 +1,74 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Windows.Forms;
+using EnvDTE;
+using Jalnora.Template.Helper;
+using Microsoft.CSharp;
+using Vallevan.AddIns.Helper;
+using Vallevan.AddIns.WrapperGenerator;
+using Vallevan.Metadata;
+using VisualStudio.StandIn;
+using Xunit;
+
+namespace AddIns.Tests
+{
+	/// <summary>
+	/// The web-services wrapper of the Shop components generated into the web project ShopServices
+	/// of a Visual Studio solution: the services it writes compile against the framework.
+	/// </summary>
+	public class WrapperGeneratorTests
+	{
+		private static string Project(string folder, string name)
+		{
+			string directory = Path.Combine(folder, name);
+			Directory.CreateDirectory(directory);
+			string file = Path.Combine(directory, name + ".csproj");
+			File.WriteAllText(file, "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">" +
+				"<PropertyGroup><AssemblyName>" + name + "</AssemblyName><OutputType>Library</OutputType></PropertyGroup></Project>");
+			return file;
+		}
+
+		private static void Generate(Dte dte, Project shop, BusinessFramework framework, AddInsInfo info, bool dataClasses)
+		{
+			using (BusinessFrameworkWrapperer wrapper = new BusinessFrameworkWrapperer(dte, shop, framework, info, null))
+			{
+				((CheckBox)wrapper.Controls["chkData"]).Checked = dataClasses;
+				wrapper.Generate();
+			}
+		}
+
+		[Fact]
+		public void GeneratedServicesCompile()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "addins-wrapper-" + Guid.NewGuid().ToString("N"));
+			Dte dte = new Dte(Path.Combine(folder, "Shop.sln"));
+			Project shop = ((_DTE)dte).Solution.AddFromFile(Project(folder, "Shop"), false);
+			((_DTE)dte).Solution.AddFromFile(Project(folder, "ShopServices"), false);
+			BusinessFramework framework = new BusinessFramework(ShopBusinessFramework.AssemblyPath);
+			AddInsInfo info = new AddInsInfo();
+			info.SelectedProjectName = "ShopServices";
+			info.SelectedPath = folder;
+			info.SelectedLanguage = Jalnora.Template.Helper.Language.GetAvailableLanguages()[0];
+			string code = Path.Combine(folder, "ShopServices", "App_Code");
+
+			// With data classes each service also converts between its data set and them.
+			Generate(dte, shop, framework, info, true);
+			Assert.True(File.Exists(Path.Combine(code, "Order.cs")));
+			string service = File.ReadAllText(Path.Combine(code, "OrderDataAdapter.asmx.cs"));
+			Assert.Contains("DataSetToOrder(", service);
+			Assert.Contains("OrderLineToDataRow(", service);
+
+			Generate(dte, shop, framework, info, false);
+			service = File.ReadAllText(Path.Combine(code, "OrderDataAdapter.asmx.cs"));
+			Assert.Contains("public Shop.Order Fill(Shop.Order dataSet, int orderId)", service);
+			Assert.Contains("Codebehind=\"~/App_Code/OrderDataAdapter.asmx.cs\"", File.ReadAllText(Path.Combine(folder, "ShopServices", "OrderDataAdapter.asmx")));
+			CompilerParameters parameters = new CompilerParameters(new string[] { "System.dll", "System.Data.dll", "System.Xml.dll",
+				"System.Web.dll", "System.Web.Services.dll", "System.EnterpriseServices.dll", ShopBusinessFramework.AssemblyPath });
+			parameters.GenerateInMemory = true;
+			CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromFile(parameters,
+				Path.Combine(code, "CustomerDataAdapter.asmx.cs"), Path.Combine(code, "OrderDataAdapter.asmx.cs"));
+			Assert.False(results.Errors.HasErrors, results.Errors.Count > 0 ? results.Errors[0].ToString() : "");
+		}
+	}
+}
