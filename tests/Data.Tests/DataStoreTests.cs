@@ -21,7 +21,9 @@ namespace Data.Tests
 			using (MySqlConnection connection = new MySqlConnection(Server))
 			{
 				connection.Open();
-				new MySqlCommand("DROP DATABASE IF EXISTS " + Database, connection).ExecuteNonQuery();
+				// MySql.Data 6.9 fails on the warning MariaDB gives for a database that is not there.
+				if (Convert.ToInt32(new MySqlCommand("SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = '" + Database + "'", connection).ExecuteScalar()) > 0)
+					new MySqlCommand("DROP DATABASE " + Database, connection).ExecuteNonQuery();
 				new MySqlCommand("CREATE DATABASE " + Database, connection).ExecuteNonQuery();
 				connection.ChangeDatabase(Database);
 				foreach (string handler in new string[] { "driver", "connector" })
