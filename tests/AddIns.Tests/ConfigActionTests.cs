@@ -19,6 +19,12 @@ namespace AddIns.Tests
 	/// </summary>
 	public class ConfigActionTests
 	{
+		// Mono fixes the registry's folder at its first use: every class starts with the tests' own.
+		public ConfigActionTests()
+		{
+			TemplateEngine.Tests.TestEnvironment.Init();
+		}
+
 		/// <summary>
 		/// A solution with the Windows client project ShopClient and its app.config; returns the
 		/// project manager the runner hands to the actions.

@@ -26,6 +26,7 @@ namespace AddIns.Tests
 
 		public PrototyperTests()
 		{
+			TemplateEngine.Tests.TestEnvironment.Init();
 			SecurityDatabase.Create("addins_tests");
 			if (!userCreated)
 			{

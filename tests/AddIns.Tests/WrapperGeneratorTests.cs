@@ -19,6 +19,12 @@ namespace AddIns.Tests
 	/// </summary>
 	public class WrapperGeneratorTests
 	{
+		// Mono fixes the registry's folder at its first use: every class starts with the tests' own.
+		public WrapperGeneratorTests()
+		{
+			TemplateEngine.Tests.TestEnvironment.Init();
+		}
+
 		private static string Project(string folder, string name)
 		{
 			string directory = Path.Combine(folder, name);
