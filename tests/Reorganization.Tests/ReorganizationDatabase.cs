@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Reorganization.Tests
 {
 	/// <summary>

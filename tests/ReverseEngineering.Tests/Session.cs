@@ -6,8 +6,6 @@ using Jalnora.ReverseEngineering.Core;
 using Jalnora.ReverseEngineering.Data;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// The wizard's session is one per process: each test starts it afresh and listens to it. The
 /// database revtest is made once on the MariaDB at 127.0.0.1:3306: customer (auto-increment key),

@@ -2,8 +2,6 @@ using System;
 using System.Web.Security;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SecurityStore.Tests
 {
 	/// <summary>

@@ -3,9 +3,6 @@ using System.IO;
 using Microsoft.Win32;
 using Xunit;
 
-// The template engine keeps one template domain for the process, as its hosts do: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace TemplateEngine.Tests
 {
 	/// <summary>
