@@ -19,10 +19,5 @@ namespace Vallevan.ActionLogger
         {
             return List.Add(action);
         }
-
-        public void Remove(Action action)
-        {
-            List.Remove(action);
-        }
     }
 }

@@ -99,7 +99,7 @@ namespace Vallevan.Caching
 							// the merged rows current so a later merge compares against them.
 							if (MergeChanges(changes, cacheDataSet)) 
 							{
-								// remove the previous entry from the cache and add the new entry again
+								// replace the cached entry with the merged copy
 								cacheDataSet.AcceptChanges();
 								UpdateCache(dataSetKey.Key, cacheDataSet, time);
 							}

@@ -69,7 +69,7 @@ namespace Vallevan.AddIns.Helper
 			bool startup,string templatePath,string extension,string filesExtension,bool isSmartDevices)
 		{
 			string projectFilePath = Path.Combine(Path.Combine(path,name),name)+"."+extension;
-			m_ProjectPath = Path.GetDirectoryName(projectFilePath)+"\\";
+			m_ProjectPath = Path.GetDirectoryName(projectFilePath)+Path.DirectorySeparatorChar;
 			if(File.Exists(projectFilePath))
 			{
 				m_ProjectFilePath=projectFilePath;

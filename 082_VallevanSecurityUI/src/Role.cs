@@ -42,20 +42,10 @@ namespace Vallevan.Security.UI
     /// </summary>
     public class RoleUsersDataTable : DataTable
     {
-        private DataColumn m_UserNameColumn;
-
-        public event RoleUsersRowChangeEventHandler RoleUsersRowChanged;
-
         public RoleUsersDataTable()
             : base("RoleUsers")
         {
-            m_UserNameColumn = Columns.Add("UserName", typeof(string));
-            PrimaryKey = new DataColumn[] { m_UserNameColumn };
-        }
-
-        public DataColumn UserNameColumn
-        {
-            get { return m_UserNameColumn; }
+            PrimaryKey = new DataColumn[] { Columns.Add("UserName", typeof(string)) };
         }
 
         public RoleUsersRow NewRoleUsersRow()
@@ -77,13 +67,6 @@ namespace Vallevan.Security.UI
         {
             return new RoleUsersRow(builder);
         }
-
-        protected override void OnRowChanged(DataRowChangeEventArgs e)
-        {
-            base.OnRowChanged(e);
-            if (RoleUsersRowChanged != null)
-                RoleUsersRowChanged(this, new RoleUsersRowChangeEvent((RoleUsersRow)e.Row, e.Action));
-        }
     }
 
     public class RoleUsersRow : DataRow
@@ -102,23 +85,5 @@ namespace Vallevan.Security.UI
 
     public class RoleUsersRowChangeEvent : EventArgs
     {
-        private RoleUsersRow m_Row;
-        private DataRowAction m_Action;
-
-        public RoleUsersRowChangeEvent(RoleUsersRow row, DataRowAction action)
-        {
-            m_Row = row;
-            m_Action = action;
-        }
-
-        public RoleUsersRow Row
-        {
-            get { return m_Row; }
-        }
-
-        public DataRowAction Action
-        {
-            get { return m_Action; }
-        }
     }
 }

@@ -23,11 +23,6 @@ namespace Vallevan.Practices.CompositeUI
 			get { return m_WorkItem; }
 		}
 
-		public int Count
-		{
-			get { return m_Definitions.Count; }
-		}
-
 		public void Add(params UICommandDefinition[] definitions)
 		{
 			m_Definitions.AddRange(definitions);

@@ -58,18 +58,6 @@ namespace DevExpress.XtraEditors
 		public TextEdit() : base(new TextBox())
 		{
 		}
-
-		public int SelectionStart
-		{
-			get { return ((TextBox)inner).SelectionStart; }
-			set { ((TextBox)inner).SelectionStart = value; }
-		}
-
-		public int SelectionLength
-		{
-			get { return ((TextBox)inner).SelectionLength; }
-			set { ((TextBox)inner).SelectionLength = value; }
-		}
 	}
 
 	public class ComboBoxEdit : BaseEdit

@@ -595,18 +595,6 @@ namespace DevExpress.XtraTreeList.Nodes
 			values[column] = value;
 			TreeList.RefreshText(this);
 		}
-
-		public void SetValue(object column, object value)
-		{
-			TreeListColumn col = column as TreeListColumn;
-			SetValue(col != null ? col.AbsoluteIndex : TreeList.Columns.IndexOf(TreeList.Columns.ColumnByName(column.ToString())), value);
-		}
-
-		public string GetDisplayText(int column)
-		{
-			object value = GetValue(column);
-			return value == null ? "" : value.ToString();
-		}
 	}
 
 	public class TreeListNodes : IEnumerable

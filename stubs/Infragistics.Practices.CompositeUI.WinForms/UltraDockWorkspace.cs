@@ -12,7 +12,6 @@ namespace Infragistics.Practices.CompositeUI.WinForms
 	public class UltraDockWorkspace : Panel, IWorkspace
 	{
 		private List<object> m_SmartParts = new List<object>();
-		private object m_ActiveSmartPart;
 
 		public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
 		public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
@@ -20,11 +19,6 @@ namespace Infragistics.Practices.CompositeUI.WinForms
 		public ReadOnlyCollection<object> SmartParts
 		{
 			get { return m_SmartParts.AsReadOnly(); }
-		}
-
-		public object ActiveSmartPart
-		{
-			get { return m_ActiveSmartPart; }
 		}
 
 		public void Show(object smartPart)
@@ -48,14 +42,8 @@ namespace Infragistics.Practices.CompositeUI.WinForms
 
 		public void Activate(object smartPart)
 		{
-			m_ActiveSmartPart = smartPart;
 			if (SmartPartActivated != null)
 				SmartPartActivated(this, new WorkspaceEventArgs(smartPart));
-		}
-
-		public void Hide(object smartPart)
-		{
-			((Control)smartPart).Visible = false;
 		}
 
 		public void Close(object smartPart)

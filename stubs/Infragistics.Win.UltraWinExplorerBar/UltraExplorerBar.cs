@@ -12,7 +12,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 	public partial class UltraExplorerBar : Panel
 	{
 		private UltraExplorerBarGroupsCollection m_Groups;
-		private int m_UpdateLevel;
 
 		public event ItemClickEventHandler ItemClick;
 		public event GroupEventHandler GroupClick;
@@ -29,25 +28,8 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			get { return m_Groups; }
 		}
 
-		/// <summary>
-		/// Changes between BeginUpdate and EndUpdate redraw the bar once, at the end.
-		/// </summary>
-		public void BeginUpdate()
-		{
-			m_UpdateLevel++;
-		}
-
-		public void EndUpdate()
-		{
-			if (m_UpdateLevel > 0)
-				m_UpdateLevel--;
-			Relayout();
-		}
-
 		internal void Relayout()
 		{
-			if (m_UpdateLevel > 0)
-				return;
 			SuspendLayout();
 			Controls.Clear();
 			List<Control> rows = new List<Control>();
@@ -102,7 +84,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		}
 	}
 
-	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
 	public delegate void ItemClickEventHandler(object sender, ItemEventArgs e);
 	public delegate void GroupEventHandler(object sender, GroupEventArgs e);
 
@@ -155,13 +136,11 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		public string Key
 		{
 			get { return m_Key; }
-			set { m_Key = value; }
 		}
 
 		public string Text
 		{
 			get { return m_Text; }
-			set { m_Text = value; Changed(); }
 		}
 
 		public bool Visible
@@ -190,11 +169,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		private UltraExplorerBarItemsCollection m_Items;
 		internal UltraExplorerBar m_ExplorerBar;
 
-		public UltraExplorerBarGroup()
-			: this(null, null)
-		{
-		}
-
 		public UltraExplorerBarGroup(string key, string text)
 			: base(key, text)
 		{
@@ -216,19 +190,9 @@ namespace Infragistics.Win.UltraWinExplorerBar
 	{
 		internal UltraExplorerBarGroup m_Group;
 
-		public UltraExplorerBarItem()
-			: this(null, null)
-		{
-		}
-
 		public UltraExplorerBarItem(string key, string text)
 			: base(key, text)
 		{
-		}
-
-		public UltraExplorerBarGroup Group
-		{
-			get { return m_Group; }
 		}
 
 		public override UltraExplorerBar ExplorerBar
@@ -245,16 +209,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		internal UltraExplorerBarGroupsCollection(UltraExplorerBar explorerBar)
 		{
 			m_ExplorerBar = explorerBar;
-		}
-
-		public int Count
-		{
-			get { return m_Groups.Count; }
-		}
-
-		public UltraExplorerBarGroup this[int index]
-		{
-			get { return m_Groups[index]; }
 		}
 
 		public UltraExplorerBarGroup Add(string key, string text)
@@ -291,16 +245,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		internal UltraExplorerBarItemsCollection(UltraExplorerBarGroup group)
 		{
 			m_Group = group;
-		}
-
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
-		public UltraExplorerBarItem this[int index]
-		{
-			get { return m_Items[index]; }
 		}
 
 		public UltraExplorerBarItem Add(string key, string text)

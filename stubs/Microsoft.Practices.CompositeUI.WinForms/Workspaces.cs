@@ -34,7 +34,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
 	public abstract class FormWorkspaceBase : IWorkspace
 	{
 		protected Dictionary<object, Form> m_Windows = new Dictionary<object, Form>();
-		private object m_ActiveSmartPart;
 
 		public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
 		public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
@@ -42,11 +41,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
 		public ReadOnlyCollection<object> SmartParts
 		{
 			get { return new List<object>(m_Windows.Keys).AsReadOnly(); }
-		}
-
-		public object ActiveSmartPart
-		{
-			get { return m_ActiveSmartPart; }
 		}
 
 		public void Show(object smartPart)
@@ -87,7 +81,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
 
 		private void RaiseActivated(object smartPart)
 		{
-			m_ActiveSmartPart = smartPart;
 			if (SmartPartActivated != null)
 				SmartPartActivated(this, new WorkspaceEventArgs(smartPart));
 		}
@@ -100,13 +93,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
 			Form form;
 			if (m_Windows.TryGetValue(smartPart, out form))
 				form.Activate();
-		}
-
-		public void Hide(object smartPart)
-		{
-			Form form;
-			if (m_Windows.TryGetValue(smartPart, out form))
-				form.Hide();
 		}
 
 		public void Close(object smartPart)

@@ -72,16 +72,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
 				ExecuteAction(this, EventArgs.Empty);
 		}
 
-		public void AddHandler(EventHandler handler)
-		{
-			ExecuteAction += handler;
-		}
-
-		public void RemoveHandler(EventHandler handler)
-		{
-			ExecuteAction -= handler;
-		}
-
 		/// <summary>
 		/// The invoker's event runs the command, through the adapter the map service gives for the
 		/// invoker's type.
@@ -190,11 +180,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
 		public override int InvokerCount
 		{
 			get { return m_Invokers.Count; }
-		}
-
-		public ICollection<object> Invokers
-		{
-			get { return m_Invokers.Keys; }
 		}
 
 		protected void InvokerEventHandler(object sender, EventArgs e)

@@ -43,11 +43,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 			return item;
 		}
 
-		public int Count
-		{
-			get { return List().Count; }
-		}
-
 		public TTypeToBuild AddNew<TTypeToBuild>()
 		{
 			return AddNew<TTypeToBuild>(null);
@@ -114,16 +109,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 			return item is TTypeToGet ? (TTypeToGet)item : default(TTypeToGet);
 		}
 
-		public bool Contains(string id)
-		{
-			return Find(m_Owner, id) is TItem;
-		}
-
-		public bool ContainsObject(object item)
-		{
-			return item is TItem && m_Objects.ContainsValue(item);
-		}
-
 		public void Remove(object item)
 		{
 			foreach (KeyValuePair<string, object> pair in m_Objects)
@@ -134,17 +119,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 					return;
 				}
 			}
-		}
-
-		public ICollection<TSearchType> FindByType<TSearchType>()
-		{
-			List<TSearchType> found = new List<TSearchType>();
-			foreach (object item in m_Objects.Values)
-			{
-				if (item is TSearchType)
-					found.Add((TSearchType)item);
-			}
-			return found;
 		}
 
 		private List<TItem> List()

@@ -58,12 +58,6 @@ namespace Microsoft.Practices.CompositeUI.Services
 	{
 		private string m_CatalogFilePath = "ProfileCatalog.xml";
 
-		public string CatalogFilePath
-		{
-			get { return m_CatalogFilePath; }
-			set { m_CatalogFilePath = value; }
-		}
-
 		public IModuleInfo[] EnumerateModules()
 		{
 			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m_CatalogFilePath);

@@ -27,11 +27,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 			m_Services.Add(serviceType, serviceInstance);
 		}
 
-		public TService AddNew<TService>()
-		{
-			return AddNew<TService, TService>();
-		}
-
 		/// <summary>
 		/// Builds a TService (with its dependencies) and registers it as TRegisterAs.
 		/// </summary>
@@ -52,11 +47,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 			return (TService)Get(typeof(TService), ensureExists);
 		}
 
-		public object Get(Type serviceType)
-		{
-			return Get(serviceType, false);
-		}
-
 		public object Get(Type serviceType, bool ensureExists)
 		{
 			for (WorkItem workItem = m_Owner; workItem != null; workItem = workItem.Parent)
@@ -68,16 +58,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 			if (ensureExists)
 				throw new ServiceMissingException(serviceType);
 			return null;
-		}
-
-		public bool Contains(Type serviceType)
-		{
-			return Get(serviceType) != null;
-		}
-
-		public void Remove(Type serviceType)
-		{
-			m_Services.Remove(serviceType);
 		}
 	}
 

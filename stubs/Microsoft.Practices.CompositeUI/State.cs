@@ -24,16 +24,10 @@ namespace Microsoft.Practices.CompositeUI
 			}
 			set
 			{
-				object old = this[key];
 				m_Values[key] = value;
 				if (StateChanged != null)
-					StateChanged(this, new StateChangedEventArgs(key, value, old));
+					StateChanged(this, new StateChangedEventArgs(key, value));
 			}
-		}
-
-		public bool Contains(string key)
-		{
-			return m_Values.ContainsKey(key);
 		}
 	}
 
@@ -41,17 +35,14 @@ namespace Microsoft.Practices.CompositeUI
 	{
 		private string m_Key;
 		private object m_NewValue;
-		private object m_OldValue;
 
-		public StateChangedEventArgs(string key, object newValue, object oldValue)
+		public StateChangedEventArgs(string key, object newValue)
 		{
 			m_Key = key;
 			m_NewValue = newValue;
-			m_OldValue = oldValue;
 		}
 
 		public string Key { get { return m_Key; } }
 		public object NewValue { get { return m_NewValue; } }
-		public object OldValue { get { return m_OldValue; } }
 	}
 }

@@ -65,7 +65,6 @@ namespace Microsoft.Practices.CompositeUI.UIElements
 	public class UIExtensionSite
 	{
 		private IUIElementAdapter m_Adapter;
-		private List<object> m_Items = new List<object>();
 
 		public UIExtensionSite(IUIElementAdapter adapter)
 		{
@@ -74,24 +73,13 @@ namespace Microsoft.Practices.CompositeUI.UIElements
 
 		public TElement Add<TElement>(TElement uiElement)
 		{
-			m_Items.Add(m_Adapter.Add(uiElement));
+			m_Adapter.Add(uiElement);
 			return uiElement;
 		}
 
 		public void Remove(object uiElement)
 		{
-			m_Items.Remove(uiElement);
 			m_Adapter.Remove(uiElement);
-		}
-
-		public bool Contains(object uiElement)
-		{
-			return m_Items.Contains(uiElement);
-		}
-
-		public int Count
-		{
-			get { return m_Items.Count; }
 		}
 	}
 

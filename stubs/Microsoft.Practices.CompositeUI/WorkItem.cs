@@ -35,12 +35,6 @@ namespace Microsoft.Practices.CompositeUI
 		private UIExtensionSiteCollection m_UIExtensionSites;
 		private State m_State = new State();
 		private WorkItemStatus m_Status = WorkItemStatus.Inactive;
-		private string m_ID = Guid.NewGuid().ToString();
-
-		public event EventHandler Activated;
-		public event EventHandler Deactivated;
-		public event EventHandler Terminating;
-		public event EventHandler RunStarted;
 
 		public WorkItem()
 		{
@@ -52,11 +46,6 @@ namespace Microsoft.Practices.CompositeUI
 			m_Services = new ServiceCollection(this);
 			m_Workspaces = new WorkspaceCollection(this);
 			m_UIExtensionSites = new UIExtensionSiteCollection(this);
-		}
-
-		public string ID
-		{
-			get { return m_ID; }
 		}
 
 		public WorkItem Parent
@@ -117,11 +106,6 @@ namespace Microsoft.Practices.CompositeUI
 			get { return m_Parent == null ? m_Builder : m_Parent.Builder; }
 		}
 
-		public IReadWriteLocator Locator
-		{
-			get { return m_Locator; }
-		}
-
 		/// <summary>
 		/// Makes this work item the root of a tree built by the given builder.
 		/// </summary>
@@ -160,8 +144,6 @@ namespace Microsoft.Practices.CompositeUI
 
 		protected virtual void OnRunStarted()
 		{
-			if (RunStarted != null)
-				RunStarted(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -183,7 +165,6 @@ namespace Microsoft.Practices.CompositeUI
 			if (m_Status != WorkItemStatus.Active)
 			{
 				m_Status = WorkItemStatus.Active;
-				OnActivated();
 			}
 		}
 
@@ -192,20 +173,7 @@ namespace Microsoft.Practices.CompositeUI
 			if (m_Status == WorkItemStatus.Active)
 			{
 				m_Status = WorkItemStatus.Inactive;
-				OnDeactivated();
 			}
-		}
-
-		protected virtual void OnActivated()
-		{
-			if (Activated != null)
-				Activated(this, EventArgs.Empty);
-		}
-
-		protected virtual void OnDeactivated()
-		{
-			if (Deactivated != null)
-				Deactivated(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -215,8 +183,6 @@ namespace Microsoft.Practices.CompositeUI
 		{
 			if (m_Status == WorkItemStatus.Terminated)
 				return;
-			if (Terminating != null)
-				Terminating(this, EventArgs.Empty);
 			foreach (WorkItem child in new List<WorkItem>(m_WorkItems))
 				child.Terminate();
 			if (m_Parent != null)

@@ -12,11 +12,8 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
 		event EventHandler<WorkspaceEventArgs> SmartPartActivated;
 		event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 		ReadOnlyCollection<object> SmartParts { get; }
-		object ActiveSmartPart { get; }
 		void Show(object smartPart);
 		void Show(object smartPart, ISmartPartInfo smartPartInfo);
-		void Activate(object smartPart);
-		void Hide(object smartPart);
 		void Close(object smartPart);
 	}
 
@@ -83,11 +80,6 @@ namespace Microsoft.Practices.CompositeUI.Collections
 		public void Add(IWorkspace workspace, string name)
 		{
 			m_Workspaces[name] = workspace;
-		}
-
-		public bool Contains(string name)
-		{
-			return m_Workspaces.ContainsKey(name);
 		}
 	}
 }

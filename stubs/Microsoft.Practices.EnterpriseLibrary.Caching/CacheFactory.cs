@@ -1,6 +1,5 @@
 // Stand-in for Enterprise Library's Caching block (Microsoft.Practices.EnterpriseLibrary.Caching): cache
 // managers built from their named entry in a configuration source.
-using System.Collections.Generic;
 using System.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Caching.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
@@ -30,28 +29,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Caching
 				throw new ConfigurationErrorsException("The configuration has no " + CacheManagerSettings.SectionName + " section.");
 			}
 			return settings.CacheManagers.Get(name);
-		}
-	}
-
-	/// <summary>
-	/// The cache managers of the application's own configuration, one instance per name.
-	/// </summary>
-	public static class CacheFactory
-	{
-		private static Dictionary<string, CacheManager> cacheManagers = new Dictionary<string, CacheManager>();
-
-		public static CacheManager GetCacheManager(string cacheManagerName)
-		{
-			lock (cacheManagers)
-			{
-				CacheManager cacheManager;
-				if (!cacheManagers.TryGetValue(cacheManagerName, out cacheManager))
-				{
-					cacheManager = new CacheManagerFactory(ConfigurationSourceFactory.Create()).Create(cacheManagerName);
-					cacheManagers.Add(cacheManagerName, cacheManager);
-				}
-				return cacheManager;
-			}
 		}
 	}
 }

@@ -74,11 +74,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Caching
 			}
 		}
 
-		public bool Contains(string key)
-		{
-			return GetData(key) != null;
-		}
-
 		/// <summary>
 		/// The item's value, or null when it is absent or has expired (an expired item is removed).
 		/// </summary>

@@ -1,5 +1,5 @@
 // Plain stand-in for the configuration console's node base (Microsoft.Practices.EnterpriseLibrary.Configuration.Design):
-// a named node in a tree that reports renames and removal.
+// a named node in a tree that reports renames (nothing here removes a node, so Removed is never raised).
 using System;
 using System.Collections.Generic;
 
@@ -23,7 +23,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Configuration.Design
 	public abstract class ConfigurationNode : IDisposable
 	{
 		private string m_Name;
-		private ConfigurationNode m_Parent;
 		private List<ConfigurationNode> m_Nodes = new List<ConfigurationNode>();
 
 		public event EventHandler<ConfigurationNodeChangedEventArgs> Renamed;
@@ -43,11 +42,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Configuration.Design
 			get { return m_Name; }
 		}
 
-		public ConfigurationNode Parent
-		{
-			get { return m_Parent; }
-		}
-
 		public IList<ConfigurationNode> Nodes
 		{
 			get { return m_Nodes.AsReadOnly(); }
@@ -64,21 +58,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Configuration.Design
 
 		public void AddNode(ConfigurationNode node)
 		{
-			node.m_Parent = this;
 			m_Nodes.Add(node);
-		}
-
-		public void Remove()
-		{
-			if (m_Parent != null)
-			{
-				m_Parent.m_Nodes.Remove(this);
-				m_Parent = null;
-			}
-			if (Removed != null)
-			{
-				Removed(this, new ConfigurationNodeChangedEventArgs(this));
-			}
 		}
 
 		public void Dispose()

@@ -14,21 +14,12 @@ namespace Microsoft.Practices.EnterpriseLibrary.Configuration.Design
 	}
 
 	/// <summary>
-	/// Node class of each configuration data class; creates the node for a data entry.
+	/// Is told the node class of each configuration data class.
 	/// </summary>
 	public class NodeCreationService
 	{
-		private Dictionary<Type, Type> m_NodeTypes = new Dictionary<Type, Type>();
-
 		public void AddNodeCreationEntry(string displayName, Type nodeType, Type configurationType)
 		{
-			m_NodeTypes[configurationType] = nodeType;
-		}
-
-		public ConfigurationNode CreateNodeByDataType(Type configurationType, params object[] args)
-		{
-			Type nodeType;
-			return m_NodeTypes.TryGetValue(configurationType, out nodeType) ? (ConfigurationNode)Activator.CreateInstance(nodeType, args) : null;
 		}
 	}
 
@@ -38,22 +29,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.Configuration.Design
 	public class AddChildNodeCommand
 	{
 		private string m_Text;
-		private string m_LongText;
 		private Type m_NodeType;
 		private Type m_ParentType;
 
 		public AddChildNodeCommand(string text, string longText, Type nodeType, Type parentType)
 		{
 			m_Text = text;
-			m_LongText = longText;
 			m_NodeType = nodeType;
 			m_ParentType = parentType;
 		}
 
-		public string Text { get { return m_Text; } }
-		public string LongText { get { return m_LongText; } }
 		public Type NodeType { get { return m_NodeType; } }
-		public Type ParentType { get { return m_ParentType; } }
 
 		public ConfigurationNode Execute(ConfigurationNode parent)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for Enterprise Library's Cryptography block (Microsoft.Practices.EnterpriseLibrary.Security.Cryptography):
-// hash providers built from their named entry in a configuration source, and the static entry points.
+// hash providers built from their named entry in a configuration source.
 using System.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration.ObjectBuilder;
@@ -29,22 +29,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Security.Cryptography
 				throw new ConfigurationErrorsException("The configuration has no " + CryptographySettings.SectionName + " section.");
 			}
 			return settings.HashProviders.Get(name);
-		}
-	}
-
-	/// <summary>
-	/// Hashing with the named providers of the application's own configuration.
-	/// </summary>
-	public static class Cryptographer
-	{
-		public static byte[] CreateHash(string hashInstance, byte[] plaintext)
-		{
-			return new HashProviderFactory(ConfigurationSourceFactory.Create()).Create(hashInstance).CreateHash(plaintext);
-		}
-
-		public static bool CompareHash(string hashInstance, byte[] plaintext, byte[] hashedText)
-		{
-			return new HashProviderFactory(ConfigurationSourceFactory.Create()).Create(hashInstance).CompareHash(plaintext, hashedText);
 		}
 	}
 }

@@ -18,11 +18,6 @@ namespace Microsoft.Practices.ObjectBuilder
 			get { return m_Strategies; }
 		}
 
-		public TTypeToBuild BuildUp<TTypeToBuild>(IReadWriteLocator locator, string idToBuild, object existing)
-		{
-			return (TTypeToBuild)BuildUp(locator, typeof(TTypeToBuild), idToBuild, existing);
-		}
-
 		public object BuildUp(IReadWriteLocator locator, Type typeToBuild, string idToBuild, object existing)
 		{
 			IBuilderContext context = new BuilderContext(m_Strategies.MakeStrategyChain(), locator);

@@ -6,11 +6,7 @@ namespace Microsoft.Practices.ObjectBuilder
 {
 	public interface IReadWriteLocator
 	{
-		IReadWriteLocator ParentLocator { get; }
 		object Get(object key);
-		bool Contains(object key);
-		void Add(object key, object value);
-		bool Remove(object key);
 	}
 
 	public class Locator : IReadWriteLocator
@@ -27,11 +23,6 @@ namespace Microsoft.Practices.ObjectBuilder
 			m_Parent = parentLocator;
 		}
 
-		public IReadWriteLocator ParentLocator
-		{
-			get { return m_Parent; }
-		}
-
 		public object Get(object key)
 		{
 			object value;
@@ -42,19 +33,9 @@ namespace Microsoft.Practices.ObjectBuilder
 			return m_Parent == null ? null : m_Parent.Get(key);
 		}
 
-		public bool Contains(object key)
-		{
-			return m_Items.ContainsKey(key) || (m_Parent != null && m_Parent.Contains(key));
-		}
-
 		public void Add(object key, object value)
 		{
 			m_Items[key] = value;
-		}
-
-		public bool Remove(object key)
-		{
-			return m_Items.Remove(key);
 		}
 	}
 }

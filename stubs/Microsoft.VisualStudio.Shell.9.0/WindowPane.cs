@@ -197,7 +197,6 @@ namespace Microsoft.VisualStudio.Shell
 	/// </summary>
 	public class SelectionContainer : ISelectionContainer
 	{
-		private const uint GETOBJS_ALL = 1;
 		private const uint GETOBJS_SELECTED = 2;
 		private ICollection selectableObjects;
 		private ICollection selectedObjects;

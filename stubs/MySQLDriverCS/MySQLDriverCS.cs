@@ -39,11 +39,6 @@ namespace MySQLDriverCS
 	{
 		internal MySqlConnection m_Connection;
 
-		public MySQLConnection()
-		{
-			m_Connection = new MySqlConnection();
-		}
-
 		public MySQLConnection(string connectionString)
 		{
 			m_Connection = new MySqlConnection(connectionString);

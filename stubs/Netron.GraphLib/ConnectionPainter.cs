@@ -19,11 +19,6 @@ namespace Netron.GraphLib
 			this.connection = connection;
 		}
 
-		public Connection Connection
-		{
-			get { return connection; }
-		}
-
 		protected virtual PointF[] GetPoints(PointF start, PointF end)
 		{
 			return new PointF[] { start, end };

@@ -5,7 +5,6 @@ namespace Netron.GraphLib
 	{
 		private Shape belongsTo;
 		private string name;
-		private bool allowMultipleConnections;
 		private ConnectorLocation connectorLocation = ConnectorLocation.Unknown;
 		private ConnectionCollection connections = new ConnectionCollection();
 
@@ -13,7 +12,6 @@ namespace Netron.GraphLib
 		{
 			this.belongsTo = belongsTo;
 			this.name = name;
-			this.allowMultipleConnections = allowMultipleConnections;
 		}
 
 		public Shape BelongsTo
@@ -25,11 +23,6 @@ namespace Netron.GraphLib
 		public string Name
 		{
 			get { return name; }
-		}
-
-		public bool AllowMultipleConnections
-		{
-			get { return allowMultipleConnections; }
 		}
 
 		public ConnectorLocation ConnectorLocation

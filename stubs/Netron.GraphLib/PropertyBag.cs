@@ -7,22 +7,13 @@ namespace Netron.GraphLib
 	public class PropertySpec
 	{
 		private string name;
-		private Type type;
-		private string category;
-		private string description;
 
 		public PropertySpec(string name, Type type, string category, string description)
 		{
 			this.name = name;
-			this.type = type;
-			this.category = category;
-			this.description = description;
 		}
 
 		public string Name { get { return name; } }
-		public Type Type { get { return type; } }
-		public string Category { get { return category; } }
-		public string Description { get { return description; } }
 	}
 
 	public class PropertySpecEventArgs : EventArgs

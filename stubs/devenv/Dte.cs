@@ -272,7 +272,6 @@ namespace VisualStudio.StandIn
 		void OutputWindowPane.OutputString(string Text)
 		{
 			text.Append(Text);
-			Console.Write(Text);
 		}
 
 		void OutputWindowPane.Clear()

@@ -315,24 +315,9 @@ namespace VisualStudio.StandIn
 			return Load(pProject.Name, pProject.FullName, pProject);
 		}
 
-		Reference References.Item(object index)
-		{
-			if (index is int)
-				return (Reference)references[(int)index - 1];
-			return ((References)this).Find(index.ToString());
-		}
-
-		Reference References.Find(string bstrIdentity)
-		{
-			foreach (StandInReference reference in references)
-			{
-				if (string.Compare(reference.Name, bstrIdentity, true) == 0)
-					return reference;
-			}
-			return null;
-		}
-
-		int References.Count { get { return references.Count; } }
+		Reference References.Item(object index) { throw new NotImplementedException(); }
+		Reference References.Find(string bstrIdentity) { throw new NotImplementedException(); }
+		int References.Count { get { throw new NotImplementedException(); } }
 		Project References.ContainingProject { get { return project; } }
 		IEnumerator References.GetEnumerator() { return references.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return references.GetEnumerator(); }

@@ -109,16 +109,7 @@ namespace VisualStudio.StandIn
 			return Find(Name) ?? Add(new StandInProjectItem(this, Name, true, 0));
 		}
 
-		ProjectItem ProjectItems.Item(object index)
-		{
-			if (index is int)
-				return (ProjectItem)Items[(int)index - 1];
-			StandInProjectItem item = Find(index.ToString());
-			if (item == null)
-				throw new ArgumentException("No item " + index);
-			return item;
-		}
-
+		ProjectItem ProjectItems.Item(object index) { throw new NotImplementedException(); }
 		int ProjectItems.Count { get { return Items.Count; } }
 		object ProjectItems.Parent { get { return owner != null ? (object)owner : project; } }
 		EnvDTE.Project ProjectItems.ContainingProject { get { return project; } }

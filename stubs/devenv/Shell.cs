@@ -214,7 +214,7 @@ namespace VisualStudio.StandIn
 			return 0;
 		}
 
-		int IProfferService.RevokeService(uint dwCookie) { return 0; }
+		int IProfferService.RevokeService(uint dwCookie) { throw new NotImplementedException(); }
 
 		int IVsRegisterEditors.RegisterEditor(ref Guid rguidEditor, IVsEditorFactory pVsPF, out uint pdwCookie)
 		{
@@ -224,7 +224,7 @@ namespace VisualStudio.StandIn
 			return 0;
 		}
 
-		int IVsRegisterEditors.UnregisterEditor(uint dwCookie) { return 0; }
+		int IVsRegisterEditors.UnregisterEditor(uint dwCookie) { throw new NotImplementedException(); }
 
 		/// <summary>
 		/// Makes the core editor's text buffers and code windows.
@@ -271,11 +271,7 @@ namespace VisualStudio.StandIn
 			return 0;
 		}
 
-		int IVsUIShellOpenDocument.OpenSpecificEditor(uint grfOpenSpecific, string pszMkDocument, ref Guid rguidEditorType, string pszPhysicalView, ref Guid rguidLogicalView, string pszOwnerCaption, IVsUIHierarchy pHier, uint itemid, IntPtr punkDocDataExisting, IServiceProvider pSPHierContext, out IVsWindowFrame ppWindowFrame)
-		{
-			ppWindowFrame = OpenDocument(pszMkDocument, rguidEditorType, pHier, itemid);
-			return 0;
-		}
+		int IVsUIShellOpenDocument.OpenSpecificEditor(uint grfOpenSpecific, string pszMkDocument, ref Guid rguidEditorType, string pszPhysicalView, ref Guid rguidLogicalView, string pszOwnerCaption, IVsUIHierarchy pHier, uint itemid, IntPtr punkDocDataExisting, IServiceProvider pSPHierContext, out IVsWindowFrame ppWindowFrame) { throw new NotImplementedException(); }
 
 		int IVsMonitorSelection.AdviseSelectionEvents(IVsSelectionEvents pSink, out uint pdwCookie)
 		{
@@ -299,11 +295,7 @@ namespace VisualStudio.StandIn
 			return 0;
 		}
 
-		int IVsMonitorSelection.GetCurrentElementValue(uint elementid, out object pvarValue)
-		{
-			pvarValue = elementid == SEID_WindowFrame ? activeFrame : null;
-			return 0;
-		}
+		int IVsMonitorSelection.GetCurrentElementValue(uint elementid, out object pvarValue) { throw new NotImplementedException(); }
 
 		int ITrackSelection.OnSelectChange(ISelectionContainer pSC)
 		{
@@ -329,11 +321,7 @@ namespace VisualStudio.StandIn
 			return pane == null ? E_FAIL : 0;
 		}
 
-		int IVsOutputWindow.DeletePane(ref Guid rguidPane)
-		{
-			panes.Remove(rguidPane);
-			return 0;
-		}
+		int IVsOutputWindow.DeletePane(ref Guid rguidPane) { throw new NotImplementedException(); }
 
 		int IVsFileChangeEx.AdviseFileChange(string pszMkDocument, uint grfFilter, IVsFileChangeEvents pFCE, out uint pvsCookie)
 		{
@@ -521,7 +509,7 @@ namespace VisualStudio.StandIn
 			return 0;
 		}
 
-		int IVsWindowFrame.ShowNoActivate() { return ((IVsWindowFrame)this).Show(); }
+		int IVsWindowFrame.ShowNoActivate() { throw new NotImplementedException(); }
 
 		int IVsWindowFrame.CloseFrame(uint grfSaveOptions)
 		{
@@ -604,7 +592,7 @@ namespace VisualStudio.StandIn
 		}
 
 		int IVsOutputWindowPane.OutputString(string pszOutputString) { pane.OutputString(pszOutputString); return 0; }
-		int IVsOutputWindowPane.OutputStringThreadSafe(string pszOutputString) { pane.OutputString(pszOutputString); return 0; }
+		int IVsOutputWindowPane.OutputStringThreadSafe(string pszOutputString) { throw new NotImplementedException(); }
 		int IVsOutputWindowPane.Activate() { pane.Activate(); return 0; }
 		int IVsOutputWindowPane.Clear() { pane.Clear(); return 0; }
 		int IVsOutputWindowPane.Hide() { throw new NotImplementedException(); }

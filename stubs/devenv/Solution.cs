@@ -52,10 +52,7 @@ namespace VisualStudio.StandIn
 			return project;
 		}
 
-		void _Solution.Remove(Project proj)
-		{
-			projects.Remove(proj);
-		}
+		void _Solution.Remove(Project proj) { throw new NotImplementedException(); }
 
 		Projects _Solution.Projects { get { return this; } }
 		Properties _Solution.Properties { get { return properties; } }
@@ -65,8 +62,8 @@ namespace VisualStudio.StandIn
 		EnvDTE.DTE _Solution.DTE { get { return dte; } }
 		int _Solution.Count { get { return projects.Count; } }
 		bool _Solution.IsOpen { get { return true; } }
-		Project _Solution.Item(object index) { return ((Projects)this).Item(index); }
-		IEnumerator _Solution.GetEnumerator() { return projects.GetEnumerator(); }
+		Project _Solution.Item(object index) { throw new NotImplementedException(); }
+		IEnumerator _Solution.GetEnumerator() { throw new NotImplementedException(); }
 		IEnumerator IEnumerable.GetEnumerator() { return projects.GetEnumerator(); }
 
 		/// <summary>

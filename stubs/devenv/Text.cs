@@ -22,9 +22,7 @@ namespace VisualStudio.StandIn
 	public class TextBuffer : IVsTextLines, IVsTextBuffer, IObjectWithSite, IVsPersistDocData
 	{
 		private List<string> lines = new List<string> { "" };
-		private IOleServiceProvider site;
 		private string fileName;
-		private Guid language;
 
 		public event EventHandler Changed;
 
@@ -90,22 +88,22 @@ namespace VisualStudio.StandIn
 		int IVsTextLines.GetLengthOfLine(int iLine, out int piLength) { piLength = iLine < lines.Count ? lines[iLine].Length : 0; return 0; }
 		int IVsTextBuffer.GetLengthOfLine(int iLine, out int piLength) { piLength = iLine < lines.Count ? lines[iLine].Length : 0; return 0; }
 		int IVsTextLines.GetLineText(int iStartLine, int iStartIndex, int iEndLine, int iEndIndex, out string pbstrBuf) { pbstrBuf = GetText(iStartLine, iStartIndex, iEndLine, iEndIndex); return 0; }
-		int IVsTextLines.GetLastLineIndex(out int piLine, out int piIndex) { piLine = lines.Count - 1; piIndex = lines[piLine].Length; return 0; }
-		int IVsTextBuffer.GetLastLineIndex(out int piLine, out int piIndex) { piLine = lines.Count - 1; piIndex = lines[piLine].Length; return 0; }
-		int IVsTextLines.InitializeContent(string pszText, int iLength) { Text = pszText.Substring(0, Math.Min(iLength, pszText.Length)); return 0; }
-		int IVsTextBuffer.InitializeContent(string pszText, int iLength) { Text = pszText.Substring(0, Math.Min(iLength, pszText.Length)); return 0; }
-		int IVsTextLines.SetLanguageServiceID(ref Guid guidLangService) { language = guidLangService; return 0; }
-		int IVsTextBuffer.SetLanguageServiceID(ref Guid guidLangService) { language = guidLangService; return 0; }
-		int IVsTextLines.GetLanguageServiceID(out Guid pguidLangService) { pguidLangService = language; return 0; }
-		int IVsTextBuffer.GetLanguageServiceID(out Guid pguidLangService) { pguidLangService = language; return 0; }
+		int IVsTextLines.GetLastLineIndex(out int piLine, out int piIndex) { throw new NotImplementedException(); }
+		int IVsTextBuffer.GetLastLineIndex(out int piLine, out int piIndex) { throw new NotImplementedException(); }
+		int IVsTextLines.InitializeContent(string pszText, int iLength) { throw new NotImplementedException(); }
+		int IVsTextBuffer.InitializeContent(string pszText, int iLength) { throw new NotImplementedException(); }
+		int IVsTextLines.SetLanguageServiceID(ref Guid guidLangService) { return 0; }
+		int IVsTextBuffer.SetLanguageServiceID(ref Guid guidLangService) { throw new NotImplementedException(); }
+		int IVsTextLines.GetLanguageServiceID(out Guid pguidLangService) { throw new NotImplementedException(); }
+		int IVsTextBuffer.GetLanguageServiceID(out Guid pguidLangService) { throw new NotImplementedException(); }
 		int IVsTextLines.ReplaceLines(int iStartLine, int iStartIndex, int iEndLine, int iEndIndex, IntPtr pszText, int iNewLen, TextSpan[] pChangedSpan)
 		{
 			Replace(iStartLine, iStartIndex, iEndLine, iEndIndex, iNewLen == 0 ? "" : Marshal.PtrToStringUni(pszText, iNewLen));
 			return 0;
 		}
 
-		void IObjectWithSite.SetSite(object pUnkSite) { site = pUnkSite as IOleServiceProvider; }
-		void IObjectWithSite.GetSite(ref Guid riid, out IntPtr ppvSite) { ppvSite = site == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(site); }
+		void IObjectWithSite.SetSite(object pUnkSite) { }
+		void IObjectWithSite.GetSite(ref Guid riid, out IntPtr ppvSite) { throw new NotImplementedException(); }
 
 		/// <summary>
 		/// The shell loads the document's file into the buffer.
@@ -490,27 +488,13 @@ namespace VisualStudio.StandIn
 	/// </summary>
 	public class TextManager : IVsHiddenTextManager
 	{
-		private Dictionary<object, HiddenTextSession> sessions = new Dictionary<object, HiddenTextSession>();
-
-		public HiddenTextSession SessionOf(object buffer)
-		{
-			HiddenTextSession session;
-			return sessions.TryGetValue(buffer, out session) ? session : null;
-		}
-
 		int IVsHiddenTextManager.CreateHiddenTextSession(uint dwFlags, object pOwningObject, IVsHiddenTextClient pClient, out IVsHiddenTextSession ppState)
 		{
-			HiddenTextSession session = new HiddenTextSession();
-			sessions[pOwningObject] = session;
-			ppState = session;
+			ppState = new HiddenTextSession();
 			return 0;
 		}
 
-		int IVsHiddenTextManager.GetHiddenTextSession(object pOwningObject, out IVsHiddenTextSession ppState)
-		{
-			ppState = SessionOf(pOwningObject);
-			return ppState == null ? 1 : 0;
-		}
+		int IVsHiddenTextManager.GetHiddenTextSession(object pOwningObject, out IVsHiddenTextSession ppState) { throw new NotImplementedException(); }
 	}
 
 	public class HiddenTextSession : IVsHiddenTextSession

@@ -18,14 +18,10 @@ namespace Data.Tests
 
 		static DataStoreTests()
 		{
-			using (MySqlConnection connection = new MySqlConnection(Server))
+			TestServer.Recreate(Database);
+			using (MySqlConnection connection = new MySqlConnection(ConnectionString))
 			{
 				connection.Open();
-				// MySql.Data 6.9 fails on the warning MariaDB gives for a database that is not there.
-				if (Convert.ToInt32(new MySqlCommand("SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = '" + Database + "'", connection).ExecuteScalar()) > 0)
-					new MySqlCommand("DROP DATABASE " + Database, connection).ExecuteNonQuery();
-				new MySqlCommand("CREATE DATABASE " + Database, connection).ExecuteNonQuery();
-				connection.ChangeDatabase(Database);
 				foreach (string handler in new string[] { "driver", "connector" })
 					new MySqlCommand("CREATE TABLE `Item_" + handler + "` (`ItemId` int NOT NULL, `ItemName` varchar(50), `ItemDate` datetime, " +
 						"`ItemActive` bool, `ItemData` blob, PRIMARY KEY(`ItemId`)) ENGINE=InnoDB", connection).ExecuteNonQuery();

@@ -152,13 +152,7 @@ namespace EnterpriseLibrary.Tests
 			cache.Add(full, "Fill", FillMethod.Fill, new string[0], new object[0], 10);
 			Assert.False(cache.Retrieve(CacheSetup.NewRoleDataSet(null), "Fill", FillMethod.Fill, new string[0], new object[0]));
 		}
-	}
 
-	/// <summary>
-	/// Its own class, so its minute-long wait runs beside the other tests.
-	/// </summary>
-	public class CacheExpiryTests
-	{
 		[Fact]
 		public void CachedFillExpiresAfterItsMinutesAndCanBeCachedAgain()
 		{

@@ -9,7 +9,6 @@ using Xunit;
 
 namespace ManagementConsole.Tests
 {
-	[Collection("console")]
 	public class ImportTests
 	{
 		public ImportTests()

@@ -8,7 +8,6 @@ using Xunit;
 
 namespace ManagementConsole.Tests
 {
-	[Collection("console")]
 	public class PermissionTests
 	{
 		public PermissionTests()

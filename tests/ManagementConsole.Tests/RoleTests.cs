@@ -7,7 +7,6 @@ using Xunit;
 
 namespace ManagementConsole.Tests
 {
-	[Collection("console")]
 	public class RoleTests
 	{
 		public RoleTests()

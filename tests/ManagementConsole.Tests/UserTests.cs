@@ -10,12 +10,6 @@ using Xunit;
 
 namespace ManagementConsole.Tests
 {
-	[CollectionDefinition("console", DisableParallelization = true)]
-	public class ConsoleCollection
-	{
-	}
-
-	[Collection("console")]
 	public class UserTests
 	{
 		internal static readonly string[] Config = { "/config:entlib.config" };

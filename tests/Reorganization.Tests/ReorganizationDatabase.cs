@@ -13,7 +13,7 @@ namespace Reorganization.Tests
 	/// </summary>
 	static class ReorganizationDatabase
 	{
-		public const string Server = "Server=127.0.0.1;Port=3306;User ID=root;Password=";
+		public const string Server = TestServer.ConnectionString;
 
 		public static string Folder
 		{
@@ -25,14 +25,7 @@ namespace Reorganization.Tests
 		/// </summary>
 		public static string Create(string name)
 		{
-			using (MySqlConnection connection = new MySqlConnection(Server))
-			{
-				connection.Open();
-				// MySql.Data 6.9 fails on the warning of DROP DATABASE IF EXISTS from MariaDB.
-				if (Convert.ToInt32(Scalar(connection, "SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = '" + name + "'")) > 0)
-					Scalar(connection, "DROP DATABASE " + name);
-				Scalar(connection, "CREATE DATABASE " + name);
-			}
+			TestServer.Recreate(name);
 			return Server + ";Database=" + name;
 		}
 

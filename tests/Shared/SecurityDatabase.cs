@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using MySQLDriverCS;
 using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.Reorg;
 
 /// <summary>
 /// A security database of the tests on 127.0.0.1, made once per run by the product's MySQL
-/// reorganization program (088), as a user runs it. Test projects link this file and reference 088.
+/// reorganization program (088), as a user runs it. Test projects link this file and TestServer.cs and
+/// reference 088.
 /// </summary>
 static class SecurityDatabase
 {
@@ -19,16 +19,7 @@ static class SecurityDatabase
 		{
 			if (created.Contains(database))
 				return;
-			using (MySQLConnection connection = new MySQLConnection("Server=127.0.0.1;Port=3306;Uid=root;Pwd=;"))
-			{
-				connection.Open();
-				// MySql.Data 6.9 fails on the warning of DROP DATABASE IF EXISTS from MariaDB, so the
-				// database is looked up first.
-				using (MySQLCommand command = new MySQLCommand("SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = '" + database + "'", connection))
-					if (Convert.ToInt32(command.ExecuteScalar()) > 0)
-						Execute(connection, "DROP DATABASE " + database);
-				Execute(connection, "CREATE DATABASE " + database);
-			}
+			TestServer.Recreate(database);
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, typeof(ConsoleReorganization).Assembly.GetName().Name + ".exe");
 			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" \"/connectionstring:Server=127.0.0.1;Port=3306;Database=" + database + ";User ID=root;Password=\"");
 			start.UseShellExecute = false;
@@ -43,11 +34,5 @@ static class SecurityDatabase
 			}
 			created.Add(database);
 		}
-	}
-
-	static void Execute(MySQLConnection connection, string sql)
-	{
-		using (MySQLCommand command = new MySQLCommand(sql, connection))
-			command.ExecuteNonQuery();
 	}
 }

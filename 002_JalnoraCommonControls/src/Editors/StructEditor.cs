@@ -317,11 +317,6 @@ namespace Jalnora.Common.Controls.Editors
         }
 
         /// <summary>
-        /// When a column gets focus, if allows the editing only if typing a character (to allow tab to move to the other cell)
-        /// </summary>
-        /// <param name="column"></param>
-        /// <returns></returns>
-        /// <summary>
         /// True when focusing the column must not open its editor.
         /// </summary>
         public virtual bool CancelAutomaticEdit(TreeListColumn column)
@@ -339,13 +334,19 @@ namespace Jalnora.Common.Controls.Editors
                 combo.Items.Add(value);
         }
 
+        /// <summary>
+        /// When a column gets focus, if allows the editing only if typing a character (to allow tab to move to the other cell)
+        /// </summary>
+        /// <param name="column"></param>
+        /// <returns></returns>
         public virtual bool EditOnFocus(TreeListColumn column)
         {
             return false;
         }
 
         /// <summary>
-        /// The editor is cancelled unless controledFocus is set or EditOnFocus allows the column.
+        /// The editor is cancelled unless controledFocus is set or CancelAutomaticEdit (by default
+        /// !EditOnFocus) allows the column.
         /// The focused cell switches to window colours while editing, and HiddenEditor restores the
         /// highlight colours.
         /// </summary>
@@ -856,12 +857,6 @@ namespace Jalnora.Common.Controls.Editors
 		}
 
 		/// <summary>
-		/// Creates a node for the structure
-		/// </summary>
-		/// <param name="nodetype">A node type to look for on the associated FactoryNodeTypes.</param>
-		/// <param name="item"></param>
-		/// <returns></returns>
-		/// <summary>
 		/// A node of the given type; by default the type names an item kind of the factory.
 		/// </summary>
 		public virtual StructNode CreateNode(object nodetype)
@@ -869,6 +864,12 @@ namespace Jalnora.Common.Controls.Editors
 			return CreateNode(nodetype as string, null);
 		}
 
+		/// <summary>
+		/// Creates a node for the structure
+		/// </summary>
+		/// <param name="nodetype">A node type to look for on the associated FactoryNodeTypes.</param>
+		/// <param name="item"></param>
+		/// <returns></returns>
 		public virtual StructNode CreateNode(string nodetype, IHierarchyItem item)
 		{
 			if (item == null)

@@ -20,11 +20,6 @@ namespace Jalnora.ReverseEngineering.Core.DB
 				List.Add(obj);
 		}
 
-		public void Insert(int index, DBObject obj)
-		{
-			List.Insert(index, obj);
-		}
-
 		public void Remove(DBObject obj)
 		{
 			List.Remove(obj);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.IO.Compression;
 using System.Text;
 using System.Xml;
 
@@ -143,12 +142,7 @@ namespace Jalnora.ReverseEngineering.Core.XPZ
 			writer.WriteEndDocument();
 			writer.Close();
 			closed = true;
-			if (File.Exists(xpzPath))
-				File.Delete(xpzPath);
-			using (ZipArchive zip = ZipFile.Open(xpzPath, ZipArchiveMode.Create))
-			{
-				zip.CreateEntryFromFile(xmlPath, Path.GetFileName(xmlPath), CompressionLevel.Optimal);
-			}
+			DVGSystemClass.Instance.FilesManager.CompressFile(xmlPath, xpzPath, 9);
 			File.Delete(xmlPath);
 		}
 

@@ -5,8 +5,8 @@ namespace Vallevan.Metadata.Forms
 {
 	/// <summary>
 	/// The control types the form being built uses, from the factory set for it (Win or Web).
-	/// Where that factory has no type of its own (it returns null), the standard Windows Forms
-	/// control type is used.
+	/// Where that factory has no group, combo box or user control type of its own (it returns
+	/// null), the standard Windows Forms one is used.
 	/// </summary>
 	public sealed class ControlTypeFactory
 	{

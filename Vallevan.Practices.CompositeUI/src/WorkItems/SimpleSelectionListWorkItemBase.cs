@@ -1,10 +1,8 @@
-using System.Resources;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Vallevan.Practices.CompositeUI.Services;
 using Vallevan.Practices.CompositeUI.Workspaces;
-using Vallevan.Resources;
 
 namespace Vallevan.Practices.CompositeUI.WorkItems
 {
@@ -24,11 +22,6 @@ namespace Vallevan.Practices.CompositeUI.WorkItems
 		public string Site
 		{
 			get { return "SelectionList"; }
-		}
-
-		public ResourceManager ResourceManager
-		{
-			get { return ResourcesManager.Instance; }
 		}
 
 		public UICommandDefinitionContainer UICommandDefinitionContainer

@@ -30,11 +30,6 @@ namespace Vallevan.Layouts.Editors
             get { return level; }
         }
 
-        public DesignSurface Surface
-        {
-            get { return surface; }
-        }
-
         /// <summary>
         /// The root of the loaded layout; null before LoadLayout.
         /// </summary>

@@ -48,7 +48,7 @@ namespace Vallevan.EnterpriseLibrary.Security
             allPermissions.Add(operationBase, new PermissionDefinition(frameworkObject.ObjectName, operationBase, frameworkObject.ObjectDescription, frameworkObject.ObjectName, PermissionHelper.OBJECT_SECURITY, PermissionType.ClassSecurity));
         }
 
-        // Plain objects use four numbers, base to base+3; any other object type uses only base.
+        // Business components use four numbers, base to base+3; any other object type uses only base.
         // Attribute rights follow right after.
         if (frameworkObject.ObjectType == ObjectType.BusinessComponent)
         {

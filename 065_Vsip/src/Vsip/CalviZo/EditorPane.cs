@@ -43,11 +43,6 @@ namespace Vsip.CalviZo
 			get { return designer; }
 		}
 
-		public AddInDefinition Definition
-		{
-			get { return definition; }
-		}
-
 		/// <summary>
 		/// Set when the output projects changed, so that their categories are built again before
 		/// another category is shown.

@@ -15,7 +15,7 @@ namespace Vallevan.Editors.Layout.Common
         }
 
         /// <summary>
-        /// Holds back layout and painting while many controls are added; ContinuePainting
+        /// Holds back layout while many controls are added; ContinuePainting lays out and
         /// repaints once at the end.
         /// </summary>
         public static void StopPainting(Control control)

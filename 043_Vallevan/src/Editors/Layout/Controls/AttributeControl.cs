@@ -129,31 +129,35 @@ namespace Vallevan.Editors.Layout.Controls
                 type = ControlType.Prompt;
             else
                 type = ControlType.TextBox;
-            editorName = CreateEditor(type).GetType().Name;
+            editorName = GetEditorType(type).Name;
             return type;
         }
 
-        private static Control CreateEditor(ControlType type)
+        private static Type GetEditorType(ControlType type)
         {
             switch (type)
             {
                 case ControlType.Check:
-                    return new CheckBox();
+                    return typeof(CheckBox);
                 case ControlType.Combo:
-                    return new ComboBox();
+                    return typeof(ComboBox);
                 case ControlType.Image:
-                    return new PictureBox();
+                    return typeof(PictureBox);
                 case ControlType.DateTimePicker:
-                    return new DateTimePicker();
+                    return typeof(DateTimePicker);
                 case ControlType.Label:
-                    return new System.Windows.Forms.Label();
-                case ControlType.TextArea:
-                    TextBox area = new TextBox();
-                    area.Multiline = true;
-                    return area;
+                    return typeof(System.Windows.Forms.Label);
                 default:
-                    return new TextBox();
+                    return typeof(TextBox);
             }
+        }
+
+        private static Control CreateEditor(ControlType type)
+        {
+            Control editor = (Control)Activator.CreateInstance(GetEditorType(type));
+            if (type == ControlType.TextArea)
+                ((TextBox)editor).Multiline = true;
+            return editor;
         }
 
         public object GetSelection()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 using DevExpress.XtraTreeList.Nodes;
 using Jalnora.Common.Helpers.Hierarchy;
 using Jalnora.Common.Properties;
@@ -71,10 +70,7 @@ namespace Jalnora.Common.Controls.Editors
     /// </summary>
     public virtual object GetPropertyValue(object target, string propertyName)
     {
-      if (target == null)
-        return null;
-      PropertyDescriptor descriptor = PropertyAccessor.GetDescriptor(target, propertyName);
-      return descriptor == null ? null : descriptor.GetValue(target);
+      return PropertyAccessor.GetValue(target, propertyName);
     }
 
     public virtual StructEditor Editor
