@@ -57,6 +57,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 				isApproved, 
 				providerUserKey, 
 				out status);
+			if (result.UserName == null) return null;
 
 			// The user is rebuilt locally from the struct, keeping the provider name the server
 			// reported rather than this provider's Name.
@@ -154,6 +155,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 		/// </summary>
 		public override MembershipUser GetUser(string username, bool userIsOnline) {
 			MembershipUserStruct result = remoteServer.GetUserByName(username, userIsOnline);
+			if (result.UserName == null) return null;
 			MembershipUser user = new MembershipUser(
 				result.ProviderName, 
 				result.UserName, 
@@ -173,6 +175,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 
 		public override MembershipUser GetUser(object providerUserKey, bool userIsOnline) {
 			MembershipUserStruct result = remoteServer.GetUserByKey(providerUserKey, userIsOnline);
+			if (result.UserName == null) return null;
 			MembershipUser user = new MembershipUser(
 				result.ProviderName, 
 				result.UserName, 

@@ -38,6 +38,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 		{
 			MembershipUserStruct us = wcfMembershipProxy.CreateUser(username, password, email, passwordQuestion,
 				passwordAnswer, isApproved, providerUserKey, out status);
+			if (us.UserName == null) return null;
 			// Builds the user from the returned struct field by field. The provider name comes
 			// from the service, not from this provider's Name, and status is set by the service
 			// through the out parameter.
@@ -104,6 +105,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 		public override MembershipUser GetUser(string username, bool userIsOnline)
 		{
 			MembershipUserStruct us = wcfMembershipProxy.GetUserByName(username, userIsOnline);
+			if (us.UserName == null) return null;
 			// Same struct-to-user conversion as CreateUser. Any change to the field order must
 			// match the MembershipUser constructor signature.
 			return new MembershipUser(us.ProviderName, us.UserName, us.ProviderUserKey, us.Email,
@@ -117,6 +119,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 			// The key is sent to the service as is, so it must be a type the service contract can
 			// serialize.
 			MembershipUserStruct us = wcfMembershipProxy.GetUserByKey(providerUserKey, userIsOnline);
+			if (us.UserName == null) return null;
 			return new MembershipUser(us.ProviderName, us.UserName, us.ProviderUserKey, us.Email,
 				us.PasswordQuestion, us.Comment, us.IsApproved, us.IsLockedOut,
 				us.CreationDate, us.LastLoginDate, us.LastActivityDate,

@@ -237,10 +237,9 @@ namespace Vallevan.Security.RemoteProvidersClient.WSE
 		public override MembershipUser CreateUser(string username, string password, string email, string passwordQuestion, string passwordAnswer, bool isApproved, object providerUserKey, out MembershipCreateStatus status)
 		{
 			MembershipUserStruct newUser = this.InnerProvider.CreateUser(username, password, email, passwordQuestion, passwordAnswer, isApproved, providerUserKey, out status);
-			// The cast to object makes this a reference null test, so any == operator defined on
-			// MembershipUserStruct plays no part. A null result is returned as null, and the
-			// status still holds whatever the remote call reported.
-			if((object)newUser == null)
+			// Where the provider refused the user, the service sends the empty struct, with no
+			// UserName. Null is returned for it, and the status holds what the remote call reported.
+			if(newUser.UserName == null)
 			{
 				return null;
 			}
@@ -346,7 +345,8 @@ namespace Vallevan.Security.RemoteProvidersClient.WSE
 		public override MembershipUser GetUser(string username, bool userIsOnline)
 		{
 			// The user is looked up by name and wrapped under this provider's Name.
-			return new RemoteMembershipUser(this.InnerProvider.GetUserByName(username, userIsOnline), this.Name);
+			MembershipUserStruct user = this.InnerProvider.GetUserByName(username, userIsOnline);
+			return user.UserName == null ? null : new RemoteMembershipUser(user, this.Name);
 		}
 
 
@@ -359,7 +359,8 @@ namespace Vallevan.Security.RemoteProvidersClient.WSE
 		public override MembershipUser GetUser(object providerUserKey, bool userIsOnline)
 		{
 			// The key is passed through to the service unchanged.
-			return new RemoteMembershipUser(this.InnerProvider.GetUserByKey(providerUserKey, userIsOnline), this.Name);
+			MembershipUserStruct user = this.InnerProvider.GetUserByKey(providerUserKey, userIsOnline);
+			return user.UserName == null ? null : new RemoteMembershipUser(user, this.Name);
 		}
 
 

@@ -42,11 +42,17 @@ namespace Vallevan.EnterpriseLibrary.Security
 			LastLockoutDate = lastLockoutDate;
 		}
 
+		/// <summary>
+		/// No user (none found, or a CreateUser the provider refused) gives the empty struct, whose
+		/// UserName is null; the clients answer null for it.
+		/// </summary>
 		public MembershipUserStruct(MembershipUser user)
-			: this(user.ProviderName, user.UserName, user.ProviderUserKey, user.Email, user.PasswordQuestion,
-				user.Comment, user.IsApproved, user.IsLockedOut, user.CreationDate, user.LastLoginDate,
-				user.LastActivityDate, user.LastPasswordChangedDate, user.LastLockoutDate)
+			: this()
 		{
+			if (user != null)
+				this = new MembershipUserStruct(user.ProviderName, user.UserName, user.ProviderUserKey, user.Email, user.PasswordQuestion,
+					user.Comment, user.IsApproved, user.IsLockedOut, user.CreationDate, user.LastLoginDate,
+					user.LastActivityDate, user.LastPasswordChangedDate, user.LastLockoutDate);
 		}
 	}
 
