@@ -12,11 +12,13 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using MySql.Data.MySqlClient;
 
 namespace MySQLDriverCS
 {
+	[Serializable]
 	public class MySQLException : DbException
 	{
 		private int m_Number;
@@ -24,6 +26,17 @@ namespace MySQLDriverCS
 		public MySQLException(MySqlException inner) : base(inner.Message, inner)
 		{
 			m_Number = inner.Number == 1451 ? 1217 : inner.Number == 1452 ? 1216 : inner.Number;
+		}
+
+		protected MySQLException(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+			m_Number = info.GetInt32("Number");
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("Number", m_Number);
 		}
 
 		/// <summary>
