@@ -3,6 +3,8 @@
 <script runat="server">
 	void Page_Load(object sender, EventArgs e)
 	{
+		// On a postback the tab control has its tabs back from view state.
+		if (IsPostBack) return;
 		Tabs.AddTab("Users", "", "UsersPanel");
 		Tabs.AddTab("Roles", "", "RolesPanel");
 		Tabs.AddTab("Permissions", "", "PermissionsPanel");
