@@ -1,4 +1,7 @@
+using System.Collections.Specialized;
 using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace RemoteProviders.Tests
@@ -25,11 +28,19 @@ namespace RemoteProviders.Tests
 		}
 
 		[Fact]
-		public void TheTabControlPageRendersTheTabStrip()
+		public void TheTabControlPageKeepsItsTabsOnAPostback()
 		{
-			string page = new WebClient().DownloadString(servers.ExamplesUrl + "TabControl.aspx");
-			Assert.Contains("id=TabMid3", page);
+			WebClient client = new WebClient();
+			string page = client.DownloadString(servers.ExamplesUrl + "TabControl.aspx");
 			Assert.Contains("changeTabs(this, 'PermissionsPanel');", page);
+
+			// Choosing tab 2 posts the page back with the view state that keeps the tabs.
+			page = Encoding.UTF8.GetString(client.UploadValues(servers.ExamplesUrl + "TabControl.aspx", new NameValueCollection {
+				{ "__VIEWSTATE", Regex.Match(page, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value },
+				{ "__EVENTTARGET", "Tabs" }, { "__EVENTARGUMENT", "2" } }));
+			Assert.Contains("id=TabMid3", page);
+			Assert.DoesNotContain("id=TabMid4", page);
+			Assert.Matches("id=TabMid2 [^>]*tab_on_mid", page);
 		}
 	}
 }

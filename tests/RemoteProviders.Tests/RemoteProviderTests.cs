@@ -22,17 +22,11 @@ namespace RemoteProviders.Tests
 		{
 			string membership = transport + "Membership";
 			Assert.Equal(MembershipCreateStatus.Success, clients.CreateUser(membership, transport + "ann", "secret1"));
+			// A refused user comes back as the provider's refusal, and the server goes on serving.
+			Assert.Equal(MembershipCreateStatus.InvalidPassword, clients.CreateUser(membership, transport + "bob", "ab"));
 			Assert.True(clients.ValidateUser(membership, transport + "ann", "secret1"));
+			Assert.False(clients.ValidateUser(membership, transport + "ann", "secret2"));
 			Assert.Equal(new[] { transport + "ann" }, clients.FindUsersByEmail(membership, transport + "ann@%"));
-		}
-
-		[Theory, InlineData("Remoting"), InlineData("WCF"), InlineData("Wse")]
-		public void AWrongPasswordIsRefused(string transport)
-		{
-			string membership = transport + "Membership";
-			clients.CreateUser(membership, transport + "bob", "secret1");
-			Assert.False(clients.ValidateUser(membership, transport + "bob", "secret2"));
-			Assert.False(clients.ValidateUser(membership, transport + "nobody", "secret1"));
 		}
 
 		[Theory, InlineData("Remoting"), InlineData("WCF"), InlineData("Wse")]

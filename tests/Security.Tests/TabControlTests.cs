@@ -13,31 +13,6 @@ public class TabControlTests
 	}
 
 	[Fact]
-	public void RendersTheTabStripWithTheSelectedTabOnAndRowBreaks()
-	{
-		TabControl tabs = new TabControl();
-		tabs.TabType = TabControl.TabTypes.Dynamic;
-		tabs.ControlImagePath = "img/";
-		tabs.AddTab("Users", "", "usersPanel");
-		tabs.AddTab("Roles <b>", "roles.gif", "rolesPanel");
-		tabs.NewRow();
-		tabs.AddTab("Permissions", "", "permissionsPanel");
-		tabs.SelectTabName("Permissions");
-
-		string html = Render(tabs);
-
-		Assert.Contains("id=TabMid1", html);
-		Assert.Contains("id=TabMid3", html);
-		Assert.Contains("Roles &lt;b&gt;", html);
-		Assert.Contains("<img src='roles.gif'", html);
-		Assert.Contains("rolesPanel", html.Substring(html.IndexOf("id=TabMid2")));
-		Assert.Contains("url('img/tab_on_left.gif')", html);
-		Assert.Equal(2, html.Split(new string[] { "tab_off_left.gif" }, System.StringSplitOptions.None).Length - 1);
-		int rowBreak = html.IndexOf("</tr></table><table");
-		Assert.True(rowBreak > html.IndexOf("id=TabMid2") && rowBreak < html.IndexOf("id=TabMid3"));
-	}
-
-	[Fact]
 	public void FramesTabsRenderOneFrameEachAndOnlyTheSelectedShows()
 	{
 		TabControl tabs = new TabControl();

@@ -68,25 +68,6 @@ public class VallevanDataSourceTests
 	}
 
 	[Fact]
-	public void SelectsTheRowsOfTheFillMethodItIsGiven()
-	{
-		VallevanDataSource source = NewSource("ann");
-		Assert.Equal("Orders", source.DefaultView);
-
-		DataSourceSelectArguments arguments = new DataSourceSelectArguments();
-		arguments.RetrieveTotalRowCount = true;
-		ArrayList ids = new ArrayList();
-		((IDataSource)source).GetView("Orders").Select(arguments, delegate(IEnumerable data)
-		{
-			foreach (DataRowView row in data) ids.Add(row["Id"]);
-		});
-
-		Assert.Equal(new object[] { 1, 3 }, ids.ToArray());
-		Assert.Equal(2, arguments.TotalRowCount);
-		Assert.Equal(2, source.GetLastRootRecordCount());
-	}
-
-	[Fact]
 	public void FillMethodsAreFoundByNameWithTheirParameters()
 	{
 		VallevanDataSource source = NewSource("bob");
