@@ -84,7 +84,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 
 	public class VallevanConfiguration : IVallevanConfiguration
 	{
-		private Vallevan.Configuration.IConfigurationProvider m_ConfigurationProvider = new DefaultConfigurationProvider();
+		private Vallevan.Configuration.IConfigurationProvider m_ConfigurationProvider = new CommandLineConfigurationProvider();
 
 		public Vallevan.Configuration.IConfigurationProvider ConfigurationProvider
 		{
@@ -125,7 +125,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		/// The "Vallevan.Security" connection string, else the app setting of that name, else the
 		/// value set in code, else "Provider".
 		/// </summary>
-		public string ConnectionString
+		public virtual string ConnectionString
 		{
 			get
 			{
@@ -134,6 +134,24 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				if (ConfigurationManager.AppSettings["Vallevan.Security"] != null)
 					return ConfigurationManager.AppSettings["Vallevan.Security"];
 				return String.IsNullOrEmpty(m_ConnectionString) ? "Provider" : m_ConnectionString;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The "/connectionstring:" argument of the command line (the prefix in any case; the first one
+	/// counts), else the lookup of DefaultConfigurationProvider.
+	/// </summary>
+	public class CommandLineConfigurationProvider : DefaultConfigurationProvider
+	{
+		public override string ConnectionString
+		{
+			get
+			{
+				foreach (string arg in Environment.GetCommandLineArgs())
+					if (arg.ToLower().StartsWith("/connectionstring:"))
+						return arg.Substring("/connectionstring:".Length);
+				return base.ConnectionString;
 			}
 		}
 	}
