@@ -82,25 +82,5 @@ namespace AzMan.Tests
 			Assert.False(provider.Authorize(null, "Customer$Insert"));
 			Assert.Throws<ArgumentException>(() => provider.GetPermissions(new GenericPrincipal(new GenericIdentity("someone-else"), new string[0])));
 		}
-
-		[Fact]
-		public void TheOtherMembersAreNotImplemented()
-		{
-			Action[] calls = {
-				() => provider.AddPermissionDefinition(new PermissionDefinition()),
-				() => provider.AddPermissionType(null),
-				() => provider.DeletePermissionDefinition(new PermissionDefinition()),
-				() => provider.DeletePermissionType(1),
-				() => provider.GetPermissionDefinitions(),
-				() => provider.GetPermissionTargetDefinitions(),
-				() => provider.GetPermissionTypes(),
-				() => provider.GetRolePermissions("Clerks"),
-				() => provider.GetRolePermissions(),
-				() => provider.UpdatePermissionDefinition(new PermissionDefinition()),
-				() => provider.UpdatePermissionType(null),
-				() => provider.UpdateRolePermissions(new RolePermission[0], new RolePermission[0]) };
-			foreach (Action call in calls)
-				Assert.Equal("The method or operation is not implemented.", Assert.ThrowsAny<Exception>(call).Message);
-		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Configuration;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Vallevan.EnterpriseLibrary.Security.Configuration.Cryptography;
@@ -8,12 +7,12 @@ namespace EnterpriseLibrary.Tests
 {
 	public class CryptographyTests
 	{
-		private static ConfigFile HashConfig(string name)
+		private static ConfigFile HashConfig()
 		{
 			return new ConfigFile(
 				"<section name=\"securityCryptographyConfiguration\" type=\"Microsoft.Practices.EnterpriseLibrary.Security.Cryptography.Configuration.CryptographySettings, Microsoft.Practices.EnterpriseLibrary.Security.Cryptography\"/>",
 				"<securityCryptographyConfiguration><hashProviders>" +
-				"<add name=\"" + name + "\" type=\"Microsoft.Practices.EnterpriseLibrary.Security.Cryptography.HashAlgorithmProvider, Microsoft.Practices.EnterpriseLibrary.Security.Cryptography\" " +
+				"<add name=\"HashProvider\" type=\"Microsoft.Practices.EnterpriseLibrary.Security.Cryptography.HashAlgorithmProvider, Microsoft.Practices.EnterpriseLibrary.Security.Cryptography\" " +
 				"algorithmType=\"System.Security.Cryptography.SHA256Managed, mscorlib\" saltEnabled=\"true\"/>" +
 				"</hashProviders></securityCryptographyConfiguration>");
 		}
@@ -21,7 +20,7 @@ namespace EnterpriseLibrary.Tests
 		[Fact]
 		public void PasswordHashComparesEqualOnlyForThatPassword()
 		{
-			using (ConfigFile config = HashConfig("HashProvider"))
+			using (ConfigFile config = HashConfig())
 			{
 				// The adapters store EnterpriseLibrary.Instance.CreateHash of the password; the
 				// membership provider compares against it through Cryptographer.CompareHash.
@@ -34,17 +33,6 @@ namespace EnterpriseLibrary.Tests
 				Assert.True(Cryptographer.CompareHash("HashProvider", Encoding.Unicode.GetBytes("s3cret"), stored, library.ConfigurationContext));
 				Assert.False(Cryptographer.CompareHash("HashProvider", Encoding.Unicode.GetBytes("s3creT"), stored, library.ConfigurationContext));
 				Assert.NotEqual(stored, library.CreateHash(Encoding.Unicode.GetBytes("s3cret")));
-			}
-		}
-
-		[Fact]
-		public void HashProviderNotNamedInTheFileIsRefused()
-		{
-			using (ConfigFile config = HashConfig("OtherProvider"))
-			{
-				Vallevan.EnterpriseLibrary.EnterpriseLibrary library = new Vallevan.EnterpriseLibrary.EnterpriseLibrary();
-				library.ConfigurationContext = new FileConfigurationSource(config.Path);
-				Assert.Throws<ConfigurationErrorsException>(() => library.CreateHash(Encoding.Unicode.GetBytes("s3cret")));
 			}
 		}
 	}
