@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Vallevan.EnterpriseLibrary.Security;
+using Vallevan.Security.PermissionLoader;
 
 namespace Vallevan.Security.DeveloperConsole
 {
@@ -10,14 +11,18 @@ namespace Vallevan.Security.DeveloperConsole
 	/// </summary>
 	public class Main : Form
 	{
-		private DeveloperConsoleController m_Controller;
+		private Loader m_Loader;
 		private ListView listPermissions = new ListView();
 		private Button buttonLoad = new Button();
 		private Label labelStatus = new Label();
 
 		public Main(string businessFramework)
 		{
-			m_Controller = new DeveloperConsoleController(businessFramework);
+			// EntryPoint hands on the business framework; the configuration file is the /config: of
+			// the command line, as the permission loader (051) takes it.
+			DeveloperConsoleCommandLine command = new DeveloperConsoleCommandLine();
+			command.Parse();
+			m_Loader = new Loader(businessFramework, command.config);
 
 			this.Text = "Developer Console - " + businessFramework;
 			this.Size = new System.Drawing.Size(720, 480);
@@ -28,7 +33,7 @@ namespace Vallevan.Security.DeveloperConsole
 			listPermissions.Columns.Add("Id", 50);
 			listPermissions.Columns.Add("Description", 240);
 			listPermissions.Columns.Add("Object", 150);
-			foreach (PermissionDefinition permission in m_Controller.GetPermissions())
+			foreach (PermissionDefinition permission in m_Loader.GetPermissions())
 				listPermissions.Items.Add(new ListViewItem(new string[] { permission.Name, permission.Id.ToString(), permission.Description, permission.VallevanObjectName }));
 			buttonLoad.Text = "Load permissions to storage";
 			buttonLoad.Dock = DockStyle.Bottom;
@@ -45,7 +50,7 @@ namespace Vallevan.Security.DeveloperConsole
 		{
 			try
 			{
-				m_Controller.LoadToStorage();
+				m_Loader.LoadToStorage();
 				labelStatus.Text = "Permissions successfully added.";
 			}
 			catch (System.Exception ex)
