@@ -275,7 +275,9 @@ namespace Vallevan.ToolWindows
 
 		public object GetPropertyOwner(PropertyDescriptor pd)
 		{
-			return this.m_manager.GetPropertyOwner(pd);
+			// Mono's property grid gives the owner back as its selected object, which the designer
+			// link reads as this object; the manager's descriptors ignore the owner they are given.
+			return this;
 		}
 
 		public AttributeCollection GetAttributes()
