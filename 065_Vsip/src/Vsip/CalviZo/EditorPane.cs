@@ -93,7 +93,7 @@ namespace Vsip.CalviZo
 		private void LoadCategories()
 		{
 			designer.Clear();
-			designer.Categories.Add(new Category("General", null, definition.Configuration, null));
+			designer.Categories.Add(new Category("General", null, new FieldsBag(definition.Configuration, "Name", "Description", "Category", "DefaultLanguage", "CustomDesigner"), null));
 			EditProjectsDialog projects = new EditProjectsDialog();
 			projects.MyPane = this;
 			projects.BasePath = Path.GetDirectoryName(fileName);
@@ -103,6 +103,32 @@ namespace Vsip.CalviZo
 			metadata.MyPane = this;
 			designer.Categories.Add(new Category("Metadata", metadata, definition.Metadata, metadata));
 			designer.LoadCategories(null);
+		}
+
+		/// <summary>
+		/// Shows the named public fields of an object (the Configuration has fields only) as
+		/// properties in a property grid, and writes edits into them.
+		/// </summary>
+		private class FieldsBag : Jalnora.Helper.PropertyBag
+		{
+			private object target;
+
+			public FieldsBag(object target, params string[] names)
+			{
+				this.target = target;
+				foreach (string name in names)
+					Properties.Add(new Jalnora.Helper.PropertySpec(name, target.GetType().GetField(name).FieldType, null, null));
+			}
+
+			protected override object GetValue(Jalnora.Helper.PropertySpec spec)
+			{
+				return target.GetType().GetField(spec.Name).GetValue(target);
+			}
+
+			protected override void SetValue(Jalnora.Helper.PropertySpec spec, object value)
+			{
+				target.GetType().GetField(spec.Name).SetValue(target, value);
+			}
 		}
 
 		private void designer_CategorySelected(Category category)
