@@ -33,7 +33,7 @@ namespace VisualStudio.StandIn
 		private Dictionary<uint, IVsFileChangeEvents> fileSinks = new Dictionary<uint, IVsFileChangeEvents>();
 		private Dictionary<string, ProjectHierarchy> hierarchies = new Dictionary<string, ProjectHierarchy>();
 		private List<WindowFrame> frames = new List<WindowFrame>();
-		private TextManager textManager = new TextManager();
+		private TextManager textManager;
 		private uint cookies;
 		private IVsHierarchy selectedHierarchy;
 		private uint selectedItem = VSITEMID_NIL;
@@ -43,6 +43,8 @@ namespace VisualStudio.StandIn
 
 		public StandInShell(string solutionFile) : base(solutionFile)
 		{
+			InstallRoot = Path.GetDirectoryName(typeof(StandInShell).Assembly.Location);
+			textManager = new TextManager(this);
 			foreach (Type service in new Type[] { typeof(SVsUIShell), typeof(SVsUIShellOpenDocument), typeof(SVsRegisterEditors), typeof(SLocalRegistry),
 				typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection), typeof(STrackSelection), typeof(SVsOutputWindow), typeof(SVsFileChangeEx),
 				typeof(SProfferService), typeof(SVsSolution), typeof(EnvDTE.DTE), typeof(EnvDTE._DTE), typeof(EnvDTE.DTE).Assembly.GetType("EnvDTE.SDTE") })
@@ -57,6 +59,11 @@ namespace VisualStudio.StandIn
 		{
 			get { return textManager; }
 		}
+
+		/// <summary>
+		/// The folder the shell is installed in; at first that of this assembly.
+		/// </summary>
+		public string InstallRoot { get; set; }
 
 		/// <summary>
 		/// The frames opened so far, documents and tool windows.
@@ -84,7 +91,8 @@ namespace VisualStudio.StandIn
 		}
 
 		/// <summary>
-		/// Sites the package, and registers the file extensions its editor factories declare.
+		/// Sites the package, and registers the file extensions its editor factories declare and
+		/// the code snippets of its languages.
 		/// </summary>
 		public void LoadPackage(IVsPackage package)
 		{
@@ -96,6 +104,8 @@ namespace VisualStudio.StandIn
 					string extension = (string)attribute.GetType().GetProperty("Extension").GetValue(attribute, null);
 					extensions[extension] = factory.GUID;
 				}
+				if (attribute is Microsoft.VisualStudio.Shell.ProvideLanguageCodeExpansionAttribute)
+					textManager.Expansions.Register((Microsoft.VisualStudio.Shell.ProvideLanguageCodeExpansionAttribute)attribute);
 			}
 			Marshal.ThrowExceptionForHR(package.SetSite(this));
 		}

@@ -1,6 +1,7 @@
 // Stand-in for Visual Studio (devenv.exe): the core text editor's buffer, code window and text view
-// (a WinForms text box), with the command filter chain, completion lists and hidden-text sessions;
-// only the members this project calls do work, the others throw.
+// (a WinForms text box), with the command filter chain, completion lists, hidden-text sessions and
+// the code snippets (expansions) of the languages the packages register; only the members this
+// project calls do work, the others throw.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
@@ -17,11 +19,13 @@ using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 namespace VisualStudio.StandIn
 {
 	/// <summary>
-	/// The lines of a document; Changed is raised after every edit.
+	/// The lines of a document; Changed is raised after every edit, and the line events sinks
+	/// advised on its connection point hear of each edit's span.
 	/// </summary>
-	public class TextBuffer : IVsTextLines, IVsTextBuffer, IObjectWithSite, IVsPersistDocData
+	public class TextBuffer : IVsTextLines, IVsTextBuffer, IObjectWithSite, IVsPersistDocData, IConnectionPointContainer, IConnectionPoint, IVsExpansion
 	{
 		private List<string> lines = new List<string> { "" };
+		private List<IVsTextLinesEvents> sinks = new List<IVsTextLinesEvents>();
 		private string fileName;
 
 		public event EventHandler Changed;
@@ -81,6 +85,54 @@ namespace VisualStudio.StandIn
 			lines.InsertRange(startLine, inserted);
 			if (Changed != null)
 				Changed(this, EventArgs.Empty);
+			TextLineChange change = new TextLineChange();
+			change.iStartLine = startLine;
+			change.iStartIndex = startIndex;
+			change.iOldEndLine = endLine;
+			change.iOldEndIndex = endIndex;
+			change.iNewEndLine = startLine + inserted.Length - 1;
+			change.iNewEndIndex = lines[change.iNewEndLine].Length - after.Length;
+			foreach (IVsTextLinesEvents sink in sinks.ToArray())
+				sink.OnChangeLineText(new TextLineChange[] { change }, 1);
+		}
+
+		/// <summary>
+		/// The buffer's only connection point is that of its line events.
+		/// </summary>
+		void IConnectionPointContainer.FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP)
+		{
+			if (riid != typeof(IVsTextLinesEvents).GUID)
+				Marshal.ThrowExceptionForHR(unchecked((int)0x80040200));
+			ppCP = this;
+		}
+
+		void IConnectionPoint.Advise(object pUnkSink, out uint pdwCookie)
+		{
+			sinks.Add((IVsTextLinesEvents)pUnkSink);
+			pdwCookie = (uint)sinks.Count;
+		}
+
+		/// <summary>
+		/// Inserts the snippet of that title from the snippet file at the position, its literals
+		/// replaced by their defaults. No session is opened: the inserted fields are not tracked.
+		/// </summary>
+		int IVsExpansion.InsertNamedExpansion(string bstrTitle, string bstrPath, TextSpan tsInsertPos, IVsExpansionClient pExpansionClient, Guid guidLang, int fShowDisambiguationUI, out IVsExpansionSession pSession)
+		{
+			pSession = null;
+			foreach (XmlElement snippet in ExpansionManager.Snippets(bstrPath))
+			{
+				if (snippet["Header"]["Title"].InnerText != bstrTitle)
+					continue;
+				string code = snippet["Snippet"]["Code"].InnerText;
+				if (snippet["Snippet"]["Declarations"] != null)
+				{
+					foreach (XmlElement literal in snippet["Snippet"]["Declarations"].ChildNodes)
+						code = code.Replace("$" + literal["ID"].InnerText + "$", literal["Default"] == null ? "" : literal["Default"].InnerText);
+				}
+				Replace(tsInsertPos.iStartLine, tsInsertPos.iStartIndex, tsInsertPos.iEndLine, tsInsertPos.iEndIndex, code.Replace("$end$", "").Replace("$selected$", ""));
+				return 0;
+			}
+			return Microsoft.VisualStudio.VSConstants.E_FAIL;
 		}
 
 		int IVsTextLines.GetLineCount(out int piLineCount) { piLineCount = lines.Count; return 0; }
@@ -194,6 +246,13 @@ namespace VisualStudio.StandIn
 		int IVsTextBuffer.Reserved8() { throw new NotImplementedException(); }
 		int IVsTextBuffer.Reserved9() { throw new NotImplementedException(); }
 		int IVsTextBuffer.Reserved10() { throw new NotImplementedException(); }
+		void IConnectionPointContainer.EnumConnectionPoints(out IEnumConnectionPoints ppEnum) { throw new NotImplementedException(); }
+		void IConnectionPoint.GetConnectionInterface(out Guid pIID) { throw new NotImplementedException(); }
+		void IConnectionPoint.GetConnectionPointContainer(out IConnectionPointContainer ppCPC) { throw new NotImplementedException(); }
+		void IConnectionPoint.Unadvise(uint dwCookie) { throw new NotImplementedException(); }
+		void IConnectionPoint.EnumConnections(out IEnumConnections ppEnum) { throw new NotImplementedException(); }
+		int IVsExpansion.InsertExpansion(TextSpan tsContext, TextSpan tsInsertPos, IVsExpansionClient pExpansionClient, Guid guidLang, out IVsExpansionSession pSession) { throw new NotImplementedException(); }
+		int IVsExpansion.InsertSpecificExpansion(MSXML.IXMLDOMNode pSnippet, TextSpan tsInsertPos, IVsExpansionClient pExpansionClient, Guid guidLang, string pszRelativePath, out IVsExpansionSession pSession) { throw new NotImplementedException(); }
 	}
 
 	/// <summary>
@@ -484,10 +543,29 @@ namespace VisualStudio.StandIn
 	}
 
 	/// <summary>
-	/// The text manager's hidden-text sessions: they keep the regions a client hides or folds.
+	/// The text manager's hidden-text sessions: they keep the regions a client hides or folds; and
+	/// its expansion manager.
 	/// </summary>
-	public class TextManager : IVsHiddenTextManager
+	public class TextManager : IVsHiddenTextManager, IVsTextManager2
 	{
+		private ExpansionManager expansions;
+
+		public TextManager(StandInShell shell)
+		{
+			expansions = new ExpansionManager(shell);
+		}
+
+		internal ExpansionManager Expansions
+		{
+			get { return expansions; }
+		}
+
+		int IVsTextManager2.GetExpansionManager(out IVsExpansionManager pExpansionManager)
+		{
+			pExpansionManager = expansions;
+			return 0;
+		}
+
 		int IVsHiddenTextManager.CreateHiddenTextSession(uint dwFlags, object pOwningObject, IVsHiddenTextClient pClient, out IVsHiddenTextSession ppState)
 		{
 			ppState = new HiddenTextSession();
@@ -495,6 +573,87 @@ namespace VisualStudio.StandIn
 		}
 
 		int IVsHiddenTextManager.GetHiddenTextSession(object pOwningObject, out IVsHiddenTextSession ppState) { throw new NotImplementedException(); }
+		int IVsTextManager2.GetBufferSccStatus3(IVsTextBuffer pBuffer, string pszFileName, out int pbCheckoutSucceeded, out int piStatusFlags) { throw new NotImplementedException(); }
+		int IVsTextManager2.AttemptToCheckOutBufferFromScc3(IVsTextBuffer pBuffer, string pszFileName, uint dwQueryEditFlags, out int pbCheckoutSucceeded, out int piStatusFlags) { throw new NotImplementedException(); }
+		int IVsTextManager2.GetUserPreferences2(VIEWPREFERENCES2[] pViewPrefs, FRAMEPREFERENCES2[] pFramePrefs, LANGPREFERENCES2[] pLangPrefs, FONTCOLORPREFERENCES2[] pColorPrefs) { throw new NotImplementedException(); }
+		int IVsTextManager2.SetUserPreferences2(VIEWPREFERENCES2[] pViewPrefs, FRAMEPREFERENCES2[] pFramePrefs, LANGPREFERENCES2[] pLangPrefs, FONTCOLORPREFERENCES2[] pColorPrefs) { throw new NotImplementedException(); }
+		int IVsTextManager2.ResetColorableItems(Guid guidLang) { throw new NotImplementedException(); }
+		int IVsTextManager2.GetActiveView2(int fMustHaveFocus, IVsTextBuffer pBuffer, uint grfIncludeViewFrameType, out IVsTextView ppView) { throw new NotImplementedException(); }
+		int IVsTextManager2.NavigateToPosition2(IVsTextBuffer pBuffer, ref Guid guidDocViewType, int iPos, int iLen, uint grfIncludeViewFrameType) { throw new NotImplementedException(); }
+		int IVsTextManager2.NavigateToLineAndColumn2(IVsTextBuffer pBuffer, ref Guid guidDocViewType, int iStartRow, int iStartIndex, int iEndRow, int iEndIndex, uint grfIncludeViewFrameType) { throw new NotImplementedException(); }
+		int IVsTextManager2.FireReplaceAllInFilesBegin() { throw new NotImplementedException(); }
+		int IVsTextManager2.FireReplaceAllInFilesEnd() { throw new NotImplementedException(); }
+	}
+
+	/// <summary>
+	/// The code snippets of the languages that packages register (ProvideLanguageCodeExpansion):
+	/// the snippet files (*.snippet) in a language's search paths, where %InstallRoot% is the
+	/// shell's folder, %LCID% its language (1033) and %MyDocs% the user's documents.
+	/// </summary>
+	public class ExpansionManager : IVsExpansionManager
+	{
+		private const string SnippetNamespace = "http://schemas.microsoft.com/VisualStudio/2005/CodeSnippet";
+		private StandInShell shell;
+		private Dictionary<Guid, Microsoft.VisualStudio.Shell.ProvideLanguageCodeExpansionAttribute> languages = new Dictionary<Guid, Microsoft.VisualStudio.Shell.ProvideLanguageCodeExpansionAttribute>();
+
+		internal ExpansionManager(StandInShell shell)
+		{
+			this.shell = shell;
+		}
+
+		internal void Register(Microsoft.VisualStudio.Shell.ProvideLanguageCodeExpansionAttribute language)
+		{
+			languages[language.LanguageService.GUID] = language;
+		}
+
+		/// <summary>
+		/// The code snippets of a snippet file.
+		/// </summary>
+		internal static IEnumerable<XmlElement> Snippets(string file)
+		{
+			XmlDocument document = new XmlDocument();
+			document.XmlResolver = null;
+			document.Load(file);
+			foreach (XmlElement snippet in document.GetElementsByTagName("CodeSnippet", SnippetNamespace))
+				yield return snippet;
+		}
+
+		/// <summary>
+		/// The file and title of the language's snippet with that shortcut.
+		/// </summary>
+		int IVsExpansionManager.GetExpansionByShortcut(IVsExpansionClient pClient, Guid guidLang, string szShortcut, IVsTextView pView, TextSpan[] pts, int fShowUI, out string pszExpansionPath, out string pszTitle)
+		{
+			pszExpansionPath = pszTitle = null;
+			Microsoft.VisualStudio.Shell.ProvideLanguageCodeExpansionAttribute language;
+			if (!languages.TryGetValue(guidLang, out language))
+				return Microsoft.VisualStudio.VSConstants.E_FAIL;
+			foreach (string path in language.SearchPaths.Split(';'))
+			{
+				string folder = path.Replace("%InstallRoot%", shell.InstallRoot).Replace("%LCID%", "1033")
+					.Replace("%MyDocs%", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)).Replace('\\', Path.DirectorySeparatorChar);
+				if (!Directory.Exists(folder))
+					continue;
+				foreach (string file in Directory.GetFiles(folder, "*.snippet"))
+				{
+					foreach (XmlElement snippet in Snippets(file))
+					{
+						if (snippet["Header"]["Shortcut"] != null && snippet["Header"]["Shortcut"].InnerText == szShortcut
+							&& string.Compare(snippet["Snippet"]["Code"].GetAttribute("Language"), language.LanguageIdentifier, true) == 0)
+						{
+							pszExpansionPath = file;
+							pszTitle = snippet["Header"]["Title"].InnerText;
+							return 0;
+						}
+					}
+				}
+			}
+			return Microsoft.VisualStudio.VSConstants.E_FAIL;
+		}
+
+		int IVsExpansionManager.EnumerateExpansions(Guid guidLang, int fShortCutOnly, string[] bstrTypes, int iCountTypes, int fIncludeNULLType, int fIncludeDuplicates, out IVsExpansionEnumeration pEnum) { throw new NotImplementedException(); }
+		int IVsExpansionManager.InvokeInsertionUI(IVsTextView pView, IVsExpansionClient pClient, Guid guidLang, string[] bstrTypes, int iCountTypes, int fIncludeNULLType, string[] bstrKinds, int iCountKinds, int fIncludeNULLKind, string bstrPrefixText, string bstrCompletionChar) { throw new NotImplementedException(); }
+		int IVsExpansionManager.GetTokenPath(uint token, out string pbstrPath) { throw new NotImplementedException(); }
+		int IVsExpansionManager.GetSnippetShortCutKeybindingState(out int fBound) { throw new NotImplementedException(); }
 	}
 
 	public class HiddenTextSession : IVsHiddenTextSession

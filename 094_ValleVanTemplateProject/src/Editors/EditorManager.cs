@@ -713,12 +713,12 @@ namespace ValleVan.TemplateProject.Editors
                         // is declared yet.
                         if (!GetSubTemplate(subtemplateName, out subtemplate))
                         {
-                            InvokeSnippet(@"subt"); //Add subtemplate Snippet
+                            InvokeSnippet(@"subt", false); //Add subtemplate Snippet
                         }
                         return VSConstants.S_OK;
 
                     case PkgCmdIDList.cmdidTemplateProperty:
-                        InvokeSnippet(@"property"); //Add Property Directive Snippet
+                        InvokeSnippet(@"property", false); //Add Property Directive Snippet
                         return VSConstants.S_OK;
                     case PkgCmdIDList.cmdidLaunchOutput:
                         OpenFile(m_LastOutput);
@@ -828,7 +828,7 @@ namespace ValleVan.TemplateProject.Editors
             try
             {
                 string w = GetWordUnderCursor().Trim();
-                InvokeSnippet(w);
+                InvokeSnippet(w, true);
             }
             catch (Exception)
             {
@@ -837,7 +837,7 @@ namespace ValleVan.TemplateProject.Editors
 
         }
 
-        private void InvokeSnippet(string sValue)
+        private void InvokeSnippet(string sValue, bool typed)
         {
 
             TextSpan ts = new TextSpan();
@@ -852,13 +852,18 @@ namespace ValleVan.TemplateProject.Editors
                 //Erase the text
                 if (File.Exists(path))
                 {
-                    object obj;
                     // Deletes the typed shortcut plus one character before inserting. Example:
                     // "subt" removes 5 characters. Nothing happens unless the snippet file exists.
-                    Lines.CreateEditPoint(iLine, iCol, out obj);
-                    EditPoint ep = obj as EditPoint;
-                    ep.WordLeft(1);
-                    ep.Delete(sValue.Length + 1);
+                    // The Define commands insert at the caret: they have no typed shortcut.
+                    if (typed)
+                    {
+                        object obj;
+                        Lines.CreateEditPoint(iLine, iCol, out obj);
+                        EditPoint ep = obj as EditPoint;
+                        ep.WordLeft(1);
+                        ep.Delete(sValue.Length + 1);
+                    }
+                    expansion = Buffer as IVsExpansion;
                     InsertSnippet(title, path);
                 }
             }
