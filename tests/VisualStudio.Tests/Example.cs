@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Shell.Interop;
 using VisualStudio.StandIn;
@@ -9,10 +11,10 @@ using VisualStudio.StandIn;
 namespace VisualStudio.Tests
 {
 	/// <summary>
-	/// Does Visual Studio's part for the packages: a shell (stubs/devenv) in a folder of its own
-	/// that sites each package, opens documents with the editor factories the packages register,
-	/// shows tool windows and selects objects. With VS_SHOTS set to a folder, Shot saves a
-	/// screenshot of the screen there.
+	/// Does Visual Studio's part for the packages: a shell (stubs/devenv) installed in a folder of
+	/// its own that sites each package, opens documents with the editor factories the packages
+	/// register, shows tool windows and selects objects; the user's clicks and keys are raised on
+	/// the controls. With VS_SHOTS set to a folder, Shot saves a screenshot of the screen there.
 	/// </summary>
 	public class Example : IDisposable
 	{
@@ -24,6 +26,7 @@ namespace VisualStudio.Tests
 			Folder = Path.Combine(Path.GetTempPath(), "vs-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
 			Shell = new StandInShell(Path.Combine(Folder, "Solution.sln"));
+			Shell.InstallRoot = Folder;
 		}
 
 		public T Load<T>() where T : IVsPackage, new()
@@ -36,6 +39,7 @@ namespace VisualStudio.Tests
 		public string Write(string name, string text)
 		{
 			string path = Path.Combine(Folder, name);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllText(path, text);
 			return path;
 		}
@@ -71,6 +75,33 @@ namespace VisualStudio.Tests
 					return found;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Raises a control's event as the mouse or keyboard does, through its On method (e.g.
+		/// OnLinkClicked, OnKeyPress).
+		/// </summary>
+		public static void Raise(Control control, string onEvent, EventArgs e)
+		{
+			control.GetType().GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+		}
+
+		/// <summary>
+		/// Does the user's part in the next dialog of that type, once it shows (its modal loop is
+		/// idle); what the user's part throws, ShowDialog throws.
+		/// </summary>
+		public static void WhenShown<T>(Action<T> user) where T : Form
+		{
+			EventHandler idle = null;
+			idle = delegate(object sender, EventArgs e)
+			{
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (dialog == null)
+					return;
+				Application.Idle -= idle;
+				user(dialog);
+			};
+			Application.Idle += idle;
 		}
 
 		public static void Shot(string name)

@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
@@ -11,6 +12,7 @@ using Interop.Vallevan;
 using Jalnora.VisualStudio.Framework.Hierarchy;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TextManager.Interop;
 using VisualStudio.StandIn;
 using Xunit;
 
@@ -35,6 +37,13 @@ namespace VisualStudio.Tests
 		{
 			tree.ActiveEditor.EditValue = text;
 			tree.CloseEditor();
+		}
+
+		private static Microsoft.VisualStudio.Shell.SelectionContainer Selection(object selected)
+		{
+			Microsoft.VisualStudio.Shell.SelectionContainer selection = new Microsoft.VisualStudio.Shell.SelectionContainer();
+			selection.SelectedObjects = selection.SelectableObjects = new object[] { selected };
+			return selection;
 		}
 
 		[Fact]
@@ -70,12 +79,61 @@ namespace VisualStudio.Tests
 				Assert.Contains("class", ((TextBuffer)generated.DocData).Text);
 
 				// Typing a type name and '.' lists its members.
-				((Microsoft.VisualStudio.TextManager.Interop.IVsTextView)view).SetCaretPos(6, 0);
+				((IVsTextView)view).SetCaretPos(6, 0);
 				view.Type("<% System.IO.Path.");
 				Assert.Contains("Combine", view.CompletionEntries);
 				Assert.Contains("GetFileName", view.CompletionEntries);
 				((IVsWindowFrame)frame).Show();
 				Example.Shot("094-template-completion");
+			}
+		}
+
+		[Fact]
+		public void TemplateEditorDefinesAPropertyAndASubtemplateFromSnippets()
+		{
+			using (Example vs = new Example())
+			{
+				vs.Write("dkt/1033/Snippets/Directives.snippet", "<CodeSnippets xmlns=\"http://schemas.microsoft.com/VisualStudio/2005/CodeSnippet\"><CodeSnippet Format=\"1.0.0\">" +
+					"<Header><Title>Property</Title><Shortcut>property</Shortcut></Header><Snippet><Declarations><Literal><ID>Name</ID><Default>Customer</Default></Literal></Declarations>" +
+					"<Code Language=\"dkt\"><![CDATA[<%@ Property Name=\"$Name$\" Type=\"System.String\" %>$end$]]></Code></Snippet></CodeSnippet><CodeSnippet Format=\"1.0.0\">" +
+					"<Header><Title>SubTemplate</Title><Shortcut>subt</Shortcut></Header><Snippet><Code Language=\"dkt\"><![CDATA[<%@ SubTemplate Name=\"Lines\" File=\"Lines.dkt\" %>]]></Code></Snippet></CodeSnippet></CodeSnippets>");
+				string template = vs.Write("Invoice.dkt", "<%@ Template Language=\"C#\" TargetLanguage=\"C#\" %>\r\n\r\n\r\n// Invoice\r\n");
+				vs.Load<ValleVan.TemplateProject.TemplateProject>();
+				WindowFrame frame = vs.Open(template, typeof(ValleVan.TemplateProject.EditorFactory).GUID, null);
+				TextView view = ((CodeWindow)frame.DocView).View;
+				Guid commands = new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5");
+
+				// Define Property, then Define Subtemplate on the next line.
+				((IVsTextView)view).SetCaretPos(1, 0);
+				view.Exec(commands, 0x25a);
+				((IVsTextView)view).SetCaretPos(2, 0);
+				view.Exec(commands, 0x25c);
+				Assert.Equal("<%@ Template Language=\"C#\" TargetLanguage=\"C#\" %>\n<%@ Property Name=\"Customer\" Type=\"System.String\" %>\n" +
+					"<%@ SubTemplate Name=\"Lines\" File=\"Lines.dkt\" %>\n// Invoice\n", ((TextBuffer)frame.DocData).Text);
+			}
+		}
+
+		[Fact]
+		public void FormulaWindowShowsAndEditsTheSelectedAttributesFormula()
+		{
+			using (Example vs = new Example())
+			{
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				KnowledgeBaseAttribute total = kb.AddAttribute("Invoice", "InvoiceTotal", GxType.gxtNumber, 10, "Total");
+				total.Formula = "sum(LineAmount)";
+				ValleVan.TemplateProject.TemplateProject package = vs.Load<ValleVan.TemplateProject.TemplateProject>();
+				Guid commands = new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5");
+				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 0x101, 0, IntPtr.Zero, IntPtr.Zero));
+				vs.Shell.Select(kb, 1, Selection(total));
+
+				TextBox formula = Example.Find<TextBox>(package.m_Tool);
+				Assert.Equal("Formula For:InvoiceTotal", Example.Find<Label>(package.m_Tool).Text);
+				Assert.Equal("sum(LineAmount)", formula.Text);
+				formula.SelectionStart = formula.TextLength;
+				Example.Raise(formula, "OnKeyPress", new KeyPressEventArgs('*'));
+				Example.Raise(formula, "OnKeyPress", new KeyPressEventArgs('2'));
+				Assert.Equal("sum(LineAmount)*2", total.Formula);
+				Example.Shot("094-formula-window");
 			}
 		}
 
@@ -87,7 +145,7 @@ namespace VisualStudio.Tests
 			"    </OutputProject>\r\n  </OutputProjects>\r\n</AddInDefinition>\r\n";
 
 		[Fact]
-		public void ProjectEditorAddsATemplateAndSaves()
+		public void ProjectEditorEditsTheGeneralSettingsAddsATemplateAndSaves()
 		{
 			using (Example vs = new Example())
 			{
@@ -97,6 +155,13 @@ namespace VisualStudio.Tests
 				Vsip.CalviZo.EditorPane pane = (Vsip.CalviZo.EditorPane)frame.DocView;
 
 				TreeView categories = Example.Find<TreeView>(pane.Designer);
+				categories.SelectedNode = categories.Nodes.Cast<TreeNode>().Single(n => n.Text == "General");
+				object general = Example.Find<PropertyGrid>(pane.Designer).SelectedObject;
+				PropertyDescriptorCollection settings = TypeDescriptor.GetProperties(general);
+				Assert.Equal(new[] { "Name", "Description", "Category", "DefaultLanguage", "CustomDesigner" }, settings.Cast<PropertyDescriptor>().Select(p => p.Name).ToArray());
+				Assert.Equal("Shop generator", settings["Description"].GetValue(general));
+				settings["Description"].SetValue(general, "Shop business objects");
+
 				categories.SelectedNode = categories.Nodes.Cast<TreeNode>().Single(n => n.Text == "Output Projects").Nodes[0];
 				Example.Pump();
 				TreeList tree = Example.Find<TreeList>(Example.Find<Vsip.CalviZo.ProjectEditor>(pane.Designer));
@@ -108,6 +173,7 @@ namespace VisualStudio.Tests
 				vs.Shell.Save(frame);
 
 				string saved = File.ReadAllText(file);
+				Assert.Contains("Description=\"Shop business objects\"", saved);
 				Assert.Contains("TemplateFile=\"Entity.dkt\"", saved);
 				Assert.Contains("TemplateFile=\"Invoice.dkt\"", saved);
 			}
@@ -139,6 +205,21 @@ namespace VisualStudio.Tests
 			}
 		}
 
+		/// <summary>
+		/// Selects the object in a knowledge base with that add-in and runs command 257 of 075,
+		/// which shows the add-in metadata window for the selection.
+		/// </summary>
+		private static Vallevan.ToolWindows.AddinToolWindowPane ShowAddinWindow(Example vs, string addin, ISupportMetadata selected)
+		{
+			KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+			kb.AddAddin(addin);
+			Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+			vs.Shell.Select(kb, 1, Selection(selected));
+			Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
+			Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
+			return (Vallevan.ToolWindows.AddinToolWindowPane)package.FindToolWindow(typeof(Vallevan.ToolWindows.AddinToolWindowPane), 0, false);
+		}
+
 		[Fact]
 		public void ToolWindowShowsAndSavesAnObjectsAddinMetadata()
 		{
@@ -150,17 +231,8 @@ namespace VisualStudio.Tests
 					"      <Property Name=\"Namespace\" FriendlyName=\"Namespace\" Type=\"System.String\" DefaultValue=\"Shop\" Description=\"Namespace of the service\" />\r\n" +
 					"      <Property Name=\"Publish\" FriendlyName=\"Publish\" Type=\"System.Boolean\" DefaultValue=\"False\" />\r\n" +
 					"    </Properties>\r\n  </Metadata>\r\n</AddInDefinition>\r\n");
-				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
-				kb.AddAddin(addin);
 				KnowledgeBaseObject customer = new KnowledgeBaseObject("Customer", "BC", null);
-				Microsoft.VisualStudio.Shell.SelectionContainer selection = new Microsoft.VisualStudio.Shell.SelectionContainer();
-				selection.SelectedObjects = selection.SelectableObjects = new object[] { customer };
-				Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
-				vs.Shell.Select(kb, 1, selection);
-
-				Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
-				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
-				Vallevan.ToolWindows.AddinToolWindowPane pane = (Vallevan.ToolWindows.AddinToolWindowPane)package.FindToolWindow(typeof(Vallevan.ToolWindows.AddinToolWindowPane), 0, false);
+				Vallevan.ToolWindows.AddinToolWindowPane pane = ShowAddinWindow(vs, addin, customer);
 				PropertyGrid grid = Example.Find<PropertyGrid>(pane.ToolWindow);
 				object shown = grid.SelectedObject;
 				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(shown);
@@ -170,6 +242,92 @@ namespace VisualStudio.Tests
 				properties["Namespace"].SetValue(shown, "Shop.Orders");
 				Assert.Contains("Shop.Orders", customer.Metadata);
 				Assert.Contains("Namespace", customer.Metadata);
+			}
+		}
+
+		private const string Service = "System.ServiceProcess, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
+
+		/// <summary>
+		/// properties: Name=Type:DefaultValue;... of the add-in's own properties (prefix.Name), which
+		/// all have the Windows service name ShopService.
+		/// </summary>
+		[Theory]
+		[InlineData("RemotingGenerator", "Vallevan.AddIns.Remoting.Designers.RemotingDesigner, Vallevan.AddIns.Remoting", "RemotingGenerator.",
+			"RemotingServerProjectType=Vallevan.AddIns.Remoting.Designers.RemotingServerProject, Vallevan.AddIns.Remoting:ConsoleApplication;" +
+			"ServerPort=System.Int32:8085;EnableCaching=System.Boolean:False;EnableCompression=System.Boolean:True")]
+		[InlineData("WCFGenerator", "Vallevan.Addins.WCFGenerator.Designers.WCFDesigner, Vallevan.Addins.WCFGenerator.Designers", "WCFGenerator.",
+			"ServerProjectType=Vallevan.Addins.WCFGenerator.Designers.WCFServerProject, Vallevan.Addins.WCFGenerator.Designers:ConsoleApplication;" +
+			"ServerPort=System.Int32:8086;EnableCaching=System.Boolean:False;WindowsServiceStartupType=System.ServiceProcess.ServiceStartMode, " + Service + ":Manual;" +
+			"WindowsServiceLogOnAs=System.ServiceProcess.ServiceAccount, " + Service + ":LocalService")]
+		[InlineData("WSEGenerator", "Vallevan.AddIns.WSEDataAdapterFactory.Designers.RemotingDesigner, Vallevan.AddIns.WSEDataAdapterFactory", "RemotingGenerator.",
+			"Channel=Vallevan.AddIns.WSEDataAdapterFactory.Designers.Channel, Vallevan.AddIns.WSEDataAdapterFactory:Tcp;" +
+			"Formatter=Vallevan.AddIns.WSEDataAdapterFactory.Designers.Formatter, Vallevan.AddIns.WSEDataAdapterFactory:Binary;" +
+			"RemotingServerProjectType=Vallevan.AddIns.WSEDataAdapterFactory.Designers.RemotingServerProject, Vallevan.AddIns.WSEDataAdapterFactory:ConsoleApplication;" +
+			"WindowsServiceStartupType=System.ServiceProcess.ServiceStartMode, " + Service + ":Manual;WindowsServiceLogOnAs=System.ServiceProcess.ServiceAccount, " + Service + ":LocalService;" +
+			"ServerPort=System.Int32:8087;EnableCaching=System.Boolean:False;UseDatasetSurrogate=System.Boolean:True")]
+		public void GeneratorDesignerOpensWithTheAddinsValuesAndSavesAnEdit(string name, string designer, string prefix, string properties)
+		{
+			using (Example vs = new Example())
+			{
+				StringBuilder definition = new StringBuilder("<AddInDefinition><Configuration Name=\"" + name + "\" CustomDesigner=\"" + designer + "\" /><Metadata><Properties ApplyTo=\"ADDIN\" ApplyIn=\"\">");
+				foreach (string property in (properties + ";WindowsServiceName=System.String:ShopService").Split(';'))
+				{
+					int type = property.IndexOf('='), value = property.LastIndexOf(':');
+					definition.AppendFormat("<Property Name=\"{0}{1}\" FriendlyName=\"{1}\" Type=\"{2}\" DefaultValue=\"{3}\" />",
+						prefix, property.Substring(0, type), property.Substring(type + 1, value - type - 1), property.Substring(value + 1));
+				}
+				string addin = vs.Write(name + ".dktp", definition + "</Properties></Metadata></AddInDefinition>");
+				KnowledgeBaseObject generator = new KnowledgeBaseObject(name, "ADDIN", null);
+				Vallevan.ToolWindows.AddinToolWindowPane pane = ShowAddinWindow(vs, addin, generator);
+
+				// The Designer link opens the add-in's designer in 075's dialog: the user renames the
+				// service and presses OK.
+				string shown = null;
+				Example.WhenShown<Vallevan.AddIns.Dialogs.CustomEditDialog>(dialog =>
+				{
+					TextBox service = (TextBox)dialog.Controls.Find("txtServiceName", true)[0];
+					shown = service.Text;
+					service.Text = "ShopOrders";
+					Example.Shot("075-" + name);
+					((Button)dialog.AcceptButton).PerformClick();
+				});
+				LinkLabel link = Example.Find<LinkLabel>(pane.ToolWindow);
+				Example.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+				Assert.Equal("ShopService", shown);
+				Assert.Contains("WindowsServiceName\" Value=\"ShopOrders\"", generator.Metadata);
+			}
+		}
+
+		[Fact]
+		public void ExportWindowShowsThroughItsService()
+		{
+			using (Example vs = new Example())
+			{
+				vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+				Services.IExportWindowService export = (Services.IExportWindowService)new Microsoft.VisualStudio.Shell.ServiceProvider(vs.Shell).GetService(typeof(Services.IExportWindowService));
+				export.ShowToolWindow();
+				WindowFrame frame = vs.Shell.Frames.Single(f => f.Caption == "ValleVan Export");
+				Assert.True(frame.Form.Visible);
+			}
+		}
+
+		/// <summary>
+		/// The data designer asks 089's provider (created by its type name, as the provider's
+		/// registration names it) for the default schema of a MySQLDriverCS connection: the
+		/// provider opens it; its lookup is SQL Server's, so on MariaDB the value is the base one.
+		/// </summary>
+		[Fact]
+		public void DataSourceProviderOpensTheConnectionForTheDefaultSchema()
+		{
+			TestServer.Recreate("vs_tests");
+			using (MySQLDriverCS.MySQLConnection connection = new MySQLDriverCS.MySQLConnection(TestServer.ConnectionString + ";Database=vs_tests"))
+			{
+				Microsoft.VisualStudio.Data.DataSourceInformation information = (Microsoft.VisualStudio.Data.DataSourceInformation)Activator.CreateInstance(
+					Type.GetType("MySQLDriverCS.DDXProvider.MySqlDataSourceInformation, MySQLDriverCS.DDXProvider"), true);
+				information.Site = new Microsoft.VisualStudio.Data.DataConnection(connection);
+				Assert.True(information.Contains("DefaultSchema"));
+				Assert.Null(information["DefaultSchema"]);
+				Assert.Equal(ConnectionState.Open, connection.State);
 			}
 		}
 
