@@ -1,4 +1,4 @@
-// Stand-in for Infragistics' grid (Infragistics.Win.UltraWinGrid): the settings of bands and columns; a column of the grid's shown table passes its caption, visibility, editability and format on to the column on screen; only the members this project calls.
+// Stand-in for Infragistics' grid (Infragistics.Win.UltraWinGrid): the settings of bands and columns; a column of the grid's shown table passes its caption, visibility, editability and format on to the column on screen, its visibility and editability to the add row's column; only the members this project calls.
 using System.Collections;
 using System.Windows.Forms;
 
@@ -64,6 +64,7 @@ namespace Infragistics.Win.UltraWinGrid
 	public partial class UltraGridColumn
 	{
 		private DataGridViewColumn viewColumn;
+		private DataGridViewColumn addRowColumn;
 		private Activation cellActivation = Activation.AllowEdit;
 		private Appearance cellAppearance = new Appearance();
 		private Nullable nullable;
@@ -100,6 +101,19 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
+		/// The column of the grid's add row, which takes the same editability and visibility.
+		/// </summary>
+		internal DataGridViewColumn AddRowColumn
+		{
+			set
+			{
+				addRowColumn = value;
+				CellActivation = cellActivation;
+				Hidden = hidden;
+			}
+		}
+
+		/// <summary>
 		/// Anything but AllowEdit makes the cells read-only.
 		/// </summary>
 		public Activation CellActivation
@@ -110,6 +124,8 @@ namespace Infragistics.Win.UltraWinGrid
 				cellActivation = value;
 				if (viewColumn != null)
 					viewColumn.ReadOnly = value != Activation.AllowEdit;
+				if (addRowColumn != null)
+					addRowColumn.ReadOnly = value != Activation.AllowEdit;
 			}
 		}
 
@@ -161,6 +177,8 @@ namespace Infragistics.Win.UltraWinGrid
 				hidden = value;
 				if (viewColumn != null)
 					viewColumn.Visible = !value;
+				if (addRowColumn != null)
+					addRowColumn.Visible = !value;
 			}
 		}
 

@@ -35,19 +35,24 @@ namespace Infragistics.Win.UltraWinGrid
 			view.DataBindingComplete -= new DataGridViewBindingCompleteEventHandler(view_DataBindingComplete);
 			view.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(view_DataBindingComplete);
 			view.DataSource = value is DataView ? value : table;
+			BindAddRow(table);
 			AddBand(table.TableName, table, -1);
 		}
 
 		/// <summary>
-		/// The columns on screen exist once bound: the first band's columns show through them from
-		/// then on.
+		/// The columns on screen exist once bound: the first band's columns show through them, and
+		/// through the add row's copies of them, from then on.
 		/// </summary>
 		private void view_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
 		{
 			if (layout.BandsSerializer.Count == 0)
 				return;
+			FillAddRow();
 			foreach (UltraGridColumn column in ((UltraGridBand)layout.BandsSerializer[0]).Columns)
+			{
 				column.ViewColumn = view.Columns[column.Key];
+				column.AddRowColumn = addRow.Columns[column.Key];
+			}
 		}
 
 		private void AddBand(string key, DataTable table, int parentIndex)

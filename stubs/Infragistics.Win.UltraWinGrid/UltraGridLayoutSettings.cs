@@ -76,6 +76,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private Appearance headerAppearance = new Appearance();
 		private Appearance templateAddRowAppearance = new Appearance();
 		private AllowAddNew allowAddNew;
+		private UltraGrid grid;
 
 		public Appearance RowAppearance { get { return rowAppearance; } }
 		public Appearance RowAlternateAppearance { get { return rowAlternateAppearance; } }
@@ -84,10 +85,31 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance HeaderAppearance { get { return headerAppearance; } }
 		public Appearance TemplateAddRowAppearance { get { return templateAddRowAppearance; } }
 
+		/// <summary>
+		/// The grid bound to a table whose add row follows the setting.
+		/// </summary>
+		internal UltraGrid Grid
+		{
+			set
+			{
+				grid = value;
+				AllowAddNew = allowAddNew;
+			}
+		}
+
+		/// <summary>
+		/// Anything but Default and No shows the grid's add row (above the rows, wherever the
+		/// setting places it).
+		/// </summary>
 		public AllowAddNew AllowAddNew
 		{
 			get { return allowAddNew; }
-			set { allowAddNew = value; }
+			set
+			{
+				allowAddNew = value;
+				if (grid != null)
+					grid.AddRowVisible = value != AllowAddNew.Default && value != AllowAddNew.No;
+			}
 		}
 	}
 
