@@ -1,8 +1,11 @@
 using System;
 using System.CodeDom.Compiler;
-using System.Data;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
+using Infragistics.Win.UltraWinExplorerBar;
 using Microsoft.CSharp;
 using Vallevan.ActionLogger;
 using Vallevan.Designer;
@@ -14,7 +17,7 @@ namespace AddIns.Tests
 {
 	/// <summary>
 	/// Actions recorded while working with the Shop customers, as the Prototyper records them,
-	/// saved to a .dktest file, loaded back and turned into NUnit tests.
+	/// saved to a .dktest file, loaded back and turned into NUnit tests, which pass.
 	/// </summary>
 	public class UnitTestGeneratorTests
 	{
@@ -35,18 +38,23 @@ namespace AddIns.Tests
 			Helper.Recording = true;
 			try
 			{
-				using (new FormWorkWithGeneric(customer, false, false, settings))
+				// A customer typed in the form's add row, which the form's Save task saves.
+				using (FormWorkWithGeneric form = new FormWorkWithGeneric(customer, false, false, settings))
 				{
+					form.Show();
+					DataGridView[] grids = Util.GetAllControls(form.Controls).OfType<DataGridView>().ToArray();
+					DataGridView addRow = grids.Single(grid => grid.Dock == DockStyle.Top);
+					addRow.Focus();
+					foreach (string[] typed in new string[][] { new string[] { "CustomerId", "-1" }, new string[] { "CustomerName", "Ana" }, new string[] { "CustomerSince", "2008-05-01" } })
+					{
+						addRow.CurrentCell = addRow.Rows[0].Cells[typed[0]];
+						addRow.BeginEdit(true);
+						addRow.EditingControl.Text = typed[1];
+						addRow.EndEdit();
+					}
+					grids.Single(grid => grid != addRow).Focus();
+					form.ultraExplorerBar1_ItemClick(null, new ItemEventArgs(new UltraExplorerBarItem("Save", "Save")));
 				}
-				DataSet customers = customer.GetDataSet();
-				IDataAdapter adapter = customer.GetDataAdapter();
-				adapter.Fill(customers);
-				DataRow row = customers.Tables["Customer"].NewRow();
-				row["CustomerId"] = -1;
-				row["CustomerName"] = "Ana";
-				row["CustomerSince"] = new DateTime(2008, 5, 1);
-				customers.Tables["Customer"].Rows.Add(row);
-				Assert.True(DataInterchange.DataUpdate(adapter, customers, "Customers"));
 			}
 			finally
 			{
@@ -58,7 +66,7 @@ namespace AddIns.Tests
 		}
 
 		[Fact]
-		public void WritesCompilableTestsForRecordedActions()
+		public void WritesTestsThatPassForRecordedActions()
 		{
 			TestEnvironment.Init();
 			BusinessFramework framework = new BusinessFramework(ShopBusinessFramework.AssemblyPath);
@@ -86,11 +94,27 @@ namespace AddIns.Tests
 			string text = File.ReadAllText(source);
 			Assert.Contains("public void Test1CustomerTest()", text);
 			Assert.Contains("new Shop.CustomerDataAdapter().Update(dataSet);", text);
+			string nunitFramework = typeof(NUnit.Framework.TestFixtureAttribute).Assembly.Location;
 			CompilerParameters parameters = new CompilerParameters(new string[] { "System.dll", "System.Data.dll", "System.Xml.dll",
-				ShopBusinessFramework.AssemblyPath, typeof(NUnit.Framework.TestFixtureAttribute).Assembly.Location });
+				ShopBusinessFramework.AssemblyPath, nunitFramework });
 			parameters.OutputAssembly = Path.Combine(folder, "CustomerTest.dll");
 			CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromFile(parameters, source);
 			Assert.False(results.Errors.HasErrors, results.Errors.Count > 0 ? results.Errors[0].ToString() : "");
+
+			// Built as its project builds it (the references beside it) and run by the NUnit console in
+			// a process of its own, whose Shop data are as they were when recorded (no customer yet).
+			File.Copy(ShopBusinessFramework.AssemblyPath, Path.Combine(folder, "Shop.dll"));
+			File.Copy(nunitFramework, Path.Combine(folder, "nunit.framework.dll"));
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "nunit", "nunit3-console.exe") +
+				"\" \"" + parameters.OutputAssembly + "\" --noresult");
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			using (Process nunit = Process.Start(start))
+			{
+				string output = nunit.StandardOutput.ReadToEnd();
+				nunit.WaitForExit();
+				Assert.Contains("Test Count: 1, Passed: 1, Failed: 0", output);
+			}
 		}
 
 		[Fact]
