@@ -14,17 +14,21 @@ namespace Vallevan.Metadata
 
 	/// <summary>
 	/// A loaded framework object is a BusinessComponent or a DataProvider; the other names are
-	/// the kinds of classes the generators tell apart.
+	/// the names the generators give those two kinds (so ToString may give any name of the kind;
+	/// FrameworkObject.ObjectTypeString keeps the framework's own).
 	/// </summary>
 	public enum ObjectType 
 	{
 		BusinessComponent,
 		DataProvider,
-		BusinessObject,
-		BusinessFrameworkClass,
-		ClassAsynch,
-		Ent,
-		Ent_Table
+
+		// A business component: its data class keeps original and current values (ClassAsynch,
+		// BusinessObject) and its business component templates render for it (Ent).
+		BusinessObject = BusinessComponent, ClassAsynch = BusinessComponent, Ent = BusinessComponent,
+
+		// A data provider: no Update is wrapped (BusinessFrameworkClass) and its data provider
+		// templates render for it (Ent_Table).
+		BusinessFrameworkClass = DataProvider, Ent_Table = DataProvider
 	}
 
 	public enum VallevanType 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using EnvDTE;
 using Metadata.Tests;
@@ -22,12 +23,15 @@ namespace TemplateEngine.Tests
 		}
 
 		/// <summary>
-		/// The Shop framework as a Visual Studio project of its own folder, built to bin\Debug.
+		/// The Shop framework, with Order as a data provider, as a Visual Studio project of its
+		/// own folder, built to bin\Debug.
 		/// </summary>
 		private static string ShopProject(string folder)
 		{
 			Directory.CreateDirectory(Path.Combine(folder, "Shop/bin/Debug"));
-			File.Copy(ShopFramework.AssemblyPath, Path.Combine(folder, "Shop/bin/Debug/Shop.dll"));
+			string order = "ExtendedProperties[\"DataAdapterName\"] = \"OrderDataAdapter\";";
+			File.Copy(ShopFramework.Compile("Shop", ShopFramework.Source.Replace(order, order + " ExtendedProperties[\"ObjectType\"] = \"DataProvider\";"), true),
+				Path.Combine(folder, "Shop/bin/Debug/Shop.dll"));
 			string project = Path.Combine(folder, "Shop/Shop.csproj");
 			File.WriteAllText(project, "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">" +
 				"<PropertyGroup><AssemblyName>Shop</AssemblyName><OutputType>Library</OutputType><RootNamespace>Shop</RootNamespace></PropertyGroup>" +
@@ -52,8 +56,9 @@ namespace TemplateEngine.Tests
 		}
 
 		/// <summary>
-		/// What both runs write: the two output projects with their templates' files, the
-		/// project template's own source, the references and the root namespace property.
+		/// What both runs write: the two output projects with their templates' files (a file per
+		/// object, per business component and per data provider), the project template's own
+		/// source, the references and the root namespace property.
 		/// </summary>
 		private static void AssertGenerated(string folder)
 		{
@@ -62,6 +67,8 @@ namespace TemplateEngine.Tests
 			Assert.NotNull(objects.SelectSingleNode("//b:Compile[contains(@Include,'CustomerObject.cs')]", names));
 			Assert.NotNull(objects.SelectSingleNode("//b:Compile[contains(@Include,'OrderObject.cs')]", names));
 			Assert.NotNull(objects.SelectSingleNode("//b:Compile[@Include='ShopCatalog.cs']", names));
+			Assert.Equal(new[] { "CustomerComponent.cs" }, Directory.GetFiles(Path.Combine(folder, "ShopObjects/Components")).Select(Path.GetFileName));
+			Assert.Equal(new[] { "OrderProvider.cs" }, Directory.GetFiles(Path.Combine(folder, "ShopObjects/Providers")).Select(Path.GetFileName));
 			Assert.NotNull(objects.SelectSingleNode("//b:ProjectReference[contains(@Include,'Shop.csproj')]", names));
 			Assert.Equal("ShopObjects", objects.SelectSingleNode("//b:AssemblyName", names).InnerText);
 			Assert.Equal("Shop.Objects", objects.SelectSingleNode("//b:RootNamespace", names).InnerText);
