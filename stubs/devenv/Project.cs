@@ -27,6 +27,8 @@ namespace VisualStudio.StandIn
 		private string outputType;
 		internal StandInProjectItems Items;
 		internal StandInReferences References;
+		// A web site's name, its folder; other projects are named after their file.
+		internal string Name;
 
 		internal StandInProject(Dte dte, StandInSolution solution, string fullName)
 		{
@@ -178,7 +180,7 @@ namespace VisualStudio.StandIn
 			return properties;
 		}
 
-		string Project.Name { get { return Path.GetFileNameWithoutExtension(fullName); } set { throw new NotSupportedException(); } }
+		string Project.Name { get { return Name != null ? Name : Path.GetFileNameWithoutExtension(fullName); } set { throw new NotSupportedException(); } }
 		string Project.FullName { get { return fullName; } }
 		string Project.FileName { get { return fullName; } }
 		string Project.UniqueName

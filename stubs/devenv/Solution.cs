@@ -1,15 +1,21 @@
-// Stand-in for Visual Studio (devenv.exe): the open solution (EnvDTE.Solution), its projects and its
-// build; only the members this project calls do work, the others throw.
+// Stand-in for Visual Studio (devenv.exe): the open solution (EnvDTE.Solution, EnvDTE80.Solution2), its
+// projects, its project templates and its build; only the members this project calls do work, the
+// others throw.
 using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using EnvDTE;
+using EnvDTE80;
 
 namespace VisualStudio.StandIn
 {
-	public class StandInSolution : MarshalByRefObject, Solution, Projects, SolutionBuild
+	public class StandInSolution : MarshalByRefObject, Solution, Solution2, Projects, SolutionBuild
 	{
+		// The project kinds of the stand-in's own templates and the output type of each.
+		private static readonly string[] TemplateKinds = { "Windows Application", "WinExe", "Windows Service", "WinExe",
+			"Console Application", "Exe", "Class Library", "Library", "WebApplication", "Library", "WebService", "Library" };
+		private static readonly string Templates = Path.Combine(Path.GetTempPath(), "devenv-templates");
 		private Dte dte;
 		private string fileName;
 		private ArrayList projects = new ArrayList();
@@ -37,7 +43,8 @@ namespace VisualStudio.StandIn
 
 		/// <summary>
 		/// Copies the template project file to Destination\ProjectName with the project's name
-		/// as assembly name and root namespace, and opens it.
+		/// as assembly name and root namespace, and opens it. A web site (from a Web template) is
+		/// named by its folder, as Visual Studio names it.
 		/// </summary>
 		Project _Solution.AddFromTemplate(string FileName, string Destination, string ProjectName, bool Exclusive)
 		{
@@ -45,11 +52,33 @@ namespace VisualStudio.StandIn
 			string projectFile = Path.Combine(Destination, ProjectName + Path.GetExtension(FileName));
 			File.Copy(FileName, projectFile, true);
 			StandInProject project = new StandInProject(dte, this, Path.GetFullPath(projectFile));
+			if (FileName.StartsWith(Path.Combine(Templates, "Web")))
+				project.Name = Destination;
 			project.Properties.Set("AssemblyName", ProjectName);
 			project.Properties.Set("RootNamespace", ProjectName);
 			project.Save(projectFile);
 			projects.Add(project);
 			return project;
+		}
+
+		/// <summary>
+		/// The stand-in's template of a project kind (Windows\Class Library, WebService, ...) in a
+		/// language folder (CSharp, VisualBasic, Web\CSharp, Web\VisualBasic): a project file of the
+		/// kind's output type that builds with the language's targets.
+		/// </summary>
+		string Solution2.GetProjectTemplate(string TemplateName, string Language)
+		{
+			int kind = Array.IndexOf(TemplateKinds, TemplateName.Substring(TemplateName.LastIndexOf('\\') + 1));
+			if (kind == -1 || kind % 2 == 1)
+				throw new FileNotFoundException("No project template " + TemplateName + " for " + Language);
+			bool visualBasic = Language.EndsWith("VisualBasic");
+			string folder = Path.Combine(Templates, Path.Combine(Language.Replace('\\', '/'), TemplateName.Replace('\\', '/')));
+			string file = Path.Combine(folder, visualBasic ? "project.vbproj" : "project.csproj");
+			System.IO.Directory.CreateDirectory(folder);
+			File.WriteAllText(file, "<Project xmlns=\"" + StandInProject.MsBuildNamespace + "\"><PropertyGroup><OutputType>" + TemplateKinds[kind + 1] +
+				"</OutputType></PropertyGroup><PropertyGroup Condition=\" '$(Configuration)' == 'Debug' \"><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+				"<Import Project=\"$(MSBuildToolsPath)\\Microsoft." + (visualBasic ? "VisualBasic" : "CSharp") + ".targets\" /></Project>");
+			return file;
 		}
 
 		void _Solution.Remove(Project proj) { throw new NotImplementedException(); }
@@ -131,6 +160,36 @@ namespace VisualStudio.StandIn
 		void EnvDTE.SolutionBuild.Deploy(bool WaitForDeployToFinish) { throw new NotImplementedException(); }
 		void EnvDTE.SolutionBuild.Clean(bool WaitForCleanToFinish) { throw new NotImplementedException(); }
 		void EnvDTE.SolutionBuild.Run() { throw new NotImplementedException(); }
+		EnvDTE.Project EnvDTE80.Solution2.Item(object index) { throw new NotImplementedException(); }
+		IEnumerator EnvDTE80.Solution2.GetEnumerator() { throw new NotImplementedException(); }
+		EnvDTE.DTE EnvDTE80.Solution2.DTE { get { throw new NotImplementedException(); } }
+		EnvDTE.DTE EnvDTE80.Solution2.Parent { get { throw new NotImplementedException(); } }
+		int EnvDTE80.Solution2.Count { get { throw new NotImplementedException(); } }
+		string EnvDTE80.Solution2.FileName { get { throw new NotImplementedException(); } }
+		void EnvDTE80.Solution2.SaveAs(string FileName) { throw new NotImplementedException(); }
+		EnvDTE.Project EnvDTE80.Solution2.AddFromTemplate(string FileName, string Destination, string ProjectName, bool Exclusive) { throw new NotImplementedException(); }
+		EnvDTE.Project EnvDTE80.Solution2.AddFromFile(string FileName, bool Exclusive) { throw new NotImplementedException(); }
+		void EnvDTE80.Solution2.Open(string FileName) { throw new NotImplementedException(); }
+		void EnvDTE80.Solution2.Close(bool SaveFirst) { throw new NotImplementedException(); }
+		EnvDTE.Properties EnvDTE80.Solution2.Properties { get { throw new NotImplementedException(); } }
+		bool EnvDTE80.Solution2.IsDirty { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+		void EnvDTE80.Solution2.Remove(EnvDTE.Project proj) { throw new NotImplementedException(); }
+		string EnvDTE80.Solution2.get_TemplatePath(string projectType) { throw new NotImplementedException(); }
+		string EnvDTE80.Solution2.FullName { get { throw new NotImplementedException(); } }
+		bool EnvDTE80.Solution2.Saved { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+		EnvDTE.Globals EnvDTE80.Solution2.Globals { get { throw new NotImplementedException(); } }
+		EnvDTE.AddIns EnvDTE80.Solution2.AddIns { get { throw new NotImplementedException(); } }
+		object EnvDTE80.Solution2.get_Extender(string extenderName) { throw new NotImplementedException(); }
+		object EnvDTE80.Solution2.ExtenderNames { get { throw new NotImplementedException(); } }
+		string EnvDTE80.Solution2.ExtenderCATID { get { throw new NotImplementedException(); } }
+		bool EnvDTE80.Solution2.IsOpen { get { throw new NotImplementedException(); } }
+		EnvDTE.SolutionBuild EnvDTE80.Solution2.SolutionBuild { get { throw new NotImplementedException(); } }
+		void EnvDTE80.Solution2.Create(string Destination, string Name) { throw new NotImplementedException(); }
+		EnvDTE.Projects EnvDTE80.Solution2.Projects { get { throw new NotImplementedException(); } }
+		EnvDTE.ProjectItem EnvDTE80.Solution2.FindProjectItem(string FileName) { throw new NotImplementedException(); }
+		string EnvDTE80.Solution2.ProjectItemsTemplatePath(string ProjectKind) { throw new NotImplementedException(); }
+		EnvDTE.Project EnvDTE80.Solution2.AddSolutionFolder(string Name) { throw new NotImplementedException(); }
+		string EnvDTE80.Solution2.GetProjectItemTemplate(string TemplateName, string Language) { throw new NotImplementedException(); }
 	}
 
 	/// <summary>

@@ -14,8 +14,8 @@ using Xunit;
 namespace AddIns.Tests
 {
 	/// <summary>
-	/// The web-services wrapper of the Shop components generated into the web project ShopServices
-	/// of a Visual Studio solution: the services it writes compile against the framework.
+	/// The web-services wrapper of the Shop components generated into the web project ShopServices,
+	/// which Visual Studio creates: the services it writes compile against the framework.
 	/// </summary>
 	public class WrapperGeneratorTests
 	{
@@ -50,23 +50,16 @@ namespace AddIns.Tests
 			string folder = Path.Combine(Path.GetTempPath(), "addins-wrapper-" + Guid.NewGuid().ToString("N"));
 			Dte dte = new Dte(Path.Combine(folder, "Shop.sln"));
 			Project shop = ((_DTE)dte).Solution.AddFromFile(Project(folder, "Shop"), false);
-			((_DTE)dte).Solution.AddFromFile(Project(folder, "ShopServices"), false);
 			BusinessFramework framework = new BusinessFramework(ShopBusinessFramework.AssemblyPath);
 			AddInsInfo info = new AddInsInfo();
 			info.SelectedProjectName = "ShopServices";
-			info.SelectedPath = folder;
+			info.SelectedPath = folder + Path.DirectorySeparatorChar;
 			info.SelectedLanguage = Jalnora.Template.Helper.Language.GetAvailableLanguages()[0];
 			string code = Path.Combine(folder, "ShopServices", "App_Code");
 
-			// With data classes each service also converts between its data set and them.
-			Generate(dte, shop, framework, info, true);
-			Assert.True(File.Exists(Path.Combine(code, "Order.cs")));
-			string service = File.ReadAllText(Path.Combine(code, "OrderDataAdapter.asmx.cs"));
-			Assert.Contains("DataSetToOrder(", service);
-			Assert.Contains("OrderLineToDataRow(", service);
-
 			Generate(dte, shop, framework, info, false);
-			service = File.ReadAllText(Path.Combine(code, "OrderDataAdapter.asmx.cs"));
+			Assert.Equal(2, ((_DTE)dte).Solution.Projects.Count);
+			string service = File.ReadAllText(Path.Combine(code, "OrderDataAdapter.asmx.cs"));
 			Assert.Contains("public Shop.Order Fill(Shop.Order dataSet, int orderId)", service);
 			Assert.Contains("Codebehind=\"~/App_Code/OrderDataAdapter.asmx.cs\"", File.ReadAllText(Path.Combine(folder, "ShopServices", "OrderDataAdapter.asmx")));
 			CompilerParameters parameters = new CompilerParameters(new string[] { "System.dll", "System.Data.dll", "System.Xml.dll",
@@ -75,6 +68,15 @@ namespace AddIns.Tests
 			CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromFile(parameters,
 				Path.Combine(code, "CustomerDataAdapter.asmx.cs"), Path.Combine(code, "OrderDataAdapter.asmx.cs"));
 			Assert.False(results.Errors.HasErrors, results.Errors.Count > 0 ? results.Errors[0].ToString() : "");
+
+			// With data classes each service also converts between its data set and them; a
+			// component's records keep their original and current values, which its Update takes
+			// back into a data set.
+			Generate(dte, shop, framework, info, true);
+			Assert.Contains("public OrderLineData[] OrderLine", File.ReadAllText(Path.Combine(code, "Order.cs")));
+			service = File.ReadAllText(Path.Combine(code, "OrderDataAdapter.asmx.cs"));
+			Assert.Contains("Shop.Order dataSet = this.OrderToDataSet(order);", service);
+			Assert.Contains("private Shop.Order OrderToDataSet(Shop.Order.OrderData[] orderData)", service);
 		}
 	}
 }
