@@ -18,7 +18,9 @@ namespace Vallevan.AddIns.Helper
 		PocketPC = 1L << 14, SmartPhone = 1L << 15, WebSite = 1L << 16, Custom = 1L << 17, CSharpDevice = 1L << 18,
 		VBDevice = 1L << 19, WinForm = 1L << 20, WinFormSmartDevice = 1L << 21, WebService = 1L << 22,
 		ElderenWebApplication = 1L << 23, RemotingClient = 1L << 24, Application = 1L << 25, Class = 1L << 26,
-		SmartDevices = 1L << 27, ComponentLibrary = 1L << 28, TemplateProject = 1L << 29, WindowsProject = 1L << 30,
-		WindowsApplication = 1L << 31, Forms = 1L << 32
+		// 020 creates its component project as a class library and its designer project as a Windows
+		// application.
+		SmartDevices = 1L << 27, ComponentLibrary = ClassLibrary, TemplateProject = 1L << 29, WindowsProject = 1L << 30,
+		WindowsApplication = WinApplication, Forms = 1L << 32
 	}
 }
