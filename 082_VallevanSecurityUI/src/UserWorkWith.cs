@@ -146,7 +146,12 @@ namespace Vallevan.Security.UI
             m_Controller.AddUsersToState(loadedRows / pageSize, pageSize, textBoxUserName.Text.Trim(), this.textBoxEmail.Text.Trim(), out totalRows);
             loadedRows = m_Controller.Data.Count;
 
+            // A new binding source, filled before the grid takes it so that its columns find their
+            // properties: the old one would keep its rows for an empty list, and move the grid to
+            // the old position, past the end of a shorter list.
+            membershipUserBindingSource = new BindingSource();
             membershipUserBindingSource.DataSource = m_Controller.Data;
+            membershipUserDataGridView.DataSource = membershipUserBindingSource;
         }
 
         [CommandHandler("Delete")]

@@ -46,6 +46,9 @@ namespace Vallevan.Security.UI.Permissions
         {
             // Reads the list from the controller's State under WorkWithList; whatever Fill stores
             // there is what the grid shows.
+            // The first row is made current before: the grid would move to the old position, past
+            // the end of a shorter list.
+            bindingSource.Position = 0;
             bindingSource.DataSource = this.m_Controller.State ["WorkWithList"];
         }
 

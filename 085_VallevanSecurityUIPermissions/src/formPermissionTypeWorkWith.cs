@@ -41,6 +41,9 @@ namespace Vallevan.Security.UI.Permissions
 
         private void Rebind()
         {
+            // The first row is made current before: the grid would move to the old position, past
+            // the end of a shorter list.
+            permissionTypeBindingSource.Position = 0;
             permissionTypeBindingSource.DataSource = m_Controller.WorkWithList;
         }
 
