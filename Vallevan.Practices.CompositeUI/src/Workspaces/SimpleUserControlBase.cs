@@ -10,7 +10,8 @@ namespace Vallevan.Practices.CompositeUI.Workspaces
 	/// <summary>
 	/// The view of a form that edits one object through its controller: the object is bound to the
 	/// BindingSource, the fields are read-only to delete or display it, and the form's commands save
-	/// it in the mode given. An ApplicationException of the save is shown and keeps the form open.
+	/// it in the mode given. An ApplicationException of the save, or the ArgumentException a provider
+	/// refuses a value with, is shown and keeps the form open.
 	/// </summary>
 	public class SimpleUserControlBase : UserControl, ISimpleUserControl
 	{
@@ -86,7 +87,7 @@ namespace Vallevan.Practices.CompositeUI.Workspaces
 				Controller.Save();
 				return true;
 			}
-			catch (ApplicationException exception)
+			catch (Exception exception) when (exception is ApplicationException || exception is ArgumentException)
 			{
 				Controller.WorkItem.Services.Get<IUIMessageService>(true).ShowError(exception.Message);
 				return false;
