@@ -27,7 +27,7 @@ namespace Vallevan.Data
         AllErrors = Lock | ForeignKeyError | FileNotFound | ObjectNotFound | DuplicateKeyError | UnknownError,
 
         // Other names the handlers and the generated adapters use for the same errors.
-        GX_NOMASK = NoMask, Fatal = NoMask, FatalError = NoMask, RaiseError = NoMask, DetailedException = NoMask,
+        Fatal = NoMask, FatalError = NoMask, RaiseError = NoMask, DetailedException = NoMask,
         TreatDuplicatesAsErrors = NoMask, LogErrors = NoMask, databaseError = NoMask, StrictDelete = NoMask,
 
         ErrLock = Lock, GX_BLOCKED = Lock, GX_MASKLOOPLOCK = Lock, IgnoreRelock = Lock, AutoRowLock = Lock,
@@ -71,7 +71,7 @@ namespace Vallevan.Data
 
         // Masks whose callers read both DupKey and ForeignKeyError after ExecuteStmt.
         NoUpdate = DuplicateKeyError | ForeignKeyError, RetryInsertAfterCreatingTable = DuplicateKeyError | ForeignKeyError,
-        FKError = DuplicateKeyError | ForeignKeyError,
+        FKError = DuplicateKeyError | ForeignKeyError, GX_NOMASK = DuplicateKeyError | ForeignKeyError,
 
         SuppressAll = AllErrors,
         AllExceptNotFound = AllErrors & ~ObjectNotFound
