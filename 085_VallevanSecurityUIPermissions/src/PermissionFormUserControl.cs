@@ -6,6 +6,7 @@ using Vallevan.Security.UI.Permissions.Properties;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Vallevan.EnterpriseLibrary.Security;
+using Vallevan.Practices.CompositeUI;
 
 namespace Vallevan.Security.UI.Permissions
 {
@@ -131,6 +132,23 @@ namespace Vallevan.Security.UI.Permissions
             {
                 return this.permissionDefinitionBindingSource;
             }
+        }
+
+        /// <summary>
+        /// A permission that is edited is bound after its lists are filled, so that its type and
+        /// target are selected in them; a new one is bound first and gets the first target and
+        /// type when Load fills the lists. The name, which the update finds the row by, is
+        /// read-only outside Insert.
+        /// </summary>
+        public override void SetInstance(object instance, VallevanMode mode)
+        {
+            if (mode != VallevanMode.Insert)
+            {
+                Load -= PermissionFormUserControl_Load;
+                PermissionFormUserControl_Load(this, EventArgs.Empty);
+            }
+            base.SetInstance(instance, mode);
+            textBoxName.ReadOnly = mode != VallevanMode.Insert;
         }
 
         /// <summary>
