@@ -1,4 +1,8 @@
+using System;
+using System.IO;
+using System.Xml;
 using MySQLDriverCS;
+using Vallevan.EnterpriseLibrary.Security;
 
 namespace ManagementConsole.Tests
 {
@@ -20,6 +24,18 @@ namespace ManagementConsole.Tests
 					Execute(connection, "TRUNCATE TABLE `" + table + "`");
 				Execute(connection, "SET FOREIGN_KEY_CHECKS = 1");
 			}
+		}
+
+		/// <summary>
+		/// The permission types of 048's seed data, numbered as the file numbers them on the emptied
+		/// table.
+		/// </summary>
+		public static void AddSeedPermissionTypes(IPermissionProvider provider)
+		{
+			XmlDocument types = new XmlDocument();
+			types.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PermissionType.xml"));
+			foreach (XmlNode type in types.DocumentElement.ChildNodes)
+				provider.AddPermissionType(new PermissionType(0, type["PermissionTypeDescription"].InnerText, (PermissionScope)int.Parse(type["PermissionScope"].InnerText)));
 		}
 
 		/// <summary>

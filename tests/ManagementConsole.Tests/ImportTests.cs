@@ -1,10 +1,13 @@
 using System.CodeDom.Compiler;
+using System.Data;
 using System.IO;
 using System.Linq;
+using System.Web.Security;
 using System.Windows.Forms;
 using Metadata.Tests;
 using Microsoft.CSharp;
 using Vallevan.EnterpriseLibrary.Security;
+using Vallevan.Security.UI;
 using Xunit;
 
 namespace ManagementConsole.Tests
@@ -52,8 +55,7 @@ namespace ManagementConsole.Tests
 			ConsoleHost.Run(UserTests.Config, host =>
 			{
 				IPermissionProvider provider = host.Root.Services.Get<IPermissionProvider>();
-				for (int i = 1; i <= 9; i++)
-					provider.AddPermissionType(new PermissionType(0, "Type " + i, PermissionScope.Transaction));
+				ConsoleDatabase.AddSeedPermissionTypes(provider);
 				host.Execute("Vallevan.Security.UI.WorkWithPermissions");
 				host.OnDialog(dialog =>
 				{
@@ -67,6 +69,36 @@ namespace ManagementConsole.Tests
 				Assert.Contains("Manage Security", names);
 				Assert.Contains("Customer.Insert", names);
 				Assert.Contains("Order.Select", names);
+			});
+		}
+
+		/// <summary>
+		/// A tick on an imported permission is stored under the name the loader gave it and shown
+		/// again when the editor reopens; None takes it back.
+		/// </summary>
+		[Fact]
+		public void ImportedPermissionsAreGrantedAndRevoked()
+		{
+			string framework = CompileFramework();
+			Roles.CreateRole("Admins");
+			ConsoleHost.Run(UserTests.Config, host =>
+			{
+				IPermissionProvider provider = host.Root.Services.Get<IPermissionProvider>();
+				ConsoleDatabase.AddSeedPermissionTypes(provider);
+				provider.SavePermissions(BusinessFrameworkPermissionLoader.GetPermissions(framework, true));
+				foreach (string column in new[] { "Insert", "None" })
+				{
+					host.OnDialog(form =>
+					{
+						TabPage transactions = ConsoleHost.Find<PermissionEditor>(form).Tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Transaction");
+						DataRow customer = ((DataTable)ConsoleHost.Find<DataGridView>(transactions).DataSource).Rows.Find(new object[] { "Admins", "Customer" });
+						Assert.Equal(column == "None", (bool)customer["Insert"]);
+						customer[column] = true;
+						ConsoleHost.Click(form, "SaveAndClose");
+					});
+					host.Execute("Vallevan.Security.UI.ManageRolePermissions");
+					Assert.Equal(column == "None" ? new string[0] : new[] { "Customer.Insert" }, provider.GetRolePermissions("Admins").SelectMany(r => r.Permissions));
+				}
 			});
 		}
 	}

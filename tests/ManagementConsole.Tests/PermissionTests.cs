@@ -1,6 +1,4 @@
-using System.Data;
 using System.Linq;
-using System.Web.Security;
 using System.Windows.Forms;
 using Vallevan.EnterpriseLibrary.Security;
 using Vallevan.Security.UI;
@@ -36,6 +34,10 @@ namespace ManagementConsole.Tests
 			grid.CurrentCell = grid.Rows[index].Cells[0];
 		}
 
+		/// <summary>
+		/// The last row of each list is deleted; an edited permission keeps its type and target
+		/// (neither the first of its list) and its name.
+		/// </summary>
 		[Fact]
 		public void PermissionTypesAndPermissionsListCreateEditDelete()
 		{
@@ -44,19 +46,20 @@ namespace ManagementConsole.Tests
 				host.Execute("Vallevan.Security.UI.WorkWithPermissionsTypes");
 				host.OnDialog(form =>
 				{
+					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Insert Rows";
+					ConsoleHost.Click(form, "SaveAndNew");
+					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Update Rows";
+					ConsoleHost.Click(form, "SaveAndNew");
 					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Old Type";
 					ConsoleHost.Find<ComboBox>(form, "comboBoxComponentType").SelectedIndex = 2;
-					ConsoleHost.Click(form, "SaveAndNew");
-					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Insert Rows";
 					ConsoleHost.Click(form, "SaveAndClose");
 				});
 				host.Execute("Insert");
-				PermissionType[] types = Provider(host).GetPermissionTypes();
-				Assert.Equal(new[] { "Insert Rows:Transaction", "Old Type:Process" }, types.Select(t => t.Description + ":" + t.Scope).OrderBy(s => s));
+				Assert.Equal(new[] { "Insert Rows:Transaction", "Old Type:Process", "Update Rows:Transaction" }, Provider(host).GetPermissionTypes().Select(t => t.Description + ":" + t.Scope).OrderBy(s => s));
 				DataGridView typesGrid = ListGrid(host, "PermissionType");
-				Assert.Equal(2, typesGrid.Rows.Count);
+				Assert.Equal("Old Type", ((PermissionType)typesGrid.Rows[2].DataBoundItem).Description);
 
-				SelectRow(typesGrid, typesGrid.Rows.Cast<DataGridViewRow>().Single(r => ((PermissionType)r.DataBoundItem).Description == "Old Type").Index);
+				SelectRow(typesGrid, 2);
 				host.OnDialog(form =>
 				{
 					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Gone Type";
@@ -64,71 +67,74 @@ namespace ManagementConsole.Tests
 				});
 				host.Execute("Update");
 				Assert.Contains("Gone Type", Provider(host).GetPermissionTypes().Select(t => t.Description));
-				SelectRow(typesGrid, typesGrid.Rows.Cast<DataGridViewRow>().Single(r => ((PermissionType)r.DataBoundItem).Description == "Gone Type").Index);
+				SelectRow(typesGrid, 2);
 				host.OnDialog(form => ConsoleHost.Click(form, "Delete"));
 				host.Execute("Delete");
-				PermissionType insertRows = Provider(host).GetPermissionTypes().Single();
-				Assert.Equal("Insert Rows", insertRows.Description);
+				PermissionType[] types = Provider(host).GetPermissionTypes();
+				Assert.Equal(new[] { "Insert Rows", "Update Rows" }, types.Select(t => t.Description));
+				Assert.Equal(2, typesGrid.Rows.Count);
 
 				// The targets offered are those of the permissions stored already (an import stores the
 				// application too).
-				Provider(host).SavePermissions(new[] { new PermissionDefinition("Orders.InsertRows", 0, "Insert orders", "Orders", insertRows.Id, (int)PermissionScope.Transaction) });
+				Provider(host).SavePermissions(new[] {
+					new PermissionDefinition("Lines.InsertRows", 0, "Insert lines", "Lines", types[0].Id, 0),
+					new PermissionDefinition("Orders.UpdateRows", 0, "Update orders", "Orders", types[1].Id, 0) });
 				host.Execute("Vallevan.Security.UI.WorkWithPermissions");
 				host.OnDialog(form =>
 				{
-					ConsoleHost.Find<TextBox>(form, "textBoxName").Text = "Orders.Extra";
+					ConsoleHost.Find<TextBox>(form, "textBoxName").Text = "Lines.Extra";
 					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Extra";
 					ConsoleHost.Click(form, "SaveAndClose");
 				});
 				host.Execute("Insert");
-				PermissionDefinition extra = Provider(host).GetPermissionDefinitions().Single(p => p.Name == "Orders.Extra");
-				Assert.Equal("Orders", extra.VallevanObjectName);
-				Assert.Equal(insertRows.Id, extra.PermissionTypeId);
+				PermissionDefinition extra = Provider(host).GetPermissionDefinitions().Single(p => p.Name == "Lines.Extra");
+				Assert.Equal("Lines", extra.VallevanObjectName);
+				Assert.Equal(types[0].Id, extra.PermissionTypeId);
 				DataGridView permissionsGrid = ListGrid(host, "Permission");
-				Assert.Equal(2, permissionsGrid.Rows.Count);
+				Assert.Equal(3, permissionsGrid.Rows.Count);
 
-				SelectRow(permissionsGrid, permissionsGrid.Rows.Cast<DataGridViewRow>().Single(r => ((PermissionDefinition)r.DataBoundItem).Name == "Orders.Extra").Index);
+				SelectRow(permissionsGrid, 1);
 				host.OnDialog(form =>
 				{
-					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Extra rights";
+					Assert.True(ConsoleHost.Find<TextBox>(form, "textBoxName").ReadOnly);
+					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Update all orders";
 					ConsoleHost.Click(form, "SaveAndClose");
 				});
 				host.Execute("Update");
-				Assert.Equal("Extra rights", Provider(host).GetPermissionDefinitions().Single(p => p.Name == "Orders.Extra").Description);
-				SelectRow(permissionsGrid, 0);
+				PermissionDefinition edited = Provider(host).GetPermissionDefinitions().Single(p => p.Name == "Orders.UpdateRows");
+				Assert.Equal("Update all orders:Orders:" + types[1].Id, edited.Description + ":" + edited.VallevanObjectName + ":" + edited.PermissionTypeId);
+				SelectRow(permissionsGrid, 2);
 				host.OnDialog(form => ConsoleHost.Click(form, "Delete"));
 				host.Execute("Delete");
-				Assert.Equal(new[] { "Orders.Extra" }, Provider(host).GetPermissionDefinitions().Select(p => p.Name));
+				Assert.Equal(new[] { "Lines.InsertRows", "Orders.UpdateRows" }, Provider(host).GetPermissionDefinitions().Select(p => p.Name));
+				Assert.Equal(2, permissionsGrid.Rows.Count);
 			});
 		}
 
+		/// <summary>
+		/// A permission name stored already: the adapter's own check refuses it, its message is
+		/// shown and the form stays open.
+		/// </summary>
 		[Fact]
-		public void RolePermissionsAreGrantedAndRevoked()
+		public void ExistingPermissionNameIsRefused()
 		{
-			Roles.CreateRole("Admins");
 			ConsoleHost.Run(UserTests.Config, host =>
 			{
 				IPermissionProvider provider = Provider(host);
 				provider.AddPermissionType(new PermissionType(0, "Insert Rows", PermissionScope.Transaction));
-				int typeId = provider.GetPermissionTypes().Single().Id;
-				provider.SavePermissions(new[] { new PermissionDefinition("Orders.InsertRows", 0, "Insert orders", "Orders", typeId, (int)PermissionScope.Transaction) });
-
+				provider.SavePermissions(new[] { new PermissionDefinition("Orders.InsertRows", 0, "Insert orders", "Orders", provider.GetPermissionTypes().Single().Id, 0) });
+				host.Execute("Vallevan.Security.UI.WorkWithPermissions");
 				host.OnDialog(form =>
 				{
-					PermissionEditor editor = ConsoleHost.Find<PermissionEditor>(form);
-					Assert.Equal(new[] { "Transaction" }, editor.Tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
-					DataTable permissions = (DataTable)ConsoleHost.Find<DataGridView>(editor.Tabs.TabPages[0]).DataSource;
-					DataRow row = permissions.Rows.Find(new object[] { "Admins", "Orders" });
-					row["Insert Rows"] = true;
-					Assert.True((bool)row["All"]);
-					ConsoleHost.Click(form, "Save");
-					Assert.Equal(new[] { "Orders.InsertRows" }, provider.GetRolePermissions("Admins").Single().Permissions);
-					row["None"] = true;
-					Assert.False((bool)row["Insert Rows"]);
+					ConsoleHost.Find<TextBox>(form, "textBoxName").Text = "Orders.InsertRows";
+					ConsoleHost.Find<TextBox>(form, "textBoxDescription").Text = "Again";
 					ConsoleHost.Click(form, "SaveAndClose");
+					Assert.True(form.Visible);
+					form.Close();
 				});
-				host.Execute("Vallevan.Security.UI.ManageRolePermissions");
-				Assert.Empty(provider.GetRolePermissions("Admins").SelectMany(r => r.Permissions));
+				host.Execute("Insert");
+				Assert.Equal(new[] { "A Permission with this Application Id, Permission already exists." }, host.Messages);
+				Assert.Equal("Insert orders", provider.GetPermissionDefinitions().Single().Description);
 			});
 		}
 

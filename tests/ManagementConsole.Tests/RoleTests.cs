@@ -86,10 +86,11 @@ namespace ManagementConsole.Tests
 		}
 
 		/// <summary>
-		/// A role name taken already: the controller's message is shown and the form stays open.
+		/// An empty role name (the provider's ArgumentException) and a name taken already (the
+		/// controller's message): each refusal is shown and the form stays open.
 		/// </summary>
 		[Fact]
-		public void ExistingRoleNameIsRefused()
+		public void EmptyAndExistingRoleNamesAreRefused()
 		{
 			Roles.CreateRole("Admins");
 			ConsoleHost.Run(UserTests.Config, host =>
@@ -97,13 +98,16 @@ namespace ManagementConsole.Tests
 				host.Execute("Vallevan.Security.UI.WorkWithRoles");
 				host.OnDialog(form =>
 				{
+					ConsoleHost.Click(form, "SaveAndClose");
+					Assert.True(form.Visible);
 					ConsoleHost.Find<TextBox>(form, "textBoxName").Text = "Admins";
 					ConsoleHost.Click(form, "SaveAndClose");
 					Assert.True(form.Visible);
 					form.Close();
 				});
 				host.Execute("Insert");
-				Assert.Equal(new[] { "Role already exists" }, host.Messages);
+				Assert.Equal(new[] { new System.ArgumentException().Message, "Role already exists" }, host.Messages);
+				Assert.Equal(new[] { "Admins" }, Roles.GetAllRoles());
 			});
 		}
 	}

@@ -87,7 +87,7 @@ namespace ManagementConsole.Tests
 				Control view = grid.Parent.Parent;
 				ConsoleHost.Find<TextBox>(view, "textBoxUserName").Text = "bo";
 				host.Execute("Refresh");
-				Assert.Equal(new[] { "bob" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((MembershipUser)r.DataBoundItem).UserName));
+				Assert.Equal(new[] { "bob" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue));
 				ConsoleHost.Find<TextBox>(view, "textBoxUserName").Text = "";
 				ConsoleHost.Find<TextBox>(view, "textBoxEmail").Text = "alice@";
 				host.Execute("Refresh");
@@ -114,11 +114,15 @@ namespace ManagementConsole.Tests
 				Assert.StartsWith("BOB: ", host.Messages.Last());
 				Assert.True(Membership.ValidateUser("bob", host.Messages.Last().Substring(5)));
 
-				Select(grid, "alice");
-				host.OnDialog(dialog => ConsoleHost.Click(dialog, "Delete"));
-				host.Execute("Delete");
-				Assert.Empty(Membership.FindUsersByName("alice"));
-				Assert.Equal(1, grid.Rows.Count);
+				// The last row, then the only one: each time the list is reloaded shorter.
+				foreach (string userName in new[] { "bob", "alice" })
+				{
+					Select(grid, userName);
+					host.OnDialog(dialog => ConsoleHost.Click(dialog, "Delete"));
+					host.Execute("Delete");
+					Assert.Empty(Membership.FindUsersByName(userName));
+				}
+				Assert.Equal(0, grid.Rows.Count);
 			});
 		}
 
