@@ -34,9 +34,9 @@ namespace Infragistics.Win.UltraWinGrid
 			view.AutoGenerateColumns = true;
 			view.DataBindingComplete -= new DataGridViewBindingCompleteEventHandler(view_DataBindingComplete);
 			view.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(view_DataBindingComplete);
-			view.DataSource = value is DataView ? value : table;
 			BindAddRow(table);
 			AddBand(table.TableName, table, -1);
+			view.DataSource = value is DataView ? value : table;
 		}
 
 		/// <summary>

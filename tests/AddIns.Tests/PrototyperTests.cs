@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Web.Security;
 using System.Windows.Forms;
 using FendaVex;
+using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTree;
+using Vallevan.Designer;
 using Vallevan.Metadata;
 using Xunit;
 
@@ -108,6 +112,16 @@ namespace AddIns.Tests
 				Assert.Equal("Orders", tree.Nodes[0].Nodes[0].Text);
 				Assert.Equal("Customers", tree.Nodes[1].Text);
 				Assert.Equal("Customer", ((FrameworkObject)tree.Nodes[1].Tag).ObjectName);
+
+				// Customers opened from the tree (Enter) and refilled by its Refresh task: the grid
+				// keeps the captions the form gives its columns.
+				prototyper.Show();
+				tree.SelectedNode = tree.Nodes[1];
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.Enter) });
+				FormWorkWithGeneric form = (FormWorkWithGeneric)prototyper.MdiChildren[0];
+				form.ultraExplorerBar1_ItemClick(null, new ItemEventArgs(new UltraExplorerBarItem("Refresh", "Refresh")));
+				DataGridView grid = Vallevan.ActionLogger.Util.GetAllControls(form.Controls).OfType<DataGridView>().Single(view => view.Dock == DockStyle.Fill);
+				Assert.Equal("Customer Id", grid.Columns["CustomerId"].HeaderText);
 			}
 		}
 	}
