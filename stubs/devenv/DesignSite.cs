@@ -1,5 +1,5 @@
 // Stand-in for Visual Studio (devenv.exe): the site the web forms designer gives a component, with
-// the type discovery service over the web project's assemblies.
+// the type discovery service over the web project's assemblies and the designer host's services.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -19,7 +19,7 @@ namespace VisualStudio.StandIn
 
 		public object GetService(Type serviceType)
 		{
-			return serviceType == typeof(ITypeDiscoveryService) ? this : null;
+			return serviceType == typeof(ITypeDiscoveryService) ? this : Host.GetService(serviceType);
 		}
 
 		/// <summary>
@@ -41,7 +41,8 @@ namespace VisualStudio.StandIn
 			return types;
 		}
 
-		public IComponent Component { get { return null; } }
+		public DesignerHost Host { get; set; }
+		public IComponent Component { get; set; }
 		public IContainer Container { get { return null; } }
 		public bool DesignMode { get { return true; } }
 		public string Name { get; set; }
