@@ -386,57 +386,54 @@ namespace VisualStudio.Tests
 			}
 		}
 
+		/// <summary>
+		/// The web forms designer sites a VallevanDataSource and creates its designer (064); Configure
+		/// shows the dialog in a designer transaction, where the user picks 039's RoleDataAdapter and
+		/// FillByRoleName; the designer gives the data set's views, their schema and sample rows,
+		/// refreshes the schema, and its smart tag's "Create parameters" adds the fill method's parameter.
+		/// </summary>
 		[Fact]
-		public void ConfigureDialogPicksAnAdapterTypeAndFillMethod()
+		public void DataSourceDesignerConfiguresTheSourceAndGivesItsViews()
 		{
 			Vallevan.Web.DataSource.VallevanDataSource source = new Vallevan.Web.DataSource.VallevanDataSource();
-			DesignSite site = new DesignSite(typeof(CustomersAdapter).Assembly);
-			using (Vallevan.Web.DataSource.Design.VallevanDataSourceForm form = new Vallevan.Web.DataSource.Design.VallevanDataSourceForm())
+			Type adapter = typeof(Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL.RoleDataAdapter);
+			DesignerHost host = new DesignerHost(adapter.Assembly);
+			Vallevan.Web.DataSource.Design.VallevanDataSourceDesigner designer = (Vallevan.Web.DataSource.Design.VallevanDataSourceDesigner)host.Add(source, "RoleSource");
+			Assert.Empty(designer.GetViewNames());
+			string changed = null;
+			bool? committed = null;
+			host.ComponentChanged += (sender, e) => changed = ((IComponent)e.Component).Site.Name;
+			host.TransactionClosed += (sender, e) => committed = e.TransactionCommitted;
+
+			Example.WhenShown<Vallevan.Web.DataSource.Design.VallevanDataSourceForm>(form =>
 			{
-				form.Initialize(site, source);
-				form.Show();
-				Example.Pump();
-				ComboBox adapters = (ComboBox)form.Controls.Find("comboBoxComponent", true)[0];
 				ComboBox methods = (ComboBox)form.Controls.Find("comboFillMethod", true)[0];
-				adapters.SelectedItem = typeof(CitiesAdapter);
-				adapters.SelectedItem = typeof(CustomersAdapter);
-				Assert.Equal(new[] { "Fill", "FillByCity" }, methods.Items.Cast<object>().Select(m => methods.GetItemText(m)).OrderBy(n => n).ToArray());
-				methods.SelectedIndex = methods.FindStringExact("FillByCity");
+				((ComboBox)form.Controls.Find("comboBoxComponent", true)[0]).SelectedItem = adapter;
+				methods.SelectedIndex = methods.FindStringExact("FillByRoleName");
 				Example.Shot("064-configure-dialog");
 				form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
-			}
-			Assert.Equal(typeof(CustomersAdapter), source.DataAdapterType);
-			Assert.Equal("FillByCity", source.FillMethodName);
+			});
+			designer.Configure();
+			Assert.Equal("RoleSource", changed);
+			Assert.True(committed);
+			Assert.Equal("FillByRoleName", source.FillMethodName);
+
+			Assert.Equal(new[] { "Role" }, designer.GetViewNames());
+			var view = designer.GetView("Role");
+			Assert.Equal(new[] { "RoleId Int32", "RoleName String", "RoleDescription String", "RoleIsAdministrator Boolean" },
+				view.Schema.GetFields().Select(f => f.Name + " " + f.DataType.Name).ToArray());
+			bool isSampleData;
+			DataView rows = (DataView)view.GetDesignTimeData(8, out isSampleData);
+			Assert.True(isSampleData);
+			Assert.Equal(new object[] { 7, "Databound", "Databound", false }, rows[7].Row.ItemArray);
+			int refreshed = 0;
+			designer.SchemaRefreshed += delegate { refreshed++; };
+			designer.RefreshSchema(false);
+			Assert.Equal(1, refreshed);
+
+			Assert.Equal(0, source.Parameters.Count);
+			designer.ActionLists[0].GetSortedActionItems().Single(i => i.DisplayName == "Create parameters").Invoke();
+			Assert.Equal("roleName", source.Parameters.Cast<System.Web.UI.WebControls.Parameter>().Single().Name);
 		}
-	}
-
-	// Test input: a typed data set and its adapter, as the data source finds them in a web project.
-	public class CustomersDataSet : DataSet
-	{
-		public CustomersDataSet()
-		{
-			DataTable customers = Tables.Add("Customers");
-			customers.Columns.Add("Id", typeof(int));
-			customers.Columns.Add("City", typeof(string));
-		}
-	}
-
-	public class CitiesAdapter : CustomersAdapter
-	{
-	}
-
-	public class CustomersAdapter : IDataAdapter
-	{
-		public void Fill(CustomersDataSet dataSet) { }
-		public int GetRecordCount() { return 0; }
-		public void FillByCity(CustomersDataSet dataSet, string city) { }
-		public int GetRecordCountByCity(string city) { return 0; }
-		int IDataAdapter.Fill(DataSet dataSet) { return 0; }
-		public DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType) { return null; }
-		public IDataParameter[] GetFillParameters() { return new IDataParameter[0]; }
-		public int Update(DataSet dataSet) { return 0; }
-		public MissingMappingAction MissingMappingAction { get { return MissingMappingAction.Passthrough; } set { } }
-		public MissingSchemaAction MissingSchemaAction { get { return MissingSchemaAction.Add; } set { } }
-		public ITableMappingCollection TableMappings { get { return new System.Data.Common.DataTableMappingCollection(); } }
 	}
 }
