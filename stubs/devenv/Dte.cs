@@ -154,6 +154,7 @@ namespace VisualStudio.StandIn
 		private string caption;
 		private object content;
 		private bool visible;
+		internal object selection;
 
 		internal StandInWindow(Dte dte, string kind, string caption, object content)
 		{
@@ -189,7 +190,7 @@ namespace VisualStudio.StandIn
 		EnvDTE.Project EnvDTE.Window.Project { get { throw new NotImplementedException(); } }
 		EnvDTE.DTE EnvDTE.Window.DTE { get { throw new NotImplementedException(); } }
 		EnvDTE.Document EnvDTE.Window.Document { get { throw new NotImplementedException(); } }
-		object EnvDTE.Window.Selection { get { throw new NotImplementedException(); } }
+		object EnvDTE.Window.Selection { get { return selection; } }
 		bool EnvDTE.Window.Linkable { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		bool EnvDTE.Window.IsFloating { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		bool EnvDTE.Window.AutoHides { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }

@@ -129,6 +129,9 @@ namespace VisualStudio.StandIn
 		{
 			WindowFrame old = activeFrame;
 			activeFrame = frame;
+			// A code window shown is the automation model's active window; its selection is the caret.
+			if (frame.DocView is CodeWindow)
+				activeWindow = new StandInWindow(this, EnvDTE.Constants.vsDocumentKindText, frame.Caption, null) { selection = new StandInTextSelection(((CodeWindow)frame.DocView).View) };
 			foreach (IVsSelectionEvents sink in new List<IVsSelectionEvents>(selectionSinks.Values))
 				sink.OnElementValueChanged(SEID_WindowFrame, old, frame);
 		}

@@ -221,7 +221,7 @@ namespace VisualStudio.StandIn
 		int IVsTextLines.IVsTextLinesReserved1(int iLine, LINEDATA[] pLineData, int fAttributes) { throw new NotImplementedException(); }
 		int IVsTextLines.GetLineDataEx(uint dwFlags, int iLine, int iStartIndex, int iEndIndex, LINEDATAEX[] pLineData, MARKERDATA[] pMarkerData) { throw new NotImplementedException(); }
 		int IVsTextLines.ReleaseLineDataEx(LINEDATAEX[] pLineData) { throw new NotImplementedException(); }
-		int IVsTextLines.CreateEditPoint(int iLine, int iIndex, out object ppEditPoint) { throw new NotImplementedException(); }
+		int IVsTextLines.CreateEditPoint(int iLine, int iIndex, out object ppEditPoint) { ppEditPoint = new StandInEditPoint(this, iLine, iIndex); return 0; }
 		int IVsTextLines.ReplaceLinesEx(uint dwFlags, int iStartLine, int iStartIndex, int iEndLine, int iEndIndex, IntPtr pszText, int iNewLen, TextSpan[] pChangedSpan) { throw new NotImplementedException(); }
 		int IVsTextLines.CreateTextPoint(int iLine, int iIndex, out object ppTextPoint) { throw new NotImplementedException(); }
 		int IVsTextBuffer.LockBuffer() { throw new NotImplementedException(); }
@@ -313,7 +313,8 @@ namespace VisualStudio.StandIn
 
 	/// <summary>
 	/// A text view shown in a text box. Typed characters go through the command filters as the
-	/// TYPECHAR command; the last target inserts them. A completion list shows in a list box.
+	/// TYPECHAR command, the TAB key as the TAB command; the last target inserts them. A completion
+	/// list shows in a list box.
 	/// </summary>
 	public class TextView : IVsTextView, IOleCommandTarget
 	{
@@ -428,10 +429,13 @@ namespace VisualStudio.StandIn
 
 		private void box_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (updating || char.IsControl(e.KeyChar) && e.KeyChar != '\r')
+			if (updating || char.IsControl(e.KeyChar) && e.KeyChar != '\r' && e.KeyChar != '\t')
 				return;
 			e.Handled = true;
-			Type(e.KeyChar == '\r' ? '\n' : e.KeyChar);
+			if (e.KeyChar == '\t')
+				Exec(VSStd2K, 4);
+			else
+				Type(e.KeyChar == '\r' ? '\n' : e.KeyChar);
 		}
 
 		int IOleCommandTarget.QueryStatus(ref Guid pguidCmdGroup, uint cCmds, OLECMD[] prgCmds, IntPtr pCmdText)
@@ -440,13 +444,13 @@ namespace VisualStudio.StandIn
 		}
 
 		/// <summary>
-		/// The editor's own handling: TYPECHAR inserts the character at the caret.
+		/// The editor's own handling: TYPECHAR inserts the character at the caret, TAB a tab.
 		/// </summary>
 		int IOleCommandTarget.Exec(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, IntPtr pvaIn, IntPtr pvaOut)
 		{
-			if (pguidCmdGroup == VSStd2K && nCmdID == 1 && pvaIn != IntPtr.Zero)
+			if (pguidCmdGroup == VSStd2K && (nCmdID == 1 && pvaIn != IntPtr.Zero || nCmdID == 4))
 			{
-				char c = (char)(ushort)Marshal.GetObjectForNativeVariant(pvaIn);
+				char c = nCmdID == 4 ? '\t' : (char)(ushort)Marshal.GetObjectForNativeVariant(pvaIn);
 				int line, column;
 				Position(box.SelectionStart, out line, out column);
 				buffer.Replace(line, column, line, column, c.ToString());

@@ -36,6 +36,17 @@ namespace VisualStudio.Tests
 			return package;
 		}
 
+		/// <summary>
+		/// Does the installer's part: copies a folder the package ships beside its assembly (e.g.
+		/// 094's snippets, dkt) into the shell's folder, where the package registers it.
+		/// </summary>
+		public void Install<T>(string folder)
+		{
+			string shipped = Path.GetDirectoryName(typeof(T).Assembly.Location);
+			foreach (string file in Directory.GetFiles(Path.Combine(shipped, folder), "*", SearchOption.AllDirectories))
+				Write(file.Substring(shipped.Length + 1), File.ReadAllText(file));
+		}
+
 		public string Write(string name, string text)
 		{
 			string path = Path.Combine(Folder, name);

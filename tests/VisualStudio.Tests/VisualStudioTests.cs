@@ -89,27 +89,29 @@ namespace VisualStudio.Tests
 		}
 
 		[Fact]
-		public void TemplateEditorDefinesAPropertyAndASubtemplateFromSnippets()
+		public void TemplateEditorInsertsItsDirectiveSnippets()
 		{
 			using (Example vs = new Example())
 			{
-				vs.Write("dkt/1033/Snippets/Directives.snippet", "<CodeSnippets xmlns=\"http://schemas.microsoft.com/VisualStudio/2005/CodeSnippet\"><CodeSnippet Format=\"1.0.0\">" +
-					"<Header><Title>Property</Title><Shortcut>property</Shortcut></Header><Snippet><Declarations><Literal><ID>Name</ID><Default>Customer</Default></Literal></Declarations>" +
-					"<Code Language=\"dkt\"><![CDATA[<%@ Property Name=\"$Name$\" Type=\"System.String\" %>$end$]]></Code></Snippet></CodeSnippet><CodeSnippet Format=\"1.0.0\">" +
-					"<Header><Title>SubTemplate</Title><Shortcut>subt</Shortcut></Header><Snippet><Code Language=\"dkt\"><![CDATA[<%@ SubTemplate Name=\"Lines\" File=\"Lines.dkt\" %>]]></Code></Snippet></CodeSnippet></CodeSnippets>");
-				string template = vs.Write("Invoice.dkt", "<%@ Template Language=\"C#\" TargetLanguage=\"C#\" %>\r\n\r\n\r\n// Invoice\r\n");
+				vs.Install<ValleVan.TemplateProject.TemplateProject>("dkt");
+				string template = vs.Write("Invoice.dkt", "\r\n\r\n");
 				vs.Load<ValleVan.TemplateProject.TemplateProject>();
 				WindowFrame frame = vs.Open(template, typeof(ValleVan.TemplateProject.EditorFactory).GUID, null);
 				TextView view = ((CodeWindow)frame.DocView).View;
 				Guid commands = new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5");
 
-				// Define Property, then Define Subtemplate on the next line.
-				((IVsTextView)view).SetCaretPos(1, 0);
+				// Define Property, Define Subtemplate on the next line, and "template" typed on the
+				// last line with TAB.
+				((IVsTextView)view).SetCaretPos(0, 0);
 				view.Exec(commands, 0x25a);
-				((IVsTextView)view).SetCaretPos(2, 0);
+				((IVsTextView)view).SetCaretPos(1, 0);
 				view.Exec(commands, 0x25c);
-				Assert.Equal("<%@ Template Language=\"C#\" TargetLanguage=\"C#\" %>\n<%@ Property Name=\"Customer\" Type=\"System.String\" %>\n" +
-					"<%@ SubTemplate Name=\"Lines\" File=\"Lines.dkt\" %>\n// Invoice\n", ((TextBuffer)frame.DocData).Text);
+				((IVsTextView)view).SetCaretPos(2, 0);
+				view.Type("template");
+				Example.Raise(view.Control, "OnKeyPress", new KeyPressEventArgs('\t'));
+				Assert.Equal("<%@ Property Name=\"Name\" Type=\"System.String\" Category=\"\" Description=\"\" Editor=\"\" %>\n" +
+					"<%@ SubTemplate Name=\"SubTemplate\" File=\"SubTemplate.dkt\" UseProperties=\"false\" Indent=\"false\" %>\n" +
+					"<%@ Template Language=\"C#\" TargetLanguage=\"C#\" Description=\"\" %>", ((TextBuffer)frame.DocData).Text);
 			}
 		}
 
