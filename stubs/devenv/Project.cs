@@ -350,7 +350,8 @@ namespace VisualStudio.StandIn
 
 		string Reference.Name { get { return Name; } }
 		string Reference.Identity { get { return Name; } }
-		string Reference.Path { get { return SourceProject != null ? "" : Path; } }
+		// A reference by assembly name answers the framework's file of that assembly, as Visual Studio does.
+		string Reference.Path { get { return SourceProject != null ? "" : Path != "" ? Path : System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), Name + ".dll"); } }
 		Project Reference.SourceProject { get { return SourceProject; } }
 		prjReferenceType Reference.Type { get { return prjReferenceType.prjReferenceTypeAssembly; } }
 		void Reference.Remove() { collection.Remove(this); }

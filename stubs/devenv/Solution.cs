@@ -64,7 +64,8 @@ namespace VisualStudio.StandIn
 		/// <summary>
 		/// The stand-in's template of a project kind (Windows\Class Library, WebService, ...) in a
 		/// language folder (CSharp, VisualBasic, Web\CSharp, Web\VisualBasic): a project file of the
-		/// kind's output type that builds with the language's targets.
+		/// kind's output type that references System, System.Data and System.Xml, as Visual Studio's
+		/// templates do, and builds with the language's targets.
 		/// </summary>
 		string Solution2.GetProjectTemplate(string TemplateName, string Language)
 		{
@@ -77,6 +78,7 @@ namespace VisualStudio.StandIn
 			System.IO.Directory.CreateDirectory(folder);
 			File.WriteAllText(file, "<Project xmlns=\"" + StandInProject.MsBuildNamespace + "\"><PropertyGroup><OutputType>" + TemplateKinds[kind + 1] +
 				"</OutputType></PropertyGroup><PropertyGroup Condition=\" '$(Configuration)' == 'Debug' \"><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+				"<ItemGroup><Reference Include=\"System\" /><Reference Include=\"System.Data\" /><Reference Include=\"System.Xml\" /></ItemGroup>" +
 				"<Import Project=\"$(MSBuildToolsPath)\\Microsoft." + (visualBasic ? "VisualBasic" : "CSharp") + ".targets\" /></Project>");
 			return file;
 		}
@@ -115,11 +117,12 @@ namespace VisualStudio.StandIn
 		IEnumerator Projects.GetEnumerator() { return projects.GetEnumerator(); }
 
 		/// <summary>
-		/// Builds the project with xbuild; LastBuildInfo counts the projects that failed.
+		/// Saves the project and builds it with xbuild; LastBuildInfo counts the projects that failed.
 		/// </summary>
 		void SolutionBuild.BuildProject(string SolutionConfiguration, string ProjectUniqueName, bool WaitForBuildToFinish)
 		{
 			Project project = ((Projects)this).Item(ProjectUniqueName);
+			project.Save("");
 			ProcessStartInfo start = new ProcessStartInfo("xbuild", "/nologo /verbosity:quiet /p:Configuration=" + SolutionConfiguration + " \"" + project.FullName + "\"");
 			start.UseShellExecute = false;
 			using (System.Diagnostics.Process build = System.Diagnostics.Process.Start(start))

@@ -25,7 +25,7 @@ namespace AddIns.Tests
 			TemplateEngine.Tests.TestEnvironment.Init();
 		}
 
-		private static string Project(string folder, string name)
+		internal static string Project(string folder, string name)
 		{
 			string directory = Path.Combine(folder, name);
 			Directory.CreateDirectory(directory);
