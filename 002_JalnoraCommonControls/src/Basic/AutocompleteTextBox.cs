@@ -38,7 +38,12 @@ namespace Jalnora.Common.Controls.Basic
             if (optionProvider.GetItems(checkSequence, out result))
             {
                 lastItemMatching = result;
+                lastItemSuggest = 0;
                 MatchItem(result[0]);
+            }
+            else
+            {
+                lastItemMatching = null;
             }
             base.OnTextChanged(e);
         }
@@ -63,23 +68,23 @@ namespace Jalnora.Common.Controls.Basic
             }
             if (e.KeyCode == Keys.Down)
             {
-                // Down steps to the next match of the last lookup; the index is not reset when a
-                // new lookup happens, so it continues from wherever it was.
-                lastItemSuggest++;
-                if (lastItemMatching != null && lastItemMatching.Length > lastItemSuggest)
+                // Down steps to the next match of the last lookup; the index is reset to the first
+                // match whenever a new lookup finds matches.
+                if (lastItemMatching != null && lastItemMatching.Length > lastItemSuggest + 1)
                 {
+                    lastItemSuggest++;
                     MatchItem(lastItemMatching[lastItemSuggest]);
                     e.Handled = true;                    
                 } 
             }
             if (e.KeyCode == Keys.Up)
             {
-                // The bounds check keeps Up from indexing below zero, but the counter itself keeps
-                // decreasing.
-                lastItemSuggest--;
-                if (lastItemMatching != null && lastItemMatching.Length > 0 && lastItemSuggest < lastItemMatching.Length
-                    && lastItemSuggest >= 0)
+                // The bounds check keeps Up from indexing below zero, and the counter only moves
+                // while a previous match exists.
+                if (lastItemMatching != null && lastItemMatching.Length > 0 && lastItemSuggest <= lastItemMatching.Length
+                    && lastItemSuggest > 0)
                 {
+                    lastItemSuggest--;
                     MatchItem(lastItemMatching[lastItemSuggest]);
                     e.Handled = true;
                 }
