@@ -102,9 +102,9 @@ namespace Jalnora.Common.Controls.Editors
         {
             string ltext = text.ToLower();
             int result = 0;
-            foreach (DevExpress.XtraEditors.Controls.ComboBoxItem item in comboBox.Items)
+            foreach (object item in comboBox.Items)
             {
-                if (item.Value.ToString().ToLower().StartsWith(ltext))
+                if (item.ToString().ToLower().StartsWith(ltext))
                 {
                     result++;
                 }
@@ -115,11 +115,11 @@ namespace Jalnora.Common.Controls.Editors
         public string Match(string partialText)
         {
             string ltext = partialText.ToLower();
-            foreach (DevExpress.XtraEditors.Controls.ComboBoxItem item in comboBox.Items)
+            foreach (object item in comboBox.Items)
             {
-                if (item.Value.ToString().ToLower().StartsWith(ltext))
+                if (item.ToString().ToLower().StartsWith(ltext))
                 {
-                    return item.Value.ToString();
+                    return item.ToString();
                 }
             }
             // Empty string means no item starts with the given text.
