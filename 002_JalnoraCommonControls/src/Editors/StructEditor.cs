@@ -109,6 +109,7 @@ namespace Jalnora.Common.Controls.Editors
                 propertyValue = descriptor.GetValue(node.PropertiesObject);
                 propertyType = descriptor.PropertyType;
                 propertyEditor = (StructItemEditor)descriptor.GetEditor(typeof(StructItemEditor));
+                AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomain_AssemblyResolve);
             }
             // Falls back to a type-based editor. With no matching property, the type is null and
             // no editor is chosen.
@@ -436,7 +437,7 @@ namespace Jalnora.Common.Controls.Editors
                     break;
                 case RefTypeEnum.BEFORE:
                     parentnode = pos.RefNode.TreeNode.ParentNode;
-                    parentInsertIndex = treeList1.GetNodeIndex(pos.RefNode.TreeNode) - 1;
+                    parentInsertIndex = treeList1.GetNodeIndex(pos.RefNode.TreeNode);
                     break;
             }
 
@@ -995,9 +996,11 @@ namespace Jalnora.Common.Controls.Editors
         virtual protected bool SetValue(StructNode node, string columnName, object val, out string displayString)
         {
             bool set = false;
+            displayString = Convert.ToString(val);
             if (node.Accessor != null)
                 set = node.Accessor.SetValue(columnName, val, out displayString);
-            displayString = val.ToString();
+            if (!set)
+                displayString = Convert.ToString(val);
             if (!set)
             {
                 PropertyDescriptor pdesc = PropertyAccessor.GetDescriptor(node.PropertiesObject, columnName);
@@ -1007,16 +1010,16 @@ namespace Jalnora.Common.Controls.Editors
                     Type propType = pdesc.PropertyType;
                     // Non-string properties are converted from the invariant-culture string. For
                     // example, "1.5" becomes the double 1.5 whatever the UI culture.
-                    if (!propType.Equals(typeof(string)))
-                    {
-                        TypeConverter tc = TypeDescriptor.GetConverter(propType);
-                        if (tc.CanConvertFrom(typeof(string)))
-                        {
-                            val = tc.ConvertFromInvariantString(val.ToString());
-                        }
-                    }
                     try
                     {
+                        if (!propType.Equals(typeof(string)))
+                        {
+                            TypeConverter tc = TypeDescriptor.GetConverter(propType);
+                            if (tc.CanConvertFrom(typeof(string)))
+                            {
+                                val = tc.ConvertFromInvariantString(val.ToString());
+                            }
+                        }
                         // A throwing setter returns false, so the cell text stays unchanged and no
                         // edit event is raised.
                         pdesc.SetValue(node.PropertiesObject, val);
@@ -1302,7 +1305,7 @@ namespace Jalnora.Common.Controls.Editors
 			{
 				controledFocus = true;
 				StructNode node = GetCurrentNode();
-				SelectSubItem (node, this.treeList1.Columns.IndexOf(this.treeList1.FocusedColumn) +1);
+				SelectSubItem (node, (this.treeList1.Columns.IndexOf(this.treeList1.FocusedColumn) +1) % this.treeList1.Columns.Count);
 				EditCurrentSubitem();
 				controledFocus = false;
 				e.Handled = true;
