@@ -139,6 +139,14 @@ namespace Jalnora.Common.Controls.Properties
 
             SuspendLayout();
 
+            if (m_textBox != null)
+            {
+                m_previewControl.Dispose();
+                m_textBox.Dispose();
+                m_editorButton.Dispose();
+                m_checkBox.Dispose();
+            }
+
             m_textBox = new TextBox();
             InitTextBox();
 
