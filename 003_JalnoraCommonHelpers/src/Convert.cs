@@ -76,7 +76,7 @@ namespace Jalnora.Common.Helpers
 			MemoryStream stream = ToMemoryStream(doc);
 			if(stream == null) return null;
 
-			return stream.GetBuffer();
+			return stream.ToArray();
 		}
 
 		public static XmlDocument ToXmlDocument(MemoryStream stream)
@@ -130,7 +130,7 @@ namespace Jalnora.Common.Helpers
 		{
 			if(partInfo == null) return null;
 
-			return ToString(partInfo.GetBuffer());
+			return ToString(partInfo.ToArray());
 		}
 
 		public static string ToString(byte[] buffer)
