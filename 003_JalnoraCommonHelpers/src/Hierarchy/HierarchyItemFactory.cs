@@ -9,18 +9,22 @@ namespace Jalnora.Common.Helpers.Hierarchy
         {
             if (items.ContainsKey(typeof(TypeItem).Name) == false)
             {
-                items.Add(typeof(TypeItem).Name, new HierarchyItem(new TypeItem()));
+                items.Add(typeof(TypeItem).Name, () => new HierarchyItem(new TypeItem()));
             }
         }
 
         public IHierarchyItem Create(string kind)
         {
-            HierarchyItem item;
-            items.TryGetValue(kind, out item);
+            System.Func<HierarchyItem> factory;
+            HierarchyItem item = null;
+            if (items.TryGetValue(kind, out factory))
+            {
+                item = factory();
+            }
 
             return item ;
         }
 
-        private Dictionary<string, HierarchyItem> items = new Dictionary<string, HierarchyItem>();
+        private Dictionary<string, System.Func<HierarchyItem>> items = new Dictionary<string, System.Func<HierarchyItem>>();
     }
 }
