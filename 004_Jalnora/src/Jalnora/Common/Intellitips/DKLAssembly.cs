@@ -74,11 +74,11 @@ namespace Jalnora.Common.Intellitips
 						{
 							dklNs = new DKLNamespace();
 							dklNs.Name = typ.Namespace;
-							// A namespace is only registered by a type that is a public, concrete
-							// class or struct. A namespace first seen through another type stays
-							// unregistered, and its collected types are lost, while a later
-							// qualifying type starts a fresh DKLNamespace.
-							if( (typ.IsClass || typ.IsValueType) && !typ.IsInterface && !typ.IsAbstract && typ.IsPublic)
+							// A namespace is only registered by a type that is a public class or
+							// struct that is concrete or static. A namespace first seen through
+							// another type stays unregistered, while a later qualifying type starts
+							// a fresh DKLNamespace.
+							if( (typ.IsClass || typ.IsValueType) && !typ.IsInterface && (!typ.IsAbstract || typ.IsSealed) && typ.IsPublic)
 								_namespaces.Add(typ.Namespace, dklNs);									
 						}
 						if((typ.IsClass || typ.IsValueType) && !typ.IsCOMObject && !typ.IsInterface)
@@ -104,8 +104,24 @@ namespace Jalnora.Common.Intellitips
 				foreach(AssemblyName aa in ass.GetReferencedAssemblies())
 				{					
 					// References are resolved by name in the current domain. One that cannot be
-					// found throws out of the whole load.
-					System.Reflection.Assembly assem = System.Reflection.Assembly.Load(aa);
+					// found is skipped.
+					System.Reflection.Assembly assem;
+					try
+					{
+						assem = System.Reflection.Assembly.Load(aa);
+					}
+					catch(System.IO.FileNotFoundException)
+					{
+						continue;
+					}
+					catch(System.IO.FileLoadException)
+					{
+						continue;
+					}
+					catch(BadImageFormatException)
+					{
+						continue;
+					}
 					LoadAssembly(assem);
 				}
 			}
