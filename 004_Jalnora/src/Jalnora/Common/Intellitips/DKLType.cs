@@ -36,10 +36,9 @@ namespace Jalnora.Common.Intellitips
 				{
 					// Generic type names carry an arity suffix, which is cut and replaced by "<>".
 					// For example "List`1" becomes "List<>". A nested type that is generic only
-					// through its outer type has no backtick here, and Substring would throw on
-					// -1.
+					// through its outer type has no backtick here, and keeps its whole name.
 					int i = _type.Name.IndexOf('`');
-					string strName = _type.Name.Substring(0, i);
+					string strName = i >= 0 ? _type.Name.Substring(0, i) : _type.Name;
 					strName +="<>";
 					return strName;
 				}
