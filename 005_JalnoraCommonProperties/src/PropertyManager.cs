@@ -434,7 +434,7 @@ namespace Jalnora.Common.Properties
             PropDefinition definition = getPropDefinition(propName);
             if (definition != null)
             {
-                return definition.ShouldSerializeValue(m_store);
+                return !definition.ShouldSerializeValue(m_store);
             }
             // Unknown names always count as default.
             return true;
