@@ -47,6 +47,9 @@ namespace Jalnora.Common.Properties
 
             // The second value is converted to the first value's type. Compare(5, "5") uses the
             // Int32 converter and returns 0; a source type the converter rejects gives -1.
+            if (value1.GetType() == value.GetType())
+                return value1.Equals(value) ? 0 : -1;
+
             TypeConverter converter = TypeDescriptor.GetConverter(value1);
 
             if (converter.CanConvertFrom(value.GetType()))
