@@ -314,10 +314,10 @@ namespace Jalnora.KnowledgeBase
 				throw new KnowledgeBaseOpenException("The specified path does not exist, " +
 					"or it doesn't contain a EldeRen Knowledge Base.");			
 
+			m_Path = path;
+
 			//Open connection.
 			InternalOpen(path);
-
-			m_Path = path;
 
 			KnowledgeBaseQuery.QueryCount = 0;
 
@@ -327,6 +327,9 @@ namespace Jalnora.KnowledgeBase
 			m_TableLookup.Clear();
 			m_SubtypeGroupLookup.Clear();
 			m_TransactionLookup.Clear();
+			m_ModelLookup.Clear();
+			m_ObjectLookup.Clear();
+			m_ModelIsLoaded = false;
 		}
 
 		public virtual string Provider
