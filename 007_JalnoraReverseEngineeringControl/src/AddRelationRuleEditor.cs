@@ -171,7 +171,10 @@ namespace Jalnora.ReverseEngineering.Controls
 			if (this.rule !=null) 
 			{
 				this.rule.PropertiesToObject();
+				this.DialogResult = DialogResult.None;
 				LoadFromToObjects();
+				if (this.DialogResult == DialogResult.Cancel)
+					return;
 				// Only an OK result writes the grid back, so a cancelled dialog leaves
 				// rule.Attributes exactly as it was.
 				if (this.ShowDialog() == DialogResult.OK)
@@ -219,7 +222,7 @@ namespace Jalnora.ReverseEngineering.Controls
 				if (PK.Count == 0)
 				{
 					MessageBox.Show("TO table does not have primary key", "Warning", MessageBoxButtons.OK,MessageBoxIcon.Warning);
-					CancelAndClose();
+					this.DialogResult = DialogResult.Cancel;
 					return;
 				}else{
 					UltraGridColumn fromCol = this.attsGrid.DisplayLayout.Bands[0].Columns[0];
