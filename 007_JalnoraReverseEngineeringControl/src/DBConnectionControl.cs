@@ -34,6 +34,8 @@ namespace Jalnora.ReverseEngineering.Controls
 		private System.Windows.Forms.OpenFileDialog openFileDlg;
         private BrowseableEdit dbms;
 		private ConnectionInfo connInfo;
+		private bool initializingControls;
+		private bool groupShrunk;
 
 		/// <summary>
 		/// Panel height with neither sub-panel; each connection type adds its own extra height to
@@ -360,8 +362,19 @@ namespace Jalnora.ReverseEngineering.Controls
 
 		private void InitWindowControls()
 		{
-			SetConnectionDBMSs();
-		    ConnectionInfoToControls();
+			initializingControls = true;
+			try
+			{
+				SetConnectionDBMSs();
+			    ConnectionInfoToControls();
+				SetConnectionTypes();
+				connectionType.Text = connInfo.Properties.GetProperty("ConnectionType").Value.ToString();
+			}
+			finally
+			{
+				initializingControls = false;
+			}
+			SetOdbcJdbcSettings();
 			UpdateControlsVisibility();
 		}
 
@@ -486,10 +499,11 @@ namespace Jalnora.ReverseEngineering.Controls
 			}
 
 
-            // Shrinks the group by 100 on every call, so repeated calls keep shrinking it.
-            if (DVGSystemClass.Product == DVGSystemClass.Products.Studio)
+            // Shrinks the group by 100 once, on the first call.
+            if (DVGSystemClass.Product == DVGSystemClass.Products.Studio && !groupShrunk)
             {
                 controlsGroup.Size = new Size(controlsGroup.Size.Width, controlsGroup.Size.Height - 100);
+                groupShrunk = true;
             }
 		}
 
@@ -558,6 +572,10 @@ namespace Jalnora.ReverseEngineering.Controls
 
 		private void trustedConnection_CheckedChanged(object sender, System.EventArgs e)
 		{
+			if (initializingControls)
+			{
+				return;
+			}
 			ControlsToConnectionInfo();
 
 			// The trusted option can hide the credentials; their boxes follow the property Visible
@@ -578,14 +596,19 @@ namespace Jalnora.ReverseEngineering.Controls
 			}
 			// Database list is rebuilt on focus so it reflects the server and credentials just
 			// typed.
+			string typedDatabase = database.Text;
 			SetConnectionDatabases();
+			if (typedDatabase != null && typedDatabase.Length > 0)
+			{
+				database.Text = typedDatabase;
+			}
 		}
 
 		private void dbms_TextChanged(object sender, System.EventArgs e)
 		{
 			// While a file is loading, text changes must not write back or reset, or they would
 			// overwrite the loaded values.
-			if (!connInfo.LoadedFromFile)
+			if (!connInfo.LoadedFromFile && !initializingControls)
 			{
 				ControlsToConnectionInfo();
 				SetConnectionTypes();
@@ -597,7 +620,7 @@ namespace Jalnora.ReverseEngineering.Controls
 
 		private void connectionType_TextChanged(object sender, System.EventArgs e)
 		{
-			if (!connInfo.LoadedFromFile)
+			if (!connInfo.LoadedFromFile && !initializingControls)
 			{
 				ControlsToConnectionInfo();
 				// Writing back first matters: SetOdbcJdbcSettings reads the connection type from
@@ -676,7 +699,12 @@ namespace Jalnora.ReverseEngineering.Controls
             // Refreshes properties before listing servers so the list fits the current system and
             // type.
             connInfo.RefreshProperties();
+            string typedServer = server.Text;
             SetConnectionServers();
+            if (typedServer != null && typedServer.Length > 0)
+            {
+                server.Text = typedServer;
+            }
         }
 	}
 }
