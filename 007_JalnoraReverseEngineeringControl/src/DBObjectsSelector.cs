@@ -446,6 +446,9 @@ namespace Jalnora.ReverseEngineering.Controls
 
 		private void selectedObjectsTree_ObjectsDroped(object sender, System.Windows.Forms.DragEventArgs e)
 		{
+			// An object dropped on the selection tree comes from the metadata tree, so it is
+			// removed from there.
+			this.dbObjectsTree.RemoveSelectedObjects();
 		}
 
 		private void RelatedBtn_Click(object sender, System.EventArgs e)
