@@ -316,7 +316,7 @@ namespace Jalnora.ReverseEngineering.Controls
 								}
 									
 								// ERROR: Too much subtype levels.
-								if (currObject.HasMaxLevelWarning())
+								else if (currObject.HasMaxLevelWarning())
 								{
 									node.LeftImages.Add(dvgTree.ImageList.Images[14]);
 	                                node.Key = FixNodeKey(node.Key);
