@@ -25,6 +25,7 @@ namespace Jalnora.ReverseEngineering.Controls
 
 		private DriverChangedEventHandler driverChanged;
 		private ConnectionInfo connInfo;
+		private bool refreshingDrivers = false;
 
 		/// <summary>
 		/// Height of the five-field layout: a 24 px driver row on top and a 56 px port and
@@ -284,11 +285,11 @@ namespace Jalnora.ReverseEngineering.Controls
 			this.connInfo.ObjectToProperties();
 			this.connInfo.RefreshProperties();
 
-			this.jdbcDriver.Text = this.connInfo.Properties.GetProperty("JDBCDriver").Value.ToString();
 			this.jdbcPort.Text = this.connInfo.Properties.GetProperty("Port").Value.ToString();
 			this.jdbcClasspath.Text = this.connInfo.Properties.GetProperty("JavaClasspath").Value.ToString();
 			this.driverClass.Text = this.connInfo.Properties.GetProperty("JDBCDriverClass").Value.ToString();
 			this.jdbcUrl.Text = this.connInfo.Properties.GetProperty("JDBCURL").Value.ToString();
+			this.jdbcDriver.Text = this.connInfo.Properties.GetProperty("JDBCDriver").Value.ToString();
 
 			this.UpdateControlsVisibility();
 		}
@@ -311,7 +312,15 @@ namespace Jalnora.ReverseEngineering.Controls
 		{
 			if (this.connInfo != null)
 			{
-				this.SetJDBCDrivers();
+				this.refreshingDrivers = true;
+				try
+				{
+					this.SetJDBCDrivers();
+				}
+				finally
+				{
+					this.refreshingDrivers = false;
+				}
 
 				// Reloads the field values after the driver list is rebuilt, so the driver shown
 				// is the one held in connInfo rather than the first list entry.
@@ -324,7 +333,7 @@ namespace Jalnora.ReverseEngineering.Controls
 		{
 			// While the data comes from a file, edits are not pushed back and no DriverChanged is
 			// raised. Visibility and size are still updated.
-			if (!this.connInfo.LoadedFromFile)
+			if (!this.connInfo.LoadedFromFile && !this.refreshingDrivers)
 			{
 				this.ControlsToConnectionInfo();
 				this.DoDriverChanged();
