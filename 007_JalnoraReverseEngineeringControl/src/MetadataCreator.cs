@@ -273,9 +273,9 @@ namespace Jalnora.ReverseEngineering.Controls
 			
 			// Only the folders are checked. A bare file name gives an empty directory, which
 			// Directory.Exists reports as missing.
-			String metadataDir = Path.GetDirectoryName(metadataPath);
+			String metadataDir = metadataPath.Trim().Equals("") ? "" : Path.GetDirectoryName(metadataPath);
 
-			if (Directory.Exists(metadataDir))
+			if (metadataPath.Trim().Equals("") || Directory.Exists(metadataDir))
 			{
 				String connectionDir = Path.GetDirectoryName(connectionFile);
 
@@ -337,6 +337,7 @@ namespace Jalnora.ReverseEngineering.Controls
 			// The caller's object replaces the grid's. The password box is not read, because the
 			// object already holds its own password.
 			this.connInfo=connInf;
+			this.anyError=true;
 			this.CreateMetadata(false);
 
 			return !anyError;
@@ -392,16 +393,21 @@ namespace Jalnora.ReverseEngineering.Controls
 					this.conn = new DBConnection(this.connInfo);
 					this.conn.Connect();
 					
-					DVGSystemClass.Instance.NotifyProcessNoProgress(Config.Util.Resources.Messages.Get("msgrddbinf"));
+					try
+					{
+						DVGSystemClass.Instance.NotifyProcessNoProgress(Config.Util.Resources.Messages.Get("msgrddbinf"));
 
-					this.dataSet = this.conn.GetDBInformation();
-				
-					if (!this.connInfo.ConnectionType.Equals("JDBC"))
-						DVGSystemClass.Instance.NotifyProcessNoProgress(Config.Util.Resources.Messages.Get("msgclconn"));
+						this.dataSet = this.conn.GetDBInformation();
+					}
+					finally
+					{
+						if (!this.connInfo.ConnectionType.Equals("JDBC"))
+							DVGSystemClass.Instance.NotifyProcessNoProgress(Config.Util.Resources.Messages.Get("msgclconn"));
 
-					this.conn.Disconnect();
+						this.conn.Disconnect();
 
-					DVGSystemClass.Instance.StopListeners();
+						DVGSystemClass.Instance.StopListeners();
+					}
 
 					// anyError may have been set by IDBListener.HandleError during the connect or
 					// read steps. The file is written and the event raised only when neither step

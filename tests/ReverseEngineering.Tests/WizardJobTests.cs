@@ -6,6 +6,7 @@ using Jalnora.ReverseEngineering.Core;
 using Jalnora.ReverseEngineering.Core.DB;
 using Jalnora.ReverseEngineering.Core.GX;
 using Jalnora.ReverseEngineering.Core.Rules;
+using Jalnora.ReverseEngineering.Data;
 using Xunit;
 
 /// <summary>
@@ -36,6 +37,16 @@ public class WizardJobTests : Session
 		Assert.False(new MetadataCreator().CreateMetadata(Connection("1")));
 		Assert.Contains(Errors.ToArray(), e => ((string)e).StartsWith("Error connecting to the database\n") && ((string)e).Contains("Can't connect"));
 		Assert.False(File.Exists(Path.Combine(Folder, "revtest.xml")));
+	}
+
+	[Fact]
+	public void ReportsAMissingMetadataFolder()
+	{
+		ConnectionInfo info = Connection("3306");
+		info.Properties.GetProperty("MetadataPath").Value = Path.Combine(Folder, "none", "revtest.xml");
+		info.PropertiesToObject();
+		Assert.False(new MetadataCreator().CreateMetadata(info));
+		Assert.Contains("Metadata path doesn't exist", Errors.ToArray());
 	}
 
 	[Fact]
