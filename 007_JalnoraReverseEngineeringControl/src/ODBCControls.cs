@@ -284,9 +284,12 @@ namespace Jalnora.ReverseEngineering.Controls
 		{
 			if (!this.connInfo.LoadedFromFile)
 			{
-				// Save first so the properties are refreshed for the new mechanism. The list, the
+				// Store the new mechanism first so the properties are refreshed for it. The list, the
 				// subscribers and the Informix Enabled state then read that refreshed state.
-				this.ControlsToConnectionInfo();
+				this.connInfo.ObjectToProperties();
+				this.connInfo.Properties.GetProperty("Mechanism").Value = this.odbcMechanism.Text;
+				this.connInfo.PropertiesToObject();
+				this.connInfo.RefreshProperties();
 				this.SetODBCMechItems();
 				this.DoMechanismChanged();				
 				this.RefreshInformixControls();
