@@ -185,13 +185,27 @@ namespace Jalnora.ReverseEngineering.Controls
 			t.Start();
 		}
         
+		private delegate void StepHandler(int step);
+
 		public void IncrementProgress(int step)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new StepHandler(IncrementProgress), new object[] { step });
+				return;
+			}
 			this.progressBar.Value += step;
 		}
 
+		private delegate void MessageHandler(string message, bool showProgressBar);
+
 		public void SetMessage(string message, bool showProgressBar)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new MessageHandler(SetMessage), new object[] { message, showProgressBar });
+				return;
+			}
 			// Without the bar, the picture is shown in its place.
 			this.pictureBox.Visible = !showProgressBar;
 			this.progLabel.Visible = showProgressBar;
@@ -201,15 +215,24 @@ namespace Jalnora.ReverseEngineering.Controls
 
 		public void SetMaxium(int max)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new StepHandler(SetMaxium), new object[] { max });
+				return;
+			}
 			this.progressBar.Maximum = max;
 			this.progressBar.Value = 0;
 		}
 
 		public void Stop()
 		{   
-			System.Threading.Thread t = new Thread(new ThreadStart(CloseDialog));
-			t.Start();
-			// Controls are reset for the next Start while the close runs on its own thread.
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new MethodInvoker(Stop));
+				return;
+			}
+			CloseDialog();
+			// Controls are reset for the next Start after the close, on the dialog's thread.
 			this.MessageTxt.Text = "";
 			this.pictureBox.Visible = false;
 			this.progLabel.Visible = true;
