@@ -552,7 +552,8 @@ namespace Jalnora.ReverseEngineering.Controls
 		{
 			// Re-derives the rule's property set after each edit, then repaints the grid so it
 			// shows the result.
-			currentRule.RefreshProperties();
+			if (currentRule != null)
+				currentRule.RefreshProperties();
 			RuleGrid.Refresh();
 		}
 
@@ -561,6 +562,9 @@ namespace Jalnora.ReverseEngineering.Controls
 		/// </summary>
 		private void RulesList_SelectedIndexChanged(object sender, System.EventArgs e)
 		{			
+			if (RulesList.SelectedItem == null)
+				return;
+
 			// Stays true only while the combo text is changed below. It is reset at the end of the
 			// method.
 			selectedFromList = true;
@@ -574,7 +578,7 @@ namespace Jalnora.ReverseEngineering.Controls
 			else if (currentType.Equals(typeof(ReplaceRule)))
 				ComboRules.Text = "Replace";
 			else if (currentType.Equals(typeof(ChangeTypeRule)))
-				ComboRules.Text = "Change type";
+				ComboRules.Text = "Change Type";
 			else if (currentType.Equals(typeof(AddRelationRule)))
 			{
 				ComboRules.Text = "Add Relation";
