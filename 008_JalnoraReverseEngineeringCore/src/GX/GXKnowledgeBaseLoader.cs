@@ -483,11 +483,15 @@ namespace Jalnora.ReverseEngineering.Core.GX
 					foreach (GXSubordinationAttribute subordAtt in subord.Attributes)
 					{
 						string attName = subordAtt.SubAttribute.Name;
-						// Unlike the attribute loader, there is no null check here: a dataview
-						// missing this attribute throws.
+						// As in the attribute loader, an attribute the dataview does not map
+						// keeps its KB name.
 						if (currenDVExist)
 						{
-							attName = currentDataview.GetAttribute(subordAtt.SubAttribute.Name).ExtName;
+							GXDVAttribute currentDVAtt = currentDataview.GetAttribute(subordAtt.SubAttribute.Name);
+							if (currentDVAtt != null)
+							{
+								attName = currentDVAtt.ExtName;
+							}
 						}
 						string superAttName = subordAtt.SuperAttribute.Name;
 						if (subordDVExist)
