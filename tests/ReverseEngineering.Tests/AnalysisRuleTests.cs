@@ -129,4 +129,25 @@ public class AnalysisRuleTests : Session
 		Assert.True(loose.HasWarnings);
 		Assert.Equal(1, DVGSystemClass.Instance.WarningFixes.Count);
 	}
+
+	[Fact]
+	public void AUniqueIndexOnAMissingColumnMakesNoKey()
+	{
+		string file = Path.Combine(Folder, "missing.xml");
+		File.WriteAllText(file,
+			"<Metadata><Info><DBMS>MySQL</DBMS><Database>d</Database></Info><Tables>" +
+			"<Table><Name>coded</Name><Attributes>" +
+			"<Attribute><Name>label</Name><Type>varchar</Type><Length>20</Length></Attribute></Attributes>" +
+			"<Indexes><Index><Name>ucode</Name><Unique>True</Unique><Attributes><Attribute><Name>code</Name><Order>Ascending</Order></Attribute></Attributes></Index></Indexes></Table>" +
+			"</Tables></Metadata>");
+		DVGSystemClass.Instance.MetadataPath = file;
+		DVGSystemClass.Instance.LoadMetadata();
+		DVGSystemClass.Instance.SelectedObjects.AddRange(DVGSystemClass.Instance.DBObjects);
+		DVGSystemClass.Instance.Analyze();
+		DVGSystemClass.Instance.ConvertMetadata();
+
+		Assert.Empty(Errors);
+		Assert.Null(DVGSystemClass.Instance.GetGXObject("TRN", "coded"));
+		Assert.True(DVGSystemClass.Instance.GetGXObject("TBL", "coded").HasWarnings);
+	}
 }

@@ -255,6 +255,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 							((CreateAction)action).ExternalSchema = currObject.Schema;
 							((CreateAction)action).RecordFormat   = currObject.RecordFormat;
 							
+							trnCreated = false;
 							// The transaction step built just below is also inserted at position
 							// 0, after this one.
 							actions.Add(action, 0);
@@ -916,12 +917,16 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 					DBAttribute dbAtt;
 					foreach (AttributeOrder attOrder in currIndex.Attributes)
 					{
-						// This assumes every index attribute name resolves to an attribute of the
-						// object.
+						// An index that names a missing attribute is not the key's index.
 						dbAtt = currObject.GetAttribute(attOrder.attributeName);
+						if (dbAtt == null)
+						{
+							indexDBAtts = null;
+							break;
+						}
 						indexDBAtts.Add(dbAtt);						
 					}
-					if (IsPKIndex(currObject, currIndex, indexDBAtts))
+					if (indexDBAtts != null && IsPKIndex(currObject, currIndex, indexDBAtts))
 					{
 						int idx = 0;
 						foreach (DBAttribute currAtt in indexDBAtts)
@@ -1062,6 +1067,17 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				// a warning lists them, for example "A, B".
 				if (currIndex.UniqueDuplicate.Equals("Unique"))
 				{
+					// An index that names a missing attribute is left out, and the next unique
+					// index is tried; CreateIndexesActions warns of it.
+					bool allFound = true;
+					foreach (AttributeOrder attOrder in currIndex.Attributes)
+					{
+						if (currObject.GetAttribute(attOrder.attributeName) == null)
+							allFound = false;
+					}
+					if (!allFound)
+						continue;
+
 					string strNames = "";
 					int count = 0;
 					foreach (AttributeOrder attOrder in currIndex.Attributes)
@@ -1708,7 +1724,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 										((AddSubtypeAttributeAction)subtypeAction).IsPrimaryKey = dbFKAtt.IsPrimaryKey;
 
 										((AddSubtypeAttributeAction)subtypeAction).ExternalObjectName = currObject.ExternalName;
-										((AddSubtypeAttributeAction)subtypeAction).ObjectName = currObjectAnalysisName;										
+										((AddSubtypeAttributeAction)subtypeAction).ObjectName = currObject.Name;										
 										((AddSubtypeAttributeAction)subtypeAction).SubtypeGroupName = objName;
 										
 										((AddSubtypeAttributeAction)subtypeAction).SupertypeName = dbSupertypeAtt.AnalysisKeyName;
