@@ -67,6 +67,24 @@ public class WizardJobTests : Session
 	}
 
 	[Fact]
+	public void AnEnumWithNoValuesKeepsTheRestOfTheMetadataFile()
+	{
+		string file = Path.Combine(Folder, "enum.xml");
+		File.WriteAllText(file,
+			"<Metadata><Info><DBMS>MySQL</DBMS><Database>d</Database></Info><Tables>" +
+			"<Table><Name>flags</Name><Attributes>" +
+			"<Attribute><Name>kind</Name><Type>enum</Type><EnumValues/></Attribute>" +
+			"<Attribute><Name>note</Name><Type>text</Type></Attribute></Attributes></Table>" +
+			"<Table><Name>other</Name><Attributes><Attribute><Name>id</Name><Type>int</Type></Attribute></Attributes></Table>" +
+			"</Tables></Metadata>");
+		DVGSystemClass.Instance.MetadataPath = file;
+		DVGSystemClass.Instance.LoadMetadata();
+
+		Assert.Equal(2, DVGSystemClass.Instance.DBObjects.Count);
+		Assert.NotNull(DVGSystemClass.Instance.GetDBObject("flags").GetAttribute("note"));
+	}
+
+	[Fact]
 	public void AnalyzesTheSelectionIntoTransactionsAndAttributes()
 	{
 		Analyze();

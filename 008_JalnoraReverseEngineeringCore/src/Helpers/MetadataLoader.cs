@@ -408,7 +408,8 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 						{
 							// The element counts as enumerated even when it has no Value children.
 							isEnumerated = true;
-							enumValues = ReadAttributeEnumValues();
+							if (!reader.IsEmptyElement)
+								enumValues = ReadAttributeEnumValues();
 						}
 						if(nodeName.Equals("ColumnHeading"))
 							colHeading = reader.ReadString();
