@@ -46,6 +46,10 @@ namespace Jalnora.TemplateEngine
 
 		public static void AddReferenceAssembly(string assemblyName)
 		{
+			if (m_LoadedAssemblyList==null)
+			{
+				m_LoadedAssemblyList=new Hashtable();
+			}
 			if (!m_LoadedAssemblyList.ContainsKey(assemblyName))
 			{
 				m_LoadedAssemblyList.Add(assemblyName,"");
