@@ -9,7 +9,7 @@ namespace Jalnora.TemplateEngine
 	public struct Location
 	{
 		public int token;
-		private static int m_Column;
+		private int m_Column;
 		private static Hashtable m_map;
 		private static ArrayList m_list;
 		private static int m_GlobalCount;
@@ -21,7 +21,6 @@ namespace Jalnora.TemplateEngine
 			m_list=new ArrayList();
 			m_GlobalCount=0;
 			m_ModuleBase=0;
-			m_Column=0;
 		}
 
 		/// <summary>
