@@ -187,13 +187,15 @@ namespace Jalnora.VisualStudio.Framework.Hierarchy
             }
 
             string tempFile = "";
-            string tempFiles = projectFiles.ToString().ToLower(); // This instruction must be done here to avoid multiple calls.
+            string tempFiles = "," + projectFiles.ToString().ToLower(); // This instruction must be done here to avoid multiple calls.
             foreach (string file in allFiles)
             {
                 // "C:\p\Orders.xsd" gives "Orders.xsd". A path without a backslash is used whole,
                 // because -1 + 1 is 0.
                 tempFile = file.Substring(file.LastIndexOf("\\") + 1);
-                if (!tempFiles.Contains(tempFile.ToLower()))
+                if (!tempFiles.Contains("," + tempFile.ToLower() + ",") &&
+                    !tempFiles.Contains("\\" + tempFile.ToLower() + ",") &&
+                    !tempFiles.Contains("/" + tempFile.ToLower() + ","))
                 {
                     newFiles.Append(file);
                     newFiles.Append(",");
@@ -234,7 +236,7 @@ namespace Jalnora.VisualStudio.Framework.Hierarchy
                                 {
                                     elem = codeElem;
                                     elem.Name = datasetProjNamespace;
-                                    relativeFolder = f.Replace(folder, "").Replace("\\" + projectItem.Name, "").Split('\\');
+                                    relativeFolder = f.Replace(folder, "").Replace("\\" + projectItem.Name, "").Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
                                     foreach (string s in relativeFolder)
                                     {
                                         elem.Name += "." + s;
