@@ -187,7 +187,7 @@ namespace Vallevan.ActionLogger
 
         public virtual object SyncRoot
         {
-            get { return m_array.SyncRoot; }
+            get { return this; }
         }
 
         // --- IList implementation
@@ -246,9 +246,10 @@ namespace Vallevan.ActionLogger
         {
             // The copy has capacity equal to Count exactly, so its first Add doubles it; items are
             // shared, not cloned.
-            TestDefinitionArray newArray = new TestDefinitionArray(m_count);
-            Array.Copy(m_array, 0, newArray.m_array, 0, m_count);
-            newArray.m_count = m_count;
+            int count = this.Count;
+            TestDefinitionArray newArray = new TestDefinitionArray(count);
+            this.CopyTo(newArray.m_array, 0);
+            newArray.m_count = count;
             newArray.m_version = m_version;
             return newArray;
         }
@@ -405,9 +406,9 @@ namespace Vallevan.ActionLogger
             // >= rather than >.
             if (m_count + x.Count >= m_array.Length)
                 EnsureCapacity(m_count + x.Count);
-            // Copies from the other list's raw array, so a wrapper from Synchronized or ReadOnly
-            // passed as x fails on its null array.
-            Array.Copy(x.m_array, 0, m_array, m_count, x.Count);
+            // Copies through the other list's CopyTo, so a wrapper from Synchronized or ReadOnly
+            // passed as x forwards to its wrapped list.
+            x.CopyTo(m_array, m_count);
             m_count += x.Count;
             m_version++;
             return m_count;
@@ -584,10 +585,10 @@ namespace Vallevan.ActionLogger
             [NonSerialized]
             private System.Threading.ReaderWriterLock rwLock;
             /// <summary>
-            /// A timeout of zero means a lock that is held elsewhere is not waited for; the acquire
-            /// throws at once.
+            /// An infinite timeout means a lock that is held elsewhere is waited for until it is
+            /// released.
             /// </summary>
-            private const int timeout = 0;
+            private const int timeout = System.Threading.Timeout.Infinite;
 
             internal SyncTestDefinitionArray(TestDefinitionArray list)
                 : base(TestDefinitionArray.Tag.Default)
