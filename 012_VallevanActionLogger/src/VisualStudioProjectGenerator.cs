@@ -30,7 +30,7 @@ namespace Vallevan.ActionLogger
 			TemplateUtil.ApplyTemplate(NUnitProjectUserFileName, NUnitProjectUserFullFileName
 				, new object[] { "NUnitPath", nunitPath }
 				, new object[] { "ProjectName", projectNameWithoutExt }
-				, new object[] { "ProjectPath", fileInfo.DirectoryName });
+				, new object[] { "ProjectPath", new FileInfo(fullProjectName).DirectoryName });
 		}
 		
 
