@@ -37,5 +37,17 @@ namespace Metadata.Tests
             Assert.Equal(Vallevan.AddIns.Helper.ProjectType.wap, definition.OutputProjects[0].Type);
             Assert.Equal(Jalnora.Template.Helper.LanguageId.VisualBasic | Jalnora.Template.Helper.LanguageId.CSharp, definition.GetSupportedLanguages());
         }
+
+        [Fact]
+        public void SerializedObjectMetadataEndsWithItsRootElement()
+        {
+            Vallevan.AddIns.Definition.Objects.ObjectMetadata metadata = new Vallevan.AddIns.Definition.Objects.ObjectMetadata();
+            metadata.Object = new Vallevan.AddIns.Definition.Objects.DklObjectKey();
+            metadata.Object.Name = "Customer";
+            for (int i = 0; i < 20; i++)
+                metadata.SetProperty("Column" + i, "Caption " + i, "", false);
+
+            Assert.EndsWith("</ObjectMetadata>", metadata.Serialize(), System.StringComparison.Ordinal);
+        }
     }
 }

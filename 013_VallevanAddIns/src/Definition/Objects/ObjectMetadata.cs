@@ -69,9 +69,8 @@ namespace Vallevan.AddIns.Definition.Objects
 			{
 				return null;
 			}
-			// GetBuffer returns the whole internal buffer, including unused capacity past Length,
-			// so the result can contain trailing zero characters.
-			return ToString(partInfo.GetBuffer());
+			// ToArray copies only the bytes up to Length, leaving out unused buffer capacity.
+			return ToString(partInfo.ToArray());
 		}
 		#endregion
 
