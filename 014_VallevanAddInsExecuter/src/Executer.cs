@@ -241,6 +241,8 @@ namespace Vallevan.AddIns.Executer
             catch (Exception ex)
             {
                 MessageBox.Show("Error executing Addin: " + ex.Message + "\n StackTrace: " + ex.StackTrace, "ValleVan Addins", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (businessFramework != null)
+                    businessFramework.RemoveAssemblyResolve();
                 return;
             }
 
@@ -254,7 +256,8 @@ namespace Vallevan.AddIns.Executer
 
                 // Designer assemblies live in a "Designer" folder beside the definition file,
                 // named after the file without its extension.
-                string designerPath = Path.Combine(Path.GetDirectoryName(AddInsDefinitionFile), Path.GetFileNameWithoutExtension(AddInsDefinitionFile) + @"\Designer\");
+                string definitionFilePath = File.Exists(AddInsDefinitionFile) ? AddInsDefinitionFile : Path.Combine(Path.Combine(new FileUtil().AddInsDataDirectory, @"TemplateProjects\"), AddInsDefinitionFile);
+                string designerPath = Path.Combine(Path.GetDirectoryName(definitionFilePath), Path.GetFileNameWithoutExtension(definitionFilePath) + @"\Designer\");
                 TypeLoader.AddAssemblies(designerPath);  // Add designer's path for it's assemblies
                 TypeLoader.AddAssembly(new FileUtil().GetType().Assembly); // Add Addins.Helper assembly
 
@@ -281,6 +284,7 @@ namespace Vallevan.AddIns.Executer
             }
             finally
             {
+                businessFramework.RemoveAssemblyResolve();
                 Jalnora.TemplateEngine.AppDomainLoader.Unload();
             }
 
