@@ -201,7 +201,7 @@ namespace Vallevan.AddIns.Helper
 					{
 						 if (Directory.GetFiles(projectTemplateFolder, "*Vb.vstemplate").Length > 0 && filesExtension.ToLower() == "vb")
 						 {
-							 dte.DTE.Solution.AddFromTemplate(Directory.GetFiles(projectTemplateFolder, "*.Vbvstemplate")[0], newPath, name, false);
+							 dte.DTE.Solution.AddFromTemplate(Directory.GetFiles(projectTemplateFolder, "*Vb.vstemplate")[0], newPath, name, false);
 						 }
 						 else if (Directory.GetFiles(projectTemplateFolder, "*.vstemplate").Length > 0)
 						 {
