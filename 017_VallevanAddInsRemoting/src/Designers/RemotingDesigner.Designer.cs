@@ -516,10 +516,17 @@ namespace Vallevan.AddIns.Remoting.Designers
 
         public bool Save()
         {
+            int port;
+            if (!int.TryParse(this.txtPort.Text, out port))
+            {
+                MessageBox.Show("The port must be a number.", "Remoting", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.txtPort.Focus();
+                return false;
+            }
             m_PropInstance.SetPropertyValue("RemotingGenerator.WindowsServiceLogOnAs", this.cmbLogOnAs.SelectedValue);
             m_PropInstance.SetPropertyValue("RemotingGenerator.RemotingServerProjectType", this.cmbServerProjectType.SelectedValue);
             m_PropInstance.SetPropertyValue("RemotingGenerator.WindowsServiceStartupType", this.cmbStartupType.SelectedValue);
-            m_PropInstance.SetPropertyValue("RemotingGenerator.ServerPort", Convert.ToInt32(this.txtPort.Text));
+            m_PropInstance.SetPropertyValue("RemotingGenerator.ServerPort", port);
             m_PropInstance.SetPropertyValue("RemotingGenerator.RemotingServerProject", this.cmbServerProjectName.Text);
             m_PropInstance.SetPropertyValue("RemotingGenerator.EnableCaching", this.checkBox1.Checked);
             m_PropInstance.SetPropertyValue("RemotingGenerator.EnableCompression", this.chkCompression.Checked);
