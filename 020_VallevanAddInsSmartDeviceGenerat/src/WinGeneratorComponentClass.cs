@@ -245,7 +245,12 @@ namespace Vallevan.AddIns.SmartDeviceGeneratorComponent
                     vsp_generator= (VSProject)newProjectDesign.Object;
 
                     // remove desktop references
+                    ArrayList desktopReferences = new ArrayList();
                     foreach(Reference designReference in vsp_generator.References)
+                    {
+                        desktopReferences.Add(designReference);
+                    }
+                    foreach(Reference designReference in desktopReferences)
                     {
                         designReference.Remove();
                     }
