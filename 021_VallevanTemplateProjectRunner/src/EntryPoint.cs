@@ -269,6 +269,10 @@ namespace Vallevan.TemplateProjectRunner
 				{
 					settings.DataSetsProject = new FileProject(sourceProjectDataSetPath, sourceProjectDataSetOutputFilePath);
 				}
+				if (vallevanProjectPath != null)
+				{
+					settings.VallevanProject = new FileProject(vallevanProjectPath, null);
+				}
 				// Forces file-based project handling, since no IDE project manager exists here.
 				settings.UseVSProjectManager = false;
 
