@@ -102,8 +102,8 @@ namespace Vallevan.Addins.WCFGenerator.Designers
             //CORRECT WRONG URI'S, IIS uses http
             if ((serverType != WCFServerProject.IISServer
                 || serverType == WCFServerProject.IISServer
-                && enabledPermissionBasedAuthorization != false
-                && authenticationProviderType == 0)
+                && (enabledPermissionBasedAuthorization == false
+                || authenticationProviderType != 1))
                 && protocol.StartsWith("https"))
             {
 

@@ -127,6 +127,27 @@ namespace AddIns.Tests
 		}
 
 		[Fact]
+		public void WcfClientOfAnIisServerWithoutSecurityUsesHttp()
+		{
+			string appConfig;
+			IProjectManager projectManager = ClientSolution(out appConfig);
+			PropertyTable properties = new PropertyTable();
+			properties["VallevanEnablePermissionBasedAuthorization"] = "False";
+			properties["VallevanEnterpriseLibraryAuthenticationProviderType"] = 0;
+			properties["ApplicationClientProjectName"] = "ShopClient";
+			properties["ServerProjectType"] = WCFServerProject.IISServer;
+			properties["Binding"] = WCFBinding.basicHttpBinding;
+			properties["ServerPort"] = "";
+			properties["ServerProjectName"] = "ShopServer";
+
+			new WinAppConfigModifier().Execute(projectManager, Settings(properties));
+
+			XmlDocument document = new XmlDocument();
+			document.Load(appConfig);
+			Assert.NotNull(document.SelectSingleNode("//client/endpoint[@address='http://localhost/ShopServer/OrderDataAdapterService.svc']"));
+		}
+
+		[Fact]
 		public void WcfRefusesTheSecurityDatabaseOutsideIis()
 		{
 			string appConfig;
