@@ -40,6 +40,7 @@ namespace Vallevan.AddIns.WrapperGenerator
                 // from fo.DataAdapterName, so the two can differ.
                 string fileShortName = fo.Metadata.DataAdapterName + ".cs";
                 string fileName = "c:\\Tests\\WindowsApplication6\\" + fileShortName;
+                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 
                 // StreamWriter overwrites an existing file at this path, and the using block
                 // flushes and closes it even if generation throws.
