@@ -603,6 +603,7 @@ namespace Vallevan.AddIns.WSEDataAdapterFactory.Designers
 						cmbServerProjectType.SelectedValue = RemotingServerProject.ConsoleApplication;
 					else
 						cmbServerProjectType.SelectedValue = RemotingServerProject.None;
+			SetProjectDependencies();
 	
 		}
 
