@@ -88,7 +88,7 @@ namespace Vallevan.Caching
 				object syncRoot = m_CacheKeyCollection.GetDataSetSyncRoot(GetDataSetName(dataSet));
 				// No key table for this name means nothing is cached for it, so there is nothing
 				// to merge into.
-				if (syncRoot != null)
+				if (syncRoot != null && changes != null)
 				{
 					lock (syncRoot)
 					{
@@ -97,7 +97,7 @@ namespace Vallevan.Caching
 							DataSet cacheDataSet = GetCacheData(dataSetKey.Key);
 							// The cached instance is changed in place; AcceptChanges then makes
 							// the merged rows current so a later merge compares against them.
-							if (MergeChanges(changes, cacheDataSet)) 
+							if (cacheDataSet != null && MergeChanges(changes, cacheDataSet)) 
 							{
 								// replace the cached entry with the merged copy
 								cacheDataSet.AcceptChanges();
@@ -330,8 +330,11 @@ namespace Vallevan.Caching
 							{
 								DataSet set = GetCacheData(key.Key);
 								// If that entry has already expired, GetCacheData returns null
-								// here.
-								return DataSetUtil.GetFillPageRows(set, args, startRow, maxRows);
+								// here and no page is cut from it.
+								if (set != null)
+								{
+									return DataSetUtil.GetFillPageRows(set, args, startRow, maxRows);
+								}
 							}
 						}
 					}

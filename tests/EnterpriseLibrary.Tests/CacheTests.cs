@@ -125,6 +125,19 @@ namespace EnterpriseLibrary.Tests
 		}
 
 		[Fact]
+		public void MergedSaveWithoutChangesKeepsTheCachedFill()
+		{
+			Cache cache = CacheSetup.NewCache();
+			cache.Add(CacheSetup.NewRoleDataSet(new object[] { 1, "Admin" }), "Fill", FillMethod.Fill, new string[0], new object[0], 10);
+
+			DataSet saved = CacheSetup.NewRoleDataSet(new object[] { 1, "Admin" });
+			saved.ExtendedProperties["VallevanUpdateCache"] = "true";
+			cache.Update(saved, 10);
+
+			Assert.True(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Fill, new string[0], new object[0]));
+		}
+
+		[Fact]
 		public void PrettyOftenDataIsNeverCached()
 		{
 			Cache cache = CacheSetup.NewCache();
