@@ -125,6 +125,23 @@ namespace EnterpriseLibrary.Tests
 		}
 
 		[Fact]
+		public void RoleListsThatPrintAlikeAreCachedApart()
+		{
+			Cache cache = CacheSetup.NewCache();
+			string[] names = new string[] { "ApplicationId", "RoleName" };
+			cache.Add(CacheSetup.NewRoleDataSet(new object[] { 1, "Sales-EU" }), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { "App", new string[] { "Sales-EU" } }, 10);
+
+			// 040's GetRolePermissionByRolesDataAdapter asks with the user's role names.
+			Assert.False(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { "App", new string[] { "Sales", "EU" } }));
+			Assert.False(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { null, new string[] { "Sales-EU" } }));
+			Assert.True(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { "App", new string[] { "Sales-EU" } }));
+		}
+
+		[Fact]
 		public void MergedSaveWithoutChangesKeepsTheCachedFill()
 		{
 			Cache cache = CacheSetup.NewCache();
