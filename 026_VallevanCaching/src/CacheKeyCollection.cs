@@ -26,12 +26,12 @@ namespace Vallevan.Caching
 
 		public void Flush()
 		{
-			// Both maps are replaced under the old map's lock. Callers that took the previous lock
-			// can still be working on the old maps.
+			// Both maps are cleared in place under the map's lock, so every caller keeps
+			// locking and working on the same maps.
 			lock (m_DataSetKeys.SyncRoot)
 			{
-				m_DataSetKeys = new Hashtable();
-				m_Keys = new Hashtable();
+				m_DataSetKeys.Clear();
+				m_Keys.Clear();
 			}
 		}
 
@@ -134,8 +134,12 @@ namespace Vallevan.Caching
 			lock (m_DataSetKeys.SyncRoot)
 			{
 				// Refresh runs on every removal, including expiry,
-				// and it assumes the key is still registered.
+				// and the key may no longer be registered.
 				CacheKey key = (CacheKey)m_Keys[stringKey];
+				if (key == null)
+				{
+					return;
+				}
 
 				// Remove from m_Keys
 				m_Keys.Remove(stringKey);
