@@ -46,7 +46,7 @@ namespace Vallevan.Caching
 
 			// copy all rows
 			// move all childs
-			int end = Math.Min(start + maxRows, completeTable.Rows.Count);
+			int end = Math.Max(start, Math.Min(start + maxRows, completeTable.Rows.Count));
 			DataRow[] results = new DataRow[end-start];
 			for (int i = start; i < end; i++)
 			{

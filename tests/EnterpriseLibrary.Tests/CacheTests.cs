@@ -155,6 +155,17 @@ namespace EnterpriseLibrary.Tests
 		}
 
 		[Fact]
+		public void PageBeyondTheLastRowIsEmpty()
+		{
+			Cache cache = CacheSetup.NewCache();
+			cache.Add(CacheSetup.NewRoleDataSet(new object[] { 1, "Admin" }, new object[] { 2, "Guest" }), "Fill", FillMethod.Fill, new string[0], new object[0], 10);
+
+			DataSet page = CacheSetup.NewRoleDataSet();
+			Assert.True(cache.Retrieve(page, "FillPage", FillMethod.FillPage, new string[0], new object[0], 4, 2));
+			Assert.Empty(page.Tables["Role"].Rows);
+		}
+
+		[Fact]
 		public void PrettyOftenDataIsNeverCached()
 		{
 			Cache cache = CacheSetup.NewCache();
