@@ -111,12 +111,11 @@ namespace Vallevan.Designer
 		/// <returns>default value</returns>
 		public static object EmptyValue(Type dataType)
 		{
-			// The zero returned here is a boxed Int32 for every numeric type listed, including
-			// Double, Decimal and Single. A caller that unboxes it straight to the requested type
-			// gets an InvalidCastException.
+			// The zero returned here is boxed as the requested numeric type, including
+			// Double, Decimal and Single, so it can be unboxed straight to that type.
 			if (dataType.Equals(typeof(Int16)) || dataType.Equals(typeof(Int32)) || dataType.Equals(typeof(Int64)) || dataType.Equals(typeof(Double))||
 				dataType.Equals(typeof(Decimal)) || dataType.Equals(typeof(Single)) )
-				return 0;
+				return Convert.ChangeType(0, dataType);
 			else if (dataType.Equals(typeof(string)))
 				return "";
 			else if (dataType.Equals(typeof(DateTime)))
