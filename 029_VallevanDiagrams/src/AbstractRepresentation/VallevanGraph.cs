@@ -203,6 +203,8 @@ namespace Vallevan.Diagrams.AbstractRepresentation
             // the file path.
             txt = txt.Replace("\0", "");
             string[] infos = txt.Split('|');
+            if (infos.Length < 3)
+                return null;
             string nodeName = System.IO.Path.GetFileNameWithoutExtension(infos[2]);
             string ext = System.IO.Path.GetExtension(infos[2]);
             if (ext.ToLower() != ".bc")
