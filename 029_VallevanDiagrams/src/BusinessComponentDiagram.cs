@@ -109,7 +109,7 @@ namespace Vallevan.Diagrams
 
 			foreach (Netron.GraphLib.Shape s in e.Shapes)
 			{
-				Shapes.BusinessComponentShape bc = (Shapes.BusinessComponentShape)s;
+				Shapes.BusinessComponentShape bc = s as Shapes.BusinessComponentShape;
 
 				if (bc != null)
 				{
