@@ -214,6 +214,8 @@ namespace Vallevan.Diagrams.Shapes
 		{
 			// Width grows with nesting depth plus the widest name plus 70 for icons and margins;
 			// for example 3 levels and a widest name of 120 give 3*13 + 120 + 70 = 229.
+			if (mainLevel == null)
+				return 0;
 			float figWidth = mainLevel.GetLevelCount()*13 + MaxWidthStringLength(g, mainLevel) + 70;
 			return figWidth;
 		}
@@ -646,7 +648,7 @@ namespace Vallevan.Diagrams.Shapes
 			{
 			
 				rec = new RectangleF(Rectangle.X + 5, Rectangle.Y + 35, 18, 18);
-				if (rec.Contains(e.X, e.Y))
+				if (rec.Contains(p))
 				{
 					if ((CollapseState & CollapseStates.Properties) != CollapseStates.Properties)
 					{
@@ -669,7 +671,7 @@ namespace Vallevan.Diagrams.Shapes
 
 					rec = new RectangleF(Rectangle.X + 5, Rectangle.Y + 35 + 15 + heightProperties, 18, 18);
 
-					if (rec.Contains(e.X, e.Y))
+					if (rec.Contains(p))
 					{
 						if ((CollapseState & CollapseStates.Methods) != CollapseStates.Methods)
 						{
