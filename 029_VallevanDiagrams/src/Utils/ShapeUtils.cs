@@ -44,34 +44,35 @@ namespace Vallevan.Diagrams.Utils
         /// <returns>a produce point </returns>
         public static PointF NearestPoint(Shape shape, PointF point, out float min, out ConnectorLocation location)
         {
-            Dictionary<float, PointF> dic = new Dictionary<float, PointF>();
-            dic[Distance(Right(shape), point)] = Right(shape);
-            dic[Distance(Left(shape), point)] = Left(shape);
-            dic[Distance(Top(shape), point)] = Top(shape);
-            dic[Distance(Bottom(shape), point)] = Bottom(shape);
+            List<PointF> dic = new List<PointF>();
+            dic.Add(Right(shape));
+            dic.Add(Left(shape));
+            dic.Add(Top(shape));
+            dic.Add(Bottom(shape));
+            PointF result = dic[0];
             min = 0;
             location = ConnectorLocation.Left;
-            // Entry 2 is never set and keeps the enum default.
             ConnectorLocation[] array = new ConnectorLocation[4];
             array[0] = ConnectorLocation.Left;
             array[1] = ConnectorLocation.Right;
+            array[2] = ConnectorLocation.Bottom;
             array[3] = ConnectorLocation.Top;
             int index = 0;
-            // Location is taken by position in key enumeration order, so it depends on which keys
-            // survived the overwrites.
-            foreach (float var in dic.Keys) 
+            // Location is taken by position in the candidate list.
+            foreach (PointF var in dic) 
             {
-                float dis = var;
+                float dis = Distance(var, point);
                     // A zero distance counts as not yet found, so an exact hit is overwritten by
                     // the next candidate.
                     if (min == 0 || dis < min)
                     {
                         min = dis;
                         location = array[index];
+                        result = var;
                     }
                     index++;
             }
-            return dic[min];
+            return result;
         }
         /// <summary>
         /// Get the best pair points, for link with other shape.
@@ -94,6 +95,7 @@ namespace Vallevan.Diagrams.Utils
             ConnectorLocation[] array = new ConnectorLocation[4];
             array[0] = ConnectorLocation.Right;
             array[1] = ConnectorLocation.Left;
+            array[2] = ConnectorLocation.Bottom;
             array[3] = ConnectorLocation.Top;
             float f = 0;
             sourceLocation = ConnectorLocation.Left;
