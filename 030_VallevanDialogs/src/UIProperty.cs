@@ -68,9 +68,10 @@ namespace Vallevan.Dialogs
 		{
 			this._Property.Name = _Name;
 			this._Property.FriendlyName = _FriendlyName;
-			// Commit needs a non-null Type and DefaultValue, since both are written back as
-			// strings via ToString.
-			this._Property.Type = _Type.ToString();
+			// Commit needs a non-null DefaultValue, since it is written back as a string via
+			// ToString; a null Type keeps the stored type name.
+			if (_Type != null)
+				this._Property.Type = _Type.ToString();
 			this._Property.Category = _Category;
 			this._Property.DefaultValue = _DefaultValue.ToString();
 		}
