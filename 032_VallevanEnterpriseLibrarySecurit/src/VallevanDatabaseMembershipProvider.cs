@@ -4,6 +4,7 @@ using System.Text;
 using System.Configuration;
 using System.Configuration.Provider;
 using System.Collections.Specialized;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -421,7 +422,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
 
         public override MembershipUser GetUser(String username, bool userIsOnline)
         {
-            UserDataSet.UserRow row = GetUserByName(username);
+            UserDataSet.UserRow row = GetUserByNameNullable(username);
             return GetUser(row, userIsOnline);
         }
 
@@ -688,6 +689,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
                         }
                         
                         isPasswordCorrect = PasswordsMatch(enteredPassword, row.UserPassword);
+                        TrackPasswordAttempt(row, isPasswordCorrect);
                     }
                 }
             }
@@ -716,6 +718,42 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
         private byte[] GetPasswordBytes(String password)
         {
             return Encoding.Unicode.GetBytes(password);
+        }
+
+        private static readonly Dictionary<string, KeyValuePair<int, DateTime>> s_FailedAttempts = new Dictionary<string, KeyValuePair<int, DateTime>>(StringComparer.OrdinalIgnoreCase);
+
+        private void TrackPasswordAttempt(UserDataSet.UserRow row, bool succeeded)
+        {
+            lock (s_FailedAttempts)
+            {
+                if (succeeded)
+                {
+                    s_FailedAttempts.Remove(row.UserName);
+                    return;
+                }
+
+                DateTime now = DateTime.UtcNow;
+                int count = 1;
+                DateTime windowStart = now;
+                KeyValuePair<int, DateTime> entry;
+                if (s_FailedAttempts.TryGetValue(row.UserName, out entry) && now <= entry.Value.AddMinutes(PasswordAttemptWindow))
+                {
+                    count = entry.Key + 1;
+                    windowStart = entry.Value;
+                }
+
+                if (count >= MaxInvalidPasswordAttempts)
+                {
+                    s_FailedAttempts.Remove(row.UserName);
+                    row.UserCanLogin = false;
+                    row.UserLastLockoutDate = now;
+                    Update(row);
+                }
+                else
+                {
+                    s_FailedAttempts[row.UserName] = new KeyValuePair<int, DateTime>(count, windowStart);
+                }
+            }
         }
 
 

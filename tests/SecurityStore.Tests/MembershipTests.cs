@@ -56,6 +56,17 @@ namespace SecurityStore.Tests
 		}
 
 		[Fact]
+		public void RepeatedWrongPasswordsLockTheUserOut()
+		{
+			Create("ned", "ned@example.org");
+			for (int i = 0; i < Membership.MaxInvalidPasswordAttempts; i++)
+				Assert.False(Membership.ValidateUser("ned", "wrong"));
+			Assert.True(Membership.GetUser("ned").IsLockedOut);
+			Assert.False(Membership.ValidateUser("ned", "pass1"));
+			Assert.Null(Membership.GetUser("nobody"));
+		}
+
+		[Fact]
 		public void FindByNameAndEmailPageByPage()
 		{
 			Create("cyd1", "cyd1@cyd.example");
