@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders.Configuration.Desi
     private string m_ConnectionStringName;
     private string m_ApplicationName;
     private Type m_DataAdapterFactoryTypeName;
+    private string m_DataAdapterFactoryTypeString;
     private ConnectionStringSettingsNode m_ConnectionStringSettingsNode;
 
     EventHandler<ConfigurationNodeChangedEventArgs> onConnectionStringNodeRemoved;
@@ -46,6 +47,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders.Configuration.Desi
       // Type.GetType returns null when the type name cannot be resolved, so the factory type can
       // start out null even though the default name is supplied.
       this.m_DataAdapterFactoryTypeName = Type.GetType(data.DataAdapterFactoryType);
+      this.m_DataAdapterFactoryTypeString = data.DataAdapterFactoryType;
 
       // The delegates are created once and kept so the same instances can be unsubscribed in
       // Dispose; a fresh delegate would not match the subscribed one.
@@ -143,9 +145,10 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders.Configuration.Desi
     {
       get
       {
-        // Built fresh on each read from the current property values; a null factory type throws
-        // here because AssemblyQualifiedName is read from it.
-        VallevanDatabasePermissionProviderData data = new VallevanDatabasePermissionProviderData(this.Name, this.ConnectionStringName, this.ApplicationName, this.DataAdapterFactoryTypeName.AssemblyQualifiedName);
+        // Built fresh on each read from the current property values; a null factory type falls
+        // back to the type name originally supplied.
+        string factoryTypeName = (this.DataAdapterFactoryTypeName == null) ? this.m_DataAdapterFactoryTypeString : this.DataAdapterFactoryTypeName.AssemblyQualifiedName;
+        VallevanDatabasePermissionProviderData data = new VallevanDatabasePermissionProviderData(this.Name, this.ConnectionStringName, this.ApplicationName, factoryTypeName);
         return data;
       }
     }
