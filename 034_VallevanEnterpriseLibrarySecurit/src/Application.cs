@@ -42,7 +42,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AzMan
             // after CloseApplication.
             string name = m_Application.Name;
             m_Store.CloseApplication(m_Application.Name, 0);
-            m_Store.OpenApplication( name, null);
+            m_Application = m_Store.OpenApplication( name, null);
         }
     
         /// <summary>
