@@ -118,7 +118,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 				{
 					try
 					{	
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -147,7 +148,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
         }
 
 		void Initialize()
