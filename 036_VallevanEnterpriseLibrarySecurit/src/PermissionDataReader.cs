@@ -249,7 +249,10 @@ public class PermissionDataReader: IDisposable
                 {
                     // connDefault is assigned only by an Open or Delete method, so calling Dispose
                     // before either of them leaves it null.
-                    connDefault.Close();
+                    if (null != connDefault)
+                    {
+                        connDefault.Close();
+                    }
                 }
                 finally
                 {
@@ -269,7 +272,10 @@ public class PermissionDataReader: IDisposable
 
     protected void Cleanup()
     {
-        dsDefault.Dispose();
+        if (null != dsDefault)
+        {
+            dsDefault.Dispose();
+        }
     }
 
 
