@@ -163,9 +163,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 				{
 					try
 					{
-						// connDefault is assigned only by an Open or Delete call, so disposing an
-						// instance that never ran one reaches this line with it null.
-						connDefault.Close();
+						// connDefault is assigned only by an Open or Delete call, so it is null when
+						// disposing an instance that never ran one.
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -185,7 +186,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		
 		private void Initialize()
