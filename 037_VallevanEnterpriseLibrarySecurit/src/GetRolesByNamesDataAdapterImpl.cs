@@ -205,15 +205,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         private void SetFillParameters(string[] roleName) {
             if ((this.fillDataParameters == null)) {
                 this.GetFillParameters();
-                this.fillDataParameters[0].Value = ((object) roleName);
             }
+            this.fillDataParameters[0].Value = ((object) roleName);
         }
 
 		/// <summary>
         ///Fills a typed <see cref="Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet.RoleDataTable"/> .
         ///</summary>
         public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet dataSet, string[] roleName) {
-			if(EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", (Vallevan.Caching.FillMethod) 3, new string[] {"RoleName"}, new object[] {roleName})){
+			if(EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill" + GetOrderString(this.Order, true), (Vallevan.Caching.FillMethod) 3, new string[] {"RoleName"}, new object[] {roleName})){
 				return 0;
 			}
 			
@@ -232,7 +232,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
 				this.executePrivate(0, -1);
 				
 				//Add result with no paging to cache
-				EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", (Vallevan.Caching.FillMethod) 3, new string[] {"RoleName"}, new object[] {roleName}, Configuration.Cache.PrettyOften);
+				EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill" + GetOrderString(this.Order, true), (Vallevan.Caching.FillMethod) 3, new string[] {"RoleName"}, new object[] {roleName}, Configuration.Cache.PrettyOften);
 			}finally{
 				this.Cleanup();
 			}
@@ -245,7 +245,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         ///Fills a typed <see cref="Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet.RoleDataTable"/> .
         ///</summary>
         public virtual int FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet dataSet, string[] roleName, int startRow, int maxRows) {
-			if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", (Vallevan.Caching.FillMethod) 4, new string[] {"RoleName"}, new object[] {roleName}, startRow, maxRows)){
+			if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage" + GetOrderString(this.Order, true), (Vallevan.Caching.FillMethod) 4, new string[] {"RoleName"}, new object[] {roleName}, startRow, maxRows)){
 				return 0;
 			}
 			
@@ -263,7 +263,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
 			try{
 				this.executePrivate(startRow, maxRows);
 				
-				EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", (Vallevan.Caching.FillMethod) 4, new string[] {"RoleName"}, new object[] {roleName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+				EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage" + GetOrderString(this.Order, true), (Vallevan.Caching.FillMethod) 4, new string[] {"RoleName"}, new object[] {roleName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 			}finally{
 				this.Cleanup();
 			}
@@ -331,7 +331,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         ///</summary>
         public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet dataSet) {
             if ((this.fillDataParameters != null)) {
-                Fill(dataSet, new String [0]);
+                Fill(dataSet, ((string[]) (this.fillDataParameters[0].Value)) ?? new String [0]);
             }
 
             else {
@@ -345,7 +345,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         ///</summary>
         public virtual int FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet dataSet, int startRow, int maxRows) {
             if ((this.fillDataParameters != null)) {
-                FillPage(dataSet, new String [0], startRow, maxRows);
+                FillPage(dataSet, ((string[]) (this.fillDataParameters[0].Value)) ?? new String [0], startRow, maxRows);
             }
 
             else {
@@ -362,8 +362,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
             
             sDynWhereString = "";
             sDynWhereString = (sDynWhereString + (" WHERE (" + (this.dsDefault.ValueList(AV8RoleNam, "TM1.RoleName IN (", ")") + ")")));
-            sDynOrderString = "";
-            sDynRevOrderString = "";
+            sDynOrderString = orderString;
+            sDynRevOrderString = reverseOrderString;
             sDynOrderString = (sDynOrderString ?? "");
             sDynRevOrderString = (sDynRevOrderString ?? "");
             sWhereSep = "";
@@ -587,6 +587,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
             scmdbuf = "SELECT TM1.RoleId, TM1.RoleName FROM Role TM1";
             scmdbuf = (scmdbuf + (" WHERE (" + (this.dsDefault.ValueList(roleName, "TM1.RoleName IN (", ")") + ")")));
             scmdbuf = (scmdbuf ?? "");
+            scmdbuf += orderString;
             scmdbuf += " FOR FETCH ONLY";
             cmRoleSelect3 = connDefault.GetNewCommand(scmdbuf, false);
             ((Command)(cmRoleSelect3)).ErrorMask = (((Command)(cmRoleSelect3)).ErrorMask | ErrorMask.OmitDbAttribute);
@@ -601,10 +602,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
 			if(!m_Disposed){
             	this.m_Disposed = true;
             	try{
-            		this.RoleSelect3.Close();
+            		if (this.RoleSelect3 != null) this.RoleSelect3.Close();
             	}finally{
             		try{
-            			this.connDefault.Close();
+            			if (this.connDefault != null) this.connDefault.Close();
             		}finally{
 	            		this.Cleanup();
 	            	}
@@ -620,7 +621,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         }
 
         protected void Cleanup(){
-        	this.dsDefault.Dispose();
+        	if (this.dsDefault != null) this.dsDefault.Dispose();
         }
 
         private void Initialize() {
