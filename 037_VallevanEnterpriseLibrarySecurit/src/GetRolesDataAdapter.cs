@@ -182,9 +182,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
         {
             DataTable[] dataTables = new DataTable[dataSet.Tables.Count];
-            // The copy starts at index Tables.Count, which lies past the end of an array of that
-            // size.
-            dataSet.Tables.CopyTo(dataTables, dataSet.Tables.Count);
+            // The copy starts at index 0, filling the array with every table of the dataset.
+            dataSet.Tables.CopyTo(dataTables, 0);
             return dataTables;
         }
 
@@ -213,8 +212,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         }
 
         /// <summary>
-        /// The value is set only when the parameter array is first created; later calls leave the
-        /// first user name in place, and that stored value is what the parameterless Fill and
+        /// The value is set on every call, and that stored value is what the parameterless Fill and
         /// FillPage reuse.
         /// </summary>
         private void SetFillParameters(string userName)
@@ -222,8 +220,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             if (null == this.fillDataParameters)
             {
                 GetFillParameters();
-                this.fillDataParameters[0].Value = userName;
             }
+            this.fillDataParameters[0].Value = userName;
         }
 
         
@@ -232,7 +230,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         {
             // A cache hit returns without touching the database, leaving the dataset as the cache
             // filled it; a return value of 0 then does not mean no rows.
-            if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.StringParam, new string[]{"userName"}, new object[]{userName}))
+            if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill" + filterString + GetOrderString(Order, true), FillMethod.StringParam, new string[]{"userName"}, new object[]{userName}))
             {            
                 return 0;
             }
@@ -253,7 +251,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
                 // The result is cached only after a successful query; an exception skips the Add
                 // and still reaches Cleanup.
-                EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.StringParam, new string[]{"userName"}, new object[]{userName}, Configuration.Cache.PrettyOften);            
+                EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill" + filterString + GetOrderString(Order, true), FillMethod.StringParam, new string[]{"userName"}, new object[]{userName}, Configuration.Cache.PrettyOften);            
             }
             finally
             {
@@ -267,7 +265,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         public virtual int FillPage(GetRolesDataSet dataSet, string userName, int startRow, int maxRows)
         {
              // The cache key includes startRow and maxRows, so each page is cached separately.
-             if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.StringIntIntParams, new string[]{"userName"}, new object[]{userName}, startRow, maxRows))
+             if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage" + filterString + GetOrderString(Order, true), FillMethod.StringIntIntParams, new string[]{"userName"}, new object[]{userName}, startRow, maxRows))
              {
                  return 0;
              }
@@ -286,7 +284,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             {
                 executePrivate(startRow, maxRows);
 
-                EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.StringIntIntParams, new string[]{"userName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);            
+                EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage" + filterString + GetOrderString(Order, true), FillMethod.StringIntIntParams, new string[]{"userName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);            
             }
             finally
             {
