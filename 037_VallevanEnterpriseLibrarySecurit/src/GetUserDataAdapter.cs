@@ -195,13 +195,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		/// </summary>
 		private void SetFillParameters(string userName)
 		{
-			// The value is stored only when the array did not exist yet, so a later call with
-			// another user name leaves the first value in place.
+			// The array is created only when it did not exist yet, and the value is stored on
+			// every call.
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		/// <summary>
@@ -216,7 +216,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			// The cache is keyed on the method name, the fill kind and the user name, and a hit
 			// fills dataSet without touching the database.
 			Cache _derivedFillCache = EnterpriseLibrary.Instance.GetCache();
-			if (!_derivedFillCache.Retrieve(dataSet, "Fill", FillMethod.SimpleFill, new string[]{"UserName"}, new object[]{userName}))
+			if (!_derivedFillCache.Retrieve(dataSet, "Fill" + filterString + GetOrderString(Order, true), FillMethod.SimpleFill, new string[]{"UserName"}, new object[]{userName}))
 			{
 				// Initialize resets the working fields and picks up a thread-slot transaction, and
 				// it must run before the connection is opened against that transaction.
@@ -235,7 +235,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 					executePrivate(0, -1);
 					// The result is cached only after the query succeeds. Cleanup runs even when
 					// it fails.
-					_derivedFillCache.Add(dataSet, "Fill", FillMethod.SimpleFill, new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.AlmostNever);
+					_derivedFillCache.Add(dataSet, "Fill" + filterString + GetOrderString(Order, true), FillMethod.SimpleFill, new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
@@ -257,7 +257,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		{
 			Cache _derivedFillCache = EnterpriseLibrary.Instance.GetCache();
 			// Paged results are cached separately for each startRow and maxRows pair.
-			if (!_derivedFillCache.Retrieve(dataSet, "FillPage", FillMethod.PagedFill, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows))
+			if (!_derivedFillCache.Retrieve(dataSet, "FillPage" + filterString + GetOrderString(Order, true), FillMethod.PagedFill, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -270,7 +270,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 				try
 				{
 					executePrivate(startRow, maxRows);
-					_derivedFillCache.Add(dataSet, "FillPage", FillMethod.PagedFill, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.AlmostNever);
+					_derivedFillCache.Add(dataSet, "FillPage" + filterString + GetOrderString(Order, true), FillMethod.PagedFill, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.AlmostNever);
 
 				}
 				finally
