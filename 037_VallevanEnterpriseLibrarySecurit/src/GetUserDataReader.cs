@@ -92,13 +92,19 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 				// disposed even when closing the reader throws.
 				try
 				{
-					UserSelect3.Close();
+					if (UserSelect3 != null)
+					{
+						UserSelect3.Close();
+					}
 				}
 				finally
 				{
 					try
 					{
-						this.connDefault.Close();
+						if (this.connDefault != null)
+						{
+							this.connDefault.Close();
+						}
 					}
 					finally
 					{
@@ -225,7 +231,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+			{
+				dsDefault.Dispose();
+			}
 		}
 
 		/// <summary>
