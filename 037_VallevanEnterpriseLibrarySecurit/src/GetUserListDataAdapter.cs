@@ -182,14 +182,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			if(fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
-				fillDataParameters[1].Value = userFullName;
 			}
+			fillDataParameters[0].Value = userName;
+			fillDataParameters[1].Value = userFullName;
 		}
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUserListDataSet dataSet, string userName, string userFullName)
 		{
 			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
-			if (!cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}))
+			if (!cache.Retrieve(dataSet, "Fill" + filterCondition + GetOrderString(Order, true), Vallevan.Caching.FillMethod.Fill, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -203,7 +203,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				{
 					executePrivate(0, -1);
 				cache = EnterpriseLibrary.Instance.GetCache();
-				cache.Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}, Configuration.Cache.PrettyOften);
+				cache.Add(dataSet, "Fill" + filterCondition + GetOrderString(Order, true), Vallevan.Caching.FillMethod.Fill, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -215,7 +215,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		public virtual int FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUserListDataSet dataSet, string userName, string userFullName, int startRow, int maxRows)
 		{
 			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
-			if (!cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}, startRow, maxRows))
+			if (!cache.Retrieve(dataSet, "FillPage" + filterCondition + GetOrderString(Order, true), Vallevan.Caching.FillMethod.FillPage, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}, startRow, maxRows))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -229,7 +229,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				{
 					executePrivate(startRow, maxRows);
 				cache = EnterpriseLibrary.Instance.GetCache();
-				cache.Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+				cache.Add(dataSet, "FillPage" + filterCondition + GetOrderString(Order, true), Vallevan.Caching.FillMethod.FillPage, new string[2] {"UserName", "UserFullName"}, new object[2] {userName, userFullName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -253,16 +253,18 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		int GetInternalRecordCount(string userName, string userFullName)
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string filterStringCond = " WHERE (UserName like '%' CONCAT ?) AND (UserFullName like '%' CONCAT UserFullName)";
-			scmdbuf = "SELECT COUNT(*) FROM User" + filterStringCond + "   FOR FETCH ONLY";
+			string filterStringCond = " WHERE " + filterString + "  (TM1.UserName like '%' CONCAT ?) AND (TM1.UserFullName like '%' CONCAT ?)";
+			scmdbuf = "SELECT COUNT(*) FROM User TM1" + filterStringCond + "   FOR FETCH ONLY";
 			cmUserSelect1 = connDefault.GetNewCommand(scmdbuf, false);
 				if (cmUserSelect1.IDbCommand.Parameters.Count == 0) 
 				{
 					cmUserSelect1.IDbCommand.Parameters.Add (dsDefault.GetDbParameter("UserName", System.Data.DbType.AnsiString, 255));
+					cmUserSelect1.IDbCommand.Parameters.Add (dsDefault.GetDbParameter("UserFullName", System.Data.DbType.AnsiString, 255));
 				
 				}
 			lV8UserNam = StringUtil.PadRight(StringUtil.RTrim(userName), 255, "%");
 			cmUserSelect1.SetParameter (0, lV8UserNam);
+			cmUserSelect1.SetParameter (1, StringUtil.RTrim(userFullName) + "%");
 			cmUserSelect1.ErrorMask |= ErrorMask.FatalError;
 			UserSelect1 = cmUserSelect1.FetchData();
 			m_RecordCount = (UserSelect1.IsDBNull(0) ? 0 : UserSelect1.GetInt32(0));
@@ -317,7 +319,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		}
 		void executePrivate(int startRow, int maxRows)
 		{
-			m_WhereString = " WHERE " + filterString + "  (TM1.UserName like '%' CONCAT ?) AND (TM1.UserFullName like '%' CONCAT TM1.UserFullName)";
+			m_WhereString = " WHERE " + filterString + "  (TM1.UserName like '%' CONCAT ?) AND (TM1.UserFullName like '%' CONCAT ?)";
 			int i;
 			if (maxRows >= 0)
 			{
@@ -352,10 +354,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				if (cmUserSelect2.IDbCommand.Parameters.Count == 0) 
 				{
 					cmUserSelect2.IDbCommand.Parameters.Add (dsDefault.GetDbParameter("UserName", System.Data.DbType.AnsiString, 255));
+					cmUserSelect2.IDbCommand.Parameters.Add (dsDefault.GetDbParameter("UserFullName", System.Data.DbType.AnsiString, 255));
 				
 				}
 			lV8UserNam = StringUtil.PadRight(StringUtil.RTrim(AV8UserNam), 255, "%");
 			cmUserSelect2.SetParameter (0, lV8UserNam);
+			cmUserSelect2.SetParameter (1, StringUtil.RTrim(AV9UserFul) + "%");
 			cmUserSelect2.ErrorMask |= ErrorMask.FatalError;
 			UserSelect2 = cmUserSelect2.FetchData();
 			i = 0;
@@ -555,16 +559,18 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 
 			m_Closed = false;
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			m_WhereString = " WHERE " + filterString + "  (TM1.UserName like '%' CONCAT ?) AND (TM1.UserFullName like '%' CONCAT TM1.UserFullName)";
+			m_WhereString = " WHERE " + filterString + "  (TM1.UserName like '%' CONCAT ?) AND (TM1.UserFullName like '%' CONCAT ?)";
 			scmdbuf = "SELECT TM1.UserId, TM1.UserFullName, TM1.UserName, TM1.UserPassword FROM User TM1" + m_WhereString + " "+ orderString +"   FOR FETCH ONLY";
 			cmUserSelect3 = connDefault.GetNewCommand(scmdbuf, false);
 				if (cmUserSelect3.IDbCommand.Parameters.Count == 0) 
 				{
 					cmUserSelect3.IDbCommand.Parameters.Add (dsDefault.GetDbParameter("UserName", System.Data.DbType.AnsiString, 255));
+					cmUserSelect3.IDbCommand.Parameters.Add (dsDefault.GetDbParameter("UserFullName", System.Data.DbType.AnsiString, 255));
 				
 				}
 			lV8UserNam = StringUtil.PadRight(StringUtil.RTrim(userName), 255, "%");
 			cmUserSelect3.SetParameter (0, lV8UserNam);
+			cmUserSelect3.SetParameter (1, StringUtil.RTrim(userFullName) + "%");
 			cmUserSelect3.ErrorMask |= ErrorMask.FatalError;
 			if (daCurrentTransaction == null)
 				UserSelect3 = cmUserSelect3.ExecuteReader(Configuration.ReaderCommandBehavior);
@@ -579,13 +585,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				m_Disposed = true;
 				try
 				{
-					UserSelect3.Close();
+					if (UserSelect3 != null)
+						UserSelect3.Close();
 				}
 				finally
 				{
 					try 
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -619,7 +627,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 	
 
