@@ -295,8 +295,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			// The user-name filter is always present. The array is turned into an IN list by
 			// ValueList, so sDynWhereString is never empty past this point.
 			sDynWhereString = sDynWhereString + " WHERE (" + (dsDefault.ValueList(AV8UserNam,"TM1.UserName IN (" , ")")) + ")";
-			sDynOrderString = "";
-			sDynRevOrderString = "";
+			sDynOrderString = orderString;
+			sDynRevOrderString = reverseOrderString;
 			sDynOrderString = sDynOrderString ?? "";
 			sDynRevOrderString = sDynRevOrderString ?? "";
 			sWhereSep = "";
@@ -561,9 +561,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		private void SetFillParameters (string[] userName) {
 			if (this.fillDataParameters == null) {
 				GetFillParameters();
-
-				this.fillDataParameters[0].Value = userName;
 			}
+			this.fillDataParameters[0].Value = userName;
 		}
 
 
@@ -574,10 +573,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		/// <returns>Number of rows affected.</returns>
 		public virtual int Fill(UserRolesDataSet dataSet, string[] userName) {
 			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
-			// The cache key combines the method name, the "UserName" parameter name and the array
+			// The cache key combines the method name and order, the "UserName" parameter name and the array
 			// value. On a hit the data set is filled from the cache and the database is not
 			// opened.
-			if (!cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.FillWithParameters, new string[]{"UserName"}, new object[]{userName})) {
+			if (!cache.Retrieve(dataSet, "Fill" + GetOrderString(Order, true), Vallevan.Caching.FillMethod.FillWithParameters, new string[]{"UserName"}, new object[]{userName})) {
 				// Initialize runs only on a cache miss, and before the connection is taken, so its
 				// thread-slot transaction lookup is in place before GetReadWriteConnection uses
 				// daCurrentTransaction.
@@ -598,7 +597,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 					executePrivate(0, -1);
 					// The result is stored only after the query completes. An exception skips the
 					// Add, so failures are never cached.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.FillWithParameters, new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill" + GetOrderString(Order, true), Vallevan.Caching.FillMethod.FillWithParameters, new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.PrettyOften);
 				}
 				finally{
 					Cleanup();
@@ -619,7 +618,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
 			// startRow and maxRows are part of this cache key, so each page is cached on its own.
 			// Page entries are kept apart from the "Fill" entries for the same names.
-			if (!cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPageWithParameters, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows)) {
+			if (!cache.Retrieve(dataSet, "FillPage" + GetOrderString(Order, true), Vallevan.Caching.FillMethod.FillPageWithParameters, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows)) {
 				Initialize();
 
 				// Fill function
@@ -631,7 +630,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				reverseOrderString = GetOrderString(Order, false);
 				try{
 					executePrivate(startRow,maxRows);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPageWithParameters, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage" + GetOrderString(Order, true), Vallevan.Caching.FillMethod.FillPageWithParameters, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally{
 					Cleanup();
@@ -714,10 +713,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		/// <remarks>The <see cref="Vallevan.EnterpriseLibrary.Table.UserName" />s can be on the <b>DataSet</b> if was previously loaded using function <see cref="Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserRolesDataSet,string[])">Fill(UserRolesDataSet,string[])</see>. The function returns a <see cref="UserRolesDataSet" />.</remarks>
 		public virtual int Fill(UserRolesDataSet dataSet) {
 			// Allowed only after parameters have been created by an earlier call on this adapter.
-			// Otherwise it throws ArgumentException. It then fills with an empty name array rather
-			// than the names stored in the parameters.
+			// Otherwise it throws ArgumentException. It then fills with the names stored in the
+			// parameters.
 			if (fillDataParameters != null)
-				Fill(dataSet, new string[]{});
+				Fill(dataSet, (string[])fillDataParameters[0].Value ?? new string[]{});
 			else
 				throw new System.ArgumentException();
 
@@ -731,9 +730,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		/// <remarks>The <see cref="Vallevan.EnterpriseLibrary.Table.UserName" />s can be on the <b>DataSet</b> if was previously loaded using function <see cref="FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserRolesDataSet,string[],int,int)">FillPage(UserRolesDataSet,string[],int,int)</see>. The function returns a <see cref="UserRolesDataSet" />.</remarks>
 		public virtual int FillPage(UserRolesDataSet dataSet, int startRow, int maxRows) {
 			// Same precondition as Fill(UserRolesDataSet): it throws unless parameters exist, and
-			// it pages over an empty name array.
+			// it pages over the stored names.
 			if (fillDataParameters != null)
-				FillPage(dataSet, new string[]{}, startRow, maxRows);
+				FillPage(dataSet, (string[])fillDataParameters[0].Value ?? new string[]{}, startRow, maxRows);
 			else
 				throw new System.ArgumentException();
 
