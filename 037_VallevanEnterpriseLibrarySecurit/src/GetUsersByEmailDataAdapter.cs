@@ -246,7 +246,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
 		{
 			DataTable[] dataTables = new DataTable[dataSet.Tables.Count];
-			dataSet.Tables.CopyTo(dataTables, dataSet.Tables.Count);
+			dataSet.Tables.CopyTo(dataTables, 0);
 			return dataTables;
 		}
 
@@ -294,8 +294,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 				dataSet,
 				"Fill",
 				FillMethod.FillSchema,
-				new string[]{"Useremail"},
-				new object[]{useremail}
+				new string[]{"Useremail", "Filter", "Order"},
+				new object[]{useremail, filterCondition == null ? "" : filterCondition, GetOrderString(Order, true)}
 			))
 			{
 				Initialize();
@@ -316,8 +316,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 						dataSet,
 						"Fill",
 						FillMethod.FillSchema,
-						new string[]{"Useremail"},
-						new object[]{useremail},
+						new string[]{"Useremail", "Filter", "Order"},
+						new object[]{useremail, filterCondition == null ? "" : filterCondition, orderString},
 						Configuration.Cache.PrettyOften
 					);
 				}
@@ -349,8 +349,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 				dataSet,
 				"FillPage",
 				FillMethod.FillSchemaPage,
-				new string[]{"Useremail"},
-				new object[]{useremail},
+				new string[]{"Useremail", "Filter", "Order"},
+				new object[]{useremail, filterCondition == null ? "" : filterCondition, GetOrderString(Order, true)},
 				startRow,
 				maxRows
 			))
@@ -373,8 +373,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 						dataSet,
 						"FillPage",
 						FillMethod.FillSchemaPage,
-						new string[]{"Useremail"},
-						new object[]{useremail},
+						new string[]{"Useremail", "Filter", "Order"},
+						new object[]{useremail, filterCondition == null ? "" : filterCondition, orderString},
 						startRow,
 						maxRows,
 						Configuration.Cache.PrettyOften
