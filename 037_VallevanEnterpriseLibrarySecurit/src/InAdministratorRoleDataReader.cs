@@ -175,6 +175,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		/// <returns>IDataReader object</returns>
 		public IDataReader Open(string userName) 
 		{
+			Dispose();
+			RoleUserSelect3 = null;
+			connDefault = null;
 			init_reader();
 			m_Closed = false;
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction) ;
@@ -219,11 +222,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 				{
 					// The nested finally blocks ensure the connection is closed and the store
 					// disposed, even when closing the reader throws.
-					RoleUserSelect3.Close() ;
+					if (RoleUserSelect3 != null) RoleUserSelect3.Close() ;
 				} finally {
 					try
 					{
-						connDefault.Close() ;
+						if (connDefault != null) connDefault.Close() ;
 					} finally {
 						this.Cleanup() ;
 					}
@@ -247,7 +250,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		/// </summary>
 		protected void Cleanup()
 		{
-			dsDefault.Dispose() ;
+			if (dsDefault != null) dsDefault.Dispose() ;
 		}
 		private void Init_order_Roleuser()
 		{
