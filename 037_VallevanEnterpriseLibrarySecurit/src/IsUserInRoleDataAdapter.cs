@@ -146,10 +146,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 
       public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
       {
-         // CopyTo starts at index Count in an array of length Count, so it throws for any DataSet
-         // that has at least one table.
+         // CopyTo starts at index 0 in an array of length Count, so every table is copied.
          DataTable[] dataTableSchemaArray = new DataTable[dataSet.Tables.Count];
-         dataSet.Tables.CopyTo(dataTableSchemaArray, dataSet.Tables.Count);
+         dataSet.Tables.CopyTo(dataTableSchemaArray, 0);
          return dataTableSchemaArray;
       }
 
@@ -212,8 +211,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
       public virtual int Fill(IsUserInRoleDataSet dataSet, String roleName, String userName)
       {
 		// On a cache hit the dataset is filled from the cache and no query runs. The key is the
-		// method name plus both parameter values.
-		if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,"Fill",FillMethod.Fill, new string[]{"RoleName","UserName"}, new object[]{roleName,userName}))
+		// method name plus both parameter values, the filter and the order.
+		if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,"Fill",FillMethod.Fill, new string[]{"RoleName","UserName","Filter","Order"}, new object[]{roleName,userName,filterString,GetOrderString(Order, true)}))
 	   	{
             // Initialize resets AV8RoleNam and AV9UserNam to empty strings, so they must be
             // assigned after this call and before executePrivate.
@@ -236,7 +235,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			   // Start row 0 with maxRows -1 takes the unpaged branch and reads every row. The
 			   // result is cached only if no exception is thrown.
 			   executePrivate(0, -1);
-			   EnterpriseLibrary.Instance.GetCache().Add(dataSet,"Fill",FillMethod.Fill, new string[]{"RoleName","UserName"}, new object[]{roleName,userName}, Configuration.Cache.PrettyOften );
+			   EnterpriseLibrary.Instance.GetCache().Add(dataSet,"Fill",FillMethod.Fill, new string[]{"RoleName","UserName","Filter","Order"}, new object[]{roleName,userName,filterString,this.orderString}, Configuration.Cache.PrettyOften );
             }
             finally
             {
@@ -259,7 +258,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
       public virtual int FillPage(IsUserInRoleDataSet dataSet, String roleName, String userName, int startRow, int maxRows)
       {
 		// Paged results are cached separately for each startRow and maxRows pair.
-		if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage",FillMethod.FillPage, new string[]{"RoleName","UserName"}, new object[]{roleName,userName},startRow,maxRows))
+		if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage",FillMethod.FillPage, new string[]{"RoleName","UserName","Filter","Order"}, new object[]{roleName,userName,filterString,GetOrderString(Order, true)},startRow,maxRows))
 	   	{
             Initialize();
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -275,7 +274,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
             {
 			   // A negative maxRows ignores startRow and reads all rows.
 			   executePrivate(startRow, maxRows);
-			   EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillPage",FillMethod.FillPage, new string[]{"RoleName","UserName"}, new object[]{roleName,userName},startRow, maxRows, Configuration.Cache.PrettyOften);
+			   EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillPage",FillMethod.FillPage, new string[]{"RoleName","UserName","Filter","Order"}, new object[]{roleName,userName,filterString,this.orderString},startRow, maxRows, Configuration.Cache.PrettyOften);
             }
             finally
             {
