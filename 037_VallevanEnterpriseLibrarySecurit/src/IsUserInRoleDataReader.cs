@@ -71,8 +71,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 
       public IDataReader Open(string roleName, string userName)
       {
-         // Open must be called before Dispose, because Dispose uses the reader and the connection
-         // that Open creates.
+         // Open creates the reader and the connection that Dispose releases; Dispose skips
+         // whatever Open did not create.
          init_reader();
 
 	     // we have not closed nor disposed this reader.
@@ -113,7 +113,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	        m_Disposed = true; //set this true first in case exceptions occur.
 	        try
 	        {
-		       this.RoleUserSelect3.Close();
+		       if (this.RoleUserSelect3 != null)
+		          this.RoleUserSelect3.Close();
 	        }
 	        finally
 	        {	
@@ -121,7 +122,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		       {
 			      // Nested finally blocks make sure the connection and the store are released even
 			      // when an earlier close throws.
-			      this.connDefault.Close();
+			      if (this.connDefault != null)
+			         this.connDefault.Close();
 		       }
 		       finally
 		       {
@@ -189,7 +191,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 
       protected void Cleanup()
       {
-	     this.dsDefault.Dispose();
+	     if (this.dsDefault != null)
+	        this.dsDefault.Dispose();
       }
 
       private void Initialize()
