@@ -107,11 +107,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		}
 		public virtual int Fill(VersionDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// When GetFillParameters has been called, Fill reads one row by the key held in
-				// the first parameter instead of the whole table; an unset value makes the parse
-				// fail.
+				// When GetFillParameters has been called and a value set, Fill reads one row by the
+				// key held in the first parameter instead of the whole table; an unset value loads
+				// the whole table.
 				this.Fill(dataSet, Int32.Parse(fillDataParameters[0].Value.ToString()));
 			}
 			else if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet,
@@ -149,7 +149,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 				{
 					LoadByVersionNumber(0,-1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet,
+					if( RcdFound8 != 0 )
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet,
 						"FillByVersionNumber", FillMethod.FillByKey, new string[] {"VersionNumber"}, 
 						new object[] { versionNumber }, Configuration.Cache.PrettyOften);
 				}
@@ -290,11 +291,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 							}
 						}
 					}
-					// The cache is refreshed and changes accepted before commit, so a failed
-					// commit leaves the data set marked unchanged.
+					// The cache is refreshed and changes accepted only after commit, so a failed
+					// commit leaves the pending changes in the data set.
+					conn_default.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(VersionSet, (long)Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					conn_default.Commit();
 				}
 				catch (Exception)
 				{
