@@ -118,9 +118,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                     // store disposed even if closing the reader throws.
                     try
                     {
-                        // connDefault is only assigned by one of the Open methods, so this call
-                        // relies on one of them having run before Dispose.
-                        connDefault.Close();
+                        // connDefault is only assigned by one of the Open methods, so it is
+                        // closed only when one of them got as far as acquiring it.
+                        if (connDefault != null)
+                            connDefault.Close();
                     }
                     finally
                     {
@@ -139,7 +140,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null)
+                dsDefault.Dispose();
         }
         
         private void Initialize()
