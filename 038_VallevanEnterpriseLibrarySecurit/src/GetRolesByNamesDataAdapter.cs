@@ -192,7 +192,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
       public virtual DataTable[] FillSchema ( System.Data.DataSet dataSet , SchemaType schemaType )
       {
          DataTable[] dataTables = new DataTable[dataSet.Tables.Count];
-            dataSet.Tables.CopyTo(dataTables , dataSet.Tables.Count);
+            dataSet.Tables.CopyTo(dataTables , 0);
             return dataTables;
       }
 
