@@ -105,7 +105,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
 
          scmdbuf = "SELECT" + " RoleId" + ", RoleName" + " FROM Role" ;
          scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(roleName , "RoleName IN (" , ")") + ")";
-         scmdbuf += "" ;
+         scmdbuf += orderString ;
          scmdbuf += " FOR FETCH ONLY" ;
          cmRoleSelect3 = connDefault.GetNewCommand(scmdbuf , false);
          cmRoleSelect3.ErrorMask = cmRoleSelect3.ErrorMask | ErrorMask.EndOfFile;
