@@ -161,14 +161,15 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 			{
 				LoadByPermissionId(0, -1);
 				dataSet.AcceptChanges();
-				EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionId", Vallevan.Caching.FillMethod.FillByTable, new string[]{"PermissionId"}, new object[]{permissionId}, Configuration.Cache.PrettyOften);
+				if (RcdFound2 != 0)
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionId", Vallevan.Caching.FillMethod.FillByTable, new string[]{"PermissionId"}, new object[]{permissionId}, Configuration.Cache.PrettyOften);
 			}
 			finally
 			{
 				Cleanup();
 			}
 			// RcdFound2 is checked only when the data came from the database. On a cache hit the
-			// method returns true without knowing whether a row exists.
+			// method returns true, because only loads that found a row are cached.
 			if (RcdFound2 == 0)
 			{
 				return false;
