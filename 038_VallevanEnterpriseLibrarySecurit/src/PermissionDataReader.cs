@@ -31,6 +31,9 @@ public class PermissionDataReader : IDisposable
     }
 
     private void init_reader(){
+      if (dsDefault != null){
+        Dispose();
+      }
       Initialize();
       // Each call builds a new data store from the configured connection string and gets the
       // transaction slot name, so nothing from an earlier call is reused.
@@ -201,7 +204,9 @@ public class PermissionDataReader : IDisposable
         } finally {
           //Even if the closing of the reader failed, try to release all its resources
           try {
-            connDefault.Close();
+            if (connDefault != null){
+              connDefault.Close();
+            }
           } finally {
             Cleanup();
           }
@@ -220,7 +225,9 @@ public class PermissionDataReader : IDisposable
         //======================================================
         //==  Release DataStore's
         //======================================================
-        dsDefault.Dispose();
+        if (dsDefault != null){
+          dsDefault.Dispose();
+        }
     }
     private void Initialize()
     {
