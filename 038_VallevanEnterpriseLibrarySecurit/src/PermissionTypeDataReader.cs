@@ -116,7 +116,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					// disposed even if closing the reader throws.
 					try
 					{
-						connDefault.Close();
+						if(connDefault != null)
+						{
+							connDefault.Close();
+						}
 					}
 					finally
 					{
@@ -133,7 +136,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if(dsDefault != null)
+			{
+				dsDefault.Dispose();
+			}
 		}
 
 		private void Initialize()
