@@ -389,8 +389,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// </remarks>
 		public virtual bool FillByRoleId(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet, int roleId)
 		{
-			// The cache is keyed on RoleId; on a hit the method returns true without checking
-			// whether the cached set holds the row.
+			// The cache is keyed on RoleId; only loads that found the row are cached, so a hit
+			// returns true.
 			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByRoleId", Vallevan.Caching.FillMethod.MasterKeyedFilled, new string[] { "RoleId" }, new object[] { roleId }))
 			{
 				InitializeMembers();
@@ -404,7 +404,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByRoleId(0,-1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", Vallevan.Caching.FillMethod.MasterKeyedFilled, new string[] { "RoleId" }, new object[] { roleId }, Configuration.Cache.PrettyOften);
+					if (RcdFound4 != 0)
+					{
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", Vallevan.Caching.FillMethod.MasterKeyedFilled, new string[] { "RoleId" }, new object[] { roleId }, Configuration.Cache.PrettyOften);
+					}
 				}
 				finally
 				{
