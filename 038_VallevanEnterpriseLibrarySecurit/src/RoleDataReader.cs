@@ -151,7 +151,7 @@ n = cmRoleDelete2.ExecuteStmt();
 					{
 						// Runs in finally so the connection is released even when closing the
 						// reader throws; Cleanup then disposes the data store in any case.
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -170,7 +170,7 @@ n = cmRoleDelete2.ExecuteStmt();
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 
 		private void Initialize()
