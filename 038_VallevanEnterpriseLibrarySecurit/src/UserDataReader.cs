@@ -171,7 +171,7 @@ public class UserDataReader : IDisposable{
 			}
 			finally {
 			    try {
-			        connDefault.Close();
+			        if (connDefault != null) connDefault.Close();
 			    }
 			    finally{
 				    // Cleanup variables
@@ -190,7 +190,7 @@ public class UserDataReader : IDisposable{
 	// Cleanup
 	protected void Cleanup(){
 	    // Dipose of dataStore
-	    dsDefault.Dispose();
+	    if (dsDefault != null) dsDefault.Dispose();
 	}
 	
 	// Init for a reader
