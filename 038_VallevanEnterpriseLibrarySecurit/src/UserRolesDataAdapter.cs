@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Odbc;
 using System.Runtime.Serialization;
@@ -35,6 +36,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private bool _Gxremove41;
 		private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>>();
 		private object m__UserFullNameOriginal;
 		private object m__UserNameOriginal;
 		private object m__UserPasswordOriginal;
@@ -437,6 +439,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					// All user and role writes in one call share this transaction. Any exception
 					// rolls back every row and is thrown again.
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
 
 					foreach (UserRolesDataSet.UserRow rowUser in UserRolesSet.User)
 					{
@@ -469,6 +472,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				catch (Exception)
 				{
 					connDefault.Rollback();
+					foreach (KeyValuePair<UserRolesDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash)
+						entry.Key.UserPassword = entry.Value;
+					m__UserPasswordsBeforeHash.Clear();
 					throw;
 				}
 				finally
@@ -1289,6 +1295,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// Every inserted password is hashed before the INSERT, so the caller supplies the
 			// plain value.
+			m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 			rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
 
@@ -1298,6 +1305,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// value is already a stored hash and is written back as it is.
 			if (!BlobUtil.IsEqual(rowUser.UserPassword,m__UserPasswordPrevious))
 			{
+				m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 				rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 			}
 		}
