@@ -144,7 +144,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 						try {
 							// Calling Dispose before any Open or Delete call leaves the connection
 							// and data store unset.
-							connDefault.Close();
+							if (connDefault != null)
+							{
+								connDefault.Close();
+							}
 						} finally {
 							Cleanup();
 						}
@@ -158,7 +161,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+			{
+				dsDefault.Dispose();
+			}
 		}
 	
 		private void Initialize()
