@@ -209,9 +209,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					LoadByApplicationId(0,-1);
 					dataSet.AcceptChanges();
 					
-					// A miss is cached as well, so for the cache lifetime later calls report the
-					// id as found.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillByApplicationId", FillMethod.PRIMARY_KEY, new string[]{"ApplicationId"}, new object[]{applicationId}, Configuration.Cache.PrettyOften);
+					// Only a found row is cached, so a missing id is read from the database again.
+					if (RcdFound1 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillByApplicationId", FillMethod.PRIMARY_KEY, new string[]{"ApplicationId"}, new object[]{applicationId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
