@@ -110,7 +110,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                     {
                         // Disposing an instance that was never opened reaches this with no
                         // connection.
-                        connDefault.Close();
+                        if (connDefault != null) connDefault.Close();
                     } 
                     finally
                     {
@@ -131,7 +131,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         #region Cleanup
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
             return;
         }
         #endregion
