@@ -282,14 +282,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		private void SetFillParameters(DateTime userLastActivityDate)
 		{
-			// The value is written only when the array is first created. Later calls with a
-			// different date leave the stored value unchanged, and Fill(dataSet) reads that stored
+			// The value is written on every call, and Fill(dataSet) reads that stored
 			// value.
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userLastActivityDate;
 			}
+			fillDataParameters[0].Value = userLastActivityDate;
 		}
      
 /// <summary> 
@@ -421,7 +420,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			
-			String whereString1 = " WHERE `UserLastActivityDate` >= @UserLastActivityDate";
+			String whereString1 = " WHERE " + filterString + "  `UserLastActivityDate` >= @UserLastActivityDate";
 			// The WHERE condition must stay the same as in executePrivate so that counts and fills
 			// agree on the date rule.
 			scmdbuf = "SELECT COUNT(*) FROM `User`" + whereString1 + "  ";
