@@ -197,12 +197,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			Vallevan.Caching.Cache cache=EnterpriseLibrary.Instance.GetCache();
 			// On a cache hit, Retrieve fills the data set and the database is not touched. The key
-			// is the method name together with the user and application values.
+			// is the method name together with the user, application, filter and order values.
 			if (!cache.Retrieve(dataSet,"Fill",Vallevan.Caching.FillMethod.Fill,
-				new string[]{"UserId","ApplicationId"},
+				new string[]{"UserId","ApplicationId","Filter","Order"},
 				new object[]
 				{
-				userId,applicationId
+				userId,applicationId,filterString ?? "",GetOrderString(Order, true)
 				}))
 			{
 			Initialize();
@@ -221,10 +221,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				// succeeds. If it throws, nothing is cached and Cleanup still runs.
 				executePrivate(0,-1);
 				EnterpriseLibrary.Instance.GetCache().Add(dataSet,"Fill",Vallevan.Caching.FillMethod.Fill,
-					new string[]{"UserId","ApplicationId"},
+					new string[]{"UserId","ApplicationId","Filter","Order"},
 					new object[]
 					{
-					userId,applicationId
+					userId,applicationId,filterString ?? "",orderString
 					},Configuration.Cache.AlmostNever);
 				}
 				finally
@@ -243,10 +243,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// The paged cache entry is keyed on startRow and maxRows as well, so each page is
 			// cached on its own.
 			if (!cache.Retrieve(dataSet,"FillPage",Vallevan.Caching.FillMethod.FillPage,
-				new string[]{"UserId","ApplicationId"},
+				new string[]{"UserId","ApplicationId","Filter","Order"},
 				new object[]
 				{
-				userId,applicationId
+				userId,applicationId,filterString ?? "",GetOrderString(Order, true)
 				},startRow,maxRows))
 			{
 			Initialize();
@@ -261,10 +261,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			{
 				executePrivate(startRow,maxRows);
 				EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillPage",Vallevan.Caching.FillMethod.FillPage,
-					new string[]{"UserId","ApplicationId"},
+					new string[]{"UserId","ApplicationId","Filter","Order"},
 					new object[]
 					{
-					userId,applicationId
+					userId,applicationId,filterString ?? "",orderString
 					},startRow,maxRows,Configuration.Cache.AlmostNever);
 				}
 				finally
