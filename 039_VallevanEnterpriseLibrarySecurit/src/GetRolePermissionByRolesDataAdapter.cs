@@ -187,12 +187,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		
 		private void SetFillParameters( string applicationId, string[] roleName )
 		{
-			if (fillDataParameters == null)
-			{
-				GetFillParameters();
-				fillDataParameters[0].Value = applicationId;
-				fillDataParameters[1].Value = roleName;
-			}
+			GetFillParameters();
+			fillDataParameters[0].Value = applicationId;
+			fillDataParameters[1].Value = roleName;
 		}
 
 	    public virtual int Fill(RolePermissionDataSet dataSet, string applicationId, string[] roleName)
@@ -363,7 +360,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	    // run. Calling this before then throws ArgumentException.
 	    if ( fillDataParameters != null )
 	    {
-	        this.Fill(dataSet, fillDataParameters[0].Value.ToString(), new string[0]);
+	        this.Fill(dataSet, fillDataParameters[0].Value.ToString(), (string[])fillDataParameters[1].Value);
 		}
 		else
 			throw (new ArgumentException());
@@ -380,7 +377,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	    {
 		if ( fillDataParameters != null )
 		{
-	        this.FillPage(dataSet, fillDataParameters[0].Value.ToString(), new string[0], startRow, maxRows);
+	        this.FillPage(dataSet, fillDataParameters[0].Value.ToString(), (string[])fillDataParameters[1].Value, startRow, maxRows);
 		}
 		else
 			throw (new ArgumentException());
@@ -401,8 +398,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	        sDynWhereString += " WHERE (" + dsDefault.ValueList(AV9RoleNam, "T4.`RoleName` IN (", ")") + ")";
 	        sDynWhereString += " and (T2.`ApplicationId` = '" + Vallevan.Utils.StringUtil.StringReplace(Vallevan.Utils.StringUtil.StringReplace(AV8Applica,"\\","\\\\"),"'","''") + "')";
 
-			sDynOrderString = "";
-			sDynRevOrderString = "";
+			sDynOrderString = orderString;
+			sDynRevOrderString = reverseOrderString;
 
 			sDynOrderString = (sDynOrderString == null)? "" : sDynOrderString;
 			sDynRevOrderString = (sDynRevOrderString == null)? "" : sDynRevOrderString;
