@@ -101,6 +101,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	        // Backslashes and single quotes are doubled inside the literal, the same as in the
 	        // adapter.
 	        scmdbuf += " and (T2.`ApplicationId` = '" + Vallevan.Utils.StringUtil.StringReplace(Vallevan.Utils.StringUtil.StringReplace(applicationId,"\\","\\\\"),"'","''") + "')";
+	        scmdbuf += orderString;
 
         scmdbuf = (scmdbuf == null)? "" : scmdbuf;
 
@@ -123,13 +124,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				m_Disposed = true;
 				try
 				{
-					RolePermissionSelect3.Close();
+					if (RolePermissionSelect3 != null)
+						RolePermissionSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -251,7 +254,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		private void Initialize()
 		{
