@@ -265,9 +265,9 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
       Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet dataSet, string applicationId )
 	{
 		Cache cache = EnterpriseLibrary.Instance.GetCache();
-		// The cache key is the method name plus the ApplicationId value; on a hit the dataset is
+		// The cache key is the method name plus the ApplicationId, filter and order values; on a hit the dataset is
 		// filled from the cache and no query runs.
-		if (!cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.AllRows, new string[]{"ApplicationId",}, new object[]{applicationId,}))
+		if (!cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.AllRows, new string[]{"ApplicationId","Filter","Order",}, new object[]{applicationId, filterString ?? "", GetOrderString(Order, true),}))
 		{
 			// Initialize resets AV8Applica to empty, so it must run before applicationId is copied
 			// into it below.
@@ -286,7 +286,7 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 				Cache cache2 = EnterpriseLibrary.Instance.GetCache();
 				// The entry is added only when executePrivate returns without throwing, so a
 				// failed query is never cached.
-				cache2.Add(dataSet, "Fill", Vallevan.Caching.FillMethod.AllRows, new string[]{"ApplicationId",}, new object[]{applicationId,}, Configuration.Cache.PrettyOften);
+				cache2.Add(dataSet, "Fill", Vallevan.Caching.FillMethod.AllRows, new string[]{"ApplicationId","Filter","Order",}, new object[]{applicationId, filterString ?? "", orderString,}, Configuration.Cache.PrettyOften);
 			}
 			finally 
 			{
@@ -308,9 +308,9 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
       Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet dataSet, string applicationId, int startRow, int maxRows )
 	{
 		Cache cache = EnterpriseLibrary.Instance.GetCache();
-		// Paged results are cached per ApplicationId together with startRow and maxRows, so each
+		// Paged results are cached per ApplicationId, filter and order together with startRow and maxRows, so each
 		// page is a separate entry.
-		if (!cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.MaxRows, new string[]{"ApplicationId",}, new object[]{applicationId,}, startRow, maxRows))
+		if (!cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.MaxRows, new string[]{"ApplicationId","Filter","Order",}, new object[]{applicationId, filterString ?? "", GetOrderString(Order, true),}, startRow, maxRows))
 		{
 			Initialize();
 			connDefault = dsDefault.GetReadWriteConnection( daCurrentTransaction );
@@ -324,7 +324,7 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 			{
 				executePrivate(startRow, maxRows);
 				Cache cache2 = EnterpriseLibrary.Instance.GetCache();
-				cache2.Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.MaxRows, new string[]{"ApplicationId",}, new object[]{applicationId,}, startRow, maxRows, Configuration.Cache.PrettyOften);
+				cache2.Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.MaxRows, new string[]{"ApplicationId","Filter","Order",}, new object[]{applicationId, filterString ?? "", orderString,}, startRow, maxRows, Configuration.Cache.PrettyOften);
 			}
 			finally 
 			{
@@ -358,8 +358,8 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
     {
       connDefault = dsDefault.GetReadWriteConnection( daCurrentTransaction );
       string m_WhereString;
-      // The count ignores Filter, so it can exceed the rows a filtered fill returns.
-      m_WhereString = " WHERE T3.`ApplicationId` = @ApplicationId";
+      // The count applies Filter the same way a fill does.
+      m_WhereString = " WHERE " + filterString + "  T3.`ApplicationId` = @ApplicationId";
       scmdbuf =
          "SELECT COUNT(*) " +
          "FROM (((`RolePermission` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `Permission` T3 ON T3.`PermissionId` = T1.`PermissionId`) INNER JOIN `PermissionType` T4 ON T4.`PermissionTypeId` = T3.`PermissionTypeId`)" + m_WhereString + "  ";
