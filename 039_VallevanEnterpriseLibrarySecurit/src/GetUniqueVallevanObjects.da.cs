@@ -270,9 +270,9 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 		String lcmSQL ;
 		// Filter is not applied to the count, only the application id.
 		lcmSQL = " WHERE T1.`ApplicationId` = @ApplicationId";
-		// The inner DISTINCT covers four columns, object name, scope, type id and application id,
+		// The inner DISTINCT covers the same columns as the fill query, object name and scope,
 		// and the outer query counts those combinations.
-		scmdbuf = "SELECT COUNT(*) FROM (SELECT DISTINCT T1.`VallevanObjectName`, T2.`PermissionScope`, T1.`PermissionTypeId`, T1.`ApplicationId` " +
+		scmdbuf = "SELECT COUNT(*) FROM (SELECT DISTINCT T1.`VallevanObjectName`, T2.`PermissionScope` " +
 			"FROM (`Permission` T1 INNER JOIN `PermissionType` T2 ON T2.`PermissionTypeId` = T1.`PermissionTypeId`)" + lcmSQL + "  " +
 			") AS QX" ;
 		cmPermissionSelect1 = connDefault.GetCommand(scmdbuf, false);
@@ -632,7 +632,7 @@ public class GetUniqueVallevanObjectsDataReader : IDisposable
 				PermissionSelect3.Close();
 			} finally {
 				try {
-					connDefault.Close();
+					if (connDefault != null) connDefault.Close();
 				}
 				finally
 				{
@@ -759,7 +759,7 @@ public class GetUniqueVallevanObjectsDataReader : IDisposable
 	/// </summary>
 	protected void Cleanup()
 	{
-		dsDefault.Dispose();
+		if (dsDefault != null) dsDefault.Dispose();
 	}
 
 	void Initialize()
