@@ -287,11 +287,9 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			if (fillDataParameters == null)
 			{
 				this.GetFillParameters();
-
-				this.fillDataParameters[0].Value = userName;
-				this.fillDataParameters[1].Value = userFullName;
-
 			}
+			this.fillDataParameters[0].Value = userName;
+			this.fillDataParameters[1].Value = userFullName;
 		}
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUserListDataSet dataSet, 
 				string userName,
@@ -401,18 +399,22 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 			// Unlike executePrivate, the count query ignores Filter, so with a filter set it can
 			// count more rows than Fill returns.
-			string whereString = " WHERE (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',`UserFullName`))";
+			string whereString = " WHERE (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',@UserFullName))";
 
 			scmdbuf = "SELECT COUNT(*) FROM `User`" +  whereString + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
+			{
 				cmUserSelect1.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("@UserName", DbType.AnsiString));
+				cmUserSelect1.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("@UserFullName", DbType.AnsiString));
+			}
 			// The trimmed name is padded to 255 characters with '%'. For example, "bob  " becomes
 			// "bob" followed by 252 '%'. Together with the leading '%' in the SQL, this matches
 			// any user name containing "bob".
 			lV8UserNam = StringUtil.PadRight(StringUtil.RTrim(userName),255,"%");
 			cmUserSelect1.SetParameter(0,lV8UserNam);
+			cmUserSelect1.SetParameter(1,StringUtil.RTrim(userFullName) + "%");
 			cmUserSelect1.ErrorMask |= ErrorMask.databaseError;
 			UserSelect1 = cmUserSelect1.FetchData();
 
@@ -498,7 +500,7 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			// filterString is placed before the fixed conditions. If no Filter was set it is null,
 			// which concatenates as an empty string.
-			m_WhereString = " WHERE " + filterString + "  (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',`UserFullName`))";
+			m_WhereString = " WHERE " + filterString + "  (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',@UserFullName))";
 
 			if (maxRows >= 0) 
 			{
@@ -517,9 +519,13 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			cmUserSelect2 = connDefault.GetCommand(scmdbuf, false);
 
 			if (cmUserSelect2.IDbCommand.Parameters.Count == 0)
+			{
 				cmUserSelect2.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("@UserName", DbType.AnsiString));
+				cmUserSelect2.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("@UserFullName", DbType.AnsiString));
+			}
 			lV8UserNam = StringUtil.PadRight(StringUtil.RTrim(AV8UserNam),255,"%");
 			cmUserSelect2.SetParameter(0,lV8UserNam);
+			cmUserSelect2.SetParameter(1,StringUtil.RTrim(AV9UserFul) + "%");
 			cmUserSelect2.ErrorMask |= ErrorMask.databaseError;
 			UserSelect2 = cmUserSelect2.FetchData();
 			int count = 0;
