@@ -162,17 +162,21 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	
 			// filterString is placed before the fixed conditions. If no Filter was set it is null,
 			// which concatenates as an empty string.
-			m_WhereString = " WHERE " + filterString + "  (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',`UserFullName`))";
+			m_WhereString = " WHERE " + filterString + "  (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',@UserFullName))";
 
 			scmdbuf = "SELECT `UserId`, `UserFullName`, `UserName`, `UserPassword` FROM `User`" + m_WhereString + " " + orderString + "  ";
 			cmUserSelect3 = connDefault.GetCommand(scmdbuf, false);
 
 			if (cmUserSelect3.IDbCommand.Parameters.Count == 0)
+			{
 				cmUserSelect3.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("@UserName", DbType.AnsiString));
+				cmUserSelect3.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("@UserFullName", DbType.AnsiString));
+			}
 			// The name is padded to 255 characters with '%'. With the leading '%' in the SQL, this
 			// matches user names containing the trimmed text.
 			lV8UserNam = StringUtil.PadRight(StringUtil.RTrim(userName),255,"%");
 			cmUserSelect3.SetParameter(0,lV8UserNam);
+			cmUserSelect3.SetParameter(1,StringUtil.PadRight(StringUtil.RTrim(userFullName),255,"%"));
 			cmUserSelect3.ErrorMask |= ErrorMask.databaseError;
 			// The configured reader behavior is used only when no transaction is active. Inside a
 			// transaction CommandBehavior.Default is used.
@@ -192,14 +196,16 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				// even if closing the reader throws.
 				try
 				{
-					UserSelect3.Close();
+					if (UserSelect3 != null)
+						UserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
 						// Changes: it was not closing the connection
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -296,7 +302,8 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		protected void Cleanup() 
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		
 		/// <summary>
