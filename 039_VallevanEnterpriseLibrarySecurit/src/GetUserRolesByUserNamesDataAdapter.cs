@@ -285,14 +285,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		private void SetFillParameters(string[] userName)
 		{
-			// Parameters are created and given a value only on the first call. Later calls leave
-			// the first user-name array in the parameter, although the query itself is built from
-			// AV8UserNam.
+			// Parameters are created on the first call and given the user names on every call.
 			if(fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 		#endregion //FillDataParameters
 		
@@ -487,10 +485,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
 			// This overload needs GetFillParameters or an earlier fill to have run first, and it
-			// throws ArgumentException otherwise. It then fills with an empty user-name array.
+			// throws ArgumentException otherwise. It then fills with the user names in the first parameter.
 			if(fillDataParameters != null)
 			{
-				Fill(dataSet, new string[0]);
+				Fill(dataSet, fillDataParameters[0].Value as string[] ?? new string[0]);
 			}
 			else
 			{
@@ -512,7 +510,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			if(fillDataParameters != null)
 			{
-				this.FillPage(dataSet, new string[0], startRow, maxRows);
+				this.FillPage(dataSet, fillDataParameters[0].Value as string[] ?? new string[0], startRow, maxRows);
 			}
 			else
 			{
