@@ -288,8 +288,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				dataSet,
 				"Fill",
 				Vallevan.Caching.FillMethod.Fill,
-				new string[] { "Useremail" },
-				new object[] {useremail}))
+				new string[] { "Useremail", "Filter", "Order" },
+				new object[] {useremail, filterString, GetOrderString(this.Order, true)}))
 			{
 			// Initialize clears AV8Userema, so the e-mail must be assigned after this call.
 			Initialize();
@@ -311,8 +311,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				cache1.Add((DataSet) GetUsersByEmailSet,
 					"Fill",
 					Vallevan.Caching.FillMethod.Fill,
-					new string[] { "Useremail"},
-					new object[] {useremail},
+					new string[] { "Useremail", "Filter", "Order"},
+					new object[] {useremail, filterString, orderString},
 					Configuration.Cache.PrettyOften);
 			}
 			finally {
@@ -333,8 +333,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				dataSet,
 				"FillPage",
 				Vallevan.Caching.FillMethod.Page,
-				new string[] { "Useremail" },
-				new object[] {useremail},
+				new string[] { "Useremail", "Filter", "Order" },
+				new object[] {useremail, filterString, GetOrderString(this.Order, true)},
 				startRow,
 				maxRows))
 			{
@@ -354,8 +354,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				cache1.Add((DataSet) GetUsersByEmailSet,
 					"FillPage",
 					Vallevan.Caching.FillMethod.Page,
-					new string[] { "Useremail"},
-					new object[] {useremail},
+					new string[] { "Useremail", "Filter", "Order"},
+					new object[] {useremail, filterString, orderString},
 					startRow,
 					maxRows,
 					Configuration.Cache.PrettyOften);
