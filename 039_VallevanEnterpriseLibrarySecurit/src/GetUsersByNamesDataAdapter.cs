@@ -167,9 +167,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		}
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUsersByNamesDataSet dataSet) {
 			// Throws unless the fill parameters were built first, through GetFillParameters or an
-			// earlier fill or count. The query is then run with an empty user-name list.
+			// earlier fill or count. The query is then run with the user-name list stored in them.
 			if(fillDataParameters != null)
-				Fill(dataSet, new string[0]);
+				Fill(dataSet, fillDataParameters[0].Value as string[] ?? new string[0]);
 			else
 				throw new ArgumentException();
 
@@ -177,7 +177,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		}
 		public virtual int FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUsersByNamesDataSet dataSet, int startRow, int maxRows) {
 			if(fillDataParameters != null)
-				FillPage(dataSet, new string[0], startRow, maxRows);
+				FillPage(dataSet, fillDataParameters[0].Value as string[] ?? new string[0], startRow, maxRows);
 			else
 				throw new ArgumentException();
 
@@ -216,16 +216,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			if (fillDataParameters == null) {
 				GetFillParameters();
-				// The user-name value is set only when the parameters are first built.
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 		private void executePrivate(int startRow, int maxRows)
 		{
 			sDynWhereString = "";
 			sDynWhereString += " WHERE (" + ((DataStore)dsDefault).ValueList( AV8UserNam, "`UserName` IN (", ")" ) + ")";
-			sDynOrderString = "";
-			sDynRevOrderString = "";
+			sDynOrderString = orderString;
+			sDynRevOrderString = reverseOrderString;
 
 			sDynOrderString = sDynOrderString == null?"":sDynOrderString;
 			sDynRevOrderString = sDynRevOrderString == null?"":sDynRevOrderString;
@@ -251,6 +250,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				rowUser = GetUsersByNamesSet.User.NewUserRow();
 				// A NULL id is stored as DBNull rather than as the default 0 held in m_UserId.
 				rowUser["UserId"] = m__UserIdIsNull ? Convert.DBNull : (Object)m_UserId;
+				rowUser["UserName"] = m__UserNameIsNull ? Convert.DBNull : (Object)m_UserName;
 				AddRowUser();
 				nLastRow2 = nLastRow2 + 1;
 				cmUserSelect2.HasMoreRows = UserSelect2.Read();}
