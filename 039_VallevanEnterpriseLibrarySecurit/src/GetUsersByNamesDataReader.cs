@@ -77,16 +77,16 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				// The flag is set first, so repeat calls to Dispose or Close do nothing.
 				m_Disposed = true;
 				try {
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				}
 				finally {
 					// The nested finally blocks still close the connection and dispose the store
 					// if closing the reader throws.
 					try {
-						this.connDefault.Close();
+						if (this.connDefault != null) this.connDefault.Close();
 					}
 					finally {
-						Cleanup();
+						if (dsDefault != null) Cleanup();
 					}
 				}
 			}
