@@ -139,7 +139,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
         {
             DataTable[] resultDataSet   = new DataTable[dataSet.Tables.Count];
-            dataSet.Tables.CopyTo(resultDataSet, dataSet.Tables.Count);
+            dataSet.Tables.CopyTo(resultDataSet, 0);
             return resultDataSet;
         }
 
@@ -173,9 +173,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             if (fillDataParameters == null)
             {
                 GetFillParameters();
-                fillDataParameters[0].Value = roleName;
-                fillDataParameters[1].Value = userName;
             }
+            fillDataParameters[0].Value = roleName;
+            fillDataParameters[1].Value = userName;
         }
 
         public virtual int Fill(GetUsersInRoleDataSet dataSet,
