@@ -244,7 +244,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         /// <param name="userName">The user name.</param>
         public virtual int Fill(DataSets.InAdministratorRoleDataSet dataSet, string userName)
         {
-            // The cache key is the method name, the paging mode, and the UserName name and value.
+            // The cache key is the method name, the paging mode, and the UserName, Filter and Order
+            // names and values.
             // On a hit, the DataSet is served from the cache and no query runs.
             Vallevan.Caching.Cache cache = Vallevan.EnterpriseLibrary.EnterpriseLibrary.Instance.GetCache();
 
@@ -252,8 +253,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                 dataSet, 
                 "Fill",
                 Vallevan.Caching.FillMethod.WITHOUT_PAGING,
-                new string[] { "UserName" },
-                new object[] { userName }))
+                new string[] { "UserName", "Filter", "Order" },
+                new object[] { userName, "" + this.filterString, GetOrderString(this.Order, true) }))
             {
                 // Initialize must run before the connection is obtained. It may take the
                 // transaction from the thread slot, and GetReadWriteConnection uses that
@@ -281,8 +282,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                         dataSet,
                         "Fill",
                         Vallevan.Caching.FillMethod.WITHOUT_PAGING,
-                        new string[] { "UserName" }, 
-                        new object[] { userName },
+                        new string[] { "UserName", "Filter", "Order" }, 
+                        new object[] { userName, "" + this.filterString, orderString },
                         Configuration.Cache.AlmostNever);
                 }
                 finally
@@ -312,8 +313,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                 dataSet, 
                 "FillPage",
                 Vallevan.Caching.FillMethod.WITH_PAGING,
-                new string[] { "UserName" }, 
-                new object[] { userName }, 
+                new string[] { "UserName", "Filter", "Order" }, 
+                new object[] { userName, "" + this.filterString, GetOrderString(this.Order, true) }, 
                 startRow, 
                 maxRows))
             {
@@ -336,8 +337,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                         dataSet,
                         "FillPage",
                         Vallevan.Caching.FillMethod.WITH_PAGING,
-                        new string[] { "UserName" }, 
-                        new object[] { userName },
+                        new string[] { "UserName", "Filter", "Order" }, 
+                        new object[] { userName, "" + this.filterString, orderString },
                         startRow, 
                         maxRows,
                         Configuration.Cache.AlmostNever);
