@@ -125,13 +125,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                 // closing the reader throws.
                 try
                 {
-                    RoleUserSelect3.Close();
+                    if (RoleUserSelect3 != null)
+                        RoleUserSelect3.Close();
                 }
 		        finally
 		        {
 			        try
 			        {
-			        connDefault.Close();
+			        if (connDefault != null)
+			            connDefault.Close();
 			        }
 			        finally
 			        {
@@ -228,7 +230,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
         protected void Cleanup()
         {
-            this.dsDefault.Dispose();
+            if (this.dsDefault != null)
+                this.dsDefault.Dispose();
         }
 
         /// <summary>
