@@ -143,13 +143,12 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
   }
 
   /// <summary>
-  /// The dataset's tables are copied into a new array of the same size, starting at the index equal
-  /// to the table count.
+  /// The dataset's tables are copied into a new array of the same size, starting at index 0.
   /// </summary>
   public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
   {
     DataTable[] dataTables = new DataTable[ dataSet.Tables.Count];
-    dataSet.Tables.CopyTo(dataTables, dataSet.Tables.Count);
+    dataSet.Tables.CopyTo(dataTables, 0);
     return dataTables;
   }
 
