@@ -101,12 +101,12 @@ public class IsUserInRoleDataReader : IDisposable {
       if (!m_Disposed) {
         m_Disposed =true;
         try {
-          RoleUserSelect3.Close();
+          if (RoleUserSelect3 != null) RoleUserSelect3.Close();
         } finally {
           try {
-            connDefault.Close();
+            if (connDefault != null) connDefault.Close();
           } finally {
-          Cleanup();
+          if (dsDefault != null) Cleanup();
           }
         }
       }
