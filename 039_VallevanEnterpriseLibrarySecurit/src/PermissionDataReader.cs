@@ -38,6 +38,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		private void init_reader()
 		{
+			if (this.dsDefault != null)
+			{
+				this.Dispose();
+			}
 			Initialize();
 			// The transaction slot name is passed so the datastore can look up the same
 			// thread-scoped transaction that Initialize reads.
@@ -277,7 +281,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                     // The nested finally blocks close the connection and dispose the datastore
                     // even if closing the reader or the connection throws.
                     try{
-                        ((Connection)connDefault).Close();
+                        if (connDefault != null)
+                        {
+                            ((Connection)connDefault).Close();
+                        }
                         }
                     finally{
                         Cleanup();
@@ -305,7 +312,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			// Disposing the datastore releases the store that init_reader created for the last
 			// call.
-			this.dsDefault.Dispose();
+			if (this.dsDefault != null)
+			{
+				this.dsDefault.Dispose();
+			}
 		}
 		#endregion
 
