@@ -269,17 +269,20 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					// notify dataset we've accepted the changes
 					dataSet.AcceptChanges();
 
-					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByRoleIdPermissionId",
-						FillMethod.Primary, 
-						new string[] { "RoleId", "PermissionId" }, new object[] { roleId, permissionId }, Configuration.Cache.PrettyOften);
+					if (RcdFound5 != 0)
+					{
+						EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByRoleIdPermissionId",
+							FillMethod.Primary, 
+							new string[] { "RoleId", "PermissionId" }, new object[] { roleId, permissionId }, Configuration.Cache.PrettyOften);
+					}
 				}
 				finally
 				{
 					Cleanup();
 				}
 
-				// This test runs only after a database read. A cache hit returns true without
-				// checking that a row exists.
+				// This test runs only after a database read. Only found rows are cached, so a
+				// cache hit returns true.
 				if (RcdFound5 == 0)
 				{
 					return false;
