@@ -212,7 +212,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL{
 					try {
 						// Runs even when closing the reader throws, and Cleanup in turn runs even
 						// when this throws, so the data store is always disposed.
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally {
 						Cleanup();
@@ -230,7 +231,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL{
 
 		protected void Cleanup() {
 			
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 
 		}
 
