@@ -10,6 +10,7 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Runtime.CompilerServices;
 using System.Data.Common;
+using System.Collections;
 
 using Vallevan.Data;
 using Vallevan.Utils;
@@ -349,7 +350,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
           LoadByUserId(0, -1);
           dataSet.AcceptChanges();
 
-          EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.PrimaryKey, new String[] {"UserId"}, new object[] {userId}, Configuration.Cache.PrettyOften);
+          if (RcdFound7 != 0)
+          {
+            EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.PrimaryKey, new String[] {"UserId"}, new object[] {userId}, Configuration.Cache.PrettyOften);
+          }
 				}
 				finally
 				{
@@ -827,6 +831,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				catch (Exception)
 				{
 					connDefault.Rollback();
+					foreach (DictionaryEntry entry in m__InsertedPasswords)
+					{
+						((DataSets.UserDataSet.UserRow)entry.Key).UserPassword = (byte[])entry.Value;
+					}
 					throw;
 				}
 				finally
@@ -1434,6 +1442,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			// The hash always replaces the supplied password on insert, so callers must supply
 			// plain input.
+			m__InsertedPasswords[rowUser] = rowUser.UserPassword;
 			rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
     #endregion Trigger methods
@@ -1449,6 +1458,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// if the password supplied by the user differs from the previously loaded, we create a new hash
       	if (!BlobUtil.IsEqual(rowUser.UserPassword, (m__UserPasswordPrevious)))	
       	{
+      		m__InsertedPasswords[rowUser] = rowUser.UserPassword;
       		rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
       	}
 		}
@@ -1575,6 +1585,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			recordCount = 0;
 			_Gxremove = false;
 			m__UserPasswordPrevious = new byte[0];
+			m__InsertedPasswords = new Hashtable();
 			m__UserCanLoginOriginal = new object();
 			m__UserNameOriginal = new object();
 			m__UserFullNameOriginal = new object();
@@ -1682,6 +1693,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		// Variable for storing user password hash value
 		private byte[] m__UserPasswordPrevious;
+
+		// Plain passwords of rows inserted or updated in the current Update, keyed by row.
+		private Hashtable m__InsertedPasswords;
     #endregion Record Found Indicators
 		#endregion Class Data Members
 

@@ -1,5 +1,7 @@
 using System;
+using System.Text;
 using System.Web.Security;
+using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 using Xunit;
 
 namespace SecurityStore.Tests
@@ -119,6 +121,48 @@ namespace SecurityStore.Tests
 			Assert.Equal(MembershipCreateStatus.InvalidUserName, status);
 			Assert.Null(Membership.Provider.CreateUser("fay", "p", "fay@example.org", null, null, true, null, out status));
 			Assert.Equal(MembershipCreateStatus.InvalidPassword, status);
+		}
+
+		[Fact]
+		public void InsertSavedAgainAfterADuplicateNameKeepsThePassword()
+		{
+			Create("jon", "jon@example.org");
+			UserDataSet users = new UserDataSet();
+			UserDataSet.UserRow row = users.User.NewUserRow();
+			row.UserName = "jon";
+			row.UserPassword = Encoding.Unicode.GetBytes("pass1");
+			row.UserEmail = "jon2@example.org";
+			row.UserPasswordQuestion = "";
+			row.UserPasswordAnswer = new byte[0];
+			row.UserIsApproved = true;
+			row.UserCanLogin = true;
+			row.UserLastActivityDate = row.UserCreationDate = row.UserLastPasswordChangedDate = DateTime.UtcNow;
+			row.UserLastLoginDate = row.UserLastLockoutDate = DateTime.MinValue;
+			users.User.AddUserRow(row);
+			IUserDataAdapter adapter = DataAdapterFactory.GetUserDataAdapter();
+			Assert.ThrowsAny<Vallevan.Exception>(() => adapter.Update(users));
+
+			row.UserName = "jon2";
+			adapter.Update(users);
+			Assert.True(Membership.ValidateUser("jon2", "pass1"));
+		}
+
+		[Fact]
+		public void UpdateSavedAgainAfterADuplicateNameKeepsThePassword()
+		{
+			Create("kim", "kim@example.org");
+			Create("lea", "lea@example.org");
+			UserDataSet users = new UserDataSet();
+			IUserDataAdapter adapter = DataAdapterFactory.GetUserDataAdapter();
+			adapter.FillByUserName(users, "kim");
+			UserDataSet.UserRow row = users.User[0];
+			row.UserPassword = Encoding.Unicode.GetBytes("pass2");
+			row.UserName = "lea";
+			Assert.ThrowsAny<Vallevan.Exception>(() => adapter.Update(users));
+
+			row.UserName = "kim";
+			adapter.Update(users);
+			Assert.True(Membership.ValidateUser("kim", "pass2"));
 		}
 
 		static string[] Names(MembershipUserCollection users)
