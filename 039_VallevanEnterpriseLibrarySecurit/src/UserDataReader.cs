@@ -33,12 +33,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 		}
 		/// <summary>
-		/// Every Open and Delete method calls this first, so each call builds a new DataStore and
-		/// drops the one from the previous call without disposing it; only the last one is disposed
-		/// by Cleanup.
+		/// Every Open and Delete method calls this first, so each call closes and disposes the
+		/// reader, connection and DataStore from the previous call before building a new DataStore.
 		/// </summary>
 		private void init_reader()
 		{
+			Dispose();
 			Initialize();
 			dsDefault = new DataStore(new Vallevan.Data.MySQLDriverHandler(), "MySQLDriverCS", Configuration.ConnectionString, 
 			Vallevan.Data.VallevanTransaction.TransactionSlotName
@@ -171,10 +171,12 @@ public IDataReader OpenByUserName(string userName)
 				{
 					try
 					{
-						// connDefault is set only by the Open and Delete methods, so disposing an
-						// instance that never ran one of them reaches this line with a null
-						// connection.
-						connDefault.Close();
+						// connDefault is set only by the Open and Delete methods, so it is null
+						// when none of them has run.
+						if (connDefault != null)
+						{
+							connDefault.Close();
+						}
 					}
 					finally
 					{
@@ -189,7 +191,10 @@ public IDataReader OpenByUserName(string userName)
 		}
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+			{
+				dsDefault.Dispose();
+			}
 		}
 		private void Initialize()
 		{
