@@ -106,7 +106,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
           {
             // Nested finally blocks make sure the connection close and the DataStore disposal are
             // still attempted even if closing the reader throws.
-            this.connDefault.Close();
+            if (this.connDefault != null)
+              this.connDefault.Close();
           }
           finally
           {
@@ -124,7 +125,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     #region Housekeeping
     protected void Cleanup()
     {
-      dsDefault.Dispose();
+      if (dsDefault != null)
+        dsDefault.Dispose();
     }
 
     private void Initialize()
