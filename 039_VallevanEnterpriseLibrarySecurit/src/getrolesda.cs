@@ -171,8 +171,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		virtual public int Fill(GetRolesDataSet dataSet, string userName)
@@ -542,7 +542,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 				{
 					try
 					{
-						this.connDefault.Close();
+						if (this.connDefault != null) this.connDefault.Close();
 					}
 					finally
 					{
@@ -623,7 +623,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 		/// </summary>
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		private void Initialize()
 		{
