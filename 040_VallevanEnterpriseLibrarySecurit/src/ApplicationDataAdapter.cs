@@ -296,7 +296,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                LoadByApplicationId(0, -1);
                dataSet.AcceptChanges();
 
-               EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByApplicationId", FillMethod.WithKeys, new string[] { "ApplicationId" }, new object[] { applicationId }, Configuration.Cache.PrettyOften);
+               if (RcdFound1!=0)
+                  EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByApplicationId", FillMethod.WithKeys, new string[] { "ApplicationId" }, new object[] { applicationId }, Configuration.Cache.PrettyOften);
             } finally {
               Cleanup();
             }
