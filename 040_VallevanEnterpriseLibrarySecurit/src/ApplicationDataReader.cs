@@ -118,7 +118,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 				}
 				finally {
 					try {
-						((Vallevan.Data.Connection)(connDefault)).Close();
+						if ((connDefault != null)) {
+							((Vallevan.Data.Connection)(connDefault)).Close();
+						}
 					}
 					finally {
 						Cleanup();
@@ -138,7 +140,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 		///Cleanup the Command
 		///</summary>
 		protected void Cleanup() {
-			dsDefault.Dispose();
+			if ((dsDefault != null)) {
+				dsDefault.Dispose();
+			}
 		}
 		
 		private void Initialize() {
