@@ -115,7 +115,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
 		{
 			DataTable[] returnValue = new DataTable[dataSet.Tables.Count];
-			dataSet.Tables.CopyTo(returnValue, dataSet.Tables.Count);
+			dataSet.Tables.CopyTo(returnValue, 0);
 			return returnValue;
 		}
 
@@ -150,9 +150,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			if(fillDataParameters == null)
 			{
 				this.GetFillParameters();
-				fillDataParameters[0].Value = applicationId;
-				fillDataParameters[1].Value = roleName;
 			}
+			fillDataParameters[0].Value = applicationId;
+			fillDataParameters[1].Value = roleName;
 		}
 		#endregion
 		#region method "Fill"
@@ -283,7 +283,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		{
 			if (this.fillDataParameters != null)
 			{
-				Fill(dataSet, fillDataParameters[0].Value.ToString(), new string[] { });
+				Fill(dataSet, fillDataParameters[0].Value.ToString(), fillDataParameters[1].Value as string[] ?? new string[] { });
 			}
 			else
 			{
@@ -296,7 +296,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		{
 			if (this.fillDataParameters != null)
 			{
-				FillPage(dataSet, fillDataParameters[0].Value.ToString(), new string[] { }, startRow, maxRows);
+				FillPage(dataSet, fillDataParameters[0].Value.ToString(), fillDataParameters[1].Value as string[] ?? new string[] { }, startRow, maxRows);
 			}
 			else
 			{
@@ -319,8 +319,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			sDynWhereString = "";
 			sDynWhereString += " WHERE (" + dsDefault.ValueList(AV9RoleNam, "T4.RoleName IN (", ")") + ")";
 			sDynWhereString += @" and (T2.ApplicationId = " + (String.Compare((("" as string).TrimEnd(' ')), (StringUtil.RTrim(AV8Applica).TrimEnd(' ')), false, System.Globalization.CultureInfo.CurrentCulture) == 0 ? "' " : "'" + StringUtil.RTrim(StringUtil.StringReplace(AV8Applica, "'", "''"))) + "')";
-			sDynOrderString = "";
-			sDynRevOrderString = "";
+			sDynOrderString = orderString;
+			sDynRevOrderString = reverseOrderString;
 			sDynOrderString = sDynOrderString ?? "";
 			sDynRevOrderString = sDynRevOrderString ?? "";
 			if (maxRows >= 0)
