@@ -53,6 +53,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			scmdbuf = "SELECT TM1.RoleId, TM1.PermissionId, T2.VallevanObjectName, T2.PermissionName, T3.PermissionScope, T3.PermissionTypeDescription, T4.RoleName, T2.PermissionTypeId, T2.ApplicationId FROM (((RolePermission TM1 INNER JOIN Permission T2 ON T2.PermissionId = TM1.PermissionId) INNER JOIN PermissionType T3 ON T3.PermissionTypeId = T2.PermissionTypeId) INNER JOIN Role T4 ON T4.RoleId = TM1.RoleId)";
 			scmdbuf += " WHERE (" + dsDefault.ValueList(roleName, "T4.RoleName IN (", ")") + ")";
 			scmdbuf += @" and (T2.ApplicationId = " + (String.Compare((("" as string).TrimEnd(' ')), (StringUtil.RTrim(applicationId).TrimEnd(' ')), false, System.Globalization.CultureInfo.CurrentCulture) == 0 ? "' " : "'" + StringUtil.RTrim(StringUtil.StringReplace(applicationId, "'", "''"))) + "')";
+			scmdbuf += orderString;
 			scmdbuf = scmdbuf ?? "";
 			cmRolePermissionSelect3 = connDefault.GetCommand(scmdbuf, false);
 			cmRolePermissionSelect3.ErrorMask = cmRolePermissionSelect3.ErrorMask | ErrorMask.ControlErrorRowset;
@@ -67,13 +68,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				m_Disposed = true;
 				try
 				{
-					RolePermissionSelect3.Close();
+					if (RolePermissionSelect3 != null)
+						RolePermissionSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -144,7 +147,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		#endregion
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 		private void Initialize()
