@@ -466,7 +466,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
       while (cmRolePermissionSelect2.HasMoreRows && startRow > 0)
       {
         startRow--;
-        cmRolePermissionSelect2.HasMoreRows = RolePermissionSelect2.Read();
+        string skipRoleName = StringUtil.RTrim(RolePermissionSelect2.GetString(0));
+        do
+        {
+          cmRolePermissionSelect2.HasMoreRows = RolePermissionSelect2.Read();
+        } while (cmRolePermissionSelect2.HasMoreRows &&
+          StringUtil.RTrim(RolePermissionSelect2.GetString(0)) == skipRoleName);
       }
       int count = 0;
 
