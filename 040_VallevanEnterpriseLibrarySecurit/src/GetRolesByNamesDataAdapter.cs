@@ -170,7 +170,7 @@ public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapt
     public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
     {
       DataTable[] addedTables = new DataTable[dataSet.Tables.Count];
-      dataSet.Tables.CopyTo(addedTables,dataSet.Tables.Count);
+      dataSet.Tables.CopyTo(addedTables,0);
       return addedTables;
     }
 	
@@ -355,8 +355,8 @@ public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapt
     {
 		sDynWhereString = "";
 		sDynWhereString = sDynWhereString + " WHERE (" + dsDefault.ValueList(AV8RoleNam, "TM1.RoleName IN (", ")") + ")";
-		sDynOrderString = "";
-		sDynRevOrderString = "";
+		sDynOrderString = orderString;
+		sDynRevOrderString = reverseOrderString;
 		sDynOrderString = sDynOrderString ?? "";
 		sDynRevOrderString = sDynRevOrderString ?? "";
 		int RecordsProcessed;
