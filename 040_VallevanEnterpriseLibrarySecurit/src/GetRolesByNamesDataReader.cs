@@ -77,10 +77,10 @@ public class GetRolesByNamesDataReader: IDisposable {
 		if (!m_Disposed) {
 			m_Disposed = true;
 			try {
-				RoleSelect3.Close();
+				if (RoleSelect3 != null) RoleSelect3.Close();
 			} finally {
 				try {
-					connDefault.Close();
+					if (connDefault != null) connDefault.Close();
 				} finally {
 					Cleanup();
 				}
@@ -205,7 +205,7 @@ public class GetRolesByNamesDataReader: IDisposable {
 	/// Cleanup disposes the DataStore
 	/// </summary>
 	protected void Cleanup() {
-		dsDefault.Dispose();
+		if (dsDefault != null) dsDefault.Dispose();
 	}
 	/// <summary>
 	/// Internal initialize
