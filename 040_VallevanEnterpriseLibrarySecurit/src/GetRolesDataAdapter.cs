@@ -244,10 +244,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesDataSet dataSet,  string userName)
 		{
 			// On a cache hit, dataSet is filled from the cache under the key "Fill" plus userName,
-			// and the database is not touched. The return value is always 0, whether or not a hit
-			// occurs.
+			// Filter and Order, and the database is not touched. The return value is always 0,
+			// whether or not a hit occurs.
 			Cache cache = EnterpriseLibrary.Instance.GetCache(); 
-			if ( !cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[] {"userName"}, new object[] {userName} ) )
+			if ( !cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[] {"userName", "filter", "order"}, new object[] {userName, this.filterString ?? "", GetOrderString(Order, true)} ) )
 			{
 				// Runs before the connection is taken, because Initialize may pick up the thread's
 				// ambient transaction for GetReadWriteConnection.
@@ -267,7 +267,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					executePrivate (0, -1); 
 					// Results are cached only after the query succeeds; a failure leaves the cache
 					// unchanged.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[] {"userName"}, new object[] {userName}, Configuration.Cache.PrettyOften ); 
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Fill, new string[] {"userName", "filter", "order"}, new object[] {userName, this.filterString ?? "", GetOrderString(Order, true)}, Configuration.Cache.PrettyOften ); 
 				}
 				finally
 				{
@@ -295,7 +295,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache(); 
 			// The page cache key includes startRow and maxRows, so each page is cached separately.
-			if ( !cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[] {"userName"}, new object[] {userName}, startRow, maxRows ) )
+			if ( !cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[] {"userName", "filter", "order"}, new object[] {userName, this.filterString ?? "", GetOrderString(Order, true)}, startRow, maxRows ) )
 			{
 				Initialize();
 				this.connDefault = dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
@@ -309,7 +309,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				try
 				{
 					executePrivate (startRow, maxRows); 
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[] {"userName"}, new object[] {userName}, startRow, maxRows, Configuration.Cache.PrettyOften ); 
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FillPage, new string[] {"userName", "filter", "order"}, new object[] {userName, this.filterString ?? "", GetOrderString(Order, true)}, startRow, maxRows, Configuration.Cache.PrettyOften ); 
 				}
 				finally
 				{
