@@ -111,14 +111,16 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				this.m_Disposed = true;
 				try
 				{
-					RoleUserSelect3.Close() ;
+					if ( RoleUserSelect3 != null )
+						RoleUserSelect3.Close() ;
 				}
 				finally
 				{
 					try
 					{
 						// This Close is Required.
-						connDefault.Close();
+						if ( connDefault != null )
+							connDefault.Close();
 					}
 					finally
 					{
@@ -234,7 +236,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if ( dsDefault != null )
+				dsDefault.Dispose();
 		}
 
 		/// <summary> Executes the initialization code </summary>
