@@ -243,14 +243,16 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
       // Using Select UserSelect1
       m_RecordCount = 0;
       string m_WhereString;
-      m_WhereString = " WHERE (UserName like '%' || :UserName)"+" AND (UserFullName like '%' || UserFullName)";
+      m_WhereString = " WHERE (UserName like '%' || :UserName)"+" AND (UserFullName like '%' || :UserFullName)";
       scmdbuf = "SELECT COUNT(*) FROM \"User\""+m_WhereString+"  ";
       cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
       if (((Vallevan.Data.Command)cmUserSelect1).IDbCommand.Parameters.Count == 0) {
         ((Vallevan.Data.Command)cmUserSelect1).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserName",System.Data.DbType.AnsiString,255));
+        ((Vallevan.Data.Command)cmUserSelect1).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserFullName",System.Data.DbType.AnsiString,255));
       }
       lV8UserNam = Vallevan.Utils.StringUtil.PadRight(Vallevan.Utils.StringUtil.RTrim(userName),255,"%");
       ((Vallevan.Data.Command)cmUserSelect1).SetParameter(0, lV8UserNam);
+      ((Vallevan.Data.Command)cmUserSelect1).SetParameter(1, Vallevan.Utils.StringUtil.PadRight(Vallevan.Utils.StringUtil.RTrim(userFullName),255,"%"));
       ((Vallevan.Data.Command)cmUserSelect1).ErrorMask = ((Vallevan.Data.Command)cmUserSelect1).ErrorMask|Vallevan.Data.ErrorMask.MaskNoDataRetrieved;
       UserSelect1 = (System.Data.IDataReader)cmUserSelect1.FetchData();
 
@@ -319,7 +321,7 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
     #endregion
     // Reader methods
     private void executePrivate(int startRow, int maxRows) {
-            m_WhereString = " WHERE "+filterString+"  (TM1.UserName like '%' || :UserName)"+" AND (TM1.UserFullName like '%' || TM1.UserFullName)";
+            m_WhereString = " WHERE "+filterString+"  (TM1.UserName like '%' || :UserName)"+" AND (TM1.UserFullName like '%' || :UserFullName)";
       // Using Select UserSelect2
       int index;
       if (maxRows>=0) {
@@ -341,9 +343,11 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
       cmUserSelect2 = connDefault.GetCommand(scmdbuf, false);
       if (((Vallevan.Data.Command)cmUserSelect2).IDbCommand.Parameters.Count == 0) {
         ((Vallevan.Data.Command)cmUserSelect2).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserName",System.Data.DbType.AnsiString,255));
+        ((Vallevan.Data.Command)cmUserSelect2).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserFullName",System.Data.DbType.AnsiString,255));
       }
       lV8UserNam = Vallevan.Utils.StringUtil.PadRight(Vallevan.Utils.StringUtil.RTrim(AV8UserNam),255,"%");
       ((Vallevan.Data.Command)cmUserSelect2).SetParameter(0, lV8UserNam);
+      ((Vallevan.Data.Command)cmUserSelect2).SetParameter(1, Vallevan.Utils.StringUtil.PadRight(Vallevan.Utils.StringUtil.RTrim(AV9UserFul),255,"%"));
       ((Vallevan.Data.Command)cmUserSelect2).ErrorMask = ((Vallevan.Data.Command)cmUserSelect2).ErrorMask|Vallevan.Data.ErrorMask.MaskNoDataRetrieved;
       UserSelect2 = (System.Data.IDataReader)cmUserSelect2.FetchData();
 
