@@ -56,15 +56,17 @@ string userFullName
   m_Closed = false;
   connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
   // Using Select UserSelect3
-  m_WhereString = " WHERE "+filterString+"  (TM1.UserName like '%' || :UserName)"+" AND (TM1.UserFullName like '%' || TM1.UserFullName)";
+  m_WhereString = " WHERE "+filterString+"  (TM1.UserName like '%' || :UserName)"+" AND (TM1.UserFullName like '%' || :UserFullName)";
   scmdbuf = "SELECT TM1.UserId, TM1.UserFullName, TM1.UserName, TM1.UserPassword FROM \"User\" TM1" + m_WhereString + " " + orderString + "  ";
   cmUserSelect3 = connDefault.GetCommand(scmdbuf, false);
 
   if (((Vallevan.Data.Command)cmUserSelect3).IDbCommand.Parameters.Count == 0) {
       ((Vallevan.Data.Command)cmUserSelect3).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserName",System.Data.DbType.AnsiString,255));
+      ((Vallevan.Data.Command)cmUserSelect3).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserFullName",System.Data.DbType.AnsiString,255));
   }
   lV8UserNam = Vallevan.Utils.StringUtil.PadRight(Vallevan.Utils.StringUtil.RTrim(userName),255,"%");
   ((Vallevan.Data.Command)cmUserSelect3).SetParameter(0, lV8UserNam);
+  ((Vallevan.Data.Command)cmUserSelect3).SetParameter(1, Vallevan.Utils.StringUtil.PadRight(Vallevan.Utils.StringUtil.RTrim(userFullName),255,"%"));
   ((Vallevan.Data.Command)cmUserSelect3).ErrorMask = ((Vallevan.Data.Command)cmUserSelect3).ErrorMask|Vallevan.Data.ErrorMask.MaskNoDataRetrieved;
 	UserSelect3 = (System.Data.IDataReader)cmUserSelect3.ExecuteReader(daCurrentTransaction == null ? Configuration.ReaderCommandBehavior : System.Data.CommandBehavior.Default);
   return UserSelect3;
@@ -78,10 +80,10 @@ public void Dispose() {
     m_Disposed = true;
     try {
     // This is to close the dataReader
-    UserSelect3.Close();
+    if (UserSelect3 != null) UserSelect3.Close();
     } finally {
       try {
-        connDefault.Close();
+        if (connDefault != null) connDefault.Close();
       } finally {
         Cleanup();
       }
@@ -183,7 +185,7 @@ public void Close()
 
     protected void Cleanup() {
 
-      dsDefault.Dispose();
+      if (dsDefault != null) dsDefault.Dispose();
     }
 
     void Initialize() {
