@@ -140,12 +140,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			if (!m_Disposed)
 			{
 				m_Disposed = true;
-				try{UserSelect3.Close();}
+				try{if (UserSelect3 != null) UserSelect3.Close();}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -204,7 +204,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		private void Initialize()
 		{
