@@ -158,7 +158,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         }
         public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType) {
             DataTable[] dataTables = new DataTable[dataSet.Tables.Count];
-            dataSet.Tables.CopyTo(dataTables, dataSet.Tables.Count);
+            dataSet.Tables.CopyTo(dataTables, 0);
             return dataTables;
         }
         /// <summary>
@@ -189,9 +189,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         private void SetFillParameters(string roleName, string userName) {
             if (fillDataParameters == null) {
                 this.GetFillParameters();
-                fillDataParameters[0].Value = roleName;
-                fillDataParameters[1].Value = userName;
             }
+            fillDataParameters[0].Value = roleName;
+            fillDataParameters[1].Value = userName;
         }
         public virtual int Fill(GetUsersInRoleDataSet dataSet, string roleName, string userName) {
 		    if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, @"Fill", FillMethod.Fill, new string[] {"RoleName","UserName"}, new object[] {roleName,userName})) {
