@@ -270,13 +270,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// </summary>
 		private void SetFillParameters(String userName)
 		{
-			// The value is written only on the call that creates the array; later calls leave the
-			// first stored value unchanged.
+			// The array is created on the first call; every call stores the given user name.
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 
@@ -288,8 +287,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
 
 			// A cache hit fills the data set from the cache and skips the database, the order
-			// strings and the filter; the cache key holds only the method name and the user name.
-			if (!cache.Retrieve(dataSet, "Fill", FillMethod.FillSimple, new string[]{"UserName"},new object [] {userName}))
+			// strings and the filter; the cache key holds the method name, the user name, the filter
+			// and the order.
+			if (!cache.Retrieve(dataSet, "Fill", FillMethod.FillSimple, new string[]{"UserName", "Filter", "Order"},new object [] {userName, Convert.ToString(filterString), GetOrderString(Order, true)}))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -308,7 +308,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				{
 					executePrivate(0, -1);
 					// Results are cached only after the query finishes without throwing.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.FillSimple, new string[]{"UserName"},new object [] {userName},Configuration.Cache.AlmostNever);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.FillSimple, new string[]{"UserName", "Filter", "Order"},new object [] {userName, Convert.ToString(filterString), orderString},Configuration.Cache.AlmostNever);
 
 				}
 				finally
@@ -329,8 +329,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
 
-			// Paged results are cached per user name, start row and page size.
-			if (!cache.Retrieve(dataSet, "FillPage", FillMethod.FillPage, new string[]{"UserName"},new object [] {userName},startRow,maxRows))
+			// Paged results are cached per user name, filter, order, start row and page size.
+			if (!cache.Retrieve(dataSet, "FillPage", FillMethod.FillPage, new string[]{"UserName", "Filter", "Order"},new object [] {userName, Convert.ToString(filterString), GetOrderString(Order, true)},startRow,maxRows))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -346,7 +346,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				{
 					// A negative maxRows fetches every row; see executePrivate.
 					executePrivate(startRow, maxRows);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.FillPage, new string[]{"UserName"},new object [] {userName},startRow, maxRows,Configuration.Cache.AlmostNever);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.FillPage, new string[]{"UserName", "Filter", "Order"},new object [] {userName, Convert.ToString(filterString), orderString},startRow, maxRows,Configuration.Cache.AlmostNever);
 
 				}
 				finally
