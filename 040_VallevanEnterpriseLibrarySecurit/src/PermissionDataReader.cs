@@ -328,7 +328,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// cleanup are each attempted even if the step before them throws.
 					try 
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally 
 					{
@@ -349,7 +350,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/* Cleanup */
 		protected void Cleanup() 
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 		/* Initialize */
