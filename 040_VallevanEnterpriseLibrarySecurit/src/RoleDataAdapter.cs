@@ -270,14 +270,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// CLOSE CURSORS
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", FillMethod.FillSingleByPrimaryKey, new string[] {"RoleId"}, new object[] {roleId}, Configuration.Cache.PrettyOften);
+					if (this.RcdFound4 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", FillMethod.FillSingleByPrimaryKey, new string[] {"RoleId"}, new object[] {roleId}, Configuration.Cache.PrettyOften);
 			}
 			finally
 			{
 						Cleanup();
 					}
-				// RcdFound4 is only set on a cache miss. A cache hit always returns true, even for
-				// a RoleId that is not in the database.
+				// RcdFound4 is only set on a cache miss. A cache hit returns true, since only a
+				// RoleId found in the database is cached.
 				if (this.RcdFound4 == 0)
 					return false;
 			}
