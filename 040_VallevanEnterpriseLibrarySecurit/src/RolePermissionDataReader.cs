@@ -166,9 +166,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// basic connection
 					try
 					{
-						// Throws if no Open or Delete method was called first, since the
+						// Skipped if no Open or Delete method was called first, since the
 						// connection is created only there.
-						this.connDefault.Close();
+						if(this.connDefault != null)
+							this.connDefault.Close();
 					}
 					finally
 					{
@@ -185,7 +186,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		protected void Cleanup()
 		{
-		  dsDefault.Dispose();
+		  if(dsDefault != null)
+		    dsDefault.Dispose();
 		}
 
 		private void Initialize()
