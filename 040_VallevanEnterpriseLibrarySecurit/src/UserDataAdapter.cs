@@ -1509,9 +1509,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             m_WhereString = "";
 			// An explicitly set Transaction wins. Otherwise the thread's ambient transaction, or
 			// null, is used.
-			if ( Transaction == null )
+			if ( Transaction == null || Transaction == m_AmbientTransaction )
 			{
 				Transaction = (IDbTransaction)Thread.GetData( Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName ) );
+				m_AmbientTransaction = Transaction;
 			}
        }
 
@@ -1522,6 +1523,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         #region Fields
 
 		private DataStore dsDefault;
+		private IDbTransaction m_AmbientTransaction;
         private System.Resources.ResourceManager resourceManager;
         private System.Resources.ResourceManager resourceManagerTables;
         private ReadWriteConnection connDefault;
