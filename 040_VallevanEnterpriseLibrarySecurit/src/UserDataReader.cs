@@ -31,6 +31,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         /// </summary>
         void init_reader()
         {
+            if (dsDefault != null)
+            {
+                Dispose();
+                connDefault = null;
+            }
             Initialize();
             dsDefault = new DataStore(new OracleHandler(), "System.Data.OracleClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
             m_Disposed = false;
@@ -202,7 +207,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 {
                     try
                     {
-                        connDefault.Close();
+                        if (connDefault != null)
+                            connDefault.Close();
                     }
                     finally
                     {
@@ -226,7 +232,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         protected void Cleanup()
         {
             // Releases the data store created by the last Open or Delete call.
-            dsDefault.Dispose();
+            if (dsDefault != null)
+                dsDefault.Dispose();
         }
 
  
