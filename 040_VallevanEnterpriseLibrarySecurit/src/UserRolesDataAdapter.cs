@@ -101,7 +101,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 		public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
 		{
 			DataTable[] dataTables = new DataTable[dataSet.Tables.Count];
-			dataSet.Tables.CopyTo(dataTables, dataSet.Tables.Count);
+			dataSet.Tables.CopyTo(dataTables, 0);
 			return dataTables;
 		}
 
