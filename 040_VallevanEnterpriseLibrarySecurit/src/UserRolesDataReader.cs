@@ -32,10 +32,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// </summary>
 		private void init_reader()
 		{
+			Dispose();
 			Initialize();
 
-			// Every Open or Delete call builds a new data store and connection, replacing the
-			// fields that Dispose later releases.
+			// Every Open or Delete call releases the previous data store and connection, then
+			// builds new ones that Dispose later releases.
 			dsDefault = new DataStore(new OracleHandler(), "System.Data.OracleClient", Configuration.ConnectionString, VallevanTransaction.TransactionSlotName);
 			
 			m_Disposed = false;
@@ -199,7 +200,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// The nested finally blocks close the connection and dispose the data store
 					// even when closing the reader throws.
 					try	{
-						connDefault.Close();
+						if (connDefault != null)
+						{
+							connDefault.Close();
+						}
 					}
 					finally
 					{
@@ -219,7 +223,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+			{
+				dsDefault.Dispose();
+			}
 		}
 		
 		private void Initialize()
