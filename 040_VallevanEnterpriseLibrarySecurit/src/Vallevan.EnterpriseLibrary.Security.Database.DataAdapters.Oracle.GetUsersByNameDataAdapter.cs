@@ -206,8 +206,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         private void SetFillParameters(string userName) {
             if ((this.fillDataParameters == null)) {
                 this.GetFillParameters();
-                this.fillDataParameters[0].Value = userName;
             }
+            this.fillDataParameters[0].Value = userName;
         }
         
         private Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet.UserRow rowUser;
@@ -279,10 +279,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
             // Using cursor "TM1"
             String SubFromClause1Vallevan = null;
             // FROM
-            SubFromClause1Vallevan = "\"User\"";
+            SubFromClause1Vallevan = "\"User\" TM1";
             String SubWhereClause1Vallevan = null;
             // WHERE
-            SubWhereClause1Vallevan = " WHERE UserName like :UserName";
+            SubWhereClause1Vallevan = ((" WHERE " + filterString) + "  TM1.UserName like :UserName");
             scmdbuf = ((("SELECT COUNT(*) FROM " + SubFromClause1Vallevan) + (SubWhereClause1Vallevan + "  ")));
             cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
             if ((cmUserSelect1.IDbCommand.Parameters.Count == 0)) {
