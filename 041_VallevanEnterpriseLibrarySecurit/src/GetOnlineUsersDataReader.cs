@@ -113,13 +113,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				// even if closing the reader throws.
 				try
 				{
-					UserSelect3.Close();
+					if (UserSelect3 != null)
+						UserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -180,7 +182,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		}
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		private void Initialize()
 		{
