@@ -383,8 +383,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 
             sDynWhereString = "";
             sDynWhereString = sDynWhereString + @" WHERE ("+dsDefault.ValueList(AV8UserNam, "TM1.[UserName] IN (", ")")+")";
-            sDynOrderString = "";
-            sDynRevOrderString = "";
+            sDynOrderString = orderString;
+            sDynRevOrderString = reverseOrderString;
             sDynOrderString = sDynOrderString ?? "";
             sDynRevOrderString = sDynRevOrderString ?? "";
             sWhereSep = "";
