@@ -94,7 +94,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 		public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
 		{
 			DataTable[] tables = new DataTable[dataSet.Tables.Count];
-			dataSet.Tables.CopyTo(tables, dataSet.Tables.Count);
+			dataSet.Tables.CopyTo(tables, 0);
 			return tables;
 		}
 
@@ -129,7 +129,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 		public virtual int Fill( Database.DataSets.UserDataSet dataSet, string userName)
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
-			if (!cache.Retrieve(dataSet, "Fill", FillMethod.DataView, new string[1]{ "UserName"}, new object[1]{ userName}))
+			if (!cache.Retrieve(dataSet, "Fill", FillMethod.DataView, new string[3]{ "UserName", "Filter", "Order"}, new object[3]{ userName, filterString ?? "", GetOrderString( Order, true)}))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -146,7 +146,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 					{
 
 						executePrivate(0, -1);
-						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.DataView, new string[1]{ "UserName"}, new object[1]{ userName}, Configuration.Cache.PrettyOften);
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.DataView, new string[3]{ "UserName", "Filter", "Order"}, new object[3]{ userName, filterString ?? "", orderString}, Configuration.Cache.PrettyOften);
 					}
 					finally
 					{
@@ -160,7 +160,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 		public virtual int FillPage( Database.DataSets.UserDataSet dataSet, string userName, int startRow, int maxRows)
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
-			if (!cache.Retrieve(dataSet, "FillPage", FillMethod.PageDataView, new string[1]{ "UserName"}, new object[1]{ userName}, startRow, maxRows))
+			if (!cache.Retrieve(dataSet, "FillPage", FillMethod.PageDataView, new string[3]{ "UserName", "Filter", "Order"}, new object[3]{ userName, filterString ?? "", GetOrderString( Order, true)}, startRow, maxRows))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -177,7 +177,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 					{
 
 						executePrivate(startRow, maxRows);
-						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.PageDataView, new string[1]{ "UserName"}, new object[1]{ userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.PageDataView, new string[3]{ "UserName", "Filter", "Order"}, new object[3]{ userName, filterString ?? "", orderString}, startRow, maxRows, Configuration.Cache.PrettyOften);
 					}
 					finally
 					{
