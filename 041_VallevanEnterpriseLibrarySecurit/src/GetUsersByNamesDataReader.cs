@@ -70,6 +70,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			connDefault=dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			scmdbuf="SELECT TM1.[UserId], TM1.[UserName] FROM [User] TM1";
 			scmdbuf = scmdbuf + " WHERE ("+dsDefault.ValueList(userName,"TM1.[UserName] IN (",")")+")";
+			scmdbuf = scmdbuf + orderString;
 			scmdbuf=scmdbuf ?? "";
 			cmUserSelect3=connDefault.GetCommand(scmdbuf, false);
 			cmUserSelect3.ErrorMask|=ErrorMask.IGNORE_NO_DATA;
