@@ -182,7 +182,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				{
 					// The connection is closed even if closing the reader fails, and the store is
 					// released even if closing the connection fails.
-					try { connDefault.Close(); } finally { Cleanup(); }
+					try { if (connDefault != null) connDefault.Close(); } finally { if (dsDefault != null) Cleanup(); }
 				}
 			}
 		}
