@@ -142,7 +142,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 					// Nested finally blocks make sure the connection is closed and the data store
 					// disposed even when closing the reader throws.
 					try {
-						connDefault.Close();
+						if(connDefault != null) {
+							connDefault.Close();
+						}
 					} finally {
 						Cleanup();
 					}
@@ -153,7 +155,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 	
 		public void Close() { Dispose(); }
 		protected void Cleanup() {
-			dsDefault.Dispose();
+			if(dsDefault != null) {
+				dsDefault.Dispose();
+			}
 		}
 		void Initialize() {
 			m_Disposed = false;
