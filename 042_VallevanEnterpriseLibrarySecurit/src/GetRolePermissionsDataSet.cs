@@ -169,10 +169,18 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets
             }
             else
             {
-                // The extended properties added by InitClass are removed, so after this path the
-                // DataSet holds only what the reader brings in.
+                // The extended properties added by InitClass are set aside while reading and put
+                // back afterwards for any key the reader did not bring in.
+                PropertyCollection savedProperties = ((PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry entry in savedProperties)
+                {
+                    if (!this.ExtendedProperties.ContainsKey(entry.Key))
+                    {
+                        this.ExtendedProperties.Add(entry.Key, entry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
