@@ -166,10 +166,17 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
             else {
                 // Extended properties are cleared first so that those read from the XML do not
                 // collide with the ones added by InitClass.
+                // Entries missing from the XML are put back afterwards.
+                System.Collections.Hashtable savedProperties = new System.Collections.Hashtable(this.ExtendedProperties);
                 this.ExtendedProperties.Clear();
                 // ExcludeSchema path: the data is read into the schema already built by the
                 // constructor.
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry savedEntry in savedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(savedEntry.Key) == false)) {
+                        this.ExtendedProperties.Add(savedEntry.Key, savedEntry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
