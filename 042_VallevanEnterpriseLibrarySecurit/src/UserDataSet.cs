@@ -161,9 +161,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
             }
             else {
                 // Clears the extended properties InitClass added before the stream is read into
-                // the existing schema.
+                // the existing schema, then restores any that the stream did not supply.
+                global::System.Data.PropertyCollection extendedProperties = ((global::System.Data.PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (global::System.Collections.DictionaryEntry entry in extendedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(entry.Key) == false)) {
+                        this.ExtendedProperties.Add(entry.Key, entry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
