@@ -293,11 +293,15 @@ namespace Vallevan.Editors.Layout.Editor
 
         private void LoadTab(Vallevan.LayoutEditor.Controls.Tab tab, Vallevan.Layouts.AbstractRepresentation.TabItem tabItem)
         {
-            // Init runs before pages are added; a page that fails to load is added as null.
+            // Init runs before pages are added; a page that fails to load is skipped.
             tab.Init(tabItem);
             foreach (Vallevan.Layouts.AbstractRepresentation.TabPageItem tabPageItem in tabItem.Pages)
             {                
-                tab.TabPages.Add(GetControlFromItem(tabPageItem) as TabPage);
+                TabPage page = GetControlFromItem(tabPageItem) as TabPage;
+                if (page != null)
+                {
+                    tab.TabPages.Add(page);
+                }
             }
         }
 
