@@ -229,7 +229,7 @@ namespace Vallevan.Editors.Layout.Settings
         public string ToNewObjectString()
         {
             // Produces C# source that recreates this font, for use in generated code.
-            return "new System.Drawing.Font(\"" + FamilyName + "\", " + this.Size +  ", " + this.Style + ", " + this.Unit + ")";
+            return "new System.Drawing.Font(\"" + FamilyName + "\", " + this.Size.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "F, (System.Drawing.FontStyle)" + ((int)this.Style).ToString(System.Globalization.CultureInfo.InvariantCulture) + ", (System.Drawing.GraphicsUnit)" + ((int)this.Unit).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
         }
 
         public void Dispose()
