@@ -541,9 +541,9 @@ namespace Vallevan.Metadata
 			get
 			{
 				ManyToOne mto = GetManyToOne();
-				// Unlike IsForeignKey, this does not check BusinessComponentObject for null before
-				// reading its provider.
-				return mto != null && mto.BusinessComponentObject.DataProviderForForeignKeys != null;
+				// Like IsForeignKey, this checks BusinessComponentObject for null before reading
+				// its provider.
+				return mto != null && mto.BusinessComponentObject != null && mto.BusinessComponentObject.DataProviderForForeignKeys != null;
 			}
 		}
 
