@@ -1117,6 +1117,8 @@ namespace Vallevan.Metadata
 								XmlNode node = GetNodeStructure(resource);
 								if(node != null)
 								{
+									try
+									{
 									XmlNode n;
 									n = node.Attributes.GetNamedItem("msprop:DataSetName");
 									if(n == null)
@@ -1138,6 +1140,12 @@ namespace Vallevan.Metadata
 									if(n != null)
 									{
 										ObjectType 					= n.Value;
+									}
+									}
+									catch(NullReferenceException)
+									{
+										HasErr = true;
+										ErrMessage = "Cannot load object type info for " + Name + ". Please rebuild the ValleVan project";
 									}
 								}
 							}
