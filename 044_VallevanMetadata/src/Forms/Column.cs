@@ -27,7 +27,8 @@ namespace Vallevan.Metadata.Forms
                 // Every child is cast to FieldRow, so a column must hold only field rows when this
                 // is called.
                 fieldRow = (FieldRow)formControl;
-                maxLabelWidth = Math.Max(maxLabelWidth, fieldRow.Label.RealSize.Width);
+                if (fieldRow.Label != null)
+                    maxLabelWidth = Math.Max(maxLabelWidth, fieldRow.Label.RealSize.Width);
             }
             return maxLabelWidth;
         }
