@@ -199,7 +199,7 @@ namespace Vallevan.Metadata.Forms
             // with the fields of the columns it covers.
             if (SpanX > 1)
             {
-                Field.SetRightInset( Field.Insets.Right + ((Label.Insets.Left + Label.Insets.Right + Field.Insets.Left)* (SpanX - 1)));
+                Field.SetRightInset( Field.Insets.Right + (((Label == null ? 0 : Label.Insets.Left + Label.Insets.Right) + Field.Insets.Left)* (SpanX - 1)));
             }
         }
 
