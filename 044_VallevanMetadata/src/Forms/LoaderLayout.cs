@@ -313,9 +313,9 @@ namespace Vallevan.Metadata.Forms
             {
                 //Create new column for the virtual group
                 Column column = new Column(1, container);
-                // This location is overwritten right after, because the virtual group is placed at
-                // column 0 of this wrapper column.
-                column.Location.TableLocation = new TablePoint(1, 0, 1, 1);
+                // The wrapper column sits at column 0 of the container, and the virtual group is
+                // placed at column 0 of this wrapper column.
+                column.Location.TableLocation = new TablePoint(0, 0, 1, 1);
                 container.AddChild(column);
                 virtualGroupContainer.Location.TableLocation = new TablePoint(0, 0, 1, 1);
                 column.AddChild(virtualGroupContainer);
