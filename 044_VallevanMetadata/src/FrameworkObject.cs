@@ -115,12 +115,13 @@ namespace Vallevan.Metadata
 		{
 			this.BusinessFramework = bf;
 			// The adapter type is filtered for web service methods and the interface type for
-			// IDataAdapter methods. The interface is resolved under nameSpaceDataSet, not under
-			// DataAdapterInterfaceFullName.
+			// IDataAdapter methods. The interface is resolved under nameSpaceDataSet when it is set,
+			// otherwise under DataAdapterInterfaceFullName.
+			string interfaceFullName = nameSpaceDataSet.Length > 0 ? nameSpaceDataSet + "." + dataAdapterInterfaceName : DataAdapterInterfaceFullName;
 			this.dataAdapterMethodInfoString = MethodInfoString.GetMethodInfoString(framework.GetFrameworkObjectType(DataAdapterFullName).GetMethods(), new WebServicesMethodFilter());
 			this.dataAdapterPropertyInfoString = PropertyInfoString.GetPropertyInfoString(framework.GetFrameworkObjectType(DataAdapterFullName).GetProperties());
-			this.iDataAdapterMethodInfoString = MethodInfoString.GetMethodInfoString(framework.GetFrameworkObjectType(nameSpaceDataSet + "." + dataAdapterInterfaceName).GetMethods(), new IDataAdapterMethodFilter());
-			this.iDataAdapterPropertyInfoString = PropertyInfoString.GetPropertyInfoString(framework.GetFrameworkObjectType(nameSpaceDataSet + "." + dataAdapterInterfaceName).GetProperties());
+			this.iDataAdapterMethodInfoString = MethodInfoString.GetMethodInfoString(framework.GetFrameworkObjectType(interfaceFullName).GetMethods(), new IDataAdapterMethodFilter());
+			this.iDataAdapterPropertyInfoString = PropertyInfoString.GetPropertyInfoString(framework.GetFrameworkObjectType(interfaceFullName).GetProperties());
 		}
 
 		/// <summary>
