@@ -328,9 +328,10 @@ namespace Vallevan.Metadata
 				if(destType == typeof(InstanceDescriptor))
 					return null;//Incompatible with readonly properties (ReadOnlyAttribute)
 				if(destType == typeof(string)){
-					// A null value throws NullReferenceException here; unlike the other
-					// converters, this one has no null check.
-					return ((FrameworkObject)value).ObjectName;
+					// A null value falls to the base converter.
+					if(value != null){
+						return ((FrameworkObject)value).ObjectName;
+					}
 				}
 				return base.ConvertTo(context, culture, value, destType);
 			}
