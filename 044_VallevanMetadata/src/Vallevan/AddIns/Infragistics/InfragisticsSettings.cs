@@ -63,7 +63,7 @@ namespace Vallevan.AddIns.Infragistics
 			}
 
 // If the file loaded but held no settings, this index throws, since the static list stays empty.
-return InfragisticsSettingsListStatic[0];
+return infragisticsSettingsListStatic[0];
 		}
 		[Description("Settings")]
 		public static InfragisticsSetting[]  InfragisticsSettingsListStatic
