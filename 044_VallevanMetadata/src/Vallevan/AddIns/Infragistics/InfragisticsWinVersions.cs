@@ -46,7 +46,7 @@ namespace Vallevan.AddIns.Infragistics
 			}
 
 			// Throws if a loaded file held no versions, since the static list stays empty.
-			return InfragisticsWinVersionsListStatic[0];
+			return infragisticsWinVersionsListStatic[0];
 		}
 		[Description("WinVersions")]
 		public static InfragisticsWinVersion[]  InfragisticsWinVersionsListStatic
