@@ -406,7 +406,7 @@ namespace Vallevan.AddIns.Helper
 			{
 				assemblyName = Path.GetFileNameWithoutExtension(assemblyName);
 			}
-			System.Xml.XmlNode projectReference = GetReferenceNode(path);
+			System.Xml.XmlNode projectReference = GetReferenceNode(Path.GetFileNameWithoutExtension(path));
 			if(projectReference == null)
 			{
 				AddProjectReferenceNode(referenceProject.ProjectFilePath,assemblyName);

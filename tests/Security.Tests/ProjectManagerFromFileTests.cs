@@ -82,4 +82,22 @@ public class ProjectManagerFromFileTests
 		Assert.Equal("Renamed", doc.SelectSingleNode("//b:AssemblyName", ns).InnerText);
 		Assert.Null(doc.SelectSingleNode("//b:StartupObject", ns));
 	}
+
+	[Fact]
+	public void AddsAProjectReferenceOnce()
+	{
+		string dir;
+		string file = NewProject(out dir);
+		string other = Path.Combine(dir, "Data.csproj");
+		File.WriteAllText(other, "<Project xmlns=\"" + Ns + "\" />");
+		ProjectManagerFromFile manager = new ProjectManagerFromFile();
+		manager.LoadDoc(file);
+		manager.AddProjectReference(new FileProject(other, null));
+		manager.AddProjectReference(new FileProject(other, null));
+		manager.SaveDoc();
+
+		XmlDocument doc = new XmlDocument();
+		doc.Load(file);
+		Assert.Equal(1, doc.SelectNodes("//b:ProjectReference", Names(doc)).Count);
+	}
 }
