@@ -31,6 +31,7 @@ namespace Vallevan.EnterpriseLibrary.Security
         // PermissionBaseId times 20 gives the first number of the object's block, so base 3 gives
         // numbers 60 to 79. The value must be an integer string, or Convert.ToInt32 throws.
         operationBase = Convert.ToInt32(frameworkObject.CustomProperties["Vallevan.PermissionBaseId"].ToString()) * 20;
+        int blockStart = operationBase;
 
         // Duplicate blocks are detected only here. When the check is skipped, two objects with the
         // same base id produce overlapping numbers without any error.
@@ -60,9 +61,11 @@ namespace Vallevan.EnterpriseLibrary.Security
         else
           permissionList.Add(new PermissionDefinition(frameworkObject.ObjectName + ".Select", operationBase++, "Select " + frameworkObject.ObjectDescription, frameworkObject.ObjectName, PermissionHelper.ASSOCIATION_DATA_RETRIEVAL, PermissionType.ItemSecurity));
 
-        // The block size is not checked. An object with eight or more authorized attributes (four
-        // operations plus two numbers each) runs past 20 into the next object's block.
+        // The block size is checked with the duplicates. An object with eight or more authorized attributes (four
+        // operations plus two numbers each) would run past 20 into the next object's block.
         LoadAttributes(permissionList, attributeList, frameworkObject.ObjectName, frameworkObject.RootLevel, ref operationBase);
+        if (!ignoreDuplicatedPermissions && operationBase > blockStart + 20)
+          throw new ArgumentException(string.Format("Permissions for {0} exceed the 20 permissions slot starting at ID {1}.", frameworkObject.ObjectName, blockStart));
       }
       PermissionDefinition[] permissionsArray = new PermissionDefinition[permissionList.Count];
       permissionList.CopyTo(permissionsArray);
