@@ -24,7 +24,7 @@ namespace Vallevan.Security.RemoteProvidersServer
         }
 
         [WebMethod()]
-        public string[] GetPermissions()
+        public virtual string[] GetPermissions()
         {
             return this.m_InnerProvider.GetPermissions(System.Threading.Thread.CurrentPrincipal);
         }
@@ -121,7 +121,7 @@ namespace Vallevan.Security.RemoteProvidersServer
     public class RemotePermissionProviderWSE : RemotePermissionProvider
     {
         [WebMethod()]
-        public new string[] GetPermissions()
+        public override string[] GetPermissions()
         {
             return this.m_InnerProvider.GetPermissions(Microsoft.Web.Services3.RequestSoapContext.Current.IdentityToken.Principal);
         }

@@ -64,6 +64,16 @@ namespace RemoteProviders.Tests
 		}
 
 		/// <summary>
+		/// Asks the web service whether the signed-in user holds the permission.
+		/// </summary>
+		public bool AuthorizeThroughWse(string url, string permission)
+		{
+			Vallevan.Security.RemoteProvidersClient.WSE.RemotePermissionProviderProxyWse proxy = new Vallevan.Security.RemoteProvidersClient.WSE.RemotePermissionProviderProxyWse(1, "WSE");
+			proxy.Url = url;
+			return proxy.Authorize(permission);
+		}
+
+		/// <summary>
 		/// Grants a new permission to a role, then asks for the permissions of the principal.
 		/// </summary>
 		public string[] GrantAndGetPermissions(string provider, string roleName, string permission)

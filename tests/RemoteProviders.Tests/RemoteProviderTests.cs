@@ -11,10 +11,12 @@ namespace RemoteProviders.Tests
 	public class RemoteProviderTests
 	{
 		readonly ClientJobs clients;
+		readonly RemoteServers servers;
 
 		public RemoteProviderTests(RemoteServers servers)
 		{
 			clients = servers.Clients;
+			this.servers = servers;
 		}
 
 		[Theory, InlineData("Remoting"), InlineData("WCF"), InlineData("Wse")]
@@ -57,6 +59,8 @@ namespace RemoteProviders.Tests
 			string[] permissions = clients.GrantAndGetPermissions(transport + "Permissions", transport + "approvers", transport + ".Approve");
 
 			Assert.Contains(transport + ".Approve", permissions);
+			if (transport == "Wse")
+				Assert.True(clients.AuthorizeThroughWse(servers.SiteUrl + "SecurityProviders/RemotePermissionProviderWSE.asmx", transport + ".Approve"));
 		}
 	}
 }

@@ -27,6 +27,7 @@ namespace RemoteProviders.Tests
 
 		public ClientJobs Clients { get; private set; }
 		public string ExamplesUrl { get; private set; }
+		public string SiteUrl { get; private set; }
 
 		public RemoteServers()
 		{
@@ -50,6 +51,7 @@ namespace RemoteProviders.Tests
 				Start(Path.Combine(folder, "bin", "xsp4.exe"), "--root", folder, "--address", "127.0.0.1", "--port", site.Value.ToString());
 			}
 			ExamplesUrl = "http://127.0.0.1:" + examplesPort + "/";
+			SiteUrl = "http://127.0.0.1:" + sitePort + "/";
 
 			string clientConfig = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Client.config"))
 				.Replace("$REMOTING", "tcp://127.0.0.1:" + remotingPort)
