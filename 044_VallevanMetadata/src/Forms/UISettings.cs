@@ -67,11 +67,11 @@ namespace Vallevan.Metadata.Forms
 
 		/// <summary>
 		/// Returns source text for a generated designer file, e.g. new
-		/// System.Drawing.Font("Tahoma", 9, Bold, Point).
+		/// System.Drawing.Font("Tahoma", 9F, (System.Drawing.FontStyle)1, (System.Drawing.GraphicsUnit)3).
 		/// </summary>
 		public string ToNewObjectString()
 		{
-			return "new System.Drawing.Font(\"" + this.FamilyName + "\", " + this.Size.ToString() + ", " + this.Style.ToString() + ", " + this.Unit.ToString() + ")";
+			return "new System.Drawing.Font(\"" + this.FamilyName + "\", " + this.Size.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "F, (System.Drawing.FontStyle)" + ((int)this.Style).ToString(System.Globalization.CultureInfo.InvariantCulture) + ", (System.Drawing.GraphicsUnit)" + ((int)this.Unit).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
 		}
 
         public void Dispose()
