@@ -125,15 +125,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
                     m_Disposed = true;
                     try
                     {
-                        // Calling Dispose before Open throws here, because the reader is still
-                        // null.
-                        RoleSelect3.Close();
+                        if (RoleSelect3 != null) RoleSelect3.Close();
                     }
                     finally
                     {
                         try
                         {
-                            connDefault.Close();
+                            if (connDefault != null) connDefault.Close();
                         }
                         finally
                         {
@@ -196,7 +194,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
          return attributeNames[(int) attribute];
       }
       protected void Cleanup() {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
       }
       /// <summary>
       /// The thread slot is used only when no transaction was set explicitly.
