@@ -73,13 +73,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				m_Disposed = true;
 				try
 				{
-					RoleUserSelect3.Close();
+					if (RoleUserSelect3 != null) RoleUserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
                     {
@@ -153,7 +153,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 
 		private void Initialize()
