@@ -359,9 +359,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					// throws.
 					try
 					{
-						// Throws if Dispose is called before any Open or Delete method, because
-						// connDefault is only assigned there.
-						this.connDefault.Close();
+						if (this.connDefault != null) this.connDefault.Close();
 					}
 					finally
 					{
@@ -387,7 +385,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		{
 			// Releases the data store created in init_reader; runs last so the connection is
 			// closed first.
-			this.dsDefault.Dispose();
+			if (this.dsDefault != null) this.dsDefault.Dispose();
 		}
 		
 		/// <summary>
