@@ -125,7 +125,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
         /// </summary>
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
                 {
                     try
                     {
-                        connDefault.Close();
+                        if (connDefault != null) connDefault.Close();
                     }
                     finally
                     {
