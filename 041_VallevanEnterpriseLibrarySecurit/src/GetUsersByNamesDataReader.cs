@@ -88,13 +88,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				try
 				{
 					m_Disposed =true;
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -206,7 +206,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		#region Constructor & Destructor
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		#endregion
 		#region Initialize (called from constructors)
