@@ -114,9 +114,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
                     // released if closing the reader throws.
                     try
                     {
-                        // Throws if neither Open method ran, since the connection is only assigned
-                        // there.
-                        connDefault.Close();
+                        if (connDefault != null) connDefault.Close();
                     }
                     finally
                     {
@@ -140,7 +138,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
         // </summary>
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
         }
 
 
