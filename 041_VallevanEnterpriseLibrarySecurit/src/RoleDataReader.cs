@@ -109,10 +109,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                                         // closed and the data store disposed even if closing the
                                         // reader throws.
                                         try {
-                                                // Dispose on an instance that never ran Open or
-                                                // DeleteByRoleName throws here because connDefault
-                                                // is still null.
-                                                connDefault.Close();
+                                                if (connDefault != null) connDefault.Close();
                                         }
                                         finally {
                                                 Cleanup();
@@ -126,7 +123,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                 }
 
                 protected void Cleanup() {
-                        dsDefault.Dispose();
+                        if (dsDefault != null) dsDefault.Dispose();
                 }
 
                 private void Initialize() {
