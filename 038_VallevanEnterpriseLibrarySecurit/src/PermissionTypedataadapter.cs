@@ -203,8 +203,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                 {
                     LoadByPermissionTypeId(0, -1);
                     dataSet.AcceptChanges();
-                    EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", Vallevan.Caching.FillMethod.FillBy, new string[] { "PermissionTypeId" }, new object[] { permissionTypeId },
-                        Configuration.Cache.AlmostNever);
+                    if (RcdFound3 != 0)
+                        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", Vallevan.Caching.FillMethod.FillBy, new string[] { "PermissionTypeId" }, new object[] { permissionTypeId },
+                            Configuration.Cache.AlmostNever);
                 }
                 finally
                 {
