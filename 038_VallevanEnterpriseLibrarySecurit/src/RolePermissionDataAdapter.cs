@@ -179,8 +179,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
     /// </summary>
     public virtual bool FillByRoleIdPermissionId(RolePermissionDataSet dataSet, int roleId, int permissionId)
     {
-      // A cache hit returns true without checking whether the cached set actually contains the
-      // requested key.
+      // Only loads that found the row are cached, so a cache hit returns true.
       if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByRoleIdPermissionId", FillMethod.Qualifiers, new string[] {"RoleId", "PermissionId"}, new object[] {roleId, permissionId}))
         return true;
 
@@ -196,7 +195,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       {
         LoadByRoleIdPermissionId(0, -1);
         dataSet.AcceptChanges();
-        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdPermissionId", FillMethod.Qualifiers, new string[] {"RoleId", "PermissionId"}, new object[] {roleId, permissionId}, Configuration.Cache.PrettyOften);
+        if (RcdFound5 != 0)
+          EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdPermissionId", FillMethod.Qualifiers, new string[] {"RoleId", "PermissionId"}, new object[] {roleId, permissionId}, Configuration.Cache.PrettyOften);
       }
       finally
       {
