@@ -238,16 +238,17 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserId(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId",
-						FillMethod.Data, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
+					if (RcdFound7 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId",
+							FillMethod.Data, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
 					Cleanup();
 				}
 
-				// Reached only on a database read. A cache hit skips this test and always returns
-				// true.
+				// Reached only on a database read. A cache hit skips this test and returns true,
+				// because only loads that found the row are cached.
 				if (RcdFound7 == 0)
 				{
 					return false;
