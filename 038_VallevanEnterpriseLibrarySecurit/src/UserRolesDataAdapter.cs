@@ -183,14 +183,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserId(-1,-1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillByUserId",FillMethod.Key,new string[] {"UserId"},new object[] {userId}, Configuration.Cache.PrettyOften);
+					if (RcdFound7 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillByUserId",FillMethod.Key,new string[] {"UserId"},new object[] {userId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
 					Cleanup();
 				}
 				// RcdFound7 is checked only after a real query. A cache hit returns true without
-				// it.
+				// it, because only loads that found the row are cached.
 				if (RcdFound7 == 0)
 					return false;
 				
