@@ -239,8 +239,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// <REMARKS>Returns false if no rows are found.</REMARKS>
 		public virtual bool FillByVersionNumber(Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet dataSet, int versionNumber)
 		{
-			// On a cache hit, the method returns true even though no query ran. A miss for an
-			// absent key is still cached, but a later hit then reports the key as found.
+			// On a cache hit, the method returns true even though no query ran. Only loads that
+			// found the key are cached.
 			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber } ) )
 			{
 				InitializeMembers();
@@ -254,7 +254,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByVersionNumber(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber }, Configuration.Cache.PrettyOften );
+					if (RcdFound8 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber }, Configuration.Cache.PrettyOften );
 				}
 				finally
 				{
