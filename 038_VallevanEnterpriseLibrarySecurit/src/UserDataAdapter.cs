@@ -2,6 +2,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 {
 	using System;
 	using System.Data;
+	using System.Collections.Generic;
 	using System.Data.Common;
 	using System.Globalization;
 	using System.Reflection;
@@ -43,6 +44,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private bool _Gxremove;
 		private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserDataSet.UserRow, byte[]>>();
 		private DataStore dsDefault;
 		private System.Resources.ResourceManager resourceManager;
 		private System.Resources.ResourceManager resourceManagerTables;
@@ -527,6 +529,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					// including a concurrency, lock, unique-name or delete-reference failure,
 					// rolls back all rows and is rethrown.
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
 					foreach (UserDataSet.UserRow rowUser in UserSet.User) 
 					{
 						this.rowUser = rowUser;
@@ -559,6 +562,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				catch (Exception)
 				{
 					connDefault.Rollback();
+					foreach (KeyValuePair<UserDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash)
+						entry.Key.UserPassword = entry.Value;
+					m__UserPasswordsBeforeHash.Clear();
 					throw;
 				}
 				finally
@@ -1082,6 +1088,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private void BeforeInsertUser()
 		{
 			// On insert the password is always hashed, so callers pass the plain value in the row.
+			m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 			rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
 
@@ -1092,6 +1099,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// time.
 			if (!Vallevan.Utils.BlobUtil.IsEqual( rowUser.UserPassword, m__UserPasswordPrevious )) 
 			{
+				m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 				rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash( rowUser.UserPassword );
 			}
 		}
