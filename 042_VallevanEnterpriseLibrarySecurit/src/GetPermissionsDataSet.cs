@@ -136,10 +136,16 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
                 this.InitVars();
             }
             else {
-                // The extended properties set in InitClass are dropped here and are not added back
-                // afterwards.
+                // The extended properties set in InitClass are dropped here and added back afterwards
+                // for any key the XML did not bring in.
+                System.Data.PropertyCollection savedProperties = ((System.Data.PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry savedEntry in savedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(savedEntry.Key) == false)) {
+                        this.ExtendedProperties.Add(savedEntry.Key, savedEntry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
