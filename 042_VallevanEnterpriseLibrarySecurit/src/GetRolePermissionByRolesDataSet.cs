@@ -833,10 +833,17 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets
                 this.InitVars();
             }
             else {
-                // InitClass's dataset-level entries are gone after this line. The typed schema
-                // built by the constructor is kept, and ReadXml loads into it.
+                // InitClass's dataset-level entries are set aside and put back after ReadXml for any
+                // key the XML did not bring in. The typed schema built by the constructor is kept,
+                // and ReadXml loads into it.
+                System.Data.PropertyCollection savedProperties = ((System.Data.PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry savedEntry in savedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(savedEntry.Key) == false)) {
+                        this.ExtendedProperties.Add(savedEntry.Key, savedEntry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
