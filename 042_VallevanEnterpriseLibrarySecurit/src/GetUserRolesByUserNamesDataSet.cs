@@ -207,8 +207,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
                 // Without an embedded schema the constructor's schema is kept. Clearing
                 // ExtendedProperties stops the values set by InitClass from clashing with any the
                 // XML brings in.
+                System.Data.PropertyCollection savedProperties = ((System.Data.PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry savedEntry in savedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(savedEntry.Key) == false)) {
+                        this.ExtendedProperties.Add(savedEntry.Key, savedEntry.Value);
+                    }
+                }
                 // Re-binds the column fields in case ReadXml added or replaced columns.
                 this.InitVars();
             }
