@@ -144,9 +144,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
             }
             else {
                 // This clears the extended properties that InitClass added; ReadXml then fills the
-                // existing schema.
+                // existing schema, and the cleared entries the XML did not bring in are put back.
+                System.Data.PropertyCollection savedProperties = ((System.Data.PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry savedEntry in savedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(savedEntry.Key) == false)) {
+                        this.ExtendedProperties.Add(savedEntry.Key, savedEntry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
