@@ -141,10 +141,16 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataSets {
                 this.InitVars();
             }
             else {
-                // This clears the extended properties added in InitClass as well. After this path,
-                // only the properties the XML itself carries remain.
+                // This clears the extended properties added in InitClass as well. After ReadXml, the
+                // ones the XML itself did not carry are put back.
+                System.Data.PropertyCollection savedProperties = ((System.Data.PropertyCollection)(this.ExtendedProperties.Clone()));
                 this.ExtendedProperties.Clear();
                 this.ReadXml(reader);
+                foreach (System.Collections.DictionaryEntry savedEntry in savedProperties) {
+                    if ((this.ExtendedProperties.ContainsKey(savedEntry.Key) == false)) {
+                        this.ExtendedProperties.Add(savedEntry.Key, savedEntry.Value);
+                    }
+                }
                 this.InitVars();
             }
         }
