@@ -162,8 +162,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         }
         
         /// <summary>
-        /// The value is stored only on the call that creates the parameter array. Later calls leave
-        /// the first role-name list in place. The queries themselves take their names from the
+        /// The value is stored on every call. The queries themselves take their names from the
         /// method arguments, not from this parameter.
         /// </summary>
         private void SetFillParameters(string[] roleName)
@@ -171,8 +170,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             if (fillDataParameters == null)
             {
                 GetFillParameters();
-                fillDataParameters[0].Value = roleName;
             }
+            fillDataParameters[0].Value = roleName;
         }
 		#endregion
 
