@@ -172,8 +172,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			if (fillDataParameters == null) {
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet dataSet, string userName) 
