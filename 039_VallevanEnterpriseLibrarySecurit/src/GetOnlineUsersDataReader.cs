@@ -153,22 +153,21 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		public void Dispose()
 		{
-			// Repeat calls do nothing. Calling Dispose before Open throws, because the reader and
-			// connection are still null.
+			// Repeat calls do nothing. Calling Dispose before Open only disposes the data store.
 			if (!m_Disposed)
 			{
 				m_Disposed = true;
 				// close cursor
 				try 
 				{
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				}
 				finally
 				{
 					// close connection
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -277,7 +276,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		#region IDisposable members
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 
 		#endregion
