@@ -94,15 +94,14 @@ public class GetRolePermissionsDataReader : IDisposable
 	   		// even if closing the reader throws.
 	   		try
 	   		{
-				// Throws a NullReferenceException if Open was never called, since the reader is
-				// still null.
-				RolePermissionSelect3.Close();
+				// The reader is still null if Open was never called.
+				if (RolePermissionSelect3 != null) RolePermissionSelect3.Close();
 			}
 			finally
 			{
 				try
 				{
-					connDefault.Close();
+					if (connDefault != null) connDefault.Close();
 				}
 				finally
 				{
@@ -252,7 +251,7 @@ public class GetRolePermissionsDataReader : IDisposable
 
 	protected void Cleanup()
 	{
-		dsDefault.Dispose();
+		if (dsDefault != null) dsDefault.Dispose();
 	} //Cleanup
 	
 	private void Initialize() 
