@@ -67,20 +67,20 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         public void Dispose()
         {
             // Runs only once per Open. The nested finally blocks ensure that the connection close
-            // and Cleanup still run when closing the reader throws. Calling Dispose before Open
-            // throws, because RoleSelect3 is still null.
+            // and Cleanup still run when closing the reader throws. Before Open, RoleSelect3 is
+            // still null and is skipped.
             if (!m_Disposed)
             {
                 m_Disposed = true;
                 try
                 {
-                    RoleSelect3.Close();
+                    if (RoleSelect3 != null) RoleSelect3.Close();
                 }
                 finally
                 {
                     try
                     {
-                        this.connDefault.Close();
+                        if (this.connDefault != null) this.connDefault.Close();
                     }
                     finally
                     {
@@ -195,7 +195,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		#region IDataReader Cleanup
         protected void Cleanup()
         {
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		#endregion IDataReader Cleanup
 
