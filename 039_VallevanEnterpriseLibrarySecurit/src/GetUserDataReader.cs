@@ -130,13 +130,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				m_Disposed = true;
 				try
 				{
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -224,7 +224,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 
 		private void Initialize()
