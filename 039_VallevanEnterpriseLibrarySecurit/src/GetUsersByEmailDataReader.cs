@@ -166,11 +166,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		 	{
 				m_Disposed = true;
 				try {
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 			 	}
 			 	finally
 			 	{
-					try{ connDefault.Close(); }
+					try{ if (connDefault != null) connDefault.Close(); }
 					finally
 					{
 						Cleanup();
@@ -249,7 +249,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 
 		private void Initialize() 
