@@ -73,13 +73,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
                 m_Disposed					    =   true;
                 try
                 {
-                    RoleUserSelect3.Close		(							    							);
+                    if (RoleUserSelect3 != null) RoleUserSelect3.Close		(							    							);
                 }
                 finally							
                 {
                     try
                     {
-                        connDefault.Close		(							    							);
+                        if (connDefault != null) connDefault.Close		(							    							);
                     }
                     finally
                     {
@@ -186,7 +186,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         #region Cleanup procedures
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
         }
         #endregion
         #region Variable declarations
