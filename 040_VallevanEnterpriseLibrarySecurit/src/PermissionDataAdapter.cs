@@ -145,14 +145,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 {
                     LoadByPermissionId(0,-1);
                     dataSet.AcceptChanges();
-                    EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByPermissionId", Caching.FillMethod.Filter, new string[] { "PermissionId" }, new object[] { permissionId }, Configuration.Cache.PrettyOften );
+                    if (RcdFound2 != 0)
+                        EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByPermissionId", Caching.FillMethod.Filter, new string[] { "PermissionId" }, new object[] { permissionId }, Configuration.Cache.PrettyOften );
                 }
                 finally
                 {
                     this.Cleanup();
                 }
                 // RcdFound2 is set only on a database read. On a cache hit this block is skipped
-                // and the method returns true without knowing whether the row exists.
+                // and the method returns true, since only a found row is cached.
                 if (RcdFound2 == 0)
                 {
                     return false;
