@@ -291,14 +291,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				{
 					LoadByPermissionTypeId(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", FillMethod.FillBy, new string[] {"PermissionTypeId"}, new object[] {permissionTypeId}, Configuration.Cache.AlmostNever);
+					if (RcdFound3 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", FillMethod.FillBy, new string[] {"PermissionTypeId"}, new object[] {permissionTypeId}, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
 					Cleanup();
 				}
-				// RcdFound3 is checked only after a database read. A cache hit always returns
-				// true.
+				// RcdFound3 is checked only after a database read. A cache hit returns true,
+				// since only a found row is cached.
 				if (RcdFound3 == 0)
 				{
 					return false;
