@@ -196,14 +196,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				{
 					LoadByRoleIdPermissionId( 0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByRoleIdPermissionId", FillMethod.FillByPrimaryKey, new string[ ] { "RoleId", "PermissionId"}, new object[ ] { roleId, permissionId}, Configuration.Cache.PrettyOften);
+					if( RcdFound5 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByRoleIdPermissionId", FillMethod.FillByPrimaryKey, new string[ ] { "RoleId", "PermissionId"}, new object[ ] { roleId, permissionId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
 					Cleanup();
 				}
-				// RcdFound5 is only checked after a cache miss. A cache hit always returns true,
-				// even if the cached result was empty.
+				// RcdFound5 is only checked after a cache miss. A cache hit returns true, since
+				// only a found row is cached.
 				if( RcdFound5 == 0)
 					return false;
 			}
