@@ -206,14 +206,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 					LoadByRoleIdUserId(0, -1);
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdUserId", Caching.FillMethod.FillByPrimaryKey, new string [] {"RoleId", "UserId"}, new Object[] {roleId, userId}, Configuration.Cache.PrettyOften);
+					if (RcdFound6 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdUserId", Caching.FillMethod.FillByPrimaryKey, new string [] {"RoleId", "UserId"}, new Object[] {roleId, userId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
 					Cleanup();
 				}
-			    // On a cache hit this point is never reached, so the method returns true whether
-			    // or not the cached set holds the row.
+			    // On a cache hit this point is never reached, so the method returns true; only a
+			    // found row is cached.
 			    if (RcdFound6 == 0) return false;
 			}
 		return true;
