@@ -166,7 +166,8 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 
 					LoadByUserId(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.WithWhere, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
+					if (RcdFound7 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.WithWhere, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
 				}
 				finally {
 					Cleanup();
