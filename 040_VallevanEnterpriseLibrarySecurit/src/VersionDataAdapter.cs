@@ -215,7 +215,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// Unchanged rather than Added.
 					LoadByVersionNumber(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByVersionNumber", Vallevan.Caching.FillMethod.PrimaryKey, new string[]{ "VersionNumber" }, new object[]{ versionNumber }, Configuration.Cache.PrettyOften);
+					if(RcdFound8 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByVersionNumber", Vallevan.Caching.FillMethod.PrimaryKey, new string[]{ "VersionNumber" }, new object[]{ versionNumber }, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
