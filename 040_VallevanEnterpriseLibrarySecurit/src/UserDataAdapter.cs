@@ -190,8 +190,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		}
 
         /// <summary>
-        /// On a cache hit this returns true without checking whether the cached dataset holds the
-        /// row. Only a database read can return false.
+        /// On a cache hit this returns true; only a found row is cached. Only a database read can
+        /// return false.
         /// </summary>
         public virtual bool FillByUserId(UserDataSet dataSet,int userId)
         {
@@ -210,7 +210,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 {
                     LoadByUserId( 0, -1 );
                     dataSet.AcceptChanges();
-                    EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByUserId", Vallevan.Caching.FillMethod.ByPrimaryKey, new string[]{ "UserId" }, new object[]{ userId }, Configuration.Cache.PrettyOften );
+                    if ( RcdFound7 != 0 )
+                        EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByUserId", Vallevan.Caching.FillMethod.ByPrimaryKey, new string[]{ "UserId" }, new object[]{ userId }, Configuration.Cache.PrettyOften );
                 }
                 finally 
                 {
