@@ -108,13 +108,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 // disposed even if closing the reader throws.
                 try
                 {
-                    RoleUserSelect3.Close();
+                    if (RoleUserSelect3 != null)
+                        RoleUserSelect3.Close();
                 }
                 finally
                 {
                     try
                     {
-                    	connDefault.Close();
+                    	if (connDefault != null)
+                    		connDefault.Close();
                     }
                     finally
                     {
@@ -250,7 +252,8 @@ UserName ,
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 
