@@ -118,10 +118,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
             if (!m_Disposed) {
                 m_Disposed = true;
                 try {
-                    RoleUserSelect3.Close();
+                    if (RoleUserSelect3 != null)
+                        RoleUserSelect3.Close();
                 } finally {
                     try {
-                        connDefault.Close();
+                        if (connDefault != null)
+                            connDefault.Close();
                     } finally {
                         Cleanup();
                     }
@@ -171,7 +173,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         //
 
         protected void Cleanup() {
-            this.dsDefault.Dispose();
+            if (this.dsDefault != null)
+                this.dsDefault.Dispose();
         }
 
         //
