@@ -96,7 +96,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				}
 				finally {
 					try {
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally {
 						Cleanup();
@@ -110,7 +111,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		}
 
 		protected void Cleanup() {
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 		private void Initialize() {
