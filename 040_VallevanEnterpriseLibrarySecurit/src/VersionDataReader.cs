@@ -99,10 +99,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				{
 					try
 					{
-						// connDefault is set only by Open or OpenByVersionNumber, so disposing a
-						// reader that was never opened fails here; Cleanup still runs through
-						// finally.
-						connDefault.Close();
+						// connDefault is set only by Open or OpenByVersionNumber, so it is skipped
+						// for a reader that was never opened.
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -121,7 +121,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// </summary>
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		
 		/// <summary>
