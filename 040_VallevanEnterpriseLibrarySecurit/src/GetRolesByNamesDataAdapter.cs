@@ -204,8 +204,8 @@ public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapt
     {
 		  if (fillDataParameters == null) {
 		    GetFillParameters();
-		    fillDataParameters[0].Value = roleName;
 		  }
+		  fillDataParameters[0].Value = roleName;
     }
     /// <summary>Fill with only parameters. Use filters, orders and such to add the WHERE clause</summary>
     public virtual int Fill(
@@ -328,7 +328,7 @@ public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapt
     public virtual int Fill(GetRolesByNamesDataSet dataSet)
     {
 		if (fillDataParameters != null) {
-			Fill(dataSet, new string[0]);
+			Fill(dataSet, fillDataParameters[0].Value as string[] ?? new string[0]);
 		} else {
 			throw new ArgumentException();
 		}
@@ -341,7 +341,7 @@ public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapt
     public virtual int FillPage(GetRolesByNamesDataSet dataSet, int startRow, int maxRows)
     {
 		if (fillDataParameters != null) {
-			FillPage(dataSet, new string[0], startRow, maxRows);
+			FillPage(dataSet, fillDataParameters[0].Value as string[] ?? new string[0], startRow, maxRows);
 		} else {
 			throw new ArgumentException();
 		}
