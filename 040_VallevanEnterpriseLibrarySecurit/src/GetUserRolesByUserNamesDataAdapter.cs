@@ -225,16 +225,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		}
 
 		/// <summary>
-		/// The value is set only when the parameter array is first created. Later calls leave the
-		/// earlier userName in place.
+		/// The parameter array is created on the first call; every call stores the given userName.
 		/// </summary>
 		private void SetFillParameters(string[] userName)
 		{
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();      
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		/// <summary>
@@ -389,12 +388,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		/// <summary>
 		/// Throws ArgumentException unless fill parameters already exist. Otherwise it fills with
-		/// an empty name list.
+		/// the name list stored in the first parameter.
 		/// </summary>
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
 			if (fillDataParameters != null)
-				Fill(dataSet, new string[0]);
+				Fill(dataSet, fillDataParameters[0].Value as string[] ?? new string[0]);
 			else
 				throw new System.ArgumentException();
 			return 0;
@@ -403,7 +402,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		public virtual int FillPage(UserRolesDataSet dataSet, int startRow, int maxRows)
 		{
 			if (fillDataParameters != null)
-				FillPage(dataSet, new string[0], startRow, maxRows);
+				FillPage(dataSet, fillDataParameters[0].Value as string[] ?? new string[0], startRow, maxRows);
 			else
 				throw new System.ArgumentException();
 			return 0;
