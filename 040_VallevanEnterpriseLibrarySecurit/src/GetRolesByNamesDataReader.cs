@@ -63,6 +63,7 @@ public class GetRolesByNamesDataReader: IDisposable {
         connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 		scmdbuf = "SELECT TM1.RoleId, TM1.RoleName FROM Role TM1";
 		scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(roleName, "TM1.RoleName IN (", ")") + ")";
+		scmdbuf += orderString;
 		scmdbuf = scmdbuf ?? "";
 		cmRoleSelect3 = connDefault.GetCommand(scmdbuf, false);
 		cmRoleSelect3.ErrorMask |= (Vallevan.Data.ErrorMask) 1; // Don't log errors; just catch ODBC/OLEDB errors
