@@ -224,9 +224,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-			
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 		#endregion
 		#region Fill
@@ -241,7 +240,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet dataSet, string userName)
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
-			if (!cache.Retrieve(dataSet, "Fill", FillMethod.NoPage, new string[]{"UserName" }, new object[]{userName}))
+			if (!cache.Retrieve(dataSet, "Fill" + filterString + GetOrderString(Order, true), FillMethod.NoPage, new string[]{"UserName" }, new object[]{userName}))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -256,7 +255,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				try
 				{
 					executePrivate(0, -1);
-					cache.Add(dataSet, "Fill", FillMethod.NoPage, new string[]{"UserName" }, new object[]{userName}, Configuration.Cache.PrettyOften);
+					cache.Add(dataSet, "Fill" + filterString + GetOrderString(Order, true), FillMethod.NoPage, new string[]{"UserName" }, new object[]{userName}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -280,7 +279,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
 			
-			if (!cache.Retrieve(dataSet, "FillPage", FillMethod.Page, new string[]{"UserName" }, new object[]{userName}, startRow, maxRows))
+			if (!cache.Retrieve(dataSet, "FillPage" + filterString + GetOrderString(Order, true), FillMethod.Page, new string[]{"UserName" }, new object[]{userName}, startRow, maxRows))
 			{
 				Initialize();
 
@@ -296,7 +295,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 				try
 				{
 					executePrivate(startRow, maxRows);
-					cache.Add(dataSet, "FillPage", FillMethod.Page, new string[]{"UserName" }, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+					cache.Add(dataSet, "FillPage" + filterString + GetOrderString(Order, true), FillMethod.Page, new string[]{"UserName" }, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
