@@ -271,13 +271,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		}
 		private void SetFillParameters(string userName)
 		{
-			// The value is assigned only on the call that creates the array. After that, the
-			// stored value stays as first set.
+			// The array is created on the first call; the value is assigned on every call.
 			if (this.fillDataParameters == null)
 			{
 				this.GetFillParameters() ;
-				this.fillDataParameters[0].Value = userName;
 			}
+			this.fillDataParameters[0].Value = userName;
 		}
 		private DbParameter[] fillDataParameters = null;
 		private InAdministratorRoleDataSet.RoleUserRow rowRoleUser ;
@@ -300,7 +299,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
 			// The cache key is the method name, fill kind and user name. On a hit the dataset is
 			// filled from the cache and no query runs.
-			if (!cache.Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}))
+			if (!cache.Retrieve(dataSet, "Fill" + filterString + GetOrderString(Order, true), Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}))
 			{
 				// Initialize resets the working fields and may pick up the thread's ambient
 				// transaction before a connection is requested.
@@ -319,7 +318,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 					// applied in the read loop.
 					this.executePrivate(0, -1);
 					// Add data to cache.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}, Configuration.Cache.AlmostNever);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill" + filterString + GetOrderString(Order, true), Vallevan.Caching.FillMethod.Normal, new string[] {"UserName"}, new object[] {userName}, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
@@ -353,7 +352,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			Vallevan.Caching.Cache cache = EnterpriseLibrary.Instance.GetCache();
 			// The paged cache key also includes startRow and maxRows, so each page is cached
 			// separately.
-			if (!cache.Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows))
+			if (!cache.Retrieve(dataSet, "FillPage" + filterString + GetOrderString(Order, true), Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows))
 			{
 				Initialize() ;
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction) ;
@@ -368,7 +367,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 					// result.
 					this.executePrivate(startRow, maxRows);
 					// Add data to cache.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows, Configuration.Cache.AlmostNever);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage" + filterString + GetOrderString(Order, true), Vallevan.Caching.FillMethod.PagedFill, new string[] {"UserName"}, new object[] {userName}, startRow, maxRows, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
