@@ -99,7 +99,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 				}
 				finally{
 					try{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally{
 						Cleanup();
@@ -115,7 +116,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 		private void Initialize()
