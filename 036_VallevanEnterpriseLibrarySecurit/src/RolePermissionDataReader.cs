@@ -182,7 +182,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 				finally
 				{
 					try
-					{ connDefault.Close(); }
+					{ if (connDefault != null) connDefault.Close(); }
 					finally
 					{ Cleanup(); }
 				}
@@ -194,7 +194,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 		public void Close() { Dispose(); }
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		#endregion
 		
