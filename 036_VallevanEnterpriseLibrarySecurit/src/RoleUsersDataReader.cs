@@ -196,7 +196,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -212,7 +213,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 		}
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 		
 		private void Initialize()
