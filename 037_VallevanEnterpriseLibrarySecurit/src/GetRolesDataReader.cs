@@ -146,8 +146,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
         /// <summary>
         /// Runs once; the nested finally blocks still close the connection and dispose the store
-        /// when closing the reader throws. Calling it before Open throws because the reader and
-        /// connection are still null.
+        /// when closing the reader throws. Calling it before Open skips the reader and connection,
+        /// which are still null.
         /// </summary>
         public void Dispose()
         {
@@ -156,13 +156,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
                 m_Disposed = true;
                 try
                 {
-					RoleUserSelect3.Close();
+					if (RoleUserSelect3 != null)
+						RoleUserSelect3.Close();
                 }
                 finally
                 {
                     try
                     {
-                        connDefault.Close();
+                        if (connDefault != null)
+                            connDefault.Close();
                     }
                     finally
                     {
@@ -229,7 +231,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
 		protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null)
+                dsDefault.Dispose();
         }
     }
 }
