@@ -608,19 +608,23 @@ namespace Vallevan.AddIns.WSEDataAdapterFactory.Designers
 		}
 
 		/// <summary>
-		/// Returns true whenever it finishes. An exception from converting the port ends it early,
-		/// leaving the values set before that point already written.
+		/// Returns false, writing nothing, when the port is not a number.
 		/// </summary>
 		public bool Save()
 		{			
+			int port;
+			if (!int.TryParse(txtPort.Text, out port))
+			{
+				MessageBox.Show("The port must be a number.", "Remoting", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				txtPort.Focus();
+				return false;
+			}
 			m_PropInstance.SetPropertyValue("RemotingGenerator.Channel", cmbChannel.SelectedValue);
 			m_PropInstance.SetPropertyValue("RemotingGenerator.Formatter", cmbFormatter.SelectedValue);
 			m_PropInstance.SetPropertyValue("RemotingGenerator.WindowsServiceLogOnAs", cmbLogOnAs.SelectedValue);
 			m_PropInstance.SetPropertyValue("RemotingGenerator.RemotingServerProjectType", cmbServerProjectType.SelectedValue);
 			m_PropInstance.SetPropertyValue("RemotingGenerator.WindowsServiceStartupType", cmbStartupType.SelectedValue);
-			// Throws FormatException for empty or non-numeric text and OverflowException for
-			// values outside the Int32 range.
-			m_PropInstance.SetPropertyValue("RemotingGenerator.ServerPort", Convert.ToInt32(txtPort.Text));
+			m_PropInstance.SetPropertyValue("RemotingGenerator.ServerPort", port);
 
 			// Saves the combo text rather than the selected item, so a name typed into these
 			// editable combos is kept even if no such project is listed.
