@@ -75,10 +75,9 @@ namespace Vallevan.Utils
         public static DataSet GetFillPageRows(DataSet completeDataSet, object[] fillByValues, int start, int maxRows)
         {
             DataTable rootTable = GetRootTable(completeDataSet);
-            // Example: start 20, maxRows 10 and 25 root rows give end 25 and a page of 5 rows.
-            // start must lie between 0 and the root row count, or the array length below is
-            // negative and the allocation throws.
-            int end = Math.Min(start + maxRows, rootTable.Rows.Count);
+            // Example: start 20, maxRows 10 and 25 root rows give end 25 and a page of 5 rows; a
+            // start past the last row gives an empty page.
+            int end = Math.Max(start, Math.Min(start + maxRows, rootTable.Rows.Count));
             DataRow[] resultRows = new DataRow[end - start];
 
             // Rows are taken in the table's current Rows order.
