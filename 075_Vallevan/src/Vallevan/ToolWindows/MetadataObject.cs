@@ -110,7 +110,7 @@ namespace Vallevan.ToolWindows
 		{
 			if(partInfo == null)
 				return null;
-			return ToString(partInfo.GetBuffer());
+			return ToString(partInfo.ToArray());
 		}
 
 		/// <summary>
@@ -199,13 +199,11 @@ namespace Vallevan.ToolWindows
 		{
 			if(partInfo == null)
 				return null;
-			return ToString(partInfo.GetBuffer());
+			return ToString(partInfo.ToArray());
 		}
 
 		/// <summary>
 		/// Decodes as UTF-16 while ToByteArray encodes as UTF-8, so the two are not a round trip.
-		/// GetBuffer returns the whole buffer, which can include unused bytes beyond the stream
-		/// length.
 		/// </summary>
 		public static string ToString(byte[] buffer)
 		{
