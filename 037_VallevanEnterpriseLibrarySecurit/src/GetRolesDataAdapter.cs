@@ -297,8 +297,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
 
         /// <summary>
-        /// Counts matching rows without building them. Filter and Order are not applied here, so
-        /// the count can differ from a filtered fill.
+        /// Counts matching rows without building them. Filter is applied as in a fill, so the count
+        /// matches a filtered fill; Order does not change a count.
         /// </summary>
         public virtual int GetRecordCount(string userName)
         {
@@ -317,8 +317,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         {
             connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
             {
-                string whereString = " WHERE T3.UserName = ?";
-                scmdbuf = "SELECT COUNT(*) FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN User T3 ON T3.UserId = T1.UserId)" + whereString + "   FOR FETCH ONLY";
+                string whereString = " WHERE " + filterString + "  T3.UserName = ?";
+                scmdbuf = "SELECT COUNT(*) FROM ((RoleUser TM1 INNER JOIN Role T2 ON T2.RoleId = TM1.RoleId) INNER JOIN User T3 ON T3.UserId = TM1.UserId)" + whereString + "   FOR FETCH ONLY";
                 cmRoleUserSelect1 = connDefault.GetNewCommand(scmdbuf, false);
                 if (cmRoleUserSelect1.IDbCommand.Parameters.Count == 0)
                 {
