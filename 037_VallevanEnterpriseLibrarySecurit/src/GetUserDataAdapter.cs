@@ -298,9 +298,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		private int GetInternalRecordCount(string userName)
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string filterStringCond = " WHERE UserName = ?";
-			// Counts the matching rows without any Filter or ORDER BY applied.
-			scmdbuf = "SELECT COUNT(*) FROM User" + filterStringCond + "   FOR FETCH ONLY";
+			string filterStringCond = " WHERE " + filterString + "  TM1.UserName = ?";
+			// Counts the matching rows with the Filter applied as in a fill.
+			scmdbuf = "SELECT COUNT(*) FROM User TM1" + filterStringCond + "   FOR FETCH ONLY";
 			//----------------------------------------------------------------------------------------
 			// Using cursor UserSelect1
 			//----------------------------------------------------------------------------------------
