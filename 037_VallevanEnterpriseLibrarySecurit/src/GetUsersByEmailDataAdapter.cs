@@ -394,7 +394,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		/// </summary>
 		/// <remarks>
 		/// Executes a "SELECT COUNT(*) ..." and return the count.
-		///                 This does not make use of filter or order by clause
+		///                 This makes use of the filter, not of the order by clause
 		/// </remarks>
 		/// <param name="useremail">Bound to the AX_UserEmail dynamic parameter for this statement</param>
 		/// <returns>Number of returned records upon success</returns>
@@ -414,8 +414,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		private int GetInternalRecordCount(string useremail)
 		{
 			connDefault		= dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string dtmp_char = " WHERE UserEmail like ?";
-			scmdbuf = "SELECT COUNT(*) FROM User" + dtmp_char + "   FOR FETCH ONLY";
+			string dtmp_char = " WHERE " + filterString + "  TM1.UserEmail like ?";
+			scmdbuf = "SELECT COUNT(*) FROM User TM1" + dtmp_char + "   FOR FETCH ONLY";
 			cmUserSelect1 = connDefault.GetNewCommand(scmdbuf, false);
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
 				cmUserSelect1.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("Useremail", DbType.AnsiString, (short) 256));
