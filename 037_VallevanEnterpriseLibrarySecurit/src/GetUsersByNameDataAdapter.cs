@@ -328,10 +328,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 		
-			string whereString = " WHERE " + "UserName like ?";
+			string whereString = " WHERE " + filterString + "  " + "TM1.UserName like ?";
 
 
-			scmdbuf = "SELECT COUNT(*) FROM User"+whereString+"   FOR FETCH ONLY";
+			scmdbuf = "SELECT COUNT(*) FROM User TM1"+whereString+"   FOR FETCH ONLY";
 			cmUserSelect1 = connDefault.GetNewCommand(scmdbuf,false);
 
 			if (((Command)cmUserSelect1).IDbCommand.Parameters.Count == 0)
