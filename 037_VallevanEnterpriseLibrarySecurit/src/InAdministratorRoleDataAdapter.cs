@@ -405,10 +405,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		private int GetInternalRecordCount(string userName)
 		{
 			connDefault  = dsDefault.GetReadWriteConnection(daCurrentTransaction) ;
-			// This count ignores Filter and Order, so it can differ from the number of rows a
-			// filtered Fill returns.
-			string whereCondition = " WHERE (T2.RoleIsAdministrator = 1) AND (T3.UserName = ?)";
-			scmdbuf      = "SELECT COUNT(*) FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN User T3 ON T3.UserId = T1.UserId)" + whereCondition + "   FOR FETCH ONLY" ;
+			// This count applies Filter as a Fill does, so it matches the number of rows a
+			// filtered Fill returns; Order does not change a count.
+			string whereCondition = " WHERE " + this.filterString + "  (T2.RoleIsAdministrator = 1) AND (T3.UserName = ?)";
+			scmdbuf      = "SELECT COUNT(*) FROM ((RoleUser TM1 INNER JOIN Role T2 ON T2.RoleId = TM1.RoleId) INNER JOIN User T3 ON T3.UserId = TM1.UserId)" + whereCondition + "   FOR FETCH ONLY" ;
 			cmRoleUserSelect1 = connDefault.GetNewCommand(scmdbuf, false) ;
 			if (cmRoleUserSelect1.IDbCommand.Parameters.Count == 0)
 			{
