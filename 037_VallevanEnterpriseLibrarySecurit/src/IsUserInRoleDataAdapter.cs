@@ -295,8 +295,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
          try
          {
             SetFillParameters(roleName, userName);
-            // Runs outside the cache and ignores Filter, so it can disagree with a filtered
-            // FillPage.
+            // Runs outside the cache and applies Filter as FillPage does.
             return GetInternalRecordCount(roleName, userName);
          }
          finally
@@ -314,9 +313,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
       {
 	     
 	     connDefault =  dsDefault.GetReadWriteConnection(daCurrentTransaction);
-         // Same joins and conditions as executePrivate, without the filter or the ordering.
-         string whereString = " WHERE (T2.RoleName = ?) AND (T3.UserName = ?)";
-	     scmdbuf = "SELECT COUNT(*) FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN User T3 ON T3.UserId = T1.UserId)" + whereString + "   FOR FETCH ONLY";
+         // Same joins, filter and conditions as executePrivate, without the ordering.
+         string whereString = " WHERE " + filterString + "  (T2.RoleName = ?) AND (T3.UserName = ?)";
+	     scmdbuf = "SELECT COUNT(*) FROM ((RoleUser TM1 INNER JOIN Role T2 ON T2.RoleId = TM1.RoleId) INNER JOIN User T3 ON T3.UserId = TM1.UserId)" + whereString + "   FOR FETCH ONLY";
 	        cmRoleUserSelect1 = connDefault.GetNewCommand(scmdbuf, false);
 	        if (cmRoleUserSelect1.IDbCommand.Parameters.Count == 0) {
 		       cmRoleUserSelect1.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("RoleName", DbType.AnsiString, 255));
