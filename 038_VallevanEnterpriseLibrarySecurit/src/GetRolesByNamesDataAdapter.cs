@@ -221,16 +221,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
       }
 
       /// <summary>
-      /// The value is only stored when the parameters are first created. Later calls leave the
-      /// first roleName in place.
+      /// The parameters are created on the first call, and the roleName is stored on every call.
       /// </summary>
       private void SetFillParameters ( string[] roleName )
       {
          if ( fillDataParameters == null )
          {
             GetFillParameters();
-                fillDataParameters[0].Value = roleName;
          }
+         fillDataParameters[0].Value = roleName;
       }
 
       /// <summary>
@@ -394,13 +393,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
 
       /// <summary>
       /// Throws unless the fill parameters were created earlier, for example by a previous fill.
-      /// Otherwise it queries with an empty name list.
+      /// Otherwise it queries with the stored name list.
       /// </summary>
       public virtual int Fill ( GetRolesByNamesDataSet dataSet )
       {
          if ( fillDataParameters != null )
          {
-            Fill(dataSet , new string[0]);
+            Fill(dataSet , fillDataParameters[0].Value as string[] ?? new string[0]);
          }
          else
          {
@@ -413,7 +412,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
       {
          if ( fillDataParameters != null )
          {
-            FillPage(dataSet , new string[0] , startRow , maxRows);
+            FillPage(dataSet , fillDataParameters[0].Value as string[] ?? new string[0] , startRow , maxRows);
          }
          else
          {
@@ -428,7 +427,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
 
          scmdbuf = "SELECT" + " RoleId" + ", RoleName" + " FROM Role" ;
          scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(AV8RoleNam , "RoleName IN (" , ")") + ")";
-         scmdbuf += "" ;
+         scmdbuf += orderString ;
          scmdbuf += " FOR FETCH ONLY" ;
          cmRoleSelect2 = connDefault.GetNewCommand(scmdbuf , false);
          cmRoleSelect2.ErrorMask = cmRoleSelect2.ErrorMask | ErrorMask.EndOfFile;
