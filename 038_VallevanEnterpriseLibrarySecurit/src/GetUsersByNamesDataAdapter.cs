@@ -242,15 +242,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		/// <summary>
-		/// The value is stored only when the parameters are first created. Later calls leave the
-		/// earlier value in place.
+		/// The parameters are created on the first call, and the value is stored on every call.
 		/// </summary>
 		private void SetFillParameters(String[] userName)
 		{
 			if (fillDataParameters == null) {
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		/// <summary>
@@ -415,13 +414,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		/// <summary>
-		/// Fills with an empty user name list. This throws ArgumentException unless fill parameters
+		/// Fills with the stored user name list. This throws ArgumentException unless fill parameters
 		/// have already been created, for example by GetFillParameters or an earlier fill.
 		/// </summary>
 		public virtual int Fill(GetUsersByNamesDataSet dataSet)
 		{
 			if (fillDataParameters != null) {
-				Fill(dataSet, new string[]{});
+				Fill(dataSet, fillDataParameters[0].Value as string[] ?? new string[]{});
 			}
 			else {
 				throw new ArgumentException();
@@ -432,7 +431,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		public virtual int FillPage(GetUsersByNamesDataSet dataSet, int startRow, int maxRows)
 		{
 			if (fillDataParameters != null) {
-				FillPage(dataSet, new string[]{}, startRow, maxRows);
+				FillPage(dataSet, fillDataParameters[0].Value as string[] ?? new string[]{}, startRow, maxRows);
 			}
 			else {
 				throw new ArgumentException();
@@ -455,6 +454,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// bound parameter.
 			scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(AV8UserNam, "UserName IN (", ")") + ")";
 			scmdbuf = scmdbuf ?? "";
+			scmdbuf += orderString;
 			scmdbuf += " FOR FETCH ONLY";
 			cmUserSelect2 = (ReadWriteCommand) connDefault.GetNewCommand(scmdbuf, false);
 			cmUserSelect2.ErrorMask = cmUserSelect2.ErrorMask | ErrorMask.DataNotFound;
@@ -736,6 +736,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			scmdbuf = "SELECT UserId, UserName FROM User";
 			scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(userName, "UserName IN (", ")") + ")";
 			scmdbuf = scmdbuf ?? "";
+			scmdbuf += orderString;
 			scmdbuf += " FOR FETCH ONLY";
 			cmUserSelect3 = (ReadWriteCommand) connDefault.GetNewCommand(scmdbuf, false);
 			cmUserSelect3.ErrorMask = cmUserSelect3.ErrorMask | ErrorMask.DataNotFound;
@@ -758,10 +759,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			{
 				m_Disposed = true;
 				try {
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				} finally {
 					try {
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					} finally {
 						Cleanup();
 					}
@@ -828,7 +829,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		
 		#endregion // DB2ISeries.GetUsersByNamesDataReader.Cleanup()
