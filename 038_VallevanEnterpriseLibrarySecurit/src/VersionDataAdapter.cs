@@ -388,13 +388,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 						}
 					}
 					
-					// The cache is refreshed before AcceptChanges and Commit. If the commit fails,
-					// the rollback path does not undo this cache update.
-					EnterpriseLibrary.Instance.GetCache().Update( this.VersionSet, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.Cache.PrettyOften );
-					// AcceptChanges runs only after every row has succeeded. After a rollback, the
-					// row states stay pending so the caller can retry.
-					dataSet.AcceptChanges();
+					// The cache is refreshed and changes accepted only after commit, so a failed
+					// commit leaves the pending changes in the data set and the cache untouched.
 					connDefault.Commit();				
+					EnterpriseLibrary.Instance.GetCache().Update( this.VersionSet, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.Cache.PrettyOften );
+					dataSet.AcceptChanges();
 				}
 				catch(Exception)
 				{
@@ -915,7 +913,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -936,7 +935,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 		private void Initialize()
