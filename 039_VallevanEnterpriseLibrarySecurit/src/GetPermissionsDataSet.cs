@@ -294,7 +294,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			string whereString;
 			connDefault=dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			whereString=" WHERE (Not (T1.`RoleId` = 0)) AND (T2.`ApplicationId` = @ApplicationId)";
+			whereString=" WHERE "+filterString+"  (Not (T1.`RoleId` = 0)) AND (T2.`ApplicationId` = @ApplicationId)";
+			// The count applies Filter the same way a fill does.
 			// Rows with RoleId 0 are left out, and only the given application counts. The inner
 			// DISTINCT also covers PermissionId, RoleId, ApplicationId and UserId.
 			scmdbuf="SELECT COUNT(*) FROM (SELECT DISTINCT T2.`PermissionDescription`, T2.`PermissionName`, T1.`PermissionId`, T1.`RoleId`, T2.`ApplicationId`, T3.`UserId` FROM ((`RolePermission` T1 INNER JOIN `Permission` T2 ON T2.`PermissionId` = T1.`PermissionId`) INNER JOIN `RoleUser` T3 ON T3.`RoleId` = T1.`RoleId` AND T3.`UserId` = @UserId)"+ whereString+"  ) AS QX";
@@ -658,13 +659,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				m_Disposed=true;
 				try
 				{
-					RolePermissionSelect3.Close();
+					if (RolePermissionSelect3 != null) RolePermissionSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -782,7 +783,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		///
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
         }
 
 		private void Initialize()
