@@ -268,8 +268,8 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 	{
 		connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 		String lcmSQL ;
-		// Filter is not applied to the count, only the application id.
-		lcmSQL = " WHERE T1.`ApplicationId` = @ApplicationId";
+		// The count applies Filter the same way a fill does.
+		lcmSQL = " WHERE " + filterString + "  T1.`ApplicationId` = @ApplicationId";
 		// The inner DISTINCT covers the same columns as the fill query, object name and scope,
 		// and the outer query counts those combinations.
 		scmdbuf = "SELECT COUNT(*) FROM (SELECT DISTINCT T1.`VallevanObjectName`, T2.`PermissionScope` " +
@@ -629,7 +629,7 @@ public class GetUniqueVallevanObjectsDataReader : IDisposable
 			// The nested finally blocks make sure the connection is closed and the data store is
 			// released even when an earlier step throws.
 			try {
-				PermissionSelect3.Close();
+				if (PermissionSelect3 != null) PermissionSelect3.Close();
 			} finally {
 				try {
 					if (connDefault != null) connDefault.Close();
