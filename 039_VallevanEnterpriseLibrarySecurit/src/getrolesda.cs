@@ -243,7 +243,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 		private int GetInternalRecordCount(string userName)
 		{
 			connDefault =this.dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
-			string cfrom = " WHERE T3.`UserName` = @userName";
+			string cfrom = " WHERE " + filterString + "  T3.`UserName` = @userName";
 			scmdbuf = "SELECT COUNT(*) FROM ((`RoleUser` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `User` T3 ON T3.`UserId` = T1.`UserId`)" + cfrom + @"  ";
 			cmRoleUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			// The parameter is added only when the command has none. SetParameter then writes the
@@ -536,7 +536,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 				this.m_Disposed = true;
 				try
 				{
-					RoleUserSelect3.Close();
+					if (RoleUserSelect3 != null) RoleUserSelect3.Close();
 				}
 				finally
 				{
