@@ -262,7 +262,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private int GetInternalRecordCount(string userName)
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string sWhere = " WHERE `UserName` = @UserName";
+			string sWhere = " WHERE " + filterString + "  `UserName` = @UserName";
 			scmdbuf = "SELECT COUNT(*) FROM `User`" + sWhere + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
