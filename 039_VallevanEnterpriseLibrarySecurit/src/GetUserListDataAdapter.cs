@@ -397,9 +397,8 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);;
 
-			// Unlike executePrivate, the count query ignores Filter, so with a filter set it can
-			// count more rows than Fill returns.
-			string whereString = " WHERE (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',@UserFullName))";
+			// The count applies Filter the same way executePrivate does.
+			string whereString = " WHERE " + filterString + "  (`UserName` like CONCAT('%',@UserName)) AND (`UserFullName` like CONCAT('%',@UserFullName))";
 
 			scmdbuf = "SELECT COUNT(*) FROM `User`" +  whereString + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
