@@ -386,8 +386,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 
-			// Ignores Filter, so the count can differ from a filtered Fill.
-			string filter = " WHERE `UserEmail` like @Useremail";
+			// The count applies Filter the same way a Fill does.
+			string filter = " WHERE " + filterString + "  `UserEmail` like @Useremail";
 			this.scmdbuf = "SELECT COUNT(*) FROM `User`" + filter + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			#region Parameters Creation
