@@ -245,7 +245,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private int GetInternalRecordCount(string userName) 
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string deline = " WHERE `UserName` like @UserName";
+			string deline = " WHERE " + filterString + "  `UserName` like @UserName";
 			scmdbuf = "SELECT COUNT(*) FROM `User`" + deline + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
