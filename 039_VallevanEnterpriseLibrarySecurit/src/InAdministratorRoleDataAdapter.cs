@@ -377,9 +377,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         private int GetInternalRecordCount(string userName)
         {
             this.connDefault = this.dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
-            // The count uses the same joins and conditions as the select in executePrivate, so the
-            // count and a full fill agree when no Filter is set.
-            string filterbufCond = " WHERE (T2.`RoleIsAdministrator`) AND (T3.`UserName` = @UserName)";
+            // The count uses the same joins, conditions and Filter as the select in executePrivate,
+            // so the count and a full fill agree.
+            string filterbufCond = " WHERE " + this.filterString + "  (T2.`RoleIsAdministrator`) AND (T3.`UserName` = @UserName)";
             scmdbuf = "SELECT COUNT(*) FROM ((`RoleUser` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `User` T3 ON T3.`UserId` = T1.`UserId`)" + filterbufCond + "  ";
             this.cmRoleUserSelect1 = this.connDefault.GetCommand(this.scmdbuf, false);
 
