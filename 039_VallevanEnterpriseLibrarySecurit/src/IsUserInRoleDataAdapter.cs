@@ -250,7 +250,7 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
 
 
   /// <summary>
-  /// This count never goes through the cache and ignores Filter and Order.
+  /// This count never goes through the cache; it applies Filter and ignores Order.
   /// </summary>
   public virtual int GetRecordCount(string roleName, string userName) {
     try {
@@ -263,7 +263,7 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
 
   private int GetInternalRecordCount(string roleName, string userName) {
     connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-    string whereString = " WHERE (T2.`RoleName` = @RoleName) AND (T3.`UserName` = @UserName)";
+    string whereString = " WHERE " + filterString + "  (T2.`RoleName` = @RoleName) AND (T3.`UserName` = @UserName)";
     scmdbuf = "SELECT COUNT(*) FROM ((`RoleUser` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `User` T3 ON T3.`UserId` = T1.`UserId`)" + whereString + "  ";
     cmRoleUserSelect1 = connDefault.GetCommand(scmdbuf, false);
     if (cmRoleUserSelect1.IDbCommand.Parameters.Count == 0)
