@@ -162,8 +162,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         }
         
         /// <summary>
-        /// The value is stored on every call. The queries themselves take their names from the
-        /// method arguments, not from this parameter.
+        /// The value is stored on every call. The parameterless Fill and FillPage read the
+        /// role names back from this parameter.
         /// </summary>
         private void SetFillParameters(string[] roleName)
         {
@@ -314,11 +314,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		// Methods to fill dataset with a whole table
         public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet dataSet)
         {
-            // Fills with an empty name list and throws ArgumentException unless GetFillParameters
+            // Fills with the stored name list and throws ArgumentException unless GetFillParameters
             // or a filtered fill has already run on this instance.
             if (fillDataParameters != null)
 			{
-				Fill( dataSet, new string[] {});
+				Fill( dataSet, (string[]) fillDataParameters[0].Value ?? new string[] {});
 			}
 			else
 			{
@@ -332,7 +332,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         {
             if (fillDataParameters != null)
 			{
-				FillPage( dataSet, new string[] {}, startRow, maxRows);
+				FillPage( dataSet, (string[]) fillDataParameters[0].Value ?? new string[] {}, startRow, maxRows);
 			}
 			else
 			{
@@ -353,8 +353,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// END Prepare Dynamic WHERE clause code
 
 			// BEGIN Prepare Dynamic Order BY clause code
-            sDynOrderString = "";
-            sDynRevOrderString = "";
+            sDynOrderString = orderString;
+            sDynRevOrderString = reverseOrderString;
 
 			// Avoid NULL values in the concatenation below...
 			sDynOrderString = sDynOrderString ?? "";
