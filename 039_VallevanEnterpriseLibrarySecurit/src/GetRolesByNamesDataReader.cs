@@ -51,6 +51,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
             scmdbuf = "SELECT `RoleId`, `RoleName` FROM " + "`Role`";
             scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(roleName, "`RoleName` IN (", ")") + ")";
+            scmdbuf = scmdbuf + orderString;
             scmdbuf = scmdbuf ?? "";
 			cmRoleSelect3 = connDefault.GetCommand(scmdbuf, false);
                 cmRoleSelect3.ErrorMask |= Vallevan.Data.ErrorMask.SetToNull;
