@@ -63,6 +63,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			scmdbuf = "SELECT `UserId`, `UserName` FROM `User`";
 			scmdbuf += " WHERE (" + ((DataStore)dsDefault).ValueList( userName, "`UserName` IN (", ")" ) + ")";
+			scmdbuf += orderString;
 			scmdbuf = scmdbuf == null?"":scmdbuf;
 			cmUserSelect3 = connDefault.GetCommand(scmdbuf ,false);
 			cmUserSelect3.ErrorMask |= ErrorMask.IgnoreRelock;
