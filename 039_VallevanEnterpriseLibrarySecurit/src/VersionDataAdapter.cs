@@ -498,11 +498,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
               }
             }
           }
-          // The cache is refreshed before AcceptChanges and before the commit. If Commit throws,
-          // the cache already holds the new data.
+          // The cache is refreshed and changes accepted only after the commit, so a failed
+          // commit leaves the pending changes in the data set.
+          this.connDefault.Commit();
           EnterpriseLibrary.Instance.GetCache().Update(VersionSet, Configuration.Cache.PrettyOften);
           dataSet.AcceptChanges();
-          this.connDefault.Commit();
         }
         catch (Exception)
         {
