@@ -364,7 +364,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 			while (this.cmRolePermissionSelect2.HasMoreRows && startRow > 0) {			
 				startRow -= 1;
-				this.cmRolePermissionSelect2.HasMoreRows = this.RolePermissionSelect2.Read();
+				string skipRoleName = this.RolePermissionSelect2.GetString(0).TrimEnd (' ');
+				do {
+					this.cmRolePermissionSelect2.HasMoreRows = this.RolePermissionSelect2.Read();
+				} while (this.cmRolePermissionSelect2.HasMoreRows && this.RolePermissionSelect2.GetString(0).TrimEnd (' ') == skipRoleName);
 			}
 			int count = 0;
 			while (this.cmRolePermissionSelect2.HasMoreRows && (count != maxRows)) {			
