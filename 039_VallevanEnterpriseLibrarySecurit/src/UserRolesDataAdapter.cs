@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
 using System.Resources;
@@ -46,6 +47,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		Boolean _Gxremove41;
 		Boolean _Condition;
 		byte[] m__UserPasswordPrevious;
+		List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>>();
 	
 		DataStore dsDefault;
 		System.Resources.ResourceManager resourceManager;
@@ -557,6 +559,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					// All inserts, updates and deletes for the DataSet share one transaction. Any
 					// exception rolls back everything and is rethrown.
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
 					// Foreach information LEVEL, Processing New and Deleted Rows
 					// User
 					foreach (UserRolesDataSet.UserRow row in UserRolesSet.User)
@@ -598,6 +601,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				catch(Exception)
 				{
 					connDefault.Rollback();
+					foreach (KeyValuePair<UserRolesDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash)
+						entry.Key.UserPassword = entry.Value;
+					m__UserPasswordsBeforeHash.Clear();
 					throw;
 				}
 				// Release Database Resources
@@ -1404,6 +1410,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		private void BeforeInsertUser()
 		{
+			m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 			rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
 
@@ -1412,6 +1419,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// If the original password is not the same as the password now, hash it again.
 			if (!BlobUtil.IsEqual(rowUser.UserPassword, m__UserPasswordPrevious))
 			{
+				m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 				rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 			}
 		}
