@@ -2,6 +2,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 {
 	using System;
 	using System.Data;
+	using System.Collections.Generic;
 	using System.Data.Common;
 	using System.Resources;
 	using System.Threading;
@@ -508,6 +509,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// The local transaction is opened before the loop so inserts, updates,
 					// deletes, uniqueness checks and role checks all commit or roll back together.
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
                     foreach ( UserDataSet.UserRow user in UserSet.User)
                     {
                         rowUser = user;
@@ -548,6 +550,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 catch ( System.Exception )
                 {
                     connDefault.Rollback();
+                    foreach ( KeyValuePair<UserDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash )
+                        entry.Key.UserPassword = entry.Value;
+                    m__UserPasswordsBeforeHash.Clear();
                     // A bare throw keeps the original stack trace for the caller.
                     throw;
                 }
@@ -1123,6 +1128,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         /// </summary>
         private void BeforeInsertUser()
         {
+            m__UserPasswordsBeforeHash.Add( new KeyValuePair<UserDataSet.UserRow, byte[]>( rowUser, rowUser.UserPassword ) );
             rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash( rowUser.UserPassword );
         }
 
@@ -1134,6 +1140,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         {
             if ( ! BlobUtil.IsEqual(rowUser.UserPassword, m__UserPasswordPrevious) ) 
             {
+                m__UserPasswordsBeforeHash.Add( new KeyValuePair<UserDataSet.UserRow, byte[]>( rowUser, rowUser.UserPassword ) );
                 rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash( rowUser.UserPassword );
             }
         }
@@ -1546,6 +1553,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         private bool _Gxremove;
         private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserDataSet.UserRow, byte[]>>();
 		private object m__UserCanLoginOriginal;
 		private object m__UserNameOriginal;
 		private object m__UserFullNameOriginal;
