@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using Microsoft.Practices.EnterpriseLibrary.PolicyInjection;
 using Vallevan.Caching;
 using Vallevan.Data;
@@ -38,6 +39,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 		private bool _Gxremove41;
 		private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>>();
 	#endregion
 
 		Vallevan.Data.DataStore dsDefault;
@@ -405,6 +407,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 			{
 				try {
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
 					foreach (UserRolesDataSet.UserRow row in UserRolesSet.User)
 					{
 						rowUser = row;
@@ -432,6 +435,9 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 				catch (Exception)
 				{
 					connDefault.Rollback();
+					foreach (KeyValuePair<UserRolesDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash)
+						entry.Key.UserPassword = entry.Value;
+					m__UserPasswordsBeforeHash.Clear();
 					throw;
 				}
 				finally {
@@ -1301,6 +1307,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 
 		void BeforeInsertUser()
 		{
+			m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
             rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
 
@@ -1308,6 +1315,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 		{
 			if( ! Vallevan.Utils.BlobUtil.IsEqual(rowUser.UserPassword, m__UserPasswordPrevious)) 
 			{
+				m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
                 rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 			}
 		}
