@@ -371,12 +371,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 							}
 						}
 					}
-					// The cache is updated and changes are accepted before Commit; if Commit
-					// throws, the rollback runs but the cache and row states already reflect the
-					// update.
+					// The cache is updated and changes are accepted only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(VersionSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch(Exception)
 				{
