@@ -168,15 +168,13 @@ private System.Data.IDataReader                           UserSelect2;
 	}
 
 	/// <summary>
-	/// The value is written only when the parameter array is first created. Once the array exists,
-	/// later calls with another address leave the stored value as it was; the fill methods use
-	/// AV8Userema and the count query uses its own argument.
+	/// The parameter array is created on the first call; every call stores the given address.
 	/// </summary>
 	private void SetFillParameters(String useremail) {
 		if (fillDataParameters == null) {
 			this.GetFillParameters();
-			fillDataParameters[0].Value = useremail;
 		}
+		fillDataParameters[0].Value = useremail;
 	}
 
 	public virtual int Fill(UserDataSet dataSet, String useremail){
@@ -248,8 +246,8 @@ private System.Data.IDataReader                           UserSelect2;
 
 	private int GetInternalRecordCount(String useremail){
 		connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-		m_WhereString = " WHERE UserEmail like :Useremail";
-		scmdbuf = "SELECT COUNT(*) FROM \"User\"" + m_WhereString + "  ";
+		m_WhereString = " WHERE " + filterString + "  TM1.UserEmail like :Useremail";
+		scmdbuf = "SELECT COUNT(*) FROM \"User\" TM1" + m_WhereString + "  ";
 		cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 		if (cmUserSelect1.IDbCommand.Parameters.Count == 0){
 			cmUserSelect1.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("Useremail", DbType.AnsiString, 256));
