@@ -225,10 +225,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
       if (fillDataParameters == null)
       {
         GetFillParameters();
-        fillDataParameters[0].Value = roleName;
-        fillDataParameters[1].Value = permissionName;
-        fillDataParameters[2].Value = applicationId;
       }
+      fillDataParameters[0].Value = roleName;
+      fillDataParameters[1].Value = permissionName;
+      fillDataParameters[2].Value = applicationId;
     }
 
     public virtual int Fill(GetRolePermissionDataSet dataSet,
