@@ -335,16 +335,16 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		}
 
 		/// <summary>
-		/// The count query applies neither Filter nor Order, so it counts every role row for the
-		/// user.
+		/// The count query applies Filter the same way a fill does; Order does not change the
+		/// count.
 		/// </summary>
 		private int GetInternalRecordCount(string userName)
 		{
 			this.connDefault = dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
-			string sFRC = " WHERE T3.UserName = :userName";
+			string sFRC = " WHERE " + filterString + "  T3.UserName = :userName";
 			this.scmdbuf = 
 				"SELECT COUNT(*) "+
-				"FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN \"User\" T3 ON T3.UserId = T1.UserId)"+
+				"FROM ((RoleUser TM1 INNER JOIN Role T2 ON T2.RoleId = TM1.RoleId) INNER JOIN \"User\" T3 ON T3.UserId = TM1.UserId)"+
 				sFRC+"  ";
 			this.cmRoleUserSelect1 = this.connDefault.GetCommand(scmdbuf, false);
 			if (this.cmRoleUserSelect1.IDbCommand.Parameters.Count == 0 )
