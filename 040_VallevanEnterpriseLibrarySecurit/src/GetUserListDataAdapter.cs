@@ -243,8 +243,8 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
       // Using Select UserSelect1
       m_RecordCount = 0;
       string m_WhereString;
-      m_WhereString = " WHERE (UserName like '%' || :UserName)"+" AND (UserFullName like '%' || :UserFullName)";
-      scmdbuf = "SELECT COUNT(*) FROM \"User\""+m_WhereString+"  ";
+      m_WhereString = " WHERE "+filterString+"  (TM1.UserName like '%' || :UserName)"+" AND (TM1.UserFullName like '%' || :UserFullName)";
+      scmdbuf = "SELECT COUNT(*) FROM \"User\" TM1"+m_WhereString+"  ";
       cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
       if (((Vallevan.Data.Command)cmUserSelect1).IDbCommand.Parameters.Count == 0) {
         ((Vallevan.Data.Command)cmUserSelect1).IDbCommand.Parameters.Add(dsDefault.GetDbParameter("UserName",System.Data.DbType.AnsiString,255));
