@@ -366,8 +366,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			try 
 			{
 				SetFillParameters(userName);
-				// The count query does not use the filter, so it can differ from what Fill returns
-				// when a filter is set.
+				// The count query uses the filter the same way Fill does.
 				return GetInternalRecordCount(userName);
 				
 			}
@@ -385,8 +384,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		private int GetInternalRecordCount(String userName)
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string whereString = " WHERE (T2.RoleIsAdministrator = 1) AND (T3.UserName = :UserName)";
-			scmdbuf = "SELECT COUNT(*) FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN \"User\" T3 ON T3.UserId = T1.UserId)" + whereString +"  ";
+			string whereString = " WHERE " + filterString + "  (T2.RoleIsAdministrator = 1) AND (T3.UserName = :UserName)";
+			scmdbuf = "SELECT COUNT(*) FROM ((RoleUser TM1 INNER JOIN Role T2 ON T2.RoleId = TM1.RoleId) INNER JOIN \"User\" T3 ON T3.UserId = TM1.UserId)" + whereString +"  ";
 			cmRoleUserSelect1 = connDefault.GetCommand(scmdbuf,false); 
 			// The parameter is added only once per command so repeated calls do not stack
 			// duplicate bind variables.
