@@ -172,13 +172,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 
 		private void SetFillParameters(DateTime userLastActivityDate)
 		{
-		  // Only the first call stores the date; later calls leave the first value in place, and
-		  // Fill(dataSet) without a date reuses it.
+		  // Every call stores the date, and Fill(dataSet) without a date reuses the last one.
 		  if (fillDataParameters == null)
 		  {
 		  	this.GetFillParameters();
-		    fillDataParameters[0].Value = userLastActivityDate;
 		  }
+		  fillDataParameters[0].Value = userLastActivityDate;
 		}
 
 		public virtual int Fill(GetOnlineUsersDataSet dataSet, DateTime userLastActivityDate)
@@ -254,8 +253,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		private int GetInternalRecordCount(DateTime userLastActivityDate)
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string sCountCond = " WHERE [UserLastActivityDate] >= @UserLastActivityDate";
-			scmdbuf = "SELECT COUNT(*) FROM [User]" + sCountCond + "  ";
+			string sCountCond = " WHERE " + filterString + "  TM1.[UserLastActivityDate] >= @UserLastActivityDate";
+			scmdbuf = "SELECT COUNT(*) FROM [User] TM1" + sCountCond + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 				// A reused command already holds the parameter, so it is added only once.
 				if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
