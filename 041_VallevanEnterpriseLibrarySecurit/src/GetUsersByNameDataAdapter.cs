@@ -122,8 +122,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		public virtual int Fill( Database.DataSets.UserDataSet dataSet, string userName)
@@ -208,8 +208,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 			{
 				string sWhereBase;
 				// Using cursor CsrUserSelect1
-				sWhereBase = " WHERE [UserName] like @UserName";
-				scmdbuf = "SELECT COUNT(*) FROM [User]" + sWhereBase + "  ";
+				sWhereBase = " WHERE " + filterString + "  TM1.[UserName] like @UserName";
+				scmdbuf = "SELECT COUNT(*) FROM [User] TM1" + sWhereBase + "  ";
 				cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 				if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
 				{
