@@ -229,14 +229,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 
 
         /// <summary>
-        /// The value is only assigned when the parameter array is first created. A call made after
-        /// the array already exists leaves the earlier value in place.
+        /// The parameter array is created on the first call; every call stores the given names.
         /// </summary>
         private void SetFillParameters(string[] userName) {
             if (this.fillDataParameters == null) {
                 this.GetFillParameters();
-                this.fillDataParameters[0].Value= userName;
             }
+            this.fillDataParameters[0].Value= userName;
         }
 
         public virtual int Fill(UserRolesDataSet dataSet, string[] userName) {
@@ -355,12 +354,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 
         /// <summary>
         /// This overload needs the fill parameters to exist already, through GetFillParameters or
-        /// an earlier fill. Without them it throws ArgumentException. It always queries with an
-        /// empty name list.
+        /// an earlier fill. Without them it throws ArgumentException. It queries with the names
+        /// stored in the first parameter.
         /// </summary>
         public virtual int Fill(UserRolesDataSet dataSet) {
             if (this.fillDataParameters != null) {
-                this.Fill(dataSet, new string[] { });
+                this.Fill(dataSet, this.fillDataParameters[0].Value as string[] ?? new string[] { });
 
             } else {
                 throw new System.ArgumentException();
@@ -370,7 +369,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 
         public virtual int FillPage(UserRolesDataSet dataSet, int startRow, int maxRows) {
             if (this.fillDataParameters != null) {
-                this.FillPage(dataSet, new string[] { }, startRow, maxRows);
+                this.FillPage(dataSet, this.fillDataParameters[0].Value as string[] ?? new string[] { }, startRow, maxRows);
 
             } else {
                 throw new System.ArgumentException();
