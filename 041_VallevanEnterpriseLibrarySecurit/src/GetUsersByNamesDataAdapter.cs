@@ -178,8 +178,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		#endregion
@@ -291,7 +291,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		{
 			if (fillDataParameters != null)
 			{
-				Fill(dataSet, new string[] {	});
+				Fill(dataSet, fillDataParameters[0].Value as string[] ?? new string[] {	});
 			}
 			else
 			{
@@ -304,7 +304,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		{
 			if (fillDataParameters != null)
 			{
-				FillPage(dataSet, new string[] {	}, startRow, maxRows);
+				FillPage(dataSet, fillDataParameters[0].Value as string[] ?? new string[] {	}, startRow, maxRows);
 			}
 			else
 			{
@@ -318,8 +318,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		{
 			sDynWhereString="";
 								sDynWhereString = sDynWhereString +							" WHERE ("+dsDefault.ValueList(AV8UserNam,"TM1.[UserName] IN (",")")+")";
-			sDynOrderString="";
-			sDynRevOrderString="";
+			sDynOrderString=orderString;
+			sDynRevOrderString=reverseOrderString;
 			sDynOrderString=sDynOrderString ?? "";
 			sDynRevOrderString=sDynRevOrderString ?? "";
 			sWhereSep="";
