@@ -532,12 +532,11 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 						}
 					}
 				}
-				// The cache is updated, the changes accepted and the transaction committed, in
-				// that order and all inside the try. A failure before the commit rolls the
-				// database back, but the cache update may already have happened.
+				// The cache is updated and the changes accepted only after the commit, so a
+				// failed commit leaves the pending changes in the data set.
+				connDefault.Commit();
 				EnterpriseLibrary.Instance.GetCache().Update(PermissionSet, Configuration.Cache.PrettyOften);
 				dataSet.AcceptChanges();
-				connDefault.Commit();
 			}
 			catch(Exception)
 			{
