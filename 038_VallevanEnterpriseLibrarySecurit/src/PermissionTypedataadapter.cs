@@ -338,11 +338,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                             }
                         }
                     }
-                    // The cache is refreshed before AcceptChanges, while the row states still show
-                    // what changed, and before the commit.
+                    // The cache is refreshed only after the commit and before AcceptChanges, while the
+                    // row states still show what changed.
+                    connDefault.Commit();
                     EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, Configuration.Cache.AlmostNever);
                     dataSet.AcceptChanges();
-                    connDefault.Commit();
                 }
                 catch (System.Exception)
                 {
