@@ -725,13 +725,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 							}
 						}
 					}
+					// The cache is updated and changes accepted only after commit, so a failed
+					// commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					// The cache is updated before AcceptChanges, while row states still show what
 					// changed; reversing the order would hide the changes.
 					EnterpriseLibrary.Instance.GetCache().Update(RoleSet, (long) Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					// Commit comes last, so a failure in the cache update or in AcceptChanges
-					// still rolls back the database work.
-					connDefault.Commit();
 				}
 				catch (System.Exception)
 				{
