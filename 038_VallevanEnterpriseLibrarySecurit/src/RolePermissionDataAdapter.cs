@@ -480,10 +480,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
                 UpdateRolepermission();
             }
           }
+          connDefault.Commit();
           // The cache is updated before AcceptChanges so it still sees the pending row states.
           EnterpriseLibrary.Instance.GetCache().Update(RolePermissionSet, (long)Configuration.Cache.PrettyOften);
           dataSet.AcceptChanges();
-          connDefault.Commit();
         }
         catch(Exception)
         {
