@@ -553,11 +553,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 							}
 						}
 					}
-					// The cache is refreshed and changes are accepted before the commit. If the
-					// commit throws, the catch still rolls back and rethrows.
+					// The cache is refreshed and changes are accepted only after the commit, so a
+					// failed commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(UserSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
