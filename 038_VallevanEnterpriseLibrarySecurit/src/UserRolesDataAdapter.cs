@@ -463,12 +463,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 							} 
 						}
 					}
-					// The cache is refreshed and the changes are accepted before the commit. If
-					// the commit fails, the rollback runs, but both of those steps have already
-					// happened.
+					// The cache is refreshed and the changes are accepted only after the commit, so
+					// a failed commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(UserRolesSet,Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
