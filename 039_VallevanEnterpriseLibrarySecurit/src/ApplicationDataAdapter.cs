@@ -365,11 +365,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 							}
 						}
 					}
-					// The cache is refreshed before AcceptChanges and Commit; if Commit throws,
-					// the cache already holds the new values.
+					// The cache is refreshed and changes accepted only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(ApplicationSet, (long) Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch(Exception)
 				{
