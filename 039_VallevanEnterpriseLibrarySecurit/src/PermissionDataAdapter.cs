@@ -771,11 +771,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 							}
 						}
 					}
-					// The cache is refreshed and changes accepted before Commit, all inside the
-					// try, so a failure in either one still rolls the batch back.
+					// The cache is refreshed and changes accepted only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(PermissionSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch(Exception)
 				{
