@@ -405,14 +405,13 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 					}
 					
 				}
-			    // The cache is refreshed before AcceptChanges and Commit, so it already holds the
-			    // saved rows. If the commit then fails, the rollback does not undo this cache
-			    // update.
+			    // The cache is refreshed and changes accepted only after Commit, so a failed
+			    // commit leaves the pending changes in the data set.
+				connDefault.Commit();
 			    EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, (long)Configuration.Cache.AlmostNever );
 				// AcceptChanges runs only after every row has been written, so a failure leaves
 				// the row states in place and the same Update can be retried.
 				dataSet.AcceptChanges() ;
-				connDefault.Commit();	
 			}
 			catch (Exception)
 			{
