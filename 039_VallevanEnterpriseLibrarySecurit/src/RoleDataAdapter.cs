@@ -415,13 +415,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 						}
 					}
 
+					connDefault.Commit();
 					//Update the Cache for this Dataset
 					EnterpriseLibrary.Instance.GetCache().Update( RoleSet, Configuration.Cache.PrettyOften );
-					// AcceptChanges comes after the loop and the cache update but before Commit,
-					// so a failed loop never clears pending changes; a DataSet of another type
+					// AcceptChanges comes after the loop, the Commit and the cache update, so a
+					// failed loop or commit never clears pending changes; a DataSet of another type
 					// throws ArgumentException instead.
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch( Exception )
 				{
