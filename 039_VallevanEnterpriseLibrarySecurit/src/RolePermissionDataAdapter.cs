@@ -651,13 +651,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 						}
 					}
 
+					connDefault.Commit();
+
 					// cache the update
 					EnterpriseLibrary.Instance.GetCache().Update( RolePermissionSet, (long)Configuration.Cache.PrettyOften);
 
 					// notify dataset we've accepted the changes
 					dataSet.AcceptChanges();
-
-					connDefault.Commit();
 				}
 				catch (Exception )
 				{
