@@ -544,13 +544,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 							}
 			            }
 			        }
-					// The cache and AcceptChanges are updated before Commit; if Commit throws, the
-					// catch block rolls back the database but these earlier steps remain.
+					// The cache and AcceptChanges are updated only after Commit, so a failed Commit
+					// leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(this.RoleUsersSet, (long)Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					// Commit runs last so that a failure in the cache update or in AcceptChanges
-					// still leads to Rollback.
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
