@@ -822,11 +822,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 							}
 						}
 					}
-          // The cache is refreshed and AcceptChanges is called before the commit. If the commit
-          // throws, the rollback runs, but the dataset changes have already been accepted.
+          // The cache is refreshed and AcceptChanges is called only after the commit, so a failed
+          // commit leaves the pending changes in the data set.
+					connDefault.Commit();
           EnterpriseLibrary.Instance.GetCache().Update(UserSet, Configuration.Cache.PrettyOften);
           dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
