@@ -591,12 +591,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 							}
 						}
 					}
-					// The cache is refreshed before AcceptChanges, so it still sees the row
-					// states. If Commit then fails, the cache already holds the new data.
+					// The cache is refreshed only after Commit and before AcceptChanges, so it still
+					// sees the row states and a failed Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(UserRolesSet, Configuration.Cache.PrettyOften);
 					// Accept all new and Deleted rows after successful Transaction
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch(Exception)
 				{
