@@ -418,14 +418,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                   }
                }
 
-               // The cache entry is refreshed only after every row has been written, and before
-               // commit. A thrown error skips this refresh.
+               // The cache entry is refreshed only after every row has been written and the
+               // commit has succeeded. A thrown error skips this refresh.
+               connDefault.Commit();
                EnterpriseLibrary.Instance.GetCache().Update(ApplicationSet, Configuration.Cache.PrettyOften);
                // AcceptChanges runs after the writes so that row states still show Added, Modified
                // or Deleted while the loop above branches on them.
                dataSet.AcceptChanges();
-
-               connDefault.Commit();
             } catch(Exception ) {
                this.connDefault.Rollback();
                throw;
