@@ -538,12 +538,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                         }
                     }
 
-                    // The cache update and AcceptChanges run before Commit. If Commit throws, the
-                    // catch rolls back the database, but by then the cache and the row states
-                    // already reflect the changes.
+                    // The cache update and AcceptChanges run only after Commit, so a failed Commit
+                    // leaves the pending changes in the data set.
+                    connDefault.Commit();
                     EnterpriseLibrary.Instance.GetCache().Update( PermissionSet, Configuration.Cache.PrettyOften );
                     dataSet.AcceptChanges();
-                    connDefault.Commit();
                 }
                 catch(System.Exception )
                 {
