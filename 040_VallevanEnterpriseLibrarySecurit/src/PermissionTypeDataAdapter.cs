@@ -465,12 +465,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 							}
 						}
 					}
-					// The cache is refreshed, and AcceptChanges runs, before Commit. The cached
-					// data and the dataset's row states are therefore already updated when Commit
-					// is called.
+					// The cache is refreshed, and AcceptChanges runs, only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, (long)Configuration.Cache.AlmostNever);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
