@@ -520,12 +520,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 								}
 						}
 					}
-					// The cache is refreshed before AcceptChanges while row states still show what
-					// changed, and before Commit. If the commit fails, the cache may already hold
-					// the new values.
+					// The cache is refreshed only after Commit and before AcceptChanges, while row
+					// states still show what changed; a failed commit leaves the pending changes in
+					// the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(RoleSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
