@@ -512,13 +512,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 							}
 						}
 					}
-					// The cache is updated before Commit. If Commit throws, the rollback below
-					// undoes the database but not the cache.
-					EnterpriseLibrary.Instance.GetCache().Update( RolePermissionSet, Configuration.Cache.PrettyOften);
-					// AcceptChanges runs before Commit. If Commit throws, the DataSet has already
-					// lost its row states, so retrying the same DataSet writes nothing.
-					dataSet.AcceptChanges();
+					// The cache is updated and changes accepted only after Commit, so a failed
+					// Commit leaves the cache untouched and the pending changes in the data set.
 					connDefault.Commit();
+					EnterpriseLibrary.Instance.GetCache().Update( RolePermissionSet, Configuration.Cache.PrettyOften);
+					dataSet.AcceptChanges();
 				// ***** End of the Commit command block.
 				}
 				catch( Exception)
