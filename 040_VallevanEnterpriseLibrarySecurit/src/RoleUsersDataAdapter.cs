@@ -538,14 +538,14 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 						}
 					}
 
+					// The cache is refreshed and changes accepted only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					this.connDefault.Commit();
 					// The cache is refreshed before AcceptChanges, while the rows still carry
 					// their change states.
 					EnterpriseLibrary.Instance.GetCache().Update( RoleUsersSet, (long)Configuration.Cache.PrettyOften);
 					
 					dataSet.AcceptChanges();
-					// Commit comes after AcceptChanges. If Commit fails, the rollback runs but the
-					// data set has already accepted its changes.
-					this.connDefault.Commit();
 				}
 				catch (System.Exception)
 				{
