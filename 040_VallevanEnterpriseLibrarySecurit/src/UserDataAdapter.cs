@@ -540,12 +540,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                             }
                         }
                     }
+				    connDefault.Commit();
                     // if we got here then there are no exceptions, so accept the changes
 					EnterpriseLibrary.Instance.GetCache().Update( UserSet, Configuration.Cache.PrettyOften );
                     // AcceptChanges runs only after every row succeeded; it drops deleted rows and
                     // marks the rest Unchanged.
                     dataSet.AcceptChanges();
-				    connDefault.Commit();
                 }
                 catch ( System.Exception )
                 {
