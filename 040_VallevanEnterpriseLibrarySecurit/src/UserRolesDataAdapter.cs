@@ -428,9 +428,9 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 							}
 						}
 					}
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(UserRolesSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
