@@ -2,6 +2,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 {
 	using System;
 	using System.Data;
+	using System.Collections.Generic;
 	using System.Data.Common;
 	using System.Globalization;
 	using System.Reflection;
@@ -43,6 +44,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private bool _Gxremove;
 		private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserDataSet.UserRow, byte[]>>();
 		private DataStore dsDefault;
 		private System.Resources.ResourceManager resourceManager;
 		private System.Resources.ResourceManager resourceManagerTables;
@@ -238,16 +240,17 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByUserId(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId",
-						FillMethod.Data, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
+					if (RcdFound7 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId",
+							FillMethod.Data, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
 					Cleanup();
 				}
 
-				// Reached only on a database read. A cache hit skips this test and always returns
-				// true.
+				// Reached only on a database read. A cache hit skips this test and returns true,
+				// because only loads that found the row are cached.
 				if (RcdFound7 == 0)
 				{
 					return false;
@@ -526,6 +529,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 					// including a concurrency, lock, unique-name or delete-reference failure,
 					// rolls back all rows and is rethrown.
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
 					foreach (UserDataSet.UserRow rowUser in UserSet.User) 
 					{
 						this.rowUser = rowUser;
@@ -549,15 +553,18 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 							}
 						}
 					}
-					// The cache is refreshed and changes are accepted before the commit. If the
-					// commit throws, the catch still rolls back and rethrows.
+					// The cache is refreshed and changes are accepted only after the commit, so a
+					// failed commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(UserSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
 					connDefault.Rollback();
+					foreach (KeyValuePair<UserDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash)
+						entry.Key.UserPassword = entry.Value;
+					m__UserPasswordsBeforeHash.Clear();
 					throw;
 				}
 				finally
@@ -1081,6 +1088,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		private void BeforeInsertUser()
 		{
 			// On insert the password is always hashed, so callers pass the plain value in the row.
+			m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 			rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
 
@@ -1091,6 +1099,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			// time.
 			if (!Vallevan.Utils.BlobUtil.IsEqual( rowUser.UserPassword, m__UserPasswordPrevious )) 
 			{
+				m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
 				rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash( rowUser.UserPassword );
 			}
 		}

@@ -239,8 +239,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// <REMARKS>Returns false if no rows are found.</REMARKS>
 		public virtual bool FillByVersionNumber(Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet dataSet, int versionNumber)
 		{
-			// On a cache hit, the method returns true even though no query ran. A miss for an
-			// absent key is still cached, but a later hit then reports the key as found.
+			// On a cache hit, the method returns true even though no query ran. Only loads that
+			// found the key are cached.
 			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber } ) )
 			{
 				InitializeMembers();
@@ -254,7 +254,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					LoadByVersionNumber(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber }, Configuration.Cache.PrettyOften );
+					if (RcdFound8 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByVersionNumber", FillMethod.Filtered, new string[] { "VersionNumber" }, new object[] { versionNumber }, Configuration.Cache.PrettyOften );
 				}
 				finally
 				{
@@ -387,13 +388,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 						}
 					}
 					
-					// The cache is refreshed before AcceptChanges and Commit. If the commit fails,
-					// the rollback path does not undo this cache update.
-					EnterpriseLibrary.Instance.GetCache().Update( this.VersionSet, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.Cache.PrettyOften );
-					// AcceptChanges runs only after every row has succeeded. After a rollback, the
-					// row states stay pending so the caller can retry.
-					dataSet.AcceptChanges();
+					// The cache is refreshed and changes accepted only after commit, so a failed
+					// commit leaves the pending changes in the data set and the cache untouched.
 					connDefault.Commit();				
+					EnterpriseLibrary.Instance.GetCache().Update( this.VersionSet, Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries.Configuration.Cache.PrettyOften );
+					dataSet.AcceptChanges();
 				}
 				catch(Exception)
 				{
@@ -914,7 +913,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null)
+							connDefault.Close();
 					}
 					finally
 					{
@@ -935,7 +935,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null)
+				dsDefault.Dispose();
 		}
 
 		private void Initialize()

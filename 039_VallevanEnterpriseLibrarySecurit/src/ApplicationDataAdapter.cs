@@ -209,9 +209,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					LoadByApplicationId(0,-1);
 					dataSet.AcceptChanges();
 					
-					// A miss is cached as well, so for the cache lifetime later calls report the
-					// id as found.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillByApplicationId", FillMethod.PRIMARY_KEY, new string[]{"ApplicationId"}, new object[]{applicationId}, Configuration.Cache.PrettyOften);
+					// Only a found row is cached, so a missing id is read from the database again.
+					if (RcdFound1 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillByApplicationId", FillMethod.PRIMARY_KEY, new string[]{"ApplicationId"}, new object[]{applicationId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -365,11 +365,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 							}
 						}
 					}
-					// The cache is refreshed before AcceptChanges and Commit; if Commit throws,
-					// the cache already holds the new values.
+					// The cache is refreshed and changes accepted only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(ApplicationSet, (long) Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch(Exception)
 				{

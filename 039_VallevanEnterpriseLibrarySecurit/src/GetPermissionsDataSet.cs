@@ -197,12 +197,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			Vallevan.Caching.Cache cache=EnterpriseLibrary.Instance.GetCache();
 			// On a cache hit, Retrieve fills the data set and the database is not touched. The key
-			// is the method name together with the user and application values.
+			// is the method name together with the user, application, filter and order values.
 			if (!cache.Retrieve(dataSet,"Fill",Vallevan.Caching.FillMethod.Fill,
-				new string[]{"UserId","ApplicationId"},
+				new string[]{"UserId","ApplicationId","Filter","Order"},
 				new object[]
 				{
-				userId,applicationId
+				userId,applicationId,filterString ?? "",GetOrderString(Order, true)
 				}))
 			{
 			Initialize();
@@ -221,10 +221,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				// succeeds. If it throws, nothing is cached and Cleanup still runs.
 				executePrivate(0,-1);
 				EnterpriseLibrary.Instance.GetCache().Add(dataSet,"Fill",Vallevan.Caching.FillMethod.Fill,
-					new string[]{"UserId","ApplicationId"},
+					new string[]{"UserId","ApplicationId","Filter","Order"},
 					new object[]
 					{
-					userId,applicationId
+					userId,applicationId,filterString ?? "",orderString
 					},Configuration.Cache.AlmostNever);
 				}
 				finally
@@ -243,10 +243,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// The paged cache entry is keyed on startRow and maxRows as well, so each page is
 			// cached on its own.
 			if (!cache.Retrieve(dataSet,"FillPage",Vallevan.Caching.FillMethod.FillPage,
-				new string[]{"UserId","ApplicationId"},
+				new string[]{"UserId","ApplicationId","Filter","Order"},
 				new object[]
 				{
-				userId,applicationId
+				userId,applicationId,filterString ?? "",GetOrderString(Order, true)
 				},startRow,maxRows))
 			{
 			Initialize();
@@ -261,10 +261,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			{
 				executePrivate(startRow,maxRows);
 				EnterpriseLibrary.Instance.GetCache().Add(dataSet,"FillPage",Vallevan.Caching.FillMethod.FillPage,
-					new string[]{"UserId","ApplicationId"},
+					new string[]{"UserId","ApplicationId","Filter","Order"},
 					new object[]
 					{
-					userId,applicationId
+					userId,applicationId,filterString ?? "",orderString
 					},startRow,maxRows,Configuration.Cache.AlmostNever);
 				}
 				finally
@@ -294,7 +294,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			string whereString;
 			connDefault=dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			whereString=" WHERE (Not (T1.`RoleId` = 0)) AND (T2.`ApplicationId` = @ApplicationId)";
+			whereString=" WHERE "+filterString+"  (Not (T1.`RoleId` = 0)) AND (T2.`ApplicationId` = @ApplicationId)";
+			// The count applies Filter the same way a fill does.
 			// Rows with RoleId 0 are left out, and only the given application counts. The inner
 			// DISTINCT also covers PermissionId, RoleId, ApplicationId and UserId.
 			scmdbuf="SELECT COUNT(*) FROM (SELECT DISTINCT T2.`PermissionDescription`, T2.`PermissionName`, T1.`PermissionId`, T1.`RoleId`, T2.`ApplicationId`, T3.`UserId` FROM ((`RolePermission` T1 INNER JOIN `Permission` T2 ON T2.`PermissionId` = T1.`PermissionId`) INNER JOIN `RoleUser` T3 ON T3.`RoleId` = T1.`RoleId` AND T3.`UserId` = @UserId)"+ whereString+"  ) AS QX";
@@ -658,13 +659,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				m_Disposed=true;
 				try
 				{
-					RolePermissionSelect3.Close();
+					if (RolePermissionSelect3 != null) RolePermissionSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -782,7 +783,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		///
         protected void Cleanup()
         {
-            dsDefault.Dispose();
+            if (dsDefault != null) dsDefault.Dispose();
         }
 
 		private void Initialize()

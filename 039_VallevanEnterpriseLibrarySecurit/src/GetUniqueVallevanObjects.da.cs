@@ -268,11 +268,11 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 	{
 		connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 		String lcmSQL ;
-		// Filter is not applied to the count, only the application id.
-		lcmSQL = " WHERE T1.`ApplicationId` = @ApplicationId";
-		// The inner DISTINCT covers four columns, object name, scope, type id and application id,
+		// The count applies Filter the same way a fill does.
+		lcmSQL = " WHERE " + filterString + "  T1.`ApplicationId` = @ApplicationId";
+		// The inner DISTINCT covers the same columns as the fill query, object name and scope,
 		// and the outer query counts those combinations.
-		scmdbuf = "SELECT COUNT(*) FROM (SELECT DISTINCT T1.`VallevanObjectName`, T2.`PermissionScope`, T1.`PermissionTypeId`, T1.`ApplicationId` " +
+		scmdbuf = "SELECT COUNT(*) FROM (SELECT DISTINCT T1.`VallevanObjectName`, T2.`PermissionScope` " +
 			"FROM (`Permission` T1 INNER JOIN `PermissionType` T2 ON T2.`PermissionTypeId` = T1.`PermissionTypeId`)" + lcmSQL + "  " +
 			") AS QX" ;
 		cmPermissionSelect1 = connDefault.GetCommand(scmdbuf, false);
@@ -629,10 +629,10 @@ public class GetUniqueVallevanObjectsDataReader : IDisposable
 			// The nested finally blocks make sure the connection is closed and the data store is
 			// released even when an earlier step throws.
 			try {
-				PermissionSelect3.Close();
+				if (PermissionSelect3 != null) PermissionSelect3.Close();
 			} finally {
 				try {
-					connDefault.Close();
+					if (connDefault != null) connDefault.Close();
 				}
 				finally
 				{
@@ -759,7 +759,7 @@ public class GetUniqueVallevanObjectsDataReader : IDisposable
 	/// </summary>
 	protected void Cleanup()
 	{
-		dsDefault.Dispose();
+		if (dsDefault != null) dsDefault.Dispose();
 	}
 
 	void Initialize()

@@ -172,8 +172,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			if (fillDataParameters == null) {
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet dataSet, string userName) 
@@ -245,7 +245,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private int GetInternalRecordCount(string userName) 
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string deline = " WHERE `UserName` like @UserName";
+			string deline = " WHERE " + filterString + "  `UserName` like @UserName";
 			scmdbuf = "SELECT COUNT(*) FROM `User`" + deline + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)

@@ -63,6 +63,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			scmdbuf = "SELECT `UserId`, `UserName` FROM `User`";
 			scmdbuf += " WHERE (" + ((DataStore)dsDefault).ValueList( userName, "`UserName` IN (", ")" ) + ")";
+			scmdbuf += orderString;
 			scmdbuf = scmdbuf == null?"":scmdbuf;
 			cmUserSelect3 = connDefault.GetCommand(scmdbuf ,false);
 			cmUserSelect3.ErrorMask |= ErrorMask.IgnoreRelock;
@@ -77,16 +78,16 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				// The flag is set first, so repeat calls to Dispose or Close do nothing.
 				m_Disposed = true;
 				try {
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				}
 				finally {
 					// The nested finally blocks still close the connection and dispose the store
 					// if closing the reader throws.
 					try {
-						this.connDefault.Close();
+						if (this.connDefault != null) this.connDefault.Close();
 					}
 					finally {
-						Cleanup();
+						if (dsDefault != null) Cleanup();
 					}
 				}
 			}

@@ -171,8 +171,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 			if (fillDataParameters == null)
 			{
 				GetFillParameters();
-				fillDataParameters[0].Value = userName;
 			}
+			fillDataParameters[0].Value = userName;
 		}
 
 		virtual public int Fill(GetRolesDataSet dataSet, string userName)
@@ -243,7 +243,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 		private int GetInternalRecordCount(string userName)
 		{
 			connDefault =this.dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
-			string cfrom = " WHERE T3.`UserName` = @userName";
+			string cfrom = " WHERE " + filterString + "  T3.`UserName` = @userName";
 			scmdbuf = "SELECT COUNT(*) FROM ((`RoleUser` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `User` T3 ON T3.`UserId` = T1.`UserId`)" + cfrom + @"  ";
 			cmRoleUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			// The parameter is added only when the command has none. SetParameter then writes the
@@ -536,13 +536,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 				this.m_Disposed = true;
 				try
 				{
-					RoleUserSelect3.Close();
+					if (RoleUserSelect3 != null) RoleUserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						this.connDefault.Close();
+						if (this.connDefault != null) this.connDefault.Close();
 					}
 					finally
 					{
@@ -623,7 +623,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 		/// </summary>
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		private void Initialize()
 		{

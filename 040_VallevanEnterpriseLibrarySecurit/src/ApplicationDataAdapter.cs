@@ -296,7 +296,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                LoadByApplicationId(0, -1);
                dataSet.AcceptChanges();
 
-               EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByApplicationId", FillMethod.WithKeys, new string[] { "ApplicationId" }, new object[] { applicationId }, Configuration.Cache.PrettyOften);
+               if (RcdFound1!=0)
+                  EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByApplicationId", FillMethod.WithKeys, new string[] { "ApplicationId" }, new object[] { applicationId }, Configuration.Cache.PrettyOften);
             } finally {
               Cleanup();
             }
@@ -417,14 +418,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                   }
                }
 
-               // The cache entry is refreshed only after every row has been written, and before
-               // commit. A thrown error skips this refresh.
+               // The cache entry is refreshed only after every row has been written and the
+               // commit has succeeded. A thrown error skips this refresh.
+               connDefault.Commit();
                EnterpriseLibrary.Instance.GetCache().Update(ApplicationSet, Configuration.Cache.PrettyOften);
                // AcceptChanges runs after the writes so that row states still show Added, Modified
                // or Deleted while the loop above branches on them.
                dataSet.AcceptChanges();
-
-               connDefault.Commit();
             } catch(Exception ) {
                this.connDefault.Rollback();
                throw;

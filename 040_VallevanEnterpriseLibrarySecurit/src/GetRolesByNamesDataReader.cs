@@ -63,6 +63,7 @@ public class GetRolesByNamesDataReader: IDisposable {
         connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
 		scmdbuf = "SELECT TM1.RoleId, TM1.RoleName FROM Role TM1";
 		scmdbuf = scmdbuf + " WHERE (" + dsDefault.ValueList(roleName, "TM1.RoleName IN (", ")") + ")";
+		scmdbuf += orderString;
 		scmdbuf = scmdbuf ?? "";
 		cmRoleSelect3 = connDefault.GetCommand(scmdbuf, false);
 		cmRoleSelect3.ErrorMask |= (Vallevan.Data.ErrorMask) 1; // Don't log errors; just catch ODBC/OLEDB errors
@@ -77,10 +78,10 @@ public class GetRolesByNamesDataReader: IDisposable {
 		if (!m_Disposed) {
 			m_Disposed = true;
 			try {
-				RoleSelect3.Close();
+				if (RoleSelect3 != null) RoleSelect3.Close();
 			} finally {
 				try {
-					connDefault.Close();
+					if (connDefault != null) connDefault.Close();
 				} finally {
 					Cleanup();
 				}
@@ -205,7 +206,7 @@ public class GetRolesByNamesDataReader: IDisposable {
 	/// Cleanup disposes the DataStore
 	/// </summary>
 	protected void Cleanup() {
-		dsDefault.Dispose();
+		if (dsDefault != null) dsDefault.Dispose();
 	}
 	/// <summary>
 	/// Internal initialize

@@ -145,14 +145,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 {
                     LoadByPermissionId(0,-1);
                     dataSet.AcceptChanges();
-                    EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByPermissionId", Caching.FillMethod.Filter, new string[] { "PermissionId" }, new object[] { permissionId }, Configuration.Cache.PrettyOften );
+                    if (RcdFound2 != 0)
+                        EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByPermissionId", Caching.FillMethod.Filter, new string[] { "PermissionId" }, new object[] { permissionId }, Configuration.Cache.PrettyOften );
                 }
                 finally
                 {
                     this.Cleanup();
                 }
                 // RcdFound2 is set only on a database read. On a cache hit this block is skipped
-                // and the method returns true without knowing whether the row exists.
+                // and the method returns true, since only a found row is cached.
                 if (RcdFound2 == 0)
                 {
                     return false;
@@ -537,12 +538,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                         }
                     }
 
-                    // The cache update and AcceptChanges run before Commit. If Commit throws, the
-                    // catch rolls back the database, but by then the cache and the row states
-                    // already reflect the changes.
+                    // The cache update and AcceptChanges run only after Commit, so a failed Commit
+                    // leaves the pending changes in the data set.
+                    connDefault.Commit();
                     EnterpriseLibrary.Instance.GetCache().Update( PermissionSet, Configuration.Cache.PrettyOften );
                     dataSet.AcceptChanges();
-                    connDefault.Commit();
                 }
                 catch(System.Exception )
                 {

@@ -291,14 +291,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 				{
 					LoadByPermissionTypeId(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", FillMethod.FillBy, new string[] {"PermissionTypeId"}, new object[] {permissionTypeId}, Configuration.Cache.AlmostNever);
+					if (RcdFound3 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionTypeId", FillMethod.FillBy, new string[] {"PermissionTypeId"}, new object[] {permissionTypeId}, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
 					Cleanup();
 				}
-				// RcdFound3 is checked only after a database read. A cache hit always returns
-				// true.
+				// RcdFound3 is checked only after a database read. A cache hit returns true,
+				// since only a found row is cached.
 				if (RcdFound3 == 0)
 				{
 					return false;
@@ -464,12 +465,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 							}
 						}
 					}
-					// The cache is refreshed, and AcceptChanges runs, before Commit. The cached
-					// data and the dataset's row states are therefore already updated when Commit
-					// is called.
+					// The cache is refreshed, and AcceptChanges runs, only after Commit, so a failed
+					// Commit leaves the pending changes in the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(PermissionTypeSet, (long)Configuration.Cache.AlmostNever);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{

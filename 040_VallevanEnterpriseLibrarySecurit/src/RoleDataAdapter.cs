@@ -270,14 +270,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// CLOSE CURSORS
 
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", FillMethod.FillSingleByPrimaryKey, new string[] {"RoleId"}, new object[] {roleId}, Configuration.Cache.PrettyOften);
+					if (this.RcdFound4 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleId", FillMethod.FillSingleByPrimaryKey, new string[] {"RoleId"}, new object[] {roleId}, Configuration.Cache.PrettyOften);
 			}
 			finally
 			{
 						Cleanup();
 					}
-				// RcdFound4 is only set on a cache miss. A cache hit always returns true, even for
-				// a RoleId that is not in the database.
+				// RcdFound4 is only set on a cache miss. A cache hit returns true, since only a
+				// RoleId found in the database is cached.
 				if (this.RcdFound4 == 0)
 					return false;
 			}
@@ -519,12 +520,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 								}
 						}
 					}
-					// The cache is refreshed before AcceptChanges while row states still show what
-					// changed, and before Commit. If the commit fails, the cache may already hold
-					// the new values.
+					// The cache is refreshed only after Commit and before AcceptChanges, while row
+					// states still show what changed; a failed commit leaves the pending changes in
+					// the data set.
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(RoleSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{

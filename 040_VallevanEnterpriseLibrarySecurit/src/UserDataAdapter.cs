@@ -2,6 +2,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 {
 	using System;
 	using System.Data;
+	using System.Collections.Generic;
 	using System.Data.Common;
 	using System.Resources;
 	using System.Threading;
@@ -190,8 +191,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		}
 
         /// <summary>
-        /// On a cache hit this returns true without checking whether the cached dataset holds the
-        /// row. Only a database read can return false.
+        /// On a cache hit this returns true; only a found row is cached. Only a database read can
+        /// return false.
         /// </summary>
         public virtual bool FillByUserId(UserDataSet dataSet,int userId)
         {
@@ -210,7 +211,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                 {
                     LoadByUserId( 0, -1 );
                     dataSet.AcceptChanges();
-                    EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByUserId", Vallevan.Caching.FillMethod.ByPrimaryKey, new string[]{ "UserId" }, new object[]{ userId }, Configuration.Cache.PrettyOften );
+                    if ( RcdFound7 != 0 )
+                        EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByUserId", Vallevan.Caching.FillMethod.ByPrimaryKey, new string[]{ "UserId" }, new object[]{ userId }, Configuration.Cache.PrettyOften );
                 }
                 finally 
                 {
@@ -507,6 +509,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 					// The local transaction is opened before the loop so inserts, updates,
 					// deletes, uniqueness checks and role checks all commit or roll back together.
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
                     foreach ( UserDataSet.UserRow user in UserSet.User)
                     {
                         rowUser = user;
@@ -537,16 +540,19 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
                             }
                         }
                     }
+				    connDefault.Commit();
                     // if we got here then there are no exceptions, so accept the changes
 					EnterpriseLibrary.Instance.GetCache().Update( UserSet, Configuration.Cache.PrettyOften );
                     // AcceptChanges runs only after every row succeeded; it drops deleted rows and
                     // marks the rest Unchanged.
                     dataSet.AcceptChanges();
-				    connDefault.Commit();
                 }
                 catch ( System.Exception )
                 {
                     connDefault.Rollback();
+                    foreach ( KeyValuePair<UserDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash )
+                        entry.Key.UserPassword = entry.Value;
+                    m__UserPasswordsBeforeHash.Clear();
                     // A bare throw keeps the original stack trace for the caller.
                     throw;
                 }
@@ -1122,6 +1128,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         /// </summary>
         private void BeforeInsertUser()
         {
+            m__UserPasswordsBeforeHash.Add( new KeyValuePair<UserDataSet.UserRow, byte[]>( rowUser, rowUser.UserPassword ) );
             rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash( rowUser.UserPassword );
         }
 
@@ -1133,6 +1140,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         {
             if ( ! BlobUtil.IsEqual(rowUser.UserPassword, m__UserPasswordPrevious) ) 
             {
+                m__UserPasswordsBeforeHash.Add( new KeyValuePair<UserDataSet.UserRow, byte[]>( rowUser, rowUser.UserPassword ) );
                 rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash( rowUser.UserPassword );
             }
         }
@@ -1509,9 +1517,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             m_WhereString = "";
 			// An explicitly set Transaction wins. Otherwise the thread's ambient transaction, or
 			// null, is used.
-			if ( Transaction == null )
+			if ( Transaction == null || Transaction == m_AmbientTransaction )
 			{
 				Transaction = (IDbTransaction)Thread.GetData( Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName ) );
+				m_AmbientTransaction = Transaction;
 			}
        }
 
@@ -1522,6 +1531,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         #region Fields
 
 		private DataStore dsDefault;
+		private IDbTransaction m_AmbientTransaction;
         private System.Resources.ResourceManager resourceManager;
         private System.Resources.ResourceManager resourceManagerTables;
         private ReadWriteConnection connDefault;
@@ -1543,6 +1553,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         private bool _Gxremove;
         private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserDataSet.UserRow, byte[]>>();
 		private object m__UserCanLoginOriginal;
 		private object m__UserNameOriginal;
 		private object m__UserFullNameOriginal;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using Microsoft.Practices.EnterpriseLibrary.PolicyInjection;
 using Vallevan.Caching;
 using Vallevan.Data;
@@ -38,6 +39,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 		private bool _Gxremove41;
 		private bool _Condition;
 		private byte[] m__UserPasswordPrevious;
+		private List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>> m__UserPasswordsBeforeHash = new List<KeyValuePair<UserRolesDataSet.UserRow, byte[]>>();
 	#endregion
 
 		Vallevan.Data.DataStore dsDefault;
@@ -101,7 +103,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 		public virtual DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType)
 		{
 			DataTable[] dataTables = new DataTable[dataSet.Tables.Count];
-			dataSet.Tables.CopyTo(dataTables, dataSet.Tables.Count);
+			dataSet.Tables.CopyTo(dataTables, 0);
 			return dataTables;
 		}
 
@@ -166,7 +168,8 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 
 					LoadByUserId(0, -1);
 					dataSet.AcceptChanges();
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.WithWhere, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
+					if (RcdFound7 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.WithWhere, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);
 				}
 				finally {
 					Cleanup();
@@ -404,6 +407,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 			{
 				try {
 					connDefault.BeginTransaction();
+					m__UserPasswordsBeforeHash.Clear();
 					foreach (UserRolesDataSet.UserRow row in UserRolesSet.User)
 					{
 						rowUser = row;
@@ -424,13 +428,16 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 							}
 						}
 					}
+					connDefault.Commit();
 					EnterpriseLibrary.Instance.GetCache().Update(UserRolesSet, Configuration.Cache.PrettyOften);
 					dataSet.AcceptChanges();
-					connDefault.Commit();
 				}
 				catch (Exception)
 				{
 					connDefault.Rollback();
+					foreach (KeyValuePair<UserRolesDataSet.UserRow, byte[]> entry in m__UserPasswordsBeforeHash)
+						entry.Key.UserPassword = entry.Value;
+					m__UserPasswordsBeforeHash.Clear();
 					throw;
 				}
 				finally {
@@ -1300,6 +1307,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 
 		void BeforeInsertUser()
 		{
+			m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
             rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 		}
 
@@ -1307,6 +1315,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 		{
 			if( ! Vallevan.Utils.BlobUtil.IsEqual(rowUser.UserPassword, m__UserPasswordPrevious)) 
 			{
+				m__UserPasswordsBeforeHash.Add(new KeyValuePair<UserRolesDataSet.UserRow, byte[]>(rowUser, rowUser.UserPassword));
                 rowUser.UserPassword = EnterpriseLibrary.Instance.CreateHash(rowUser.UserPassword);
 			}
 		}

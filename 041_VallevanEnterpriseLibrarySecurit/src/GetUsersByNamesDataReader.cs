@@ -70,6 +70,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			connDefault=dsDefault.GetReadWriteConnection(daCurrentTransaction);
 			scmdbuf="SELECT TM1.[UserId], TM1.[UserName] FROM [User] TM1";
 			scmdbuf = scmdbuf + " WHERE ("+dsDefault.ValueList(userName,"TM1.[UserName] IN (",")")+")";
+			scmdbuf = scmdbuf + orderString;
 			scmdbuf=scmdbuf ?? "";
 			cmUserSelect3=connDefault.GetCommand(scmdbuf, false);
 			cmUserSelect3.ErrorMask|=ErrorMask.IGNORE_NO_DATA;
@@ -87,13 +88,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				try
 				{
 					m_Disposed =true;
-					UserSelect3.Close();
+					if (UserSelect3 != null) UserSelect3.Close();
 				}
 				finally
 				{
 					try
 					{
-						connDefault.Close();
+						if (connDefault != null) connDefault.Close();
 					}
 					finally
 					{
@@ -205,7 +206,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 		#region Constructor & Destructor
 		protected void Cleanup()
 		{
-			dsDefault.Dispose();
+			if (dsDefault != null) dsDefault.Dispose();
 		}
 		#endregion
 		#region Initialize (called from constructors)

@@ -125,6 +125,47 @@ namespace EnterpriseLibrary.Tests
 		}
 
 		[Fact]
+		public void RoleListsThatPrintAlikeAreCachedApart()
+		{
+			Cache cache = CacheSetup.NewCache();
+			string[] names = new string[] { "ApplicationId", "RoleName" };
+			cache.Add(CacheSetup.NewRoleDataSet(new object[] { 1, "Sales-EU" }), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { "App", new string[] { "Sales-EU" } }, 10);
+
+			// 040's GetRolePermissionByRolesDataAdapter asks with the user's role names.
+			Assert.False(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { "App", new string[] { "Sales", "EU" } }));
+			Assert.False(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { null, new string[] { "Sales-EU" } }));
+			Assert.True(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Cache1CacheKey, names,
+				new object[] { "App", new string[] { "Sales-EU" } }));
+		}
+
+		[Fact]
+		public void MergedSaveWithoutChangesKeepsTheCachedFill()
+		{
+			Cache cache = CacheSetup.NewCache();
+			cache.Add(CacheSetup.NewRoleDataSet(new object[] { 1, "Admin" }), "Fill", FillMethod.Fill, new string[0], new object[0], 10);
+
+			DataSet saved = CacheSetup.NewRoleDataSet(new object[] { 1, "Admin" });
+			saved.ExtendedProperties["VallevanUpdateCache"] = "true";
+			cache.Update(saved, 10);
+
+			Assert.True(cache.Retrieve(CacheSetup.NewRoleDataSet(), "Fill", FillMethod.Fill, new string[0], new object[0]));
+		}
+
+		[Fact]
+		public void PageBeyondTheLastRowIsEmpty()
+		{
+			Cache cache = CacheSetup.NewCache();
+			cache.Add(CacheSetup.NewRoleDataSet(new object[] { 1, "Admin" }, new object[] { 2, "Guest" }), "Fill", FillMethod.Fill, new string[0], new object[0], 10);
+
+			DataSet page = CacheSetup.NewRoleDataSet();
+			Assert.True(cache.Retrieve(page, "FillPage", FillMethod.FillPage, new string[0], new object[0], 4, 2));
+			Assert.Empty(page.Tables["Role"].Rows);
+		}
+
+		[Fact]
 		public void PrettyOftenDataIsNeverCached()
 		{
 			Cache cache = CacheSetup.NewCache();

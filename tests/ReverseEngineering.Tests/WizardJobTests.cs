@@ -6,6 +6,7 @@ using Jalnora.ReverseEngineering.Core;
 using Jalnora.ReverseEngineering.Core.DB;
 using Jalnora.ReverseEngineering.Core.GX;
 using Jalnora.ReverseEngineering.Core.Rules;
+using Jalnora.ReverseEngineering.Data;
 using Xunit;
 
 /// <summary>
@@ -39,6 +40,16 @@ public class WizardJobTests : Session
 	}
 
 	[Fact]
+	public void ReportsAMissingMetadataFolder()
+	{
+		ConnectionInfo info = Connection("3306");
+		info.Properties.GetProperty("MetadataPath").Value = Path.Combine(Folder, "none", "revtest.xml");
+		info.PropertiesToObject();
+		Assert.False(new MetadataCreator().CreateMetadata(info));
+		Assert.Contains("Metadata path doesn't exist", Errors.ToArray());
+	}
+
+	[Fact]
 	public void OpensTheMetadataFileAgain()
 	{
 		CreateDatabase();
@@ -53,6 +64,24 @@ public class WizardJobTests : Session
 		Assert.True(orders.GetAttribute("customer_id").IsForeignKey);
 		Assert.Equal("order_id", orders.GetKey()[0].ExternalName);
 		Assert.Equal("MySQL", DVGSystemClass.Instance.DBMS);
+	}
+
+	[Fact]
+	public void AnEnumWithNoValuesKeepsTheRestOfTheMetadataFile()
+	{
+		string file = Path.Combine(Folder, "enum.xml");
+		File.WriteAllText(file,
+			"<Metadata><Info><DBMS>MySQL</DBMS><Database>d</Database></Info><Tables>" +
+			"<Table><Name>flags</Name><Attributes>" +
+			"<Attribute><Name>kind</Name><Type>enum</Type><EnumValues/></Attribute>" +
+			"<Attribute><Name>note</Name><Type>text</Type></Attribute></Attributes></Table>" +
+			"<Table><Name>other</Name><Attributes><Attribute><Name>id</Name><Type>int</Type></Attribute></Attributes></Table>" +
+			"</Tables></Metadata>");
+		DVGSystemClass.Instance.MetadataPath = file;
+		DVGSystemClass.Instance.LoadMetadata();
+
+		Assert.Equal(2, DVGSystemClass.Instance.DBObjects.Count);
+		Assert.NotNull(DVGSystemClass.Instance.GetDBObject("flags").GetAttribute("note"));
 	}
 
 	[Fact]
