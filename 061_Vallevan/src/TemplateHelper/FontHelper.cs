@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 
 namespace Vallevan.TemplateHelper
 {
@@ -49,7 +50,7 @@ namespace Vallevan.TemplateHelper
       float retvalue = 0.0F;
       // A size that does not parse becomes 0, which the Font constructor rejects, so the caller
       // sees the wrapped exception.
-      retvalue = (float.TryParse(sizeStr, out retvalue)) ? float.Parse(sizeStr) : 0.0F;
+      retvalue = (float.TryParse(sizeStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retvalue)) ? float.Parse(sizeStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture) : 0.0F;
       return retvalue;
     }
 
