@@ -158,7 +158,7 @@ namespace Vallevan.Utils
 		  Path.VolumeSeparatorChar};
 		  // Splitting on the volume separator too makes the drive letter its own element, so paths
 		  // on different drives share nothing.
-		  string [] basePathElements = basePath.Split(separators);
+		  string [] basePathElements = basePath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Split(separators);
 		  string [] absPathElements = absolutePath.Split(separators);
 		  
 		  //Find the number of elements that the two paths have in common
@@ -201,8 +201,7 @@ namespace Vallevan.Utils
 			  }
 		  }
 		  
-		  // A trailing separator on basePath yields an empty last element, which counts as one
-		  // more element not shared.
+		  // Trailing separators on basePath are removed before splitting, so they add no element.
 		  return newPath + string.Join(System.IO.Path.DirectorySeparatorChar.ToString(), absPathElements, commonLength, absPathElements.Length - commonLength);
 		}
 		
