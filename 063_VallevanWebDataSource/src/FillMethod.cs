@@ -49,7 +49,7 @@ namespace Vallevan.Web.DataSource
                         MethodInfo getRecordCount = dataAdapterType.GetMethod("GetRecordCount");
                         // Plain Fill is kept only when GetRecordCount takes exactly one parameter
                         // fewer and Fill's first parameter is a typed set.
-                        if (getRecordCount.GetParameters().Length != parameters.Length - 1 || parameters[0].ParameterType == typeof(DataSet))
+                        if (getRecordCount == null || getRecordCount.GetParameters().Length != parameters.Length - 1 || parameters[0].ParameterType == typeof(DataSet))
                             continue;
                     }
                     FillMethod fillMethod = new FillMethod();
@@ -72,10 +72,10 @@ namespace Vallevan.Web.DataSource
                     // be null.
                     fillMethod.FillPage = GetMethod(dataAdapterType, "FillPage" + method.Name.Substring(4, method.Name.Length - 4));
                     fillMethod.GetRecordCount = dataAdapterType.GetMethod("GetRecordCount" + method.Name.Substring(4, method.Name.Length - 4));
-                    // Parameters come from the overload being enumerated, minus its leading data
+                    // Parameters come from the stored fill method, minus its leading data
                     // set argument.
-                    fillMethod.Parameters = new ParameterInfo[method.GetParameters().Length - 1];
-                    Array.Copy(method.GetParameters(), 1, fillMethod.Parameters, 0, fillMethod.Parameters.Length);
+                    fillMethod.Parameters = new ParameterInfo[((MethodInfo)fillMethod.Fill).GetParameters().Length - 1];
+                    Array.Copy(((MethodInfo)fillMethod.Fill).GetParameters(), 1, fillMethod.Parameters, 0, fillMethod.Parameters.Length);
                     fillMethods.Add(fillMethod);
                 }
             }
