@@ -177,8 +177,8 @@ namespace Vallevan.Web.DataSource
                         if (dataAdapter != null) {
                             // The factory instance is stored after DataAdapterType is assigned to
                             // a new type, since that setter clears m_DataAdapter.
-                            m_DataAdapter = (IDataAdapter)dataAdapter;
                             DataAdapterType = dataAdapter.GetType();
+                            m_DataAdapter = (IDataAdapter)dataAdapter;
                         }
                     }              
                 }
@@ -278,7 +278,7 @@ namespace Vallevan.Web.DataSource
 		    Type dataAdapterType = DataAdapter.GetType();
 
             // only allow paging if the FillMethod Provides semantics for it
-            paging &= AllowPaging && paging && (m_FillMethod.GetRecordCount != null);
+            paging &= (FillMethod.GetRecordCount != null) && AllowPaging && paging;
 
             if (dataTable != null && dataTable.TableName != Util.GetRootTable(DataSet).TableName) {
                 // Only the root table is paged, and child tables are always loaded whole.
@@ -347,7 +347,7 @@ namespace Vallevan.Web.DataSource
             if (dataTable != null && dataTable.TableName != Util.GetRootTable(DataSet).TableName) {
                 hazzat = dataTable.Rows.Count;
             }
-            else if (m_FillMethod.GetRecordCount == null) {
+            else if (FillMethod.GetRecordCount == null) {
                 // Without a count method, the count is the number of rows already loaded into the
                 // root table.
                 hazzat = Util.GetRootTable(DataSet).Rows.Count;
@@ -357,9 +357,9 @@ namespace Vallevan.Web.DataSource
                     GetParameterValues(true, false, 0, 0, m_FillMethod.Parameters, parameterValues), Thread.CurrentThread.CurrentCulture);
             }
 
-            // Only counts for the root table are cached for GetLastRootRecordCount; dataTable must
-            // not be null here.
-            if (dataTable.TableName == Util.GetRootTable(DataSet).TableName) {
+            // Only counts for the root table are cached for GetLastRootRecordCount; a null
+            // dataTable stands for the root table.
+            if (dataTable == null || dataTable.TableName == Util.GetRootTable(DataSet).TableName) {
                 lastRootRecordCount = hazzat;
             }
 
@@ -460,8 +460,14 @@ namespace Vallevan.Web.DataSource
                             IDataAdapter dataAdapterDNET = (IDataAdapter)dataAdapter;
                             dataAdapterDNET.Update(DataSet);
                         }
+                        else {
+                            throw;
+                        }
                     }
                 
+                }
+                else {
+                    throw;
                 }
             }
 
