@@ -34,6 +34,10 @@ namespace Vallevan.Web.DataSource.Design
 					comboBoxComponent.SelectedItem = this.m_DataAdapterType;
 					comboFillMethod.SelectedItem = this.m_FillMethod;
 				}
+				else
+				{
+					this.m_DataAdapterType = (Type)comboBoxComponent.SelectedItem;
+				}
 			}
 
 			checkUpdatable.Checked = this.m_Updateable;
