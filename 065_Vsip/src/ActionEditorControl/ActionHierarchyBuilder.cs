@@ -15,10 +15,10 @@ namespace ActionEditorControl
         {
             Vallevan.Actions.Actions actions = data as Vallevan.Actions.Actions;
             HierarchyItem root = new HierarchyItem(new RootElement("Actions"));
-            if (actions != null)
+            if (actions != null && actions.Action != null)
             {
-                // Actions.Action is null when the XML held no Action elements, and this loop does
-                // not guard against that.
+                // Actions.Action is null when the XML held no Action elements, and that
+                // gives an empty root.
                 foreach (var action in actions.Action)
                 {
                     root.Items.Add(new HierarchyItem("Action", action));
