@@ -160,7 +160,7 @@ namespace ActionEditorControl
         {
             ActionHierarchyBuilder builder = new ActionHierarchyBuilder();
             IHierarchyItem actionsHierarchy = builder.Construct("Actions", actions);
-            if (actions != null)
+            if (actions != null && actions.Action != null)
             {
                 // Existing actions are hooked here because CreateItem is not called for items
                 // loaded from XML.
