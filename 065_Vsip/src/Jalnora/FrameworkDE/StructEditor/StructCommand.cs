@@ -128,7 +128,11 @@ namespace Jalnora.Common.Controls.Editors
 		public override void Undo(StructEditor editor) 
 		{
 			m_Node[m_Cell].Text = m_OldText;
-			m_Node.TreeNode.TreeList.Update();
+			if(m_Node.TreeNode != null)
+			{
+				m_Node.TreeNode.SetValue(m_Cell, m_OldText);
+				m_Node.TreeNode.TreeList.Update();
+			}
 			base.Undo(editor);
 		}
 	}
@@ -163,7 +167,8 @@ namespace Jalnora.Common.Controls.Editors
 		}
 		public override void Undo(StructEditor editor) 
 		{
-			m_Node.TreeNode.ImageIndex = m_OldIndex;
+			if(m_Node.TreeNode != null)
+				m_Node.TreeNode.StateImageIndex = m_OldIndex;
 			base.Undo(editor);
 		}
 	}
