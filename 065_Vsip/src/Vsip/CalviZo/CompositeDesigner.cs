@@ -220,21 +220,27 @@ namespace Vsip.CalviZo {
 
         public void LoadCategories(Category selectedCategory)
         {
-            // The index of the current selection is kept so the same position can be reselected
-            // after the tree is rebuilt.
+            // The index of the top-level node of the current selection is kept so the same
+            // position can be reselected after the tree is rebuilt.
             int currentNodeIndex = this.defaultCategory;
             if (this.treeCategories.SelectedNode != null)
             {
-                currentNodeIndex = this.treeCategories.SelectedNode.Index;
+                TreeNode rootNode = this.treeCategories.SelectedNode;
+                while (rootNode.Parent != null)
+                    rootNode = rootNode.Parent;
+                currentNodeIndex = rootNode.Index;
             }
             this.treeCategories.BeginUpdate();
             this.treeCategories.Nodes.Clear();
             this.categoryToNode.Clear();
             this.LoadCategories(this.categories, null);
-            // Indexing Nodes throws if the saved index is at or beyond the new root count,
-            // including when there are no categories.
+            // A saved index beyond the new root count selects the last root; with no categories
+            // nothing is selected.
             if (selectedCategory == null)
-                this.treeCategories.SelectedNode = this.treeCategories.Nodes[currentNodeIndex];
+            {
+                if (this.treeCategories.Nodes.Count > 0)
+                    this.treeCategories.SelectedNode = this.treeCategories.Nodes[Math.Min(currentNodeIndex, this.treeCategories.Nodes.Count - 1)];
+            }
             else
                 SelectCategory(selectedCategory);
             this.treeCategories.ExpandAll();
