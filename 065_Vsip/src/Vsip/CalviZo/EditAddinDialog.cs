@@ -153,7 +153,7 @@ namespace Vsip.CalviZo {
             // create new buffer
             System.Array dest = System.Array.CreateInstance(elementType, newSize);
             // Copy the old items
-            System.Array.Copy(array, 0, dest, 0, Math.Min(dest.Length, newSize));
+            System.Array.Copy(array, 0, dest, 0, Math.Min(array.Length, newSize));
             // return the new array - it should be cast at destination
             return dest;
         }
