@@ -56,7 +56,7 @@ namespace Vsip.CalviZo {
                     {
                         charLength = index34;
                         lineCount = index64;
-                        index114 = index24 - index34;
+                        index114 = index34 - index24;
                         index124 = index64 - index14;
                     }
                     // A floor of 2 avoids division by zero when few lines remain.
