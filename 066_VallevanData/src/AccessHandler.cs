@@ -38,9 +38,8 @@ namespace Vallevan.Data
 		}
 		
 		public string ToDbmsConstant(decimal Value) {
-			// ToString uses the current culture, so a comma decimal separator would yield 1,5
-			// instead of 1.5 in the SQL text.
-			return Value.ToString() ;
+			// ToString uses the invariant culture, so the SQL text always holds 1.5 and never 1,5.
+			return Value.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
 		}
 		
 		public string ToDbmsConstant(float Value) {
