@@ -43,7 +43,7 @@ public class Db2Handler : SqlBaseHandler, IDbmsHandler
 				m_SetFechingMethodName = "k";
 			else if (fileVersion.FileBuildPart == 10)
 				m_SetFechingMethodName = "l";
-			else if (fileVersion.FileBuildPart >= 11)
+			else if (fileVersion.FileBuildPart >= 11 && fileVersion.FileBuildPart < 14)
 				m_SetFechingMethodName = "i";
 			else if (fileVersion.FileBuildPart >= 14)
 				m_SetFechingMethodName = "l";
@@ -311,7 +311,7 @@ public class Db2Handler : SqlBaseHandler, IDbmsHandler
 	{
 		// A null date comes back as the SqlDateTime minimum, the same value as EmptyDateTime, not
 		// as DateTime.MinValue.
-		return ((nullFlag = reader.IsDBNull(index)) ? new DateTime(SqlDateTime.MinValue.TimeTicks) : reader.GetDateTime(index));
+		return ((nullFlag = reader.IsDBNull(index)) ? SqlDateTime.MinValue.Value : reader.GetDateTime(index));
 	}
 
 	public override bool GetBoolean(IDataReader reader, int index, ref bool nullFlag)
