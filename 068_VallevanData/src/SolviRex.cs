@@ -98,16 +98,16 @@ namespace Vallevan.Data {
         }
 
         public string ToDbmsConstant(decimal Value) {
-            // Numeric literals use the current thread culture's ToString format.
-            return Value.ToString();
+            // Numeric literals use the invariant culture's ToString format.
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
 
         public string ToDbmsConstant(float Value) {
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
 
         public string ToDbmsConstant(double Value) {
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
 
         public string ToDbmsConstant(string Value) {
@@ -213,7 +213,7 @@ namespace Vallevan.Data {
         }
 
         /// <summary>
-        /// Only Decimal, Byte and Int32 field types are accepted here. Any other type throws an
+        /// Only Decimal, Byte, Int32, Double and Single field types are accepted here. Any other type throws an
         /// InvalidCastException naming the column, which escapes the caller's catch block.
         /// </summary>
         private Decimal ReadNumeric(IDataReader reader, int index) {
@@ -225,6 +225,10 @@ namespace Vallevan.Data {
                 return reader.GetByte(index);
             if (fieldType == typeof(Int32))
                 return reader.GetInt32(index);
+            if (fieldType == typeof(Double))
+                return Convert.ToDecimal(reader.GetDouble(index));
+            if (fieldType == typeof(Single))
+                return Convert.ToDecimal(reader.GetFloat(index));
             throw new InvalidCastException("Type returned for " + reader.GetName(index) + ": " +
                 fieldType.ToString());
         }
@@ -435,7 +439,7 @@ namespace Vallevan.Data {
         }
 
         public string GetUserStmt() {
-            return "SELECT USER_NAME()";
+            return "SELECT USER FROM SYSIBM.SYSDUMMY1";
         }
         
 
