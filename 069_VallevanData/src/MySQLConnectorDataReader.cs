@@ -70,9 +70,9 @@ namespace Vallevan.Data
 
         public override object ReadRecord(int i)
         {
-            // This reads the wrapped reader, not the buffered table, and that reader is already
-            // closed by this point.
-            return this.m_DataReader[i];
+            // This reads the buffered table, since the wrapped reader is already closed by this
+            // point.
+            return this.table.Rows[this.currentRow][i];
         }
 
         public override object this[String name]
