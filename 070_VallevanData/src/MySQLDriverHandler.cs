@@ -40,17 +40,17 @@ namespace Vallevan.Data{
             return Value.ToString();
         }
         /// <summary>
-        /// Uses the current culture, so a comma decimal separator can appear in the literal. Single
-        /// and Double below behave the same way.
+        /// Uses the invariant culture, so the decimal separator in the literal is always a point.
+        /// Single and Double below behave the same way.
         /// </summary>
         public string ToDbmsConstant(Decimal Value){
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
         public string ToDbmsConstant(Single Value){
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
         public string ToDbmsConstant(Double Value){
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Backslashes are doubled before quotes are doubled, so the added backslashes are not
