@@ -131,15 +131,15 @@ namespace Vallevan.Data
         }
 
         /// <summary>
-        /// The non-null branch calls the date-only setter, so the handler's date-time formatting is
-        /// not applied on this path.
+        /// The non-null branch calls the date-time setter, so the handler's date-time formatting is
+        /// applied on this path.
         /// </summary>
         public void SetParameterDateTimeObject(int num, object value, bool nullIndicator)
         {
             if (nullIndicator)
                 ((IDataParameter)dbCommand.Parameters[num]).Value = System.DBNull.Value;
             else
-                SetParameterDateObject(num, value);
+                SetParameterDateTimeObject(num, value);
         }
 
         /// <summary>
@@ -148,9 +148,9 @@ namespace Vallevan.Data
         public void SetParameterDateTimeObject(int num, object value, short nullIndicator)
         {
             if (nullIndicator != 0)
-                SetParameterDateObject(num, value, true);
+                SetParameterDateTimeObject(num, value, true);
             else
-                SetParameterDateObject(num, value, false);
+                SetParameterDateTimeObject(num, value, false);
         }
 
 		/// <summary>
