@@ -38,6 +38,7 @@ namespace Vallevan.Data.CommandCache
                         IDbCommand dbCmd = (IDbCommand)commandHash.Value;
                         dbCmd.Dispose();
                     }
+                    commandList.Clear();
                 }
             }
 		}
