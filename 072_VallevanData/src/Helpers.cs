@@ -40,10 +40,10 @@ namespace Vallevan.Data
 					}
 				}
 
-				// The parent's key values are used to look for deleted child rows, which
+				// The parent's relation column values are used to look for deleted child rows, which
 				// GetChildRows does not return.
-				object[] keyValues = DataSetUtil.GetPrimaryKeyValues(row);
-				string[] keyNames = DataSetUtil.GetPrimaryKeyNames(row);
+				object[] keyValues = Array.ConvertAll<DataColumn, object>(relationship.ParentColumns, c => row[c]);
+				string[] keyNames = Array.ConvertAll<DataColumn, string>(relationship.ChildColumns, c => c.ColumnName);
 
 				//**************************************************
 				//ATTENZIONE!
