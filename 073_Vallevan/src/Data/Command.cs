@@ -168,15 +168,15 @@ public ErrorMask ErrorMask	{
 		}
 		else
 		{
-			// This overload routes to SetParameterDateObject, so the value is not passed through
+			// This overload routes to SetParameterDateTimeObject, so the value is passed through
 			// FormatDateTimeValue.
-			SetParameterDateObject(num, value);
+			SetParameterDateTimeObject(num, value);
 		}
 	}
 	public void SetParameterDateTimeObject (int num, object value, short nullIndicator)
 	{
-		// Also routes to the date variant rather than the date-time one.
-		SetParameterDateObject(num, value, (nullIndicator != 0));
+		// Also routes to the date-time variant.
+		SetParameterDateTimeObject(num, value, (nullIndicator != 0));
 	}
 
 	/// <summary>
