@@ -34,6 +34,7 @@ namespace Vallevan.Data.CommandCache
 						IDbCommand cmd  =(IDbCommand)de.Value;
 						cmd.Dispose();
 					}
+					commandList.Clear();
 				}	
 			}
 		}
