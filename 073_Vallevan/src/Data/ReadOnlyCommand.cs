@@ -43,7 +43,7 @@ namespace Vallevan.Data
 		// ExecuteReader con manejo de excepciones
 		public IDataReader FetchData()
 		{
-			IDataReader dataReader;
+			IDataReader dataReader = null;
 			
 			try
 			{
@@ -55,6 +55,8 @@ namespace Vallevan.Data
 			}
 			catch(System.Exception e)
 			{
+				if (dataReader != null)
+					dataReader.Close();
 				dataReader = null;
 				lockErr = false;
 				fileNotFound = false;
