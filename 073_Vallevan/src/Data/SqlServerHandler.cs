@@ -70,7 +70,7 @@ namespace Vallevan.Data
 				Value = MinDateTimeValue();
 			// Escaped colons keep the format from using a culture time separator; seconds are kept
 			// and fractions dropped.
-			return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss").Replace("'","''") + "'";
+			return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss", CultureInfo.InvariantCulture).Replace("'","''") + "'";
 		}
 
 		public string ToDbmsConstant(System.Guid Value)
