@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Text;
 using Vallevan.Data;
 
@@ -208,12 +209,12 @@ namespace Vallevan.Utils
             }
             else if (IsNumeric(parameterType) || parameterType == typeof(bool))
             {
-                return parameterValue.ToString();
+                return Convert.ToString(parameterValue, CultureInfo.InvariantCulture);
             }
             else if (parameterType == typeof(DateTime))
             {
                 // DataColumn expressions mark date literals with #.
-                return "#" + ((DateTime)parameterValue).ToString() + "#";
+                return "#" + ((DateTime)parameterValue).ToString(CultureInfo.InvariantCulture) + "#";
             }
             else if (parameterType == typeof(Guid))
             {
