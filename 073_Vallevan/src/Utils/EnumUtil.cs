@@ -18,7 +18,7 @@ namespace Vallevan.Utils
             byte[] byteArray = new byte[enumArray.Length];
             for (int i = 0; i < enumArray.Length; i++)
             {
-                byteArray[i] = Convert.ToByte(enumArray.GetValue(i).ToString());
+                byteArray[i] = Convert.ToByte(enumArray.GetValue(i));
             }
             return byteArray;
         }
@@ -50,7 +50,7 @@ namespace Vallevan.Utils
             short[] shortArray = new short[enumArray.Length];
             for (int i = 0; i < enumArray.Length; i++)
             {
-                shortArray[i] = Convert.ToInt16(enumArray.GetValue(i).ToString());
+                shortArray[i] = Convert.ToInt16(enumArray.GetValue(i));
             }
             return shortArray;
         }
