@@ -163,6 +163,13 @@ namespace Vallevan.Utils
                     case '\\':
                     case ':':
                     case '~':
+                    case '[':
+                    case ']':
+                    case '(':
+                    case ')':
+                    case '{':
+                    case '}':
+                    case '?':
                         p += "\\" + c;
                         break;
                     case '_':
@@ -179,7 +186,7 @@ namespace Vallevan.Utils
                 }
                 
             }
-            re = new Regex(p);
+            re = new Regex("^" + p + "\\z");
             m = re.Match(str);
             return m.Success;
         }
