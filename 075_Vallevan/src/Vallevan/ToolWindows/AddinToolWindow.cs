@@ -318,6 +318,11 @@ namespace Vallevan.ToolWindows
 			Vallevan.AddIns.Definition.PropertiesGroup group = new Vallevan.AddIns.Definition.PropertiesGroup();
 			group.ApplyTo = apply;
 			group.ApplyIn = applyIn;
+			if (props.Length == 0)
+			{
+				group.Properties = new Vallevan.AddIns.Definition.Property[0];
+				return group;
+			}
 
 			StringReader read = new StringReader(props);
 			XPathDocument doc = new XPathDocument(read);
@@ -360,7 +365,7 @@ namespace Vallevan.ToolWindows
 				case (string)"CHARACTER":
 					return "System.String";
 				case (string)"NUMERIC":
-					return "System.Int";
+					return "System.Int32";
 				case (string)"BOOLEAN":
 					return "System.Boolean";
 				case (string)"DATAPROVIDER":
