@@ -343,7 +343,7 @@ namespace Vallevan.ToolWindows
 				// Class is compared as the enum's integer value; GetClass parses the type name
 				// case-insensitively and throws on an unknown name, which the catch below
 				// swallows.
-				string selectText = string.Format("//Metadata[gx:Object/Name = {0} and gx:Object/Class = '{1}']/Addins/Addin/Properties",XPathLiteral(objname),(int)GetClass(type));			
+				string selectText = string.Format("//Metadata[*[local-name()='Object']/Name = {0} and *[local-name()='Object']/Class = '{1}']/Addins/Addin/Properties",XPathLiteral(objname),(int)GetClass(type));			
 				XmlNodeList properties = m_MetadataDocument.SelectNodes(selectText);			
 				XmlDocumentHelper pHelper = new XmlDocumentHelper(null);
 				foreach(XmlNode property in properties)
