@@ -100,9 +100,9 @@ namespace Vallevan.Data {
 		}
 
 		public string ToDbmsConstant(System.DateTime Value) {
-			// Dates are written as #yyyy-MM-dd HH:mm:ss#; fractional seconds are dropped, and the
+			// Dates are written as 'yyyy-MM-dd HH:mm:ss'; fractional seconds are dropped, and the
 			// escaped colons stay colons whatever the culture.
-			return ("#" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss") + "#");
+			return ("'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss") + "'");
 		}
 
 		public string ToDbmsConstant(System.Guid Value) {
@@ -337,8 +337,13 @@ namespace Vallevan.Data {
 					break;
 
 				case -2147467259:
-					frgnKey = true;
-					errCode = ErrorMask.ERR_DB_FK;
+					if (cndBdEx.NativeError == 25026) {
+						frgnKey = true;
+						errCode = ErrorMask.ERR_DB_FK;
+					}
+					else {
+						errCode = ErrorMask.ERR_DB_SYSTEM;
+					}
 					break;
 
 				case -2147217781:
