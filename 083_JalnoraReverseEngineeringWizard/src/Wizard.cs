@@ -517,7 +517,7 @@ namespace Jalnora.ReverseEngineering.Wizard
 			// page.
 			this.WizardPage_StepFinished(sender, e);
 			
-			if (!e.Canceled)
+			if (!e.Canceled && this.currentPage + 1 < this.pages)
 			{
 				this.ChangeWizardPage(DIR_NEXT);
 			}
