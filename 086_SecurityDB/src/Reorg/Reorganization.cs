@@ -28,15 +28,22 @@ namespace SecurityDB.Reorg
 		{
 			// The three steps below share this one DataStore, and so its connection.
 			Vallevan.Data.DataStore ds = new Vallevan.Data.DataStore(new SqlServer2005Handler(), "System.Data.SqlClient", Configuration.ConnectionString, "_Reorganization.VallevanTransaction");
-					ds.AutoCommit = true;
-			// Runs in fixed order; UserTableRebuilder, which drops and renames [User], comes last.
-			new PermissionReorganizer2(ds, messageHandler).execute();
-			new UserReorganizer2(ds, messageHandler).execute();
-			new UserTableRebuilder(ds, messageHandler).execute();
+					ds.AutoCommit = false;
+			ds.GetReadWriteConnection().BeginTransaction();
+			try
+			{
+				// Runs in fixed order; UserTableRebuilder, which drops and renames [User], comes last.
+				new PermissionReorganizer2(ds, messageHandler).execute();
+				new UserReorganizer2(ds, messageHandler).execute();
+				new UserTableRebuilder(ds, messageHandler).execute();
 						// A single commit after all three steps.
 						ds.GetReadWriteConnection().Commit();
-
-			ds.Dispose();
+			}
+			finally
+			{
+				// Closing the connection rolls back what a failing step left uncommitted.
+				ds.Dispose();
+			}
 		}
 
 		public IConfigurationProvider ConfigurationProvider
