@@ -64,7 +64,7 @@ namespace ImportDialog
       m_Class = ObjectClass.Unasigned;
       // The reader scans only up to the first recognised class element, so later class elements
       // are ignored.
-      MemoryStream xomlmem = new MemoryStream(Encoding.Default.GetBytes(sXml));
+      StringReader xomlmem = new StringReader(sXml);
       XmlTextReader textReader;
       textReader = new XmlTextReader(xomlmem);
       textReader.XmlResolver = null;
