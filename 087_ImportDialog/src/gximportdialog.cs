@@ -62,8 +62,10 @@ namespace ImportDialog
             textReader = new XmlTextReader(fs);
             textReader.XmlResolver = null;
 
-      while (textReader.Read())
+      bool skipRead = false;
+      while (skipRead || textReader.Read())
       {
+        skipRead = false;
         // Get element type.
         XmlNodeType nType = textReader.NodeType;
 
@@ -75,6 +77,7 @@ namespace ImportDialog
           if (textReader.Name == "GXObject")
           {
             string sGXObject = textReader.ReadOuterXml();
+            skipRead = true;
             GXObject GXobj = new GXObject(sGXObject);
             if (GXobj.Name != null)
             {
@@ -84,9 +87,10 @@ namespace ImportDialog
             }
           }
 
-          if (textReader.Name == "GXAtt")
+          else if (textReader.Name == "GXAtt")
           {
             string sGXAtt = textReader.ReadInnerXml();
+            skipRead = true;
             GXObject tempLoc = new GXObject(sGXAtt);
             if (tempLoc.Name != null)
             {
