@@ -95,8 +95,10 @@ namespace ValleVan.TemplateProject.BufferSpecific
                     }
                     else if (allChars[i] == '.')
                     {                        
-                        // Each '.' closes a token, so "a..b" gives an empty token between the
-                        // dots.
+                        // Each '.' outside parentheses closes a token, so "a..b" gives an empty
+                        // token between the dots.
+                        if (countPars > 0)
+                            continue;
                         tokensInWord.Add(builder.ToString());
 
                         builder.Remove(0, builder.Length);                        
