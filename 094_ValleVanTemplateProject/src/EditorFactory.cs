@@ -240,7 +240,7 @@ namespace ValleVan.TemplateProject
                         object pvar;
                         frame.GetProperty((int)__VSFPROPID.VSFPROPID_DocData, out pvar);
                         IVsTextBuffer buffer = pvar as IVsTextBuffer;
-                        if (docView != null && ds != null)
+                        if (docView != null && ds != null && selectionDocuments.Contains(ds.ToString()))
                         {
                             
                             IVsCodeWindow p = docView as IVsCodeWindow;
