@@ -303,8 +303,8 @@ namespace ValleVan.TemplateProject.Editors
         /// </summary>
         private void UpdateNames()
         {
-            // m_Names is never cleared, so a second UpdateContext call appends the earlier names
-            // again.
+            // m_Names is rebuilt from m_Entries on every UpdateContext call.
+            m_Names.Clear();
             foreach (string name in m_Entries.Keys)
                 m_Names.Add(name);
             // Sorting ignores case, matching the CSF_NOCASEMATCHING flag returned by GetFlags.
@@ -339,7 +339,7 @@ namespace ValleVan.TemplateProject.Editors
         {
             // Only the last dotted part of the type name is kept; "System.Int32 count" is shown as
             // "Int32 count".
-            string fullName = parm.ParameterType.FullName;
+            string fullName = parm.ParameterType.Name;
             
             string[] elems = fullName.Split(new char[]{'.'});
             
@@ -643,8 +643,7 @@ namespace ValleVan.TemplateProject.Editors
         #endregion
         public int GetCount()
         {
-            // This counts m_Entries while display reads m_Names; after a repeated UpdateContext
-            // the two counts differ.
+            // This counts m_Entries while display reads m_Names; both hold the same names.
             return m_Entries.Count;
         }
 
