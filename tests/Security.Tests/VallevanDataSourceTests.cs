@@ -80,6 +80,18 @@ public class VallevanDataSourceTests
 	}
 
 	[Fact]
+	public void SelectingWorksWhenTheFillMethodIsNamedBeforeTheAdapter()
+	{
+		VallevanDataSource source = new VallevanDataSource();
+		source.FillMethodName = "FillByCustomer";
+		source.SetDataAdapterType(typeof(OrdersAdapter));
+		source.Parameters.Add(new Parameter("customer", System.TypeCode.String, "ann"));
+		int rows = 0;
+		((IDataSource)source).GetView("Orders").Select(DataSourceSelectArguments.Empty, delegate(IEnumerable data) { foreach (object row in data) rows++; });
+		Assert.Equal(2, rows);
+	}
+
+	[Fact]
 	public void SelectingWithoutAFillMethodIsRefused()
 	{
 		VallevanDataSource source = new VallevanDataSource();
