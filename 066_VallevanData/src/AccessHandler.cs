@@ -43,11 +43,11 @@ namespace Vallevan.Data
 		}
 		
 		public string ToDbmsConstant(float Value) {
-			return Value.ToString() ;
+			return Value.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
 		}
 		
 		public string ToDbmsConstant(double Value) {
-			return Value.ToString() ;
+			return Value.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
 		}
 		
 		public string ToDbmsConstant(string Value) {
@@ -62,7 +62,7 @@ namespace Vallevan.Data
 			}
 			// MinValue is swapped for 0100-01-01, the low bound Access stores; ReadDateTime maps
 			// that value back to MinValue, so the pair round-trips.
-			return "#" + Value.ToString("yyyy-MM-dd HH\\:mm\\:ss") + "#" ;
+			return "#" + Value.ToString("yyyy-MM-dd HH\\:mm\\:ss", System.Globalization.CultureInfo.InvariantCulture) + "#" ;
 		}
 		
 		public string ToDbmsConstant(Guid Value) {
@@ -222,7 +222,7 @@ namespace Vallevan.Data
 			// callers must check nullFlag rather than compare the value.
 			if (nullFlag = reader.IsDBNull(index)){
 				SqlDateTime dt = SqlDateTime.MinValue;
-				return new DateTime(dt.TimeTicks);
+				return dt.Value;
 			}
 			
 			return ReadDateTime(reader, index);
