@@ -10,6 +10,7 @@ using IBM.Data.DB2;
 using System.Text;
 using System.Reflection;
 using System.Diagnostics;
+using System.Globalization;
 
 public class Db2Handler : SqlBaseHandler, IDbmsHandler 
 {
@@ -79,17 +80,17 @@ public class Db2Handler : SqlBaseHandler, IDbmsHandler
 
 	public string ToDbmsConstant(decimal Value)
 	{
-		return Value.ToString();
+		return Value.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public string ToDbmsConstant(float Value)
 	{
-		return Value.ToString();
+		return Value.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public string ToDbmsConstant(double Value)
 	{
-		return Value.ToString();
+		return Value.ToString(CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -110,9 +111,9 @@ public class Db2Handler : SqlBaseHandler, IDbmsHandler
 		if (Value == DateTime.MinValue)
 			Value = MinDateTimeValue();
 		if (DateTimeUtil.ResetTime(Value) == Value)
-			return "DATE('" + Value.ToString("yyyy-MM-dd") + "')";
+			return "DATE('" + Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "')";
 		else
-			return "TIMESTAMP('" + Value.ToString("yyyy-MM-dd-HH\\.mm\\.ss") + "')";
+			return "TIMESTAMP('" + Value.ToString("yyyy-MM-dd-HH\\.mm\\.ss", CultureInfo.InvariantCulture) + "')";
 	}
 
 	public string ToDbmsConstant(System.Guid Value)
