@@ -124,7 +124,7 @@ namespace Vallevan.Data {
                 Value = MinDateTimeValue();
             // Gives a 14-digit unquoted literal, for example 12:00:00 on day 1 of month 1 of year
             // 1 becomes 00010101120000.
-            return Value.ToString("yyyyMMddHHmmss");
+            return Value.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
 
         public string ToDbmsConstant(Guid Value) {
