@@ -78,9 +78,9 @@ namespace Vallevan.Data
 			// A value with no time part is written as a date only, such as '2020-05-01'; any other
 			// value also gets HH:mm:ss, and fractions of a second are dropped.
 			if (DateTimeUtil.ResetTime(Value) == Value)
-				return "'" + Value.ToString("yyyy-MM-dd") + "'";
+				return "'" + Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "'";
 			else
-				return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss") + "'";
+				return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss", CultureInfo.InvariantCulture) + "'";
 		}
 
 		public string ToDbmsConstant(Guid Value)
