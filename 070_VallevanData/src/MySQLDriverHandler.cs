@@ -70,9 +70,9 @@ namespace Vallevan.Data{
             // A value with no time part becomes a date-only literal, e.g. '2020-03-05'; otherwise
             // seconds are kept and fractions dropped, e.g. '2020-03-05 14:07:09'.
             if (DateTimeUtil.ResetTime(Value) == Value)
-                return "'" + Value.ToString(@"yyyy-MM-dd") + "'";
+                return "'" + Value.ToString(@"yyyy-MM-dd", CultureInfo.InvariantCulture) + "'";
             else
-                return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss") + "'";
+                return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss", CultureInfo.InvariantCulture) + "'";
         }
         public string ToDbmsConstant(Guid Value){
             return "'" + Value.ToString().Replace("'","''") +"'";
