@@ -72,7 +72,7 @@ namespace Vallevan.Data
 			// The format escapes the colons so a culture time separator cannot replace them, and
 			// it keeps the literal in step with the to_date mask, e.g. 2024-03-05 14:07:09.
 			// Fractional seconds are dropped.
-			return "to_date('"+Value.ToString("yyyy-MM-dd HH\\:mm\\:ss").Replace("'","''")+"', 'YYYY-MM-DD HH24:MI:SS')"; 
+			return "to_date('"+Value.ToString("yyyy-MM-dd HH\\:mm\\:ss", CultureInfo.InvariantCulture).Replace("'","''")+"', 'YYYY-MM-DD HH24:MI:SS')"; 
 		}
 
 		public string ToDbmsConstant(Guid Value)
@@ -425,9 +425,7 @@ namespace Vallevan.Data
 			if(nullFlag = reader.IsDBNull(index))
 			{
 				SqlDateTime sqlTemp = SqlDateTime.MinValue;
-				// TimeTicks counts only the time of day. For SqlDateTime.MinValue that count is 0,
-				// so the result is 0001-01-01 midnight, not the SqlDateTime minimum date.
-				return new DateTime(sqlTemp.TimeTicks);
+				return sqlTemp.Value;
 			}
 			return ReadDateTime(reader, index);
 		}
