@@ -102,7 +102,7 @@ namespace Vallevan.Data {
 		public string ToDbmsConstant(System.DateTime Value) {
 			// Dates are written as 'yyyy-MM-dd HH:mm:ss'; fractional seconds are dropped, and the
 			// escaped colons stay colons whatever the culture.
-			return ("'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss") + "'");
+			return ("'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss", CultureInfo.InvariantCulture) + "'");
 		}
 
 		public string ToDbmsConstant(System.Guid Value) {
