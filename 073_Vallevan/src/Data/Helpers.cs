@@ -37,11 +37,9 @@ namespace Vallevan.Data
 			}
 
 				// look for deleted child rows
-				object[] values =  DataSetUtil.GetPrimaryKeyValues(row);
-				string[] names = DataSetUtil.GetPrimaryKeyNames(row);
+				object[] values =  Array.ConvertAll<DataColumn, object>(dr.ParentColumns, c => row[c]);
+				string[] names = Array.ConvertAll<DataColumn, string>(dr.ChildColumns, c => c.ColumnName);
 				string filter =  DataSetUtil.GetSelectFilter(names,values);
-				// The filter is built from the parent's key names, so it assumes child columns
-				// share those names.
 				DataView dv = new DataView(dr.ChildTable,filter,"",DataViewRowState.Deleted);
 				if (dv.Count > 0)
 				{
