@@ -37,7 +37,7 @@ namespace Vallevan.Data
 		/// </summary>
 		public IDataReader FetchData()
 		{
-			IDataReader reader;
+			IDataReader reader = null;
 			try
 			{
 				reader = ExecuteReader();
@@ -47,6 +47,8 @@ namespace Vallevan.Data
 			{
 				// When the handler accepts the error, a null reader is returned and is still
 				// reported through ReaderOpened.
+				if (reader != null)
+					reader.Close();
 				reader = null;
 				lockErr = false;
 				fileNotFound = false;
