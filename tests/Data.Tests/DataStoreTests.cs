@@ -128,6 +128,40 @@ namespace Data.Tests
 			}
 		}
 
+		[Fact]
+		public void ConstantsDoNotFollowTheThreadCulture()
+		{
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+				Assert.Equal("1.5", new MySQLDriverHandler().ToDbmsConstant(1.5m));
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+				Assert.Equal("'2021-03-05 14:07:09'", new MySQLDriverHandler().ToDbmsConstant(new DateTime(2021, 3, 5, 14, 7, 9)));
+				Assert.Equal("'2021-03-05 14:07:09'", new MySQLConnectorHandler().ToDbmsConstant(new DateTime(2021, 3, 5, 14, 7, 9)));
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void ConnectorReaderIndexerReadsTheBufferedRow()
+		{
+			DataStore ds = NewDataStore("connector");
+			try
+			{
+				IDataReader reader = ds.GetReadWriteConnection(null).GetCommand("SELECT 7, 'seven'", false).FetchData();
+				Assert.Equal("seven", reader[1]);
+				reader.Close();
+			}
+			finally
+			{
+				ds.Dispose();
+			}
+		}
+
 		[Theory]
 		[InlineData("driver")]
 		[InlineData("connector")]
