@@ -155,6 +155,21 @@ public class WizardJobTests : Session
 	}
 
 	[Fact]
+	public void ImportDialogListsEveryObjectOfAnExportWithoutWhitespace()
+	{
+		string xml = Path.Combine(Folder, "flat_1.xml"), list = Path.Combine(Folder, "flat.out");
+		File.WriteAllText(xml, "<ExportFile><Objects>" +
+			"<GXObject><Table><Name>a</Name></Table></GXObject><GXObject><Table><Name>b</Name></Table></GXObject><GXObject><Table><Name>c</Name></Table></GXObject>" +
+			"</Objects><Attributes>" +
+			"<GXAtt><Attribute><Name>x</Name></Attribute></GXAtt><GXAtt><Attribute><Name>y</Name></Attribute></GXAtt><GXAtt><Attribute><Name>z</Name></Attribute></GXAtt>" +
+			"</Attributes></ExportFile>");
+		new ImportDialog.GxImportDialog().GenerateContent(xml, list);
+		XmlDocument doc = new XmlDocument();
+		doc.Load(list);
+		Assert.Equal(6, doc.SelectNodes("/Files/File").Count);
+	}
+
+	[Fact]
 	public void ConsolidationOpensTheKnowledgeBaseThroughTheProgramsFactory()
 	{
 		DVGSystemClass.Instance.KBPath = Folder;
