@@ -26,17 +26,25 @@ using Vallevan.Configuration;
 
 		public void Execute()
 		{
-			// All three steps share this one store. AutoCommit is set, yet an explicit Commit
-			// still follows the last step.
+			// All three steps share this one store and run in one transaction, committed after the
+			// last step.
 			DataStore DS = new DataStore(new SqlServer2005Handler(), "System.Data.SqlClient", Configuration.ConnectionString, "_Reorganization.VallevanTransaction");
-			DS.AutoCommit = true;
-			// The steps run in this fixed order. Each receives the handler list as it stands now,
-			// so subscribe before calling Execute.
-			new gxrgza(DS, messageHandler).execute();
-			new gxrgzb(DS, messageHandler).execute();
-			new gxrgzc(DS, messageHandler).execute();
-			DS.GetReadWriteConnection().Commit();
-			DS.Dispose();
+			DS.AutoCommit = false;
+			DS.GetReadWriteConnection().BeginTransaction();
+			try
+			{
+				// The steps run in this fixed order. Each receives the handler list as it stands now,
+				// so subscribe before calling Execute.
+				new gxrgza(DS, messageHandler).execute();
+				new gxrgzb(DS, messageHandler).execute();
+				new gxrgzc(DS, messageHandler).execute();
+				DS.GetReadWriteConnection().Commit();
+			}
+			finally
+			{
+				// Closing the connection rolls back what a failing step left uncommitted.
+				DS.Dispose();
+			}
 		}
 
 
