@@ -63,34 +63,41 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2.Reorg
 
 			DataStore ds = new DataStore(new Db2Handler(), "IBM.Data.DB2", Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2.Configuration.ConnectionString, "_Reorganization.VallevanTransaction");
 
-			// With AutoCommit set, each DDL statement takes effect on its own. A failing step
-			// leaves the earlier steps applied.
-			ds.AutoCommit = true;
+			// All steps run in one transaction, so a failing step leaves none of them applied.
+			ds.AutoCommit = false;
 
+			ds.GetReadWriteConnection().BeginTransaction();
 
+			try
+			{
 
-			gxrgza    gxrgza = new gxrgza(ds, this.MessageHandlerDelegate);
+				gxrgza    gxrgza = new gxrgza(ds, this.MessageHandlerDelegate);
 
-			gxrgza.execute();
-
-			
-
-			gxrgzb    gxrgzb = new gxrgzb(ds, this.MessageHandlerDelegate);
-
-			gxrgzb.execute();
+				gxrgza.execute();
 
 			
 
-			gxrgzc    gxrgzc = new gxrgzc(ds, this.MessageHandlerDelegate);
+				gxrgzb    gxrgzb = new gxrgzb(ds, this.MessageHandlerDelegate);
 
-			gxrgzc.execute();
+				gxrgzb.execute();
+
+			
+
+				gxrgzc    gxrgzc = new gxrgzc(ds, this.MessageHandlerDelegate);
+
+				gxrgzc.execute();
 
 
 
-			// This is reached only if no step threw, and Dispose is skipped when one does.
-			ds.GetReadWriteConnection().Commit();
+				ds.GetReadWriteConnection().Commit();
 
-			ds.Dispose();
+			}
+
+			finally
+			{
+				// Closing the connection rolls back what a failing step left uncommitted.
+				ds.Dispose();
+			}
 
 		}
 
