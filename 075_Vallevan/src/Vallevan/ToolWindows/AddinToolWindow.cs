@@ -759,14 +759,14 @@ namespace Vallevan.ToolWindows
 			type = "";
 			StringReader read = new StringReader(xml);
 			XPathDocument doc = new XPathDocument(read);
-			XPathNodeIterator nav = doc.CreateNavigator().Clone().Select("/Metadata/gx:Object/Name");
+			XPathNodeIterator nav = doc.CreateNavigator().Clone().Select("/Metadata/*[local-name()='Object']/Name");
 			// Both Name and Class must occur exactly once, otherwise the method returns false.
 			if (nav.Count != 1)
 				return false;
 			nav.MoveNext();
 			name = nav.Current.Value;
 
-			nav = doc.CreateNavigator().Clone().Select("/Metadata/gx:Object/Class");
+			nav = doc.CreateNavigator().Clone().Select("/Metadata/*[local-name()='Object']/Class");
 			if (nav.Count != 1)
 				return false;
 			nav.MoveNext();
