@@ -247,6 +247,27 @@ namespace VisualStudio.Tests
 			}
 		}
 
+		[Fact]
+		public void ToolWindowShowsTheModelsUserDefinedPropertiesOfOneKind()
+		{
+			using (Example vs = new Example())
+			{
+				// The model defines a numeric property for objects and none for attributes; the
+				// properties matched per object class are cached across windows.
+				Vallevan.AddIns.Definition.Builders.ObjectMetadataBuilder.ClearCaches();
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				kb.AttributeProperties = "";
+				kb.ObjectProperties = "<Properties><Property><Name>Region</Name><Default>7</Default><Type>NUMERIC</Type></Property></Properties>";
+				Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+				vs.Shell.Select(kb, 1, Selection(new KnowledgeBaseObject("Orders", "DP", null)));
+				Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
+				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
+				Vallevan.ToolWindows.AddinToolWindowPane pane = (Vallevan.ToolWindows.AddinToolWindowPane)package.FindToolWindow(typeof(Vallevan.ToolWindows.AddinToolWindowPane), 0, false);
+				object shown = Example.Find<PropertyGrid>(pane.ToolWindow).SelectedObject;
+				Assert.Equal(7, TypeDescriptor.GetProperties(shown)["Region"].GetValue(shown));
+			}
+		}
+
 		private const string Service = "System.ServiceProcess, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
 
 		/// <summary>
