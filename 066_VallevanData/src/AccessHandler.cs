@@ -38,17 +38,16 @@ namespace Vallevan.Data
 		}
 		
 		public string ToDbmsConstant(decimal Value) {
-			// ToString uses the current culture, so a comma decimal separator would yield 1,5
-			// instead of 1.5 in the SQL text.
-			return Value.ToString() ;
+			// ToString uses the invariant culture, so the SQL text always holds 1.5 and never 1,5.
+			return Value.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
 		}
 		
 		public string ToDbmsConstant(float Value) {
-			return Value.ToString() ;
+			return Value.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
 		}
 		
 		public string ToDbmsConstant(double Value) {
-			return Value.ToString() ;
+			return Value.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
 		}
 		
 		public string ToDbmsConstant(string Value) {
@@ -63,7 +62,7 @@ namespace Vallevan.Data
 			}
 			// MinValue is swapped for 0100-01-01, the low bound Access stores; ReadDateTime maps
 			// that value back to MinValue, so the pair round-trips.
-			return "#" + Value.ToString("yyyy-MM-dd HH\\:mm\\:ss") + "#" ;
+			return "#" + Value.ToString("yyyy-MM-dd HH\\:mm\\:ss", System.Globalization.CultureInfo.InvariantCulture) + "#" ;
 		}
 		
 		public string ToDbmsConstant(Guid Value) {
@@ -223,7 +222,7 @@ namespace Vallevan.Data
 			// callers must check nullFlag rather than compare the value.
 			if (nullFlag = reader.IsDBNull(index)){
 				SqlDateTime dt = SqlDateTime.MinValue;
-				return new DateTime(dt.TimeTicks);
+				return dt.Value;
 			}
 			
 			return ReadDateTime(reader, index);

@@ -40,17 +40,17 @@ namespace Vallevan.Data{
             return Value.ToString();
         }
         /// <summary>
-        /// Uses the current culture, so a comma decimal separator can appear in the literal. Single
-        /// and Double below behave the same way.
+        /// Uses the invariant culture, so the decimal separator in the literal is always a point.
+        /// Single and Double below behave the same way.
         /// </summary>
         public string ToDbmsConstant(Decimal Value){
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
         public string ToDbmsConstant(Single Value){
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
         public string ToDbmsConstant(Double Value){
-            return Value.ToString();
+            return Value.ToString(CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Backslashes are doubled before quotes are doubled, so the added backslashes are not
@@ -70,9 +70,9 @@ namespace Vallevan.Data{
             // A value with no time part becomes a date-only literal, e.g. '2020-03-05'; otherwise
             // seconds are kept and fractions dropped, e.g. '2020-03-05 14:07:09'.
             if (DateTimeUtil.ResetTime(Value) == Value)
-                return "'" + Value.ToString(@"yyyy-MM-dd") + "'";
+                return "'" + Value.ToString(@"yyyy-MM-dd", CultureInfo.InvariantCulture) + "'";
             else
-                return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss") + "'";
+                return "'" + Value.ToString(@"yyyy-MM-dd HH\:mm\:ss", CultureInfo.InvariantCulture) + "'";
         }
         public string ToDbmsConstant(Guid Value){
             return "'" + Value.ToString().Replace("'","''") +"'";
