@@ -245,8 +245,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private int GetInternalRecordCount(string userName) 
 		{
 			connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
-			string deline = " WHERE " + filterString + "  `UserName` like @UserName";
-			scmdbuf = "SELECT COUNT(*) FROM `User`" + deline + "  ";
+			string whereString = " WHERE " + filterString + "  `UserName` like @UserName";
+			scmdbuf = "SELECT COUNT(*) FROM `User`" + whereString + "  ";
 			cmUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			if (cmUserSelect1.IDbCommand.Parameters.Count == 0)
 			{

@@ -243,8 +243,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 		private int GetInternalRecordCount(string userName)
 		{
 			connDefault =this.dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
-			string cfrom = " WHERE " + filterString + "  T3.`UserName` = @userName";
-			scmdbuf = "SELECT COUNT(*) FROM ((`RoleUser` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `User` T3 ON T3.`UserId` = T1.`UserId`)" + cfrom + @"  ";
+			string whereString = " WHERE " + filterString + "  T3.`UserName` = @userName";
+			scmdbuf = "SELECT COUNT(*) FROM ((`RoleUser` T1 INNER JOIN `Role` T2 ON T2.`RoleId` = T1.`RoleId`) INNER JOIN `User` T3 ON T3.`UserId` = T1.`UserId`)" + whereString + @"  ";
 			cmRoleUserSelect1 = connDefault.GetCommand(scmdbuf, false);
 			// The parameter is added only when the command has none. SetParameter then writes the
 			// value at index 0.
