@@ -194,9 +194,9 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
 
   public class SimpleConfigurationProvider : IConfigurationProvider
   {
-    public SimpleConfigurationProvider(string connectionStringKey)
+    public SimpleConfigurationProvider(string connectionString)
     {
-      m_ConnectionStringKey = connectionStringKey;
+      m_ConnectionString = connectionString;
     }
 
     #region IConfigurationProvider Members
@@ -205,12 +205,12 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders
     {
       get
       {
-        return m_ConnectionStringKey;
+        return m_ConnectionString;
       }
     }
 
     #endregion
 
-    private string m_ConnectionStringKey;
+    private string m_ConnectionString;
   }
 }
