@@ -19,8 +19,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 			RemotePermissionProviderRemotingData data = (RemotePermissionProviderRemotingData) objectConfiguration;
 			// The client takes no settings from configuration; it locates its server through the
 			// remoting helper on its own.
-			IPermissionProvider permissionProviderData = new RemotePermissionProviderRemotingClient();
-			return permissionProviderData;
+			return new RemotePermissionProviderRemotingClient();
 		}
 	}
 }

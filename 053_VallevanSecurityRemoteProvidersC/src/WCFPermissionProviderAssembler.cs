@@ -24,10 +24,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 
 			// No configured settings are passed to the provider; its proxy is created with default
 			// settings.
-			IPermissionProvider provider
-                = new WCFPermissionProvider();
-
-            return provider;
+			return new WCFPermissionProvider();
         }
     }
 }

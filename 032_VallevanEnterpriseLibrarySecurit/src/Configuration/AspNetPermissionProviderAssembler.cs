@@ -18,10 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders.Configuration
             // The configuration must be VallevanDatabasePermissionProviderData; any other type
             // throws InvalidCastException.
             VallevanDatabasePermissionProviderData data = (VallevanDatabasePermissionProviderData)objectConfiguration;
-            IPermissionProvider provider =
-                new VallevanDatabasePermissionProvider(data, configurationSource);
-            return
-                provider;
+            return new VallevanDatabasePermissionProvider(data, configurationSource);
         }
     }
 }

@@ -17,9 +17,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AzMan.Configuration
  			// AzManPermissionProviderData.
  			AzManPermissionProviderData config = (AzManPermissionProviderData)objectConfiguration;
 
-			IPermissionProvider provider = new AzManPermissionProvider(config.ApplicationName, config.StoreLocation);	
-
-			return provider; 
+			return new AzManPermissionProvider(config.ApplicationName, config.StoreLocation);
 		} 
 	} 
 } 
