@@ -148,8 +148,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AspNetProviders.Configuration.Desi
         // Built fresh on each read from the current property values; a null factory type falls
         // back to the type name originally supplied.
         string factoryTypeName = (this.DataAdapterFactoryTypeName == null) ? this.m_DataAdapterFactoryTypeString : this.DataAdapterFactoryTypeName.AssemblyQualifiedName;
-        VallevanDatabasePermissionProviderData data = new VallevanDatabasePermissionProviderData(this.Name, this.ConnectionStringName, this.ApplicationName, factoryTypeName);
-        return data;
+        return new VallevanDatabasePermissionProviderData(this.Name, this.ConnectionStringName, this.ApplicationName, factoryTypeName);
       }
     }
     #endregion

@@ -106,8 +106,7 @@ namespace Vallevan.EnterpriseLibrary.Security.AzManPermissionProvider.Design
                 // application name, so edits in the designer are picked up when settings are
                 // saved. The constructor takes store location before application name, unlike the
                 // order of the properties here.
-                AzManPermissionProviderData data1 = new AzManPermissionProviderData(Name, StorageName, ApplicationName);
-                return data1;
+                return new AzManPermissionProviderData(Name, StorageName, ApplicationName);
             }
         }
     }
