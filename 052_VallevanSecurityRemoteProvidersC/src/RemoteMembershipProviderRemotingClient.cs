@@ -61,7 +61,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 
 			// The user is rebuilt locally from the struct, keeping the provider name the server
 			// reported rather than this provider's Name.
-			MembershipUser user = new MembershipUser(
+			return new MembershipUser(
 				result.ProviderName, 
 				result.UserName, 
 				result.ProviderUserKey, 
@@ -75,7 +75,6 @@ namespace Vallevan.Security.RemoteProvidersClient {
 				result.LastActivityDate, 
 				result.LastPasswordChangedDate, 
 				result.LastLockoutDate);
-			return user;
 		}
 
 		public override bool DeleteUser(string username, bool deleteAllRelatedData) {
@@ -156,7 +155,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 		public override MembershipUser GetUser(string username, bool userIsOnline) {
 			MembershipUserStruct result = remoteServer.GetUserByName(username, userIsOnline);
 			if (result.UserName == null) return null;
-			MembershipUser user = new MembershipUser(
+			return new MembershipUser(
 				result.ProviderName, 
 				result.UserName, 
 				result.ProviderUserKey, 
@@ -170,13 +169,12 @@ namespace Vallevan.Security.RemoteProvidersClient {
 				result.LastActivityDate, 
 				result.LastPasswordChangedDate, 
 				result.LastLockoutDate);
-			return user;
 		}
 
 		public override MembershipUser GetUser(object providerUserKey, bool userIsOnline) {
 			MembershipUserStruct result = remoteServer.GetUserByKey(providerUserKey, userIsOnline);
 			if (result.UserName == null) return null;
-			MembershipUser user = new MembershipUser(
+			return new MembershipUser(
 				result.ProviderName, 
 				result.UserName, 
 				result.ProviderUserKey, 
@@ -190,7 +188,6 @@ namespace Vallevan.Security.RemoteProvidersClient {
 				result.LastActivityDate, 
 				result.LastPasswordChangedDate, 
 				result.LastLockoutDate);
-			return user;
 		}
 
 		public override string GetUserNameByEmail(string email) {

@@ -101,8 +101,7 @@ namespace Vallevan.Security.WCFServerProvider
 		/// <see cref="System.Web.Security.MembershipProvider"/>
 		public MembershipUserStruct CreateUser(string username, string password, string email, string passwordQuestion, string passwordAnswer, bool isApproved, object providerUserKey, out MembershipCreateStatus status)
 		{
-			MembershipUserStruct membershipUserStruct=new MembershipUserStruct(InnerProvider.CreateUser(username, password, email, passwordQuestion, passwordAnswer, isApproved, providerUserKey, out status));
-			return membershipUserStruct;
+			return new MembershipUserStruct(InnerProvider.CreateUser(username, password, email, passwordQuestion, passwordAnswer, isApproved, providerUserKey, out status));
 		}
 		/// <summary>
 		/// 
@@ -144,8 +143,7 @@ namespace Vallevan.Security.WCFServerProvider
 		/// <see cref="System.Web.Security.MembershipProvider"/>
 		public MembershipUserStruct[] FindUsersByEmail(string emailToMatch, int pageIndex, int pageSize, out int totalRecords)
 		{
-			MembershipUserStruct[] membershipUserStructArray = MembershipUserStructHelper.GetMembershipUserStructArray(InnerProvider.FindUsersByEmail(emailToMatch, pageIndex, pageSize, out totalRecords));
-			return membershipUserStructArray;
+			return MembershipUserStructHelper.GetMembershipUserStructArray(InnerProvider.FindUsersByEmail(emailToMatch, pageIndex, pageSize, out totalRecords));
 		}
 		/// <summary>
 		/// 
@@ -158,8 +156,7 @@ namespace Vallevan.Security.WCFServerProvider
 		/// <see cref="System.Web.Security.MembershipProvider"/>
 		public MembershipUserStruct[] FindUsersByName(string usernameToMatch, int pageIndex, int pageSize, out int totalRecords)
 		{
-			MembershipUserStruct[] membershipUserStructArray = MembershipUserStructHelper.GetMembershipUserStructArray(InnerProvider.FindUsersByName(usernameToMatch, pageIndex, pageSize, out totalRecords));
-			return membershipUserStructArray;
+			return MembershipUserStructHelper.GetMembershipUserStructArray(InnerProvider.FindUsersByName(usernameToMatch, pageIndex, pageSize, out totalRecords));
 		}
 		/// <summary>
 		/// 
@@ -171,8 +168,7 @@ namespace Vallevan.Security.WCFServerProvider
 		/// <see cref="System.Web.Security.MembershipProvider"/>
 		public MembershipUserStruct[] GetAllUsers(int pageIndex, int pageSize, out int totalRecords)
 		{
-			MembershipUserStruct[] membershipUserStructArray = MembershipUserStructHelper.GetMembershipUserStructArray(InnerProvider.GetAllUsers(pageIndex, pageSize, out totalRecords));
-			return membershipUserStructArray;
+			return MembershipUserStructHelper.GetMembershipUserStructArray(InnerProvider.GetAllUsers(pageIndex, pageSize, out totalRecords));
 		}
 		/// <summary>
 		/// 
