@@ -21,7 +21,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WSE
 			string windowsAuthenticationMethod = config["WindowsAuthenticationMethod"];
 
 			this.m_InnerProvider = new RemoteRoleProviderProxyWse(authenticationProviderType, windowsAuthenticationMethod);
-			this.m_InnerProvider.Url = config["baseUrl"] as string;
+			this.m_InnerProvider.Url = config["baseUrl"];
 		}
 
 		public override void AddUsersToRoles(string[] usernames, string[] roleNames)
