@@ -52,10 +52,10 @@ namespace Vallevan.EnterpriseLibrary.Security.AzManPermissionProvider.Design
         private string m_ApplicationName;
         /// <summary>
         /// A node added from the designer starts with the default name, store location and
-        /// application name that are also kept in the constants above.
+        /// application name of the constants above.
         /// </summary>
         public VallevanAzManPermissionProviderNode()
-            : this(new AzManPermissionProviderData("ValleVanPermissionProvider", "msxml://", "VallevanApplication"))
+            : this(new AzManPermissionProviderData(defaultName, defaultStoreageName, defaultApplicationName))
         {
         }
 
