@@ -342,28 +342,28 @@ namespace Vallevan.Web.DataSource
         internal int GetTotalRowCount(DataTable dataTable, IOrderedDictionary parameterValues)
         {
             // Holds the row count returned for the given table.
-            int hazzat;
+            int rowCount;
 
             if (dataTable != null && dataTable.TableName != Util.GetRootTable(DataSet).TableName) {
-                hazzat = dataTable.Rows.Count;
+                rowCount = dataTable.Rows.Count;
             }
             else if (FillMethod.GetRecordCount == null) {
                 // Without a count method, the count is the number of rows already loaded into the
                 // root table.
-                hazzat = Util.GetRootTable(DataSet).Rows.Count;
+                rowCount = Util.GetRootTable(DataSet).Rows.Count;
             }
             else {
-                hazzat = (Int32)DataAdapter.GetType().InvokeMember(m_FillMethod.GetRecordCount.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod, null, DataAdapter,
+                rowCount = (Int32)DataAdapter.GetType().InvokeMember(m_FillMethod.GetRecordCount.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod, null, DataAdapter,
                     GetParameterValues(true, false, 0, 0, m_FillMethod.Parameters, parameterValues), Thread.CurrentThread.CurrentCulture);
             }
 
             // Only counts for the root table are cached for GetLastRootRecordCount; a null
             // dataTable stands for the root table.
             if (dataTable == null || dataTable.TableName == Util.GetRootTable(DataSet).TableName) {
-                lastRootRecordCount = hazzat;
+                lastRootRecordCount = rowCount;
             }
 
-            return hazzat;
+            return rowCount;
         }
 
 		/// <summary>
