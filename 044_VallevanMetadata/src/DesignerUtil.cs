@@ -426,7 +426,7 @@ namespace Vallevan.Metadata
 		/// </summary>
 		public int Compare(Object x, Object y)
 		{
-			return ((new CaseInsensitiveComparer()).Compare((object)((FrameworkObject)x).ObjectName, (object)((FrameworkObject)y).ObjectName));
+			return ((new CaseInsensitiveComparer()).Compare(((FrameworkObject)x).ObjectName, ((FrameworkObject)y).ObjectName));
 		}
 	}
 	
