@@ -356,9 +356,9 @@ namespace Vsip.CalviZo
 				pnts[0].x = (short)pnt.X;
 				pnts[0].y = (short)pnt.Y;
 				
-				Guid ggg = GuidList.guidCalviZoCmdSet;
+				Guid guidCmdSet = GuidList.guidCalviZoCmdSet;
 				int mmm = PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT;
-				mgr.ShowContextMenu(0, ref ggg, mmm, pnts, (IOleCommandTarget)this);
+				mgr.ShowContextMenu(0, ref guidCmdSet, mmm, pnts, (IOleCommandTarget)this);
 			}
 		}
 
