@@ -97,9 +97,7 @@ namespace Vallevan.Data
 			if (reader.IsDBNull(index))
 				return System.Convert.DBNull;
 
-			object tempObj;
-			tempObj = reader.GetValue(index);
-			return tempObj;
+			return reader.GetValue(index);
 		}
 		
 		public override  System.Object GetGuid(IDataReader reader, int index){

@@ -314,8 +314,7 @@ namespace Vallevan.Utils
         /// <returns>Date with the new milliseconds value (0)</returns>
         public static DateTime ResetMilliseconds(DateTime dt)
         {
-            DateTime newDate = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
-            return newDate;
+            return new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
         }
 
         /// <summary>
@@ -325,8 +324,7 @@ namespace Vallevan.Utils
         /// <returns>Date with the new time value (0)</returns>
         public static DateTime ResetTime(DateTime dt)
         {
-            DateTime newDate = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
-            return newDate;
+            return new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
         }
 
         /// <summary>
@@ -336,8 +334,7 @@ namespace Vallevan.Utils
         /// <returns>Date with the new date value (0)</returns>
         public static DateTime ResetDate(DateTime dt)
         {
-            DateTime newDate = new DateTime(1, 1, 1, dt.Hour, dt.Minute, dt.Second);
-            return newDate;
+            return new DateTime(1, 1, 1, dt.Hour, dt.Minute, dt.Second);
         }
 
         /// <summary>

@@ -484,8 +484,7 @@ namespace ValleVan.TemplateProject.Editors
         #endregion
         public uint GetFlags()
         {
-            uint a1 = (uint)UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)UpdateCompletionFlags.CSF_NOCASEMATCHING;            
-            return a1;
+            return (uint)UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)UpdateCompletionFlags.CSF_NOCASEMATCHING;
         }
 
         #region IVsCompletionSet Docs

@@ -1846,8 +1846,7 @@ namespace ValleVan.TemplateProject.Editors
 
         private static int GetEndIndex(string data, int iStartIndex)
         {
-            int num = data.IndexOf("%>", iStartIndex);
-            return num;
+            return data.IndexOf("%>", iStartIndex);
 
         }
 

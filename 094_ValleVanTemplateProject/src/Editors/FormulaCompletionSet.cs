@@ -219,9 +219,7 @@ namespace ValleVan.TemplateProject.Editors
         #endregion
         public uint GetFlags()
         {
-            uint f;            
-            f = (uint)UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)UpdateCompletionFlags.CSF_NOCASEMATCHING;            
-            return f;
+            return (uint)UpdateCompletionFlags.CSF_INITIALEXTENTKNOWN | (uint)UpdateCompletionFlags.CSF_NOCASEMATCHING;
         }
 
         #region IVsCompletionSet Docs

@@ -357,8 +357,7 @@ namespace Vsip.CalviZo
 				pnts[0].y = (short)pnt.Y;
 				
 				Guid guidCmdSet = GuidList.guidCalviZoCmdSet;
-				int mmm = PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT;
-				mgr.ShowContextMenu(0, ref guidCmdSet, mmm, pnts, (IOleCommandTarget)this);
+				mgr.ShowContextMenu(0, ref guidCmdSet, PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT, pnts, (IOleCommandTarget)this);
 			}
 		}
 

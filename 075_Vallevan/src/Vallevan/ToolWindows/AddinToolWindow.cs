@@ -783,8 +783,7 @@ namespace Vallevan.ToolWindows
 			// A null metadata string is passed on as empty.
 			if (currentMetadata == null)
 				currentMetadata = "";
-			MetadataObject obj = new MetadataObject(name, model, customProps, currentMetadata, type, where);
-			return obj;
+			return new MetadataObject(name, model, customProps, currentMetadata, type, where);
 		}
 
 		#endregion
