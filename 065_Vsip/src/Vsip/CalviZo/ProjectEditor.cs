@@ -357,7 +357,7 @@ namespace Vsip.CalviZo
 				pnts[0].y = (short)pnt.Y;
 				
 				Guid guidCmdSet = GuidList.guidCalviZoCmdSet;
-				mgr.ShowContextMenu(0, ref guidCmdSet, PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT, pnts, (IOleCommandTarget)this);
+				mgr.ShowContextMenu(0, ref guidCmdSet, PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT, pnts, this);
 			}
 		}
 

@@ -362,17 +362,17 @@ namespace Vallevan.ToolWindows
 			// maps to System.String.
 			switch (customPropType.ToUpper())
 			{
-				case (string)"CHARACTER":
+				case "CHARACTER":
 					return "System.String";
-				case (string)"NUMERIC":
+				case "NUMERIC":
 					return "System.Int32";
-				case (string)"BOOLEAN":
+				case "BOOLEAN":
 					return "System.Boolean";
-				case (string)"DATAPROVIDER":
+				case "DATAPROVIDER":
 					return "Vallevan.Types.DataProvider";
-				case (string)"BUSINESSCOMPONENT":
+				case "BUSINESSCOMPONENT":
 					return "Vallevan.Types.BusinessComponent";
-				case (string)"VALLEVANOBJECT":
+				case "VALLEVANOBJECT":
 					return "Vallevan.Types.VallevanObject";
 				default:
 					return "System.String";

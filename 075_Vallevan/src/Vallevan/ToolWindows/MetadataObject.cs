@@ -165,7 +165,7 @@ namespace Vallevan.ToolWindows
 					{
 					    Type propertytype = currentvalue.GetType();
 						string val = current.Value;
-						object finalVal = (object)val;
+						object finalVal = val;
 						// Stored values are text; non-string properties are parsed with their
 						// TypeConverter under the invariant culture so saved numbers read the same
 						// on any locale. If no conversion from string exists the raw string is
@@ -175,7 +175,7 @@ namespace Vallevan.ToolWindows
 							System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(propertytype);
 							if (val != null && val.Length> 0 && converter.CanConvertFrom(typeof(string)) )
 							{
-								finalVal = (object) converter.ConvertFrom(null,System.Globalization.CultureInfo.InvariantCulture, val);
+								finalVal = converter.ConvertFrom(null,System.Globalization.CultureInfo.InvariantCulture, val);
 							}
 						}
 							
