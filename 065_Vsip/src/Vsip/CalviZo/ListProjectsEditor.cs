@@ -288,7 +288,7 @@ namespace Vsip.CalviZo
 				{
 					// QueryStatus always reports this command enabled. It acts only when there is
 					// a current node that accepts children.
-					case 0x2010:
+					case PkgCmdIDList.cmdAddOutputProject:
 					{
 						if (this.GetCurrentNode() != null && this.GetCurrentNode().CanInsertChildren())
 							ExecuteCommand(new CmdAddAndEdit(GetInsertPosition(), GetDefaultInsertType()));
@@ -334,7 +334,7 @@ namespace Vsip.CalviZo
 			{
 				switch((uint)prgCmds[0].cmdID) 
 				{
-					case 0x2010:
+					case PkgCmdIDList.cmdAddOutputProject:
 						cmdf |= Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED;
 						break;
 					default:

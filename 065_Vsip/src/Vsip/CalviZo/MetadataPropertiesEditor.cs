@@ -124,7 +124,7 @@ namespace Vsip.CalviZo
 			{
 				switch((uint)prgCmds[0].cmdID) 
 				{
-					case 0x1040:
+					case PkgCmdIDList.cmdAddProperty:
 						cmdf |= Microsoft.VisualStudio.OLE.Interop.OLECMDF.OLECMDF_ENABLED;
 						break;
 					default:
@@ -162,7 +162,7 @@ namespace Vsip.CalviZo
 				{
 					// Runs only when there is a current node that accepts children, although
 					// QueryStatus always reports it enabled.
-					case 0x1040:
+					case PkgCmdIDList.cmdAddProperty:
 					{
 						if (this.GetCurrentNode() != null && this.GetCurrentNode().CanInsertChildren())
 							ExecuteCommand(new CmdAddAndEdit(GetInsertPosition(), GetDefaultInsertType()));
