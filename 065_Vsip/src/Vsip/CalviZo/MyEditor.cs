@@ -21,7 +21,7 @@ namespace Vsip.CalviZo {
         {
             // Estimates the character index by interpolation and then steps back to the start of
             // the line.
-            int index24 = 0, index14 = 0, charLength, lineCount;
+            int spanStartChar = 0, spanStartLine = 0, charLength, lineCount;
             // Lines at or below zero map to 0, and lines past the last one map to the text length.
             if (line <= 0)
             {
@@ -35,49 +35,49 @@ namespace Vsip.CalviZo {
                 {
                     return charLength;
                 }
-                int index34 = 0;
-                int index64 = 0;
-                int index94 = 0;
+                int charIndex = 0;
+                int charLine = 0;
+                int charStep = 0;
                 bool scanForward = true;
-                int index104 = line;
-                int index114 = 0;
-                int index124 = lineCount;
-                while (index64 != line)
+                int linesToGo = line;
+                int spanChars = 0;
+                int spanLines = lineCount;
+                while (charLine != line)
                 {
-                    index104 = line - index64;
+                    linesToGo = line - charLine;
                     if (scanForward == true)
                     {
-                        index24 = index34;
-                        index14 = index64;
-                        index114 = charLength - index24;
-                        index124 = lineCount - index64;
+                        spanStartChar = charIndex;
+                        spanStartLine = charLine;
+                        spanChars = charLength - spanStartChar;
+                        spanLines = lineCount - charLine;
                     }
                     else
                     {
-                        charLength = index34;
-                        lineCount = index64;
-                        index114 = index34 - index24;
-                        index124 = index64 - index14;
+                        charLength = charIndex;
+                        lineCount = charLine;
+                        spanChars = charIndex - spanStartChar;
+                        spanLines = charLine - spanStartLine;
                     }
                     // A floor of 2 avoids division by zero when few lines remain.
-                    if (index124 < 2) { index124 = 2; }
+                    if (spanLines < 2) { spanLines = 2; }
                     // Proportional guess: with 100 characters left over 10 lines and 3 lines to
                     // go, it moves 30 characters.
-                    index94 = (index114 * index104) / index124;
+                    charStep = (spanChars * linesToGo) / spanLines;
                     // Forces a step of at least one character so the loop always moves.
-                    if (index94 == 0)
+                    if (charStep == 0)
                     {
-                        if (scanForward == true) { index94 = 1; }
-                        else { index94 = -1; }
+                        if (scanForward == true) { charStep = 1; }
+                        else { charStep = -1; }
                     }
-                    index34 += index94;
-                    index64 = this.GetLineFromCharIndex(index34);
-                    scanForward = ((index64 < line) ? true : false);
+                    charIndex += charStep;
+                    charLine = this.GetLineFromCharIndex(charIndex);
+                    scanForward = ((charLine < line) ? true : false);
                 }
                 // Walks back while still on the target line; the result is the character after the
                 // last one of the previous line.
-                for (; this.GetLineFromCharIndex(index34) == line; index34--) ;
-                return index34 + 1;
+                for (; this.GetLineFromCharIndex(charIndex) == line; charIndex--) ;
+                return charIndex + 1;
             }
         }
     }
