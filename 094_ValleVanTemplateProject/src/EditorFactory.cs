@@ -131,8 +131,8 @@ namespace ValleVan.TemplateProject
                 pgrfCDW = 0;
                 pbstrEditorCaption = null;
 
-                ppunkDocView = Marshal.GetIUnknownForObject((object)ivsCodeWindow);
-                ppunkDocData = Marshal.GetIUnknownForObject((object)ivsTextLines);
+                ppunkDocView = Marshal.GetIUnknownForObject(ivsCodeWindow);
+                ppunkDocData = Marshal.GetIUnknownForObject(ivsTextLines);
                 pbstrEditorCaption = "";
 
                 // Finishing the editor is deferred until its window frame is selected, which

@@ -169,7 +169,7 @@ namespace ValleVan.TemplateProject
 		{
 			ITrackSelection sl= (ITrackSelection)GetService(typeof(ITrackSelection));
 			// Pushes selectionContainer to the shell's selection tracking service.
-			sl.OnSelectChange((ISelectionContainer)this.selectionContainer);
+			sl.OnSelectChange(this.selectionContainer);
 		}
 
 		public SelectionContainer SelectionContainer
