@@ -73,7 +73,7 @@ namespace DevExpress.XtraEditors
 
 		public override object EditValue
 		{
-			get { return ((ComboBox)inner).SelectedItem == null ? (object)inner.Text : ((ComboBox)inner).SelectedItem; }
+			get { return ((ComboBox)inner).SelectedItem == null ? inner.Text : ((ComboBox)inner).SelectedItem; }
 			set
 			{
 				ComboBox combo = (ComboBox)inner;

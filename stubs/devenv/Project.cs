@@ -193,7 +193,7 @@ namespace VisualStudio.StandIn
 		}
 		string Project.Kind { get { return fullName.EndsWith(".vbproj") ? KindVB : KindCSharp; } }
 		EnvDTE.DTE Project.DTE { get { return dte; } }
-		Projects Project.Collection { get { return (Projects)((EnvDTE.DTE)dte).Solution.Projects; } }
+		Projects Project.Collection { get { return ((EnvDTE.DTE)dte).Solution.Projects; } }
 		ProjectItems Project.ProjectItems { get { return Items; } }
 		Properties Project.Properties { get { return ProjectProperties(); } }
 		object Project.Object { get { return this; } }
