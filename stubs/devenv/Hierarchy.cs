@@ -74,7 +74,7 @@ namespace VisualStudio.StandIn
 					pvar = itemid == VSITEMID_ROOT ? project.Name : items[itemid].Name;
 					return 0;
 			}
-			return unchecked((int)0x80004001);
+			return Microsoft.VisualStudio.VSConstants.E_NOTIMPL;
 		}
 
 		int IVsProject3.IsDocumentInProject(string pszMkDocument, out int pfFound, VSDOCUMENTPRIORITY[] pdwPriority, out uint pitemid)
