@@ -128,8 +128,8 @@ namespace Vallevan.Diagrams.AbstractRepresentation
         {
             // Only the first offered data format is read, and it must arrive as a MemoryStream to
             // be considered.
-            object soba = drgevent.Data.GetData(drgevent.Data.GetFormats()[0], true);
-            MemoryStream mem = soba as MemoryStream;
+            object data = drgevent.Data.GetData(drgevent.Data.GetFormats()[0], true);
+            MemoryStream mem = data as MemoryStream;
             if (mem != null)
             {
                 Netron.GraphLib.Shape shape = GetShape(mem);
@@ -145,8 +145,8 @@ namespace Vallevan.Diagrams.AbstractRepresentation
         {
             try
             {
-                object soba = e.Data.GetData(e.Data.GetFormats()[0], true);
-                MemoryStream mem = soba as MemoryStream;
+                object data = e.Data.GetData(e.Data.GetFormats()[0], true);
+                MemoryStream mem = data as MemoryStream;
                 if (mem != null)
                 {
                     Netron.GraphLib.Shape shape = GetShape(mem);
@@ -186,17 +186,17 @@ namespace Vallevan.Diagrams.AbstractRepresentation
         /// Returns a new shape for a dropped .bc file, or null when the payload has no '{', the
         /// extension differs, or a shape with that name is already on the surface.
         /// </summary>
-        Shape GetShape(MemoryStream soba)
+        Shape GetShape(MemoryStream stream)
         {
             int readByte;
             do
             {
-                readByte = soba.ReadByte();
+                readByte = stream.ReadByte();
             } while (readByte != '{' && readByte != -1);
             if (readByte == -1)
                 return null;
 
-            StreamReader sr = new StreamReader(soba);
+            StreamReader sr = new StreamReader(stream);
             string txt = sr.ReadToEnd();
             sr.Close();
             // Embedded NUL characters are stripped before splitting on '|'; the third field holds
