@@ -452,7 +452,7 @@ namespace Vallevan.ActionLogger
             int max = (allowEqualEnd) ? (m_count) : (m_count - 1);
             if (i < 0 || i > max)
             {
-                throw new ArgumentOutOfRangeException("Index was out of range.  Must be non-negative and less than the size of the collection.", (object)i, "Specified argument was out of the range of valid values.");
+                throw new ArgumentOutOfRangeException("Index was out of range.  Must be non-negative and less than the size of the collection.", i, "Specified argument was out of the range of valid values.");
             }
         }
         private void EnsureCapacity(int min)
@@ -475,7 +475,7 @@ namespace Vallevan.ActionLogger
 
         object IList.this[int i]
         {
-            get { return (object)this[i]; }
+            get { return this[i]; }
             set { this[i] = (TestDefinition)value; }
         }
         int IList.Add(object x)
@@ -684,7 +684,7 @@ namespace Vallevan.ActionLogger
                     rwLock.AcquireWriterLock(timeout);
                     try
                     {
-                        collection[i] = (TestDefinition)value;
+                        collection[i] = value;
                     }
                     finally
                     {
@@ -724,7 +724,7 @@ namespace Vallevan.ActionLogger
                 rwLock.AcquireReaderLock(timeout);
                 try
                 {
-                    local = collection.Contains((TestDefinition)x);
+                    local = collection.Contains(x);
                 }
                 finally
                 {
@@ -738,7 +738,7 @@ namespace Vallevan.ActionLogger
                 rwLock.AcquireReaderLock(timeout);
                 try
                 {
-                    local = collection.IndexOf((TestDefinition)x);
+                    local = collection.IndexOf(x);
                 }
                 finally
                 {
@@ -751,7 +751,7 @@ namespace Vallevan.ActionLogger
                 rwLock.AcquireWriterLock(timeout);
                 try
                 {
-                    collection.Insert(pos, (TestDefinition)x);
+                    collection.Insert(pos, x);
                 }
                 finally
                 {
@@ -763,7 +763,7 @@ namespace Vallevan.ActionLogger
                 rwLock.AcquireWriterLock(timeout);
                 try
                 {
-                    collection.Remove((TestDefinition)x);
+                    collection.Remove(x);
                 }
                 finally
                 {
@@ -936,7 +936,7 @@ namespace Vallevan.ActionLogger
             // IndexOf
             public override int IndexOf(TestDefinition x)
             {
-                return m_collection.IndexOf((TestDefinition)x);
+                return m_collection.IndexOf(x);
             }
             // Insert
             public override void Insert(int pos, TestDefinition x)
