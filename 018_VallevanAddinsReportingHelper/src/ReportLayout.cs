@@ -105,9 +105,9 @@ namespace Vallevan.Addins.ReportingHelper
         /// <summary>
         /// Converts at 96 pixels per 72 points, rounded, e.g. 533 pixels give 400.
         /// </summary>
-        public static double PixelsToPoints(int points)
+        public static double PixelsToPoints(int pixels)
         {
-            return Math.Round(points * 0.75f);
+            return Math.Round(pixels * 0.75f);
         }
         /// <summary>
         /// The height is the lowest bottom edge among the form's direct controls; controls inside
