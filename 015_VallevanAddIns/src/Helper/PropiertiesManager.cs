@@ -264,7 +264,7 @@ namespace Vallevan.AddIns.Helper
 				if (assem.FullName == args.Name)
 					return assem;
 
-			return (System.Reflection.Assembly)null;
+			return null;
 		}
 	}
 
