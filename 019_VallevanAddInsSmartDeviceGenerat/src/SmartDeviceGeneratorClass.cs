@@ -740,8 +740,7 @@ namespace Vallevan.AddIns.SmartDeviceGenerator
 		{
 			get
 			{
-				IVallevanAddInConfiguration result = new AddInWinConfiguration();
-				return result;
+				return new AddInWinConfiguration();
 			}
 		}
 
