@@ -380,7 +380,7 @@ namespace Vallevan.TemplateProjectRunner
 		{
 			get
 			{
-				return (Vallevan.AddIns.Helper.IVallevanAddInConfiguration)this;				
+				return this;				
 			}
 		}
 		

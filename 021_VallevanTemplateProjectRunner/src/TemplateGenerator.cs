@@ -792,7 +792,7 @@ namespace Vallevan.TemplateProjectRunner
             // rendering, so nothing is written in that case.
             if (!templateInfo.Overwrite && projectManager.ExistsItemByName(templateOutputFilePath))
             {
-                outputWindowManager.WriteOutputString((string)templateOutputFileName + " is not overwritten because the template´s Overwrite property is false\n");
+                outputWindowManager.WriteOutputString(templateOutputFileName + " is not overwritten because the template´s Overwrite property is false\n");
                 return;
             }
 
@@ -838,7 +838,7 @@ namespace Vallevan.TemplateProjectRunner
             }
             else if (templateInfo.CodeBehindFor != null && outputProject.Type != ProjectType.vbProj && outputProject.Type != ProjectType.csProj)
             {
-                projectManager.DeleteItem((string)GetFilePath(vallevanObjectName, templateInfo.CodeBehindFor, subVallevanObjectName, settings.BusinessFramework.Namespace, templateInfo.OutputFolder));
+                projectManager.DeleteItem(GetFilePath(vallevanObjectName, templateInfo.CodeBehindFor, subVallevanObjectName, settings.BusinessFramework.Namespace, templateInfo.OutputFolder));
 
                 if (outputProject.Type == ProjectType.wap || outputProject.Type == ProjectType.@class || (templateInfo.CopyToOutput == CopyToOutput.donothing && templateInfo.CustomTool.Length == 0 && templateInfo.BuildAction.Length == 0))
                 {
@@ -870,7 +870,7 @@ namespace Vallevan.TemplateProjectRunner
                     if (templateInfo.CodeBehindFor.EndsWith(".cs") && settings.AddInsInfo.SelectedLanguage.Id == LanguageId.VisualBasic)
                         templateInfo.CodeBehindFor = templateInfo.CodeBehindFor.Substring(0, templateInfo.CodeBehindFor.Length - 3) + ".vb";
 
-                    maindependent = (string)GetFileName(vallevanObjectName, templateInfo.CodeBehindFor, subVallevanObjectName, settings.BusinessFramework.Namespace);
+                    maindependent = GetFileName(vallevanObjectName, templateInfo.CodeBehindFor, subVallevanObjectName, settings.BusinessFramework.Namespace);
                 }
                 
                 projectManager.AddFromFileToProject(tempPath, templateInfo.OutputFolder, buildAction, maindependent, ((int)templateInfo.CopyToOutput).ToString(), templateInfo.CustomTool);
@@ -1246,7 +1246,7 @@ namespace Vallevan.TemplateProjectRunner
                     // %Name% and %Namespace% both take the framework namespace, then %DefaultName%
                     // takes the selected project name. With Shop and WebApp,
                     // "%Namespace%.%DefaultName%" gives "Shop.WebApp".
-                    return (string)GetFileDefaultNameReplace(settings.AddInsInfo.SelectedProjectName, GetFileName(settings.BusinessFramework.Namespace, outputProject.ProjectName, "", settings.BusinessFramework.Namespace), settings);
+                    return GetFileDefaultNameReplace(settings.AddInsInfo.SelectedProjectName, GetFileName(settings.BusinessFramework.Namespace, outputProject.ProjectName, "", settings.BusinessFramework.Namespace), settings);
                 case NameToUse.VSProjectName:
                     return settings.AddInsInfo.SelectedProjectName;
                 default:
