@@ -911,8 +911,7 @@ namespace Vallevan.TemplateProjectRunner
 
         private Template GetTemplate(string templatePath, TemplateCompiler templateCompiler)
         {
-            Template result = templateCompiler.CreateInstance();
-            return result;
+            return templateCompiler.CreateInstance();
         }
 
         /// <summary>
