@@ -77,9 +77,9 @@ namespace Vallevan.Addins.WCFGenerator.Designers
             cmbServerProject.SelectedValue = (WCFServerProject)m_PropInstance.GetPropertyValue("WCFGenerator.ServerProjectType");
             // The stored port may be boxed as an int or a decimal, so it is read through its text;
             // a value outside 1..65536 makes the NumericUpDown throw.
-            numPort.Value = int.Parse(((object)m_PropInstance.GetPropertyValue("WCFGenerator.ServerPort")).ToString());
+            numPort.Value = int.Parse(m_PropInstance.GetPropertyValue("WCFGenerator.ServerPort").ToString());
             cmbClientProject.SelectedItem = (string)m_PropInstance.GetPropertyValue("WCFGenerator.ApplicationClientProjectName");
-            chkCache.Checked = bool.Parse(((object)m_PropInstance.GetPropertyValue("WCFGenerator.EnableCaching")).ToString());
+            chkCache.Checked = bool.Parse(m_PropInstance.GetPropertyValue("WCFGenerator.EnableCaching").ToString());
             txtServerName.Text = (string)m_PropInstance.GetPropertyValue("WCFGenerator.ServerProjectName");
 
             txtServiceName.Text = (string)m_PropInstance.GetPropertyValue("WCFGenerator.WindowsServiceName");
@@ -92,15 +92,15 @@ namespace Vallevan.Addins.WCFGenerator.Designers
             // and a failure on the logon value also skips the startup value.
             try
             {
-                cmbLogon.Text = ((object)m_PropInstance.GetPropertyValue("WCFGenerator.WindowsServiceLogOnAs")).ToString();
-                cmbStartup.Text = ((object)m_PropInstance.GetPropertyValue("WCFGenerator.WindowsServiceStartupType")).ToString();
+                cmbLogon.Text = m_PropInstance.GetPropertyValue("WCFGenerator.WindowsServiceLogOnAs").ToString();
+                cmbStartup.Text = m_PropInstance.GetPropertyValue("WCFGenerator.WindowsServiceStartupType").ToString();
             }
             catch { }
         }
 
         private void LoadComponents()
         {
-            cmbClientProject.DataSource = DTEHelper.GetProjectsNames((_DTE)m_DTE, LanguageId.CSharp, ProjectType.Application, (Project)null, (Project)null);
+            cmbClientProject.DataSource = DTEHelper.GetProjectsNames((_DTE)m_DTE, LanguageId.CSharp, ProjectType.Application, null, null);
 
             LoadServerProjects();
         }
