@@ -241,9 +241,9 @@ namespace Vallevan.AddIns.WrapperGenerator
                     fo.ObjectType == ObjectType.BusinessFrameworkClass )
                     continue; //el método no se genera....
                 if (isGenerateDataSets)
-                    myClass.Members.Add((CodeTypeMember)GenerateDataSet(m, fo));
+                    myClass.Members.Add(GenerateDataSet(m, fo));
                 if (isGenerateData)
-                    myClass.Members.Add((CodeTypeMember)GenerateData(m, fo));
+                    myClass.Members.Add(GenerateData(m, fo));
             }
 			//Los marshallers....
 			if (isGenerateData)
