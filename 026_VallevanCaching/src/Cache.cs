@@ -296,7 +296,7 @@ namespace Vallevan.Caching
 		{
 			string dataSetName = GetDataSetName(dataSet);
 			// fill method has not been found in cache, search for matching 
-			DataSet completeDataSet = GetCacheData(new CacheKey(dataSetName, "Fill", FillMethod.Fill, new string[]{}, new object[]{}, 0, 0).Key);
+			DataSet completeDataSet = GetCacheData(new CacheKey(dataSetName, FILL_METHOD, FillMethod.Fill, new string[]{}, new object[]{}, 0, 0).Key);
 
 			switch (fillMethodType)
 			{
