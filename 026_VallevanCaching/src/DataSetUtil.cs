@@ -26,8 +26,7 @@ namespace Vallevan.Caching
 			// Select also applies the table's default sort, so row order can differ from the order
 			// of the source query.
 			DataRow[] rows = completeTable.Select(filter);
-			DataSet completeDataSetResult = GetDataSetWithRows(completeDataSet, rows);
-			return completeDataSetResult;
+			return GetDataSetWithRows(completeDataSet, rows);
 		}
 
 		public static DataSet GetFillPageByRows(DataSet completeDataSet, string[] parameters, object[] fillByValues, int startRow, int maxRows)
