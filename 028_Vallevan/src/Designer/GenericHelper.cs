@@ -333,7 +333,7 @@ namespace Vallevan.Designer
 				uNeControl = (UltraNumericEditor)control;
 				// Non-Double numeric editors are always given an Int64. Parse throws on an empty
 				// string or non-numeric text.
-				if (((Infragistics.Win.UltraWinEditors.UltraNumericEditor)uNeControl).NumericType == Infragistics.Win.UltraWinEditors.NumericType.Double)
+				if (uNeControl.NumericType == Infragistics.Win.UltraWinEditors.NumericType.Double)
 				{
 					uNeControl.Value = Double.Parse(strVal);
 				}
