@@ -436,22 +436,22 @@ namespace Vallevan.Designer
 
 		public static string GetNumericEditorDefaultMask(int length, int decimals)
 		{
-			string myWidth = "{LOC}-";
+			string mask = "{LOC}-";
 			
 			// Integer digits are length minus decimals. Length 7 with 2 decimals gives
 			// "{LOC}-nnnnn.nn". If decimals is equal to or greater than length, no integer digits
 			// are emitted.
 			for (int i = 0; i < length-decimals; i++)
-				myWidth += "n";
+				mask += "n";
 
 			// With no decimals, no separator is added, so length 5 gives "{LOC}-nnnnn".
 			if (decimals != 0)
 			{
-				myWidth += ".";				
+				mask += ".";				
 				for (int i = 0; i < decimals; i++)
-					myWidth += "n";
+					mask += "n";
 			}
-			return myWidth;
+			return mask;
 		}
 
 		/// <summary>
