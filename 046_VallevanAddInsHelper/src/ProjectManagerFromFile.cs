@@ -715,9 +715,8 @@ namespace Vallevan.AddIns.Helper
 		/// </summary>
 		private System.Xml.XmlNode GetFileNode(string fileName)
 		{
-			System.Xml.XmlNode node =	m_Doc.SelectSingleNode(
+			return m_Doc.SelectSingleNode(
 				"/msbuild:Project/msbuild:ItemGroup/*[@Include='"+fileName+"']",NamespaceManager);
-			return node;
 			
 		}
 
