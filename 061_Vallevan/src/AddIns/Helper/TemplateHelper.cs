@@ -896,8 +896,6 @@ namespace Vallevan.AddIns.Helper
 	    /// </summary>
 	    public static string GetEnumExpresion(AttributeItem att, FrameworkObject o)
 	    {
-	        string exp = "";
-
 	        EnumInfoString enumInfo = o.BusinessFramework.EnumInfo(att.EnumerationType);
 	        ArrayList list = enumInfo.EnumValuesList;
 	        StringBuilder builder1 = new StringBuilder();
@@ -912,9 +910,7 @@ namespace Vallevan.AddIns.Helper
 	            builder1.Append(" 'null' ");
 	        }
 
-	        exp = builder1.ToString() + builder2.ToString();
-
-	        return exp;
+	        return builder1.ToString() + builder2.ToString();
 	    }
 
         public static string GetEnumColumnDescription(string name, string lvlName)
