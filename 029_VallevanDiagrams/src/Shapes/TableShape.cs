@@ -291,7 +291,7 @@ namespace Vallevan.Diagrams.Shapes
             pathHeader.AddArc(Rectangle.X + 1, Rectangle.Y + 1, 18, 18, -180, 90);
             pathHeader.AddLine(Rectangle.X + 11, Rectangle.Y + 1, Rectangle.X + Rectangle.Width - 11, Rectangle.Y + 1);
             pathHeader.AddArc(Rectangle.X + Rectangle.Width - 19, Rectangle.Y + 1, 18, 18, -90, 90);
-            pathHeader.AddLine(Rectangle.X + Rectangle.Width - 1, Rectangle.Y + 25, Rectangle.X + 1, Rectangle.Y + 25);
+            pathHeader.AddLine(Rectangle.X + Rectangle.Width - 1, Rectangle.Y + HeaderHeight, Rectangle.X + 1, Rectangle.Y + HeaderHeight);
 
             Brush bruHeader1 = new LinearGradientBrush(new Point((int)this.Rectangle.X, (int)this.Rectangle.Y), new Point((int)(this.Rectangle.X + this.Rectangle.Width), (int)this.Rectangle.Y),
                                          Color.FromArgb(221, 214, 239), Color.White);
@@ -362,10 +362,10 @@ namespace Vallevan.Diagrams.Shapes
         /// </summary>
         private void DrawIndex(Graphics g, StringFormat sf, int indent, float recHeight, ref int position, Index item)
         {
-             g.DrawImage(GetIndexImage(item), Rectangle.X+18+indent*13 , Rectangle.Y + 28 + position*13);
+             g.DrawImage(GetIndexImage(item), Rectangle.X+18+indent*13 , Rectangle.Y + StructureSeparatorPosition + position*13);
                 
                 g.DrawString(item.Name, Font, TextBrush, new RectangleF(Rectangle.X+35
-				    , Rectangle.Y + 28 + position * 13, Rectangle.Width - 10, recHeight), sf);
+				    , Rectangle.Y + StructureSeparatorPosition + position * 13, Rectangle.Width - 10, recHeight), sf);
                 position += 1;
                 //Draw item attribute list.
                 foreach (AttributeItem att in item.Attributes)
@@ -422,10 +422,10 @@ namespace Vallevan.Diagrams.Shapes
             AttributeItem att = item as AttributeItem;
             if (GetImage(att, forIndex) != null)
             {
-                g.DrawImage(GetImage(att,forIndex), Rectangle.X + 18 + indent * 13, Rectangle.Y + 28 + position * 13);
+                g.DrawImage(GetImage(att,forIndex), Rectangle.X + 18 + indent * 13, Rectangle.Y + StructureSeparatorPosition + position * 13);
             }
             g.DrawString(item.Name, Font, TextBrush, new RectangleF(Rectangle.X + 35 + indent * 13
-                   , Rectangle.Y + 28 + position * 13, Rectangle.Width - 10, recHeight), sf);
+                   , Rectangle.Y + StructureSeparatorPosition + position * 13, Rectangle.Width - 10, recHeight), sf);
             position += 1;
         }
         #endregion
