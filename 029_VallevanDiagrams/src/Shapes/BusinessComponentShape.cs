@@ -786,9 +786,9 @@ namespace Vallevan.Diagrams.Shapes
 			// status that differs from kind, because the second check then sets it to 2.
 			if (this.ProcessStatus < 2 
 				|| this.ProcessStatus < 0)
-				this.ProcessStatus = (int)kind;
+				this.ProcessStatus = kind;
 
-			if (this.ProcessStatus != (int)kind)
+			if (this.ProcessStatus != kind)
 				this.ProcessStatus = 2;
 
 		}
