@@ -314,9 +314,7 @@ namespace Vallevan.AddIns.AddInsInterface
                     templateProject.SetAddinDefinitionFile(this.ProjectFile);
                 }
 
-                IAddInsInterface iobj = (IAddInsInterface)obj;
-
-                return iobj;
+                return (IAddInsInterface)obj;
             }
             catch (Exception exc)
             {
