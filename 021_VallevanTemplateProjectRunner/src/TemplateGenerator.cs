@@ -1003,8 +1003,7 @@ namespace Vallevan.TemplateProjectRunner
                 }
                 else if (selectedNodes != null && selectedNodes is bool)
                 {
-                    bool isNodeSelected = (bool)selectedNodes;
-                    return isNodeSelected;
+                    return (bool)selectedNodes;
                 }
             }
             return false;
@@ -1033,8 +1032,7 @@ namespace Vallevan.TemplateProjectRunner
             }
             else if (selectedNodes != null && selectedNodes is bool)
             {
-                bool isNodeSelected = (bool)selectedNodes;
-                return isNodeSelected;
+                return (bool)selectedNodes;
             }
             return false;
         }
