@@ -216,8 +216,7 @@ namespace Vallevan.Diagrams.Shapes
 			// for example 3 levels and a widest name of 120 give 3*13 + 120 + 70 = 229.
 			if (mainLevel == null)
 				return 0;
-			float figWidth = mainLevel.GetLevelCount()*13 + MaxWidthStringLength(g, mainLevel) + 70;
-			return figWidth;
+			return mainLevel.GetLevelCount()*13 + MaxWidthStringLength(g, mainLevel) + 70;
 		}
 		public override void Paint(Graphics g)
 		{
@@ -724,9 +723,7 @@ namespace Vallevan.Diagrams.Shapes
 			get
 			{			
 				VallevanGraph graph = Site as VallevanGraph;
-				BusinessComponentDiagram diag = graph.Parent as BusinessComponentDiagram;	
-
-				return diag;
+				return graph.Parent as BusinessComponentDiagram;
 			}
 		}
 
