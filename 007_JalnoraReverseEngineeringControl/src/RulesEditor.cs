@@ -620,17 +620,17 @@ namespace Jalnora.ReverseEngineering.Controls
 		private void SetFocusNextProperty()
 		{
 			GridItem g;
-			IEnumerator ygrid = allGridItems.GetEnumerator();
-			while (ygrid.MoveNext()) 
+			IEnumerator gridItemEnumerator = allGridItems.GetEnumerator();
+			while (gridItemEnumerator.MoveNext()) 
 			{
-				g = (GridItem) ygrid.Current;
+				g = (GridItem) gridItemEnumerator.Current;
 				// Items are matched by label, so with duplicate labels the first match wins. After
 				// the last item, focus wraps to the first.
 				if (g.Label.Equals(RuleGrid.SelectedGridItem.Label))
 				{
-					if (ygrid.MoveNext())
+					if (gridItemEnumerator.MoveNext())
 					{
-						g = (GridItem)ygrid.Current;
+						g = (GridItem)gridItemEnumerator.Current;
 						g.Select();
 					}
 					else
