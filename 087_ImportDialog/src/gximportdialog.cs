@@ -91,10 +91,10 @@ namespace ImportDialog
           {
             string sGXAtt = textReader.ReadInnerXml();
             skipRead = true;
-            GXObject tempLoc = new GXObject(sGXAtt);
-            if (tempLoc.Name != null)
+            GXObject GXatt = new GXObject(sGXAtt);
+            if (GXatt.Name != null)
             {
-              m_list[tempLoc.FileName] = tempLoc;
+              m_list[GXatt.FileName] = GXatt;
             }
           }
         }
