@@ -347,19 +347,19 @@ namespace Jalnora.ReverseEngineering.Controls
 			currentRule = null;
 			if (ComboRules.Text.Equals("Rename"))
 			{
-				currentRule = Rule.NewRule(1);
+				currentRule = Rule.NewRule(Rule.RENAME);
 			}
 			else if (ComboRules.Text.Equals("Replace"))
 			{
-				currentRule = Rule.NewRule(2);
+				currentRule = Rule.NewRule(Rule.REPLACE);
 			}
 			else if (ComboRules.Text.Equals("Change Type"))
 			{
-				currentRule = Rule.NewRule(3);
+				currentRule = Rule.NewRule(Rule.CHANGE_TYPE);
 			}
 			else if (ComboRules.Text.Equals("Add Relation"))
 			{
-				currentRule = Rule.NewRule(4);
+				currentRule = Rule.NewRule(Rule.ADD_RELATION);
 				// The shared relation editor must point at the rule being edited, both here and
 				// when a rule is picked from the list.
 				addRelationEditor.Rule = (AddRelationRule) currentRule;
