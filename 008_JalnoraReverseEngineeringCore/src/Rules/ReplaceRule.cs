@@ -87,16 +87,14 @@ namespace Jalnora.ReverseEngineering.Core.Rules
 		public override string ToString()
 		{
 			string s = "Replace ocurrences of \"" + this.toReplace + "\" with \"" + replaceWith + "\"";
-			// Compares with the literals 0, 1 and 2 rather than the RuleScopes values used
-			// elsewhere. The sentence is correct only if those values line up.
-			if (ruleScope == 0)
+			if (ruleScope == (int)ReverseConfiguration.RuleScopes.ATTRIBUTE)
 				s = s + " in attributes";
-			else if (ruleScope == 1)
+			else if (ruleScope == (int)ReverseConfiguration.RuleScopes.INDEX)
 				s = s + " in indexes";
-			else if (ruleScope == 2)
+			else if (ruleScope == (int)ReverseConfiguration.RuleScopes.TABLE)
 				s = s + " in tables";
 			if (!tableName.Trim().Equals("") && this.matching == Rule.ScopeMatching.EXACT_MATCH &&
-				ruleScope != 2)
+				ruleScope != (int)ReverseConfiguration.RuleScopes.TABLE)
 				s = s + " in table \"" + tableName + "\"";
 			return s;
 		}
