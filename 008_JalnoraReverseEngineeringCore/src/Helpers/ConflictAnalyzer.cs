@@ -1772,7 +1772,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 
 			// Names are cut to the configured limit when truncation is required or the limit is
 			// not 60. Otherwise they are used at full length.
-			if (DVGSystemClass.Instance.MustTruncateNames() || DVGSystemClass.Instance.Settings.TablesName!=60)
+			if (DVGSystemClass.Instance.MustTruncateNames() || DVGSystemClass.Instance.Settings.TablesName!=UserSettings.DEFAULT_TBL_LEN)
 			{
 				int    dbmaxlen = DVGSystemClass.Instance.Settings.TablesName;
 				string tst = temp;
@@ -1844,7 +1844,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 			
 			// Same scheme as SetIndexCorrectName, but it uses the object name limit and the group
 			// counter.
-			if (DVGSystemClass.Instance.MustTruncateNames() || DVGSystemClass.Instance.Settings.ObjectsName != 60)
+			if (DVGSystemClass.Instance.MustTruncateNames() || DVGSystemClass.Instance.Settings.ObjectsName != UserSettings.DEFAULT_OBJ_LEN)
 			{
 				int    dbmaxlen = DVGSystemClass.Instance.Settings.ObjectsName;
 				string tst = temp;
