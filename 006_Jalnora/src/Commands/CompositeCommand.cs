@@ -17,7 +17,7 @@ namespace Jalnora.Commands
 
 		public override bool Do()
 		{
-			OnMessage(500, Info);
+			OnMessage((int)MessageType.HeaderInformation, Info);
 			// Child constructors replace the registered listener, so the composite registers
 			// itself again before running them.
 			m_listenerService.RegisterListener(this);
@@ -31,18 +31,18 @@ namespace Jalnora.Commands
 				// Only non-KnowledgeBaseCommand children get a header here, since the others print
 				// their own in Do.
 				if (kbCmd == null)
-					OnMessage(500, cmd.Info);
+					OnMessage((int)MessageType.HeaderInformation, cmd.Info);
 				if (!cmd.Do())
 				{
 					b = false;
 					if (kbCmd == null)
-						OnMessage(501, (b ? "Success" : "Fail"));
+						OnMessage((int)MessageType.FooterInformation, (b ? "Success" : "Fail"));
 					else
 						break;
 					break;
 				}
 			}
-			OnMessage(501, (b ? "Success" : "Fail"));
+			OnMessage((int)MessageType.FooterInformation, (b ? "Success" : "Fail"));
 			return b;
 		}
 

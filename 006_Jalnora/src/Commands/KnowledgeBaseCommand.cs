@@ -88,13 +88,12 @@ namespace Jalnora.Commands
 			{
 				if (Info != null) 
 				{
-					OnMessage(500, Info);
+					OnMessage((int)MessageType.HeaderInformation, Info);
 				}
 
 				using(KnowledgeBaseQuery query = m_kb.ExecuteQuery(CommandText))
 				{					
-					// 0x1f5 is 501, FooterInformation.
-					int msgType = 0x1f5;
+					int msgType = (int)MessageType.FooterInformation;
 					value = OnAfterDo(query);
 					if (value)
 					{
