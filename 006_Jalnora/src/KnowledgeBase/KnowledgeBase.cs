@@ -743,7 +743,7 @@ namespace Jalnora.KnowledgeBase
 			}
 			else
 			{
-				using (KnowledgeBaseQuery reader = ExecuteQuery("OBJECT", string.Format("MdlId = {0} AND ObjCls = {1} AND ObjId = {2}", 1, (int)objClass, objId)))
+				using (KnowledgeBaseQuery reader = ExecuteQuery("OBJECT", string.Format("MdlId = {0} AND ObjCls = {1} AND ObjId = {2}", DESIGN_MODEL, (int)objClass, objId)))
 				{
 					if (reader.Read())
 					{
@@ -777,7 +777,7 @@ namespace Jalnora.KnowledgeBase
 			}
 			else
 			{
-                using (KnowledgeBaseQuery reader = ExecuteQuery("OBJECT", string.Format("MdlId = {0} AND ObjCls = {1} AND ObjNam = \"{2}\"", 1, (int)objClass, objName)))
+                using (KnowledgeBaseQuery reader = ExecuteQuery("OBJECT", string.Format("MdlId = {0} AND ObjCls = {1} AND ObjNam = \"{2}\"", DESIGN_MODEL, (int)objClass, objName)))
 				{
 				
 					if(reader.Read())

@@ -10,7 +10,7 @@ namespace Jalnora.KnowledgeBase.Lookup
         /// <summary>
         /// Model 1 is used unless the second constructor supplies another.
         /// </summary>
-        private int model = 1;
+        private int model = GxModel.DEFAULT_MODEL;
         internal GxObjectLookup(KnowledgeBase kb)
             : base(kb) 
         {
