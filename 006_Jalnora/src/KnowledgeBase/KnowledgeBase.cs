@@ -704,9 +704,9 @@ namespace Jalnora.KnowledgeBase
 			switch(version)
 			{
 				case GXSpecifierVersion.Version8:
-					return 8000;
+					return (int)GXSpecifierVersion.Version8;
 				case GXSpecifierVersion.Yi:
-					return 8500;
+					return (int)GXSpecifierVersion.Yi;
 				default:
 					throw new ArgumentException(string.Format("Unexpected GX Version: {0} ({1}).", version, (int)version), "version");
 			}
