@@ -1306,7 +1306,7 @@ namespace Jalnora.Common.Controls.Properties
                 // Display conversion failures fall back to ToString, so text is always produced
                 // for a non-null value.
                 if (m_converter != null && m_converter.CanConvertTo(typeof(string)))
-                    return (string)m_converter.ConvertToString(m_context, value);
+                    return m_converter.ConvertToString(m_context, value);
             }
             catch (Exception)
             {
