@@ -240,7 +240,7 @@ namespace Jalnora.Common.Properties
 		{
 			get
 			{
-				return (PropDefinition)this[index];
+				return this[index];
 			}
 			set
 			{
