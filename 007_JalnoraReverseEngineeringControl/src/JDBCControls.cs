@@ -266,7 +266,7 @@ namespace Jalnora.ReverseEngineering.Controls
 					if (str.Equals(""))
 						str = s;
                         
-					this.jdbcDriver.AddItem((object)s);
+					this.jdbcDriver.AddItem(s);
 				}
 
 				// Setting the text raises TextChanged, which writes the controls back into
