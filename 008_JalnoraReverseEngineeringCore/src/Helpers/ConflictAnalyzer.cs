@@ -1296,7 +1296,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 							((AddAttributeAction)action).ColumnHeading = currAtt.ColumnHeading;
 							((AddAttributeAction)action).ColumnText = currAtt.ColumnText;
 
-							((AddAttributeAction)action).AttributeLength = (long)Int64.Parse(attLength);
+							((AddAttributeAction)action).AttributeLength = Int64.Parse(attLength);
 							((AddAttributeAction)action).AttributeDecimals = int.Parse(attDecimals);
 							((AddAttributeAction)action).AttributeType = attType;
 							((AddAttributeAction)action).AllowNulls = currAtt.AllowNulls;
@@ -1340,7 +1340,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 							// and the sublevel comparison.
 							currAtt.AnalysisKeyName = ((AddAttributeAction)action).AttributeName;
 							
-							((AddAttributeAction)action).AttributeLength = (long)Int64.Parse(newAttLength);
+							((AddAttributeAction)action).AttributeLength = Int64.Parse(newAttLength);
 							((AddAttributeAction)action).AttributeDecimals = int.Parse(newAttDecimals);
 							((AddAttributeAction)action).AttributeType = newAttType;
 							((AddAttributeAction)action).AllowNulls = currAtt.AllowNulls;
