@@ -424,7 +424,7 @@ namespace Jalnora.ReverseEngineering.Wizard
 			//Do NOT get finish button clicks from here...
 			if (this.currentPage+1 < this.pages)
 			{
-				WizardPage currControl = (WizardPage)wizardControls[this.currentPage];
+				WizardPage currControl = wizardControls[this.currentPage];
 				currControl.FinishStep();
 			}
 		}
@@ -435,7 +435,7 @@ namespace Jalnora.ReverseEngineering.Wizard
 			// path as Next.
 			if (this.currentPage+1 == this.pages)
 			{
-				WizardPage currControl = (WizardPage)wizardControls[this.currentPage];
+				WizardPage currControl = wizardControls[this.currentPage];
 				currControl.FinishStep();
 			}
 		}
@@ -492,7 +492,7 @@ namespace Jalnora.ReverseEngineering.Wizard
 			// Must run before currentWizardPage is overwritten, or the event would report the new
 			// page as both previous and current.
 			this.previousWizardPage = this.currentWizardPage;
-			this.currentWizardPage = (WizardPage)wizardControls[index];
+			this.currentWizardPage = wizardControls[index];
 			//UI stuff
 			this.EnableDisableControls();
 			this.SetWindowText();
@@ -590,7 +590,7 @@ namespace Jalnora.ReverseEngineering.Wizard
 		
 		public WizardPage GetPage(int index)
 		{
-			return (WizardPage) this.wizardControls[index];
+			return this.wizardControls[index];
 		}
 
 		public void AddPage(WizardPage newPage)
