@@ -347,19 +347,19 @@ namespace Jalnora.ReverseEngineering.Controls
 			currentRule = null;
 			if (ComboRules.Text.Equals("Rename"))
 			{
-				currentRule = Rule.NewRule(1);
+				currentRule = Rule.NewRule(Rule.RENAME);
 			}
 			else if (ComboRules.Text.Equals("Replace"))
 			{
-				currentRule = Rule.NewRule(2);
+				currentRule = Rule.NewRule(Rule.REPLACE);
 			}
 			else if (ComboRules.Text.Equals("Change Type"))
 			{
-				currentRule = Rule.NewRule(3);
+				currentRule = Rule.NewRule(Rule.CHANGE_TYPE);
 			}
 			else if (ComboRules.Text.Equals("Add Relation"))
 			{
-				currentRule = Rule.NewRule(4);
+				currentRule = Rule.NewRule(Rule.ADD_RELATION);
 				// The shared relation editor must point at the rule being edited, both here and
 				// when a rule is picked from the list.
 				addRelationEditor.Rule = (AddRelationRule) currentRule;
@@ -620,17 +620,17 @@ namespace Jalnora.ReverseEngineering.Controls
 		private void SetFocusNextProperty()
 		{
 			GridItem g;
-			IEnumerator ygrid = allGridItems.GetEnumerator();
-			while (ygrid.MoveNext()) 
+			IEnumerator gridItemEnumerator = allGridItems.GetEnumerator();
+			while (gridItemEnumerator.MoveNext()) 
 			{
-				g = (GridItem) ygrid.Current;
+				g = (GridItem) gridItemEnumerator.Current;
 				// Items are matched by label, so with duplicate labels the first match wins. After
 				// the last item, focus wraps to the first.
 				if (g.Label.Equals(RuleGrid.SelectedGridItem.Label))
 				{
-					if (ygrid.MoveNext())
+					if (gridItemEnumerator.MoveNext())
 					{
-						g = (GridItem)ygrid.Current;
+						g = (GridItem)gridItemEnumerator.Current;
 						g.Select();
 					}
 					else
