@@ -1,618 +1,963 @@
 using System;
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
-using System.Xml.Serialization;
-using System.IO;
+using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.ComponentModel.Design.Serialization;
-using System.Globalization;
-using System.Windows.Forms;
-using System.Drawing.Design;
-using Jalnora.Helper;
+using System.IO;
+using System.Text;
+using Vallevan.Metadata;
+using Vallevan.Metadata.Helper;
 
-namespace Vallevan.Metadata
-{
-	namespace Designers{
-		/// <summary>
-		/// Reflection helpers that let the property-grid converters reach framework objects and
-		/// levels on whatever instance the grid is editing, whether the value sits in a
-		/// PropertyBag-backed hashtable or in a plain typed property.
-		/// </summary>
-		public class DesignerUtil{
-			private DesignerUtil(){}
-			
-			/// <summary>
-			/// Returns the first value whose runtime type equals propertyType exactly; a subclass
-			/// instance does not match. The hashtable is searched first, then the first public
-			/// property declared with that exact type. Returns null when neither matches.
-			/// </summary>
-			private static Object	GetObjectProperty(Object contextInstance, Type propertyType)
-			{
-				Object	propObject = null;
-		
-				//First Look in Property Bag
-				PropertyInfo propertyBagPI = GetPropertyBag(contextInstance);
-				PropertyInfo propertyHashPI = GetPropertyHash(contextInstance);
-				// The hashtable is read only when the instance exposes both a PropertyBag property
-				// list and a Hashtable property; either one alone is ignored.
-				if((propertyHashPI != null) && (propertyBagPI != null)){
-					Hashtable propertyHash = (Hashtable)propertyHashPI.GetGetMethod().Invoke(contextInstance, new object[0]);
-					foreach(Object hashObject in propertyHash.Values){
-						// A null value stored in the hashtable would throw here, so the hashtable
-						// is expected to hold only non-null values.
-						if(hashObject.GetType().Equals(propertyType)){
-							return hashObject;
-						}
-					}
-				}
-				
-				//If not found, look for Property
-				PropertyInfo fwkObjPI = null;
-				foreach(PropertyInfo p in contextInstance.GetType().GetProperties())
-				{
-					if(p.PropertyType.Equals(propertyType)){
-						fwkObjPI = p;
-						break;
-					}
-				}
-				if(fwkObjPI != null){
-					propObject = fwkObjPI.GetGetMethod().Invoke(contextInstance, new object[0]);
-				}
-				return propObject;
-			}
-			
-			/// <summary>
-			/// Writes propObject into the hashtable under the name of the first bag entry whose
-			/// TypeName starts with the BusinessFramework type name. Nothing happens when the
-			/// instance has no bag or no hashtable.
-			/// </summary>
-			private static void	SetObjectProperty(Object contextInstance, Type propertyType, Object propObject)
-			{				
-				//Look in Property Bag
-				PropertyInfo propertyBagPI = GetPropertyBag(contextInstance);
-				PropertyInfo propertyHashPI = GetPropertyHash(contextInstance);
-				if((propertyHashPI != null) && (propertyBagPI != null)){
-					PropertySpec keyProperty = null;
-					foreach(PropertySpec ps in (IList)propertyBagPI.GetGetMethod().Invoke(contextInstance, new object[0])){
-						// The trailing comma anchors the match to the full type name followed by
-						// its assembly part, so a type whose name only begins with this text does
-						// not match.
-						if(ps.TypeName.StartsWith("Vallevan.Metadata.BusinessFramework,")){
-							keyProperty = ps;
-							break;
-						}
-					}
-					Hashtable propertyHash = (Hashtable)propertyHashPI.GetGetMethod().Invoke(contextInstance, new object[0]);
-					// If no bag entry matched, keyProperty is still null and this line throws
-					// NullReferenceException.
-					propertyHash[keyProperty.Name] = propObject;
-					MethodInfo	propHashSet = propertyHashPI.GetSetMethod();
-					// The hashtable is assigned back through the setter, so any logic in that
-					// setter runs even though the same table was already changed in place.
-					propHashSet.Invoke(contextInstance, new object[]{propertyHash});
-				}
-			}
-			
-			/// <summary>
-			/// Finds the first public property whose type is the exact type of
-			/// PropertyBag.Properties. Returns null if there is none.
-			/// </summary>
-			private static PropertyInfo GetPropertyBag(Object contextInstance)
-			{
-				PropertyInfo propertyBagPI = null;
-				foreach(PropertyInfo p in contextInstance.GetType().GetProperties())
-				{
-					// A throwaway PropertyBag is created only to learn the runtime type of its
-					// Properties collection. It is rebuilt on every pass of the loop.
-					PropertyBag ps  =new PropertyBag();
-					if(p.PropertyType.Equals(ps.Properties.GetType())){
-						propertyBagPI = p;
-						break;
-					}
-				}
-				return propertyBagPI;
-			}
-			
-			/// <summary>
-			/// Takes the first public property typed exactly Hashtable. If the instance has
-			/// several, only the first one returned by reflection is used.
-			/// </summary>
-			private static PropertyInfo GetPropertyHash(Object contextInstance)
-			{
-				PropertyInfo propertyHashPI = null;
-				foreach(PropertyInfo p in contextInstance.GetType().GetProperties())
-				{
-					if(p.PropertyType.Equals(typeof(Hashtable))){
-						propertyHashPI = p;
-						break;
-					}
-				}
-				return propertyHashPI;
-			}
-			
-			
-			internal static FrameworkObject	GetFrameworkObject(Object contextInstance)
-			{
-				return (FrameworkObject)GetObjectProperty(contextInstance, typeof(FrameworkObject));
-			}
-			internal static void	SetBusinessFramework(Object contextInstance, BusinessFramework propObj)
-			{
-				SetObjectProperty(contextInstance, typeof(BusinessFramework), propObj);
-			}
-			
-			internal static Level	GetLevel(Object contextInstance)
-			{
-				return (Level)DesignerUtil.GetObjectProperty(contextInstance, typeof(Level));
-        	}
-
-		}
-		
-		/// <summary>
-		/// Offers the attribute names of the edited object's level as a drop-down list. The list is
-		/// not exclusive, so any typed text still reaches ConvertFrom.
-		/// </summary>
-		internal class AttributeTypeConverter : TypeConverter{
-			public override bool GetStandardValuesSupported(ITypeDescriptorContext context){
-				return true;
-			}
-			
-			public override bool GetStandardValuesExclusive(ITypeDescriptorContext context){
-				return false;
-			}
-			
-			/// <summary>
-			/// The level property is tried first. The root level of the framework object is the
-			/// fallback, and the list is empty when neither is available.
-			/// </summary>
-			public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context){
-				//Try to get Attribute root lvl
-				Level lvl = DesignerUtil.GetLevel(context.Instance);
-				if(lvl == null){
-					//Evt. look for Framework Type = Root lvl
-					FrameworkObject FWObj = DesignerUtil.GetFrameworkObject(context.Instance);
-					if(FWObj != null){
-						lvl = FWObj.RootLevel;
-					}
-				}
-				if(lvl != null){
-					ArrayList tmpAL = new ArrayList();
-					foreach(AttributeItem att in lvl.AttributeItems){
-						tmpAL.Add(att.Name);
-					}
-					string[] tmp = new string[tmpAL.Count];
-					tmpAL.CopyTo(tmp);
-					return new TypeConverter.StandardValuesCollection(tmp);
-				}
-				return new TypeConverter.StandardValuesCollection(new string[0]);
-			}
-			
-			public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(string))
-					return true;
-				return base.CanConvertFrom(context, destType);
-			}
-			public override bool CanConvertTo(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(InstanceDescriptor) || 
-					destType == typeof(string))
-					return true;
-				return base.CanConvertTo(context, destType);
-			}
-
-			/// <summary>
-			/// Matches the name exactly and case-sensitively. An unknown name returns null rather
-			/// than throwing, which clears the property.
-			/// </summary>
-			public override Object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value){
-				if(value is string){
-					//Try to get Attribute root lvl
-					Level lvl = DesignerUtil.GetLevel(context.Instance);
-					if(lvl == null){
-						//Evt. look for Framework Type = Root lvl
-						FrameworkObject FWObj = DesignerUtil.GetFrameworkObject(context.Instance);
-						if(FWObj != null){
-							lvl = FWObj.RootLevel;
-						}
-					}
-					if(lvl != null){
-						foreach(AttributeItem att in lvl.AttributeItems){
-							if(att.Name == (string)value){
-								return att;
-							}
-						}
-					}
-					//Impossible de résoudre la référence
-					return null;
-				}
-				return base.ConvertFrom(context, culture, value);
-			}
-
-			public override Object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, Object value, Type destType){
-				if(destType == typeof(InstanceDescriptor))
-					return null;//Incompatible with readonly properties (ReadOnlyAttribute)
-				if(destType == typeof(string)){
-					// A string can arrive here when ConvertFrom has not resolved it yet, so it is
-					// passed through unchanged. A null value falls to the base converter.
-					if(value is string){
-						return (string)value;
-					}
-					else if(value != null){
-						return ((AttributeItem)value).Name;
-					}
-				}
-				return base.ConvertTo(context, culture, value, destType);
-			}
-		}
-		
-		/// <summary>
-		/// The grid shows the framework as the full path of its assembly. Typing a path loads that
-		/// assembly and builds a new BusinessFramework from it.
-		/// </summary>
-		internal class BusinessFrameworkTypeConverter : TypeConverter{
-			public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(string))
-					return true;
-				return base.CanConvertFrom(context, destType);
-			}
-			public override bool CanConvertTo(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(InstanceDescriptor) || 
-					destType == typeof(string))
-					return true;
-				return base.CanConvertTo(context, destType);
-			}
-
-			public override Object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value){
-				if(value is string){
-					// Both the assembly name and its folder come from the path: for
-					// C:\fw\Model.dll the name is "Model" and the folder is C:\fw.
-					FileInfo fiBaseFile = new FileInfo((string)value);
-					BusinessFramework tmp = null;
-					try{
-                        tmp = new BusinessFramework(ReflectionAssemblyHelper.LoadLocalAssembly(Path.GetFileNameWithoutExtension(fiBaseFile.FullName), Path.GetDirectoryName(fiBaseFile.FullName)),
-                                    true, fiBaseFile.FullName);
-					}
-					catch(Exception ex){
-						// Rethrowing with "throw ex" resets the stack trace to this line.
-						throw ex;
-					}
-					return tmp;
-				}
-				return base.ConvertFrom(context, culture, value);
-			}
-
-			public override Object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, Object value, Type destType){
-				if(destType == typeof(InstanceDescriptor))
-					return null;//Incompatible with readonly properties (ReadOnlyAttribute)
-				if(destType == typeof(string)){
-					// A null value is treated as a fresh object. As a side effect, the current
-					// framework is written into the instance's hashtable before its path is shown.
-					if(value == null){//Cas d'une construction vide
-						DesignerUtil.SetBusinessFramework(context.Instance, BusinessFramework.CurrentBusinessFramework);
-						return BusinessFramework.CurrentBusinessFramework.FrameworkAssemblyPath;
-					}
-					else{
-						return ((BusinessFramework)value).FrameworkAssemblyPath;
-					}
-				}
-				return base.ConvertTo(context, culture, value, destType);
-			}
-		}
-		
-		/// <summary>
-		/// Resolves a framework object by name in the current global framework, not in any
-		/// framework held by the edited instance.
-		/// </summary>
-		internal class FrameworkObjectTypeConverter : TypeConverter{
-			public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(string))
-					return true;
-				return base.CanConvertFrom(context, destType);
-			}
-			public override bool CanConvertTo(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(InstanceDescriptor) || 
-					destType == typeof(string))
-					return true;
-				return base.CanConvertTo(context, destType);
-			}
-
-			public override Object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value){
-				if(value is string){
-					return BusinessFramework.CurrentBusinessFramework.FindFrameworkObjectByName((string)value);
-				}
-				return base.ConvertFrom(context, culture, value);
-			}
-
-			public override Object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, Object value, Type destType){
-				if(destType == typeof(InstanceDescriptor))
-					return null;//Incompatible with readonly properties (ReadOnlyAttribute)
-				if(destType == typeof(string)){
-					// A null value falls to the base converter.
-					if(value != null){
-						return ((FrameworkObject)value).ObjectName;
-					}
-				}
-				return base.ConvertTo(context, culture, value, destType);
-			}
-		}
-		
-		/// <summary>
-		/// Offers the level names of the edited object's framework metadata. The list is empty when
-		/// no framework object can be found.
-		/// </summary>
-		internal class LevelTypeConverter : TypeConverter{
-			public override bool GetStandardValuesSupported(ITypeDescriptorContext context){
-				return true;
-			}
-			
-			public override bool GetStandardValuesExclusive(ITypeDescriptorContext context){
-				return false;
-			}
-			
-			public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context){
-				FrameworkObject FWObj = DesignerUtil.GetFrameworkObject(context.Instance);
-				if(FWObj != null){
-					// The array is sized from Count before the loop, so the collection must not
-					// change while it is being enumerated.
-					string[] tmp = new string[FWObj.Metadata.Levels.Count];
-					int counter = 0;
-					foreach(Level lvl in FWObj.Metadata.Levels){
-						tmp[counter++] = lvl.Name;
-					}
-					return new TypeConverter.StandardValuesCollection(tmp);
-				}
-				return new TypeConverter.StandardValuesCollection(new string[0]);
-			}
-			
-			public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(string))
-					return true;
-				return base.CanConvertFrom(context, destType);
-			}
-			public override bool CanConvertTo(ITypeDescriptorContext context, Type destType){
-				if(destType == typeof(InstanceDescriptor) || 
-					destType == typeof(string))
-					return true;
-				return base.CanConvertTo(context, destType);
-			}
-
-			/// <summary>
-			/// The first level with an exactly matching name wins. Unknown names and a missing
-			/// framework object both return null.
-			/// </summary>
-			public override Object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value){
-				if(value is string){
-					//Look for Framework Type = Root lvl
-					FrameworkObject FWObj = DesignerUtil.GetFrameworkObject(context.Instance);
-					if(FWObj != null){
-						foreach(Level lvl in FWObj.Metadata.Levels){
-							if(lvl.Name == (string)value){
-								return lvl;
-							}
-						}
-					}
-					//Impossible de résoudre la référence
-					return null;
-				}
-				return base.ConvertFrom(context, culture, value);
-			}
-
-			public override Object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, Object value, Type destType){
-				if(destType == typeof(InstanceDescriptor))
-					return null;//Incompatible with readonly properties (ReadOnlyAttribute)
-				if(destType == typeof(string)){
-					if(value is string){
-						return (string)value;
-					}
-					else if(value != null){
-						return ((Level)value).Name;
-					}
-				}
-				return base.ConvertTo(context, culture, value, destType);
-			}
-		}
-	}
-	
-	public class FrameworkObjectSorter : IComparer
-	{
-		public FrameworkObjectSorter()
-		{
-		}
-
-		/// <summary>
-		/// Orders framework objects by ObjectName ignoring case, using the current culture. Both
-		/// arguments must be FrameworkObject instances, or the cast throws.
-		/// </summary>
-		public int Compare(Object x, Object y)
-		{
-			return ((new CaseInsensitiveComparer()).Compare((object)((FrameworkObject)x).ObjectName, (object)((FrameworkObject)y).ObjectName));
-		}
-	}
-	
+namespace Vallevan.Metadata {
 	[Serializable]
-	public class CustomPropertiesDictionary : Hashtable
-	{
-		/// <summary>
-		/// Returns null both for a missing key and for a key stored with a null value. A non-string
-		/// value throws InvalidCastException.
-		/// </summary>
-		public string GetCustomPropertyByName(string name)
-		{
-			if (this[name] != null)
-			{
-				return (string)this[name];
-			}
-			return null;
-		}
-	}
+	public class Metadata {
+		private const string sBaseMessage = "ValleVan Metadata Exception: ";
+		private List<OneToMany> oneToManyListSortFiltered = null;
+		private ArrayList levels;
+		private ArrayList param;
+		private ArrayList roles;
+		private ArrayList oneToManys;
+		private Hashtable manyToOnes;
+		private ArrayList lookupInfos;
+		private Hashtable customProperties;
+		private Hashtable objectLinks;
+		private List<FormulaDependency> formulaDependencies;
+		private string objName;
+		private string objDsc;
+		private string dataSetName;
+		private string dataAdapterName;
+		private string nameSpace;
+		private string nameAssembly;
+		private string lowCardinality;
+		private string m_ObjectPath;
 
-	/// <summary>
-	/// Describes a client-side event together with its input and output attribute parameters.
-	/// </summary>
-	[ Serializable ]
-	public class ClientSideEvent
-	{
-		private string				m_Name;
-		private FrameworkObject		m_FrameworkObject;
-		private AttributeItem		m_AttributeItem;
-		private Level				m_Level;
-		/// <summary>
-		/// This runs before the field initializers, so the parameter lists are always created, even
-		/// for the parameterless constructor.
-		/// </summary>
-		public ClientSideEvent():this("", null){}
-		private List<ClientSideParameter> m_InputParameters = new List<ClientSideParameter>();
-		private List<ClientSideParameter> m_OutputParameters = new List<ClientSideParameter>();
-		
-		public ClientSideEvent(string name, AttributeItem attributeItem)
-		{
-			m_Name = name;
-			m_AttributeItem = attributeItem;
-			// The framework object and the level come from the attribute only at construction;
-			// setting AttributeItem later does not update them.
-			if(attributeItem != null){
-				m_FrameworkObject = attributeItem.FrameworkObject;
-				m_Level = attributeItem.Level;
-			}
-		}
-		public string Name
-		{
-			get{return m_Name;}
-			set{m_Name = value;}
-		}
-		public FrameworkObject FrameworkObject
-		{
-			get{return m_FrameworkObject;}
-			set{m_FrameworkObject = value;}
-		}
-		public AttributeItem AttributeItem
-		{
-			get{return m_AttributeItem;}
-			set{m_AttributeItem = value;}
-		}
-		public Level	Level
-		{
-			get{return m_Level;}
-			set{m_Level = value;}
-		}
-		public List<ClientSideParameter>	InputParameters
-		{
-			get{ return m_InputParameters;}
-		}
-		public List<ClientSideParameter>	OutputParameters
-		{
-			get{ return m_OutputParameters;}
-		}
-		/// <summary>
-		/// Case-insensitive lookup using ToUpper in the current culture. Only parameters of type
-		/// Attribute are checked, and each one must have a non-null AttributeItem.
-		/// </summary>
-		public AttributeItem	FindAttributeInputByName(string name)
-		{
-			foreach(ClientSideParameter pj in this.InputParameters)
-			{
-				if(pj.ParameterType == ClientSideParameterType.Attribute)
-				{
-					if(pj.AttributeItem.Name.ToUpper() == name.ToUpper())
-					{
-						return pj.AttributeItem;
-					}
-				}
-			}
-			return null;
-		}
-		public AttributeItem	FindAttributeOutputByName(string name)
-		{
-			foreach(ClientSideParameter pj in this.OutputParameters)
-			{
-				if(pj.ParameterType == ClientSideParameterType.Attribute)
-				{
-					if(pj.AttributeItem.Name.ToUpper() == name.ToUpper())
-					{
-						return pj.AttributeItem;
-					}
-				}
-			}
-			return null;
-		}
-		
-		/// <summary>
-		/// Text format is "inputs;outputs;name", with the attribute names in each list separated by
-		/// commas. For example "A,B;C;onChange" gives inputs A and B, output C and name onChange.
-		/// Fewer than three parts return null; any parts after the third are ignored.
-		/// </summary>
-		public static ClientSideEvent LoadClientSideEvent(string ClientSideEventString, FrameworkObject FrameworkObject, AttributeItem attEvent, Level lvl)
-		{
-			string[] parts = ClientSideEventString.Split(';');
-			if(parts.Length > 2)
-			{
-				string[] inputAtts = parts[0].Split(',');
-				string[] outputAtts = parts[1].Split(',');
-				string name = parts[2];
-				ClientSideEvent tmp = new ClientSideEvent(name, attEvent);
-                tmp.Level = lvl;
-				//Input parameters
-				foreach(string InputAtt in inputAtts)
-				{
-					// Names the framework object does not know are skipped without error. An empty
-					// list segment gives one empty name, which normally finds nothing.
-					AttributeItem tmpAttItem = FrameworkObject.FindAttributeByName(InputAtt);
-					if(tmpAttItem != null)
-					{
-						ClientSideParameter ClientSideParameter = new ClientSideParameter(ClientSideParameterType.Attribute, "", tmpAttItem);
-						tmp.InputParameters.Add(ClientSideParameter);
-					}
-				}
-				//Output Parameters
-				foreach(string OutputAtt in outputAtts)
-				{
-					AttributeItem tmpAttItem = FrameworkObject.FindAttributeByName(OutputAtt);
-					if(tmpAttItem != null)
-					{
-						ClientSideParameter ClientSideParameter = new ClientSideParameter(ClientSideParameterType.Attribute, "", tmpAttItem);
-						tmp.OutputParameters.Add(ClientSideParameter);
-					}
-				}
-				return tmp;
-			}
-			return null;
-		}
-	}
+		private FrameworkObject m_FrameworkObject;
 
-	[Serializable]
-	public class ClientSideParameter
-	{
-		private ClientSideParameterType	m_ParameterType;
-		private string			m_ParameterValue;
-		private AttributeItem	m_AttributeItem;
 		/// <summary>
-		/// The default parameter is of type Attribute with an empty value and no attribute item.
+		/// Parses the schema stream and fills every collection; any parse failure is rethrown with
+		/// the ValleVan prefix and the original message.
 		/// </summary>
-		public ClientSideParameter():this(ClientSideParameterType.Attribute, ""){}
-		
-		public ClientSideParameter(ClientSideParameterType parameterType, string parameterValue)
-		{
-			m_ParameterType = parameterType;
-			m_ParameterValue = parameterValue;
+		public Metadata(Stream xsdStream, FrameworkObject fo) {
+			this.FrameworkObject = fo;
+			XmlDocument dkDoc = null;
+
+			try { 
+				dkDoc = new XmlDocument();
+				// With no resolver, external entities and included schemas are not fetched while
+				// loading.
+				dkDoc.XmlResolver = null;
+				// StreamReader still honours a byte order mark; without one the text is read in
+				// the system's default ANSI code page.
+				dkDoc.Load(new StreamReader(xsdStream, Encoding.Default));
+			}
+			catch(Exception e) {
+				throw new Exception(sBaseMessage + e.Message);
+			}
+
+			LoadData(dkDoc);
 		}
-		public ClientSideParameter(ClientSideParameterType parameterType, string parameterValue, AttributeItem att):this(parameterType, parameterValue)
-		{
-			m_AttributeItem = att;
+
+		/// <summary>
+		/// The order of the loaders matters: parameters take RootLevel, and relations, lookups,
+		/// links and formulas resolve names through FindAttributeByName, so the structure must be
+		/// loaded before all of them.
+		/// </summary>
+		private void LoadData(XmlDocument doc) {
+			levels = new ArrayList();
+			param = new ArrayList();
+			roles = new ArrayList();
+			oneToManys = new ArrayList();
+			manyToOnes = new Hashtable();
+			lookupInfos = new ArrayList();
+			objectLinks = new Hashtable();
+			formulaDependencies = new List<FormulaDependency>();
+			XmlNamespaceManager nsmgr = new XmlNamespaceManager(doc.NameTable);
+			nsmgr.AddNamespace("xs", "http://www.w3.org/2001/XMLSchema");
+			nsmgr.AddNamespace("dkdata", "http://www.vallevan.com/XMLSchema");
+			nsmgr.AddNamespace("msprop", "urn:schemas-microsoft-com:xml-msprop");
+			nsmgr.AddNamespace("user", "userdata.xsd");
+			LoadInformation(doc, nsmgr);
+			LoadStructure(doc, nsmgr);
+			LoadParam(doc, nsmgr);
+			LoadRelation(doc, nsmgr);
+			LoadRoles(doc, nsmgr);
+			LoadLookupInfo(doc, nsmgr);
+			LoadObjectLinks(doc, nsmgr);
+			LoadFormulaDependencies(doc, nsmgr);
 		}
-		public ClientSideParameterType	ParameterType
-		{
-			get{return this.m_ParameterType;}
+
+		private void LoadInformation(XmlDocument doc, XmlNamespaceManager nsmgr) {			
+			try {
+				// Every required header attribute below throws a null reference if absent, and
+				// that is reported as the generic message in the catch.
+				XmlNode nodeInformation = doc.SelectSingleNode("/xs:schema/xs:element", nsmgr);
+				XmlNode attrInfo =  nodeInformation.Attributes.GetNamedItem("msprop:DataSetName");
+                // DataSetName is optional; the element's own name is used when it is missing.
+                if (attrInfo == null)
+                {
+                    attrInfo = nodeInformation.Attributes.GetNamedItem("name");
+                }
+				dataSetName = attrInfo.Value;
+				attrInfo =  nodeInformation.Attributes.GetNamedItem("msprop:DataAdapterName");
+				dataAdapterName = attrInfo.Value;
+				attrInfo =  nodeInformation.Attributes.GetNamedItem("msprop:ObjectName");
+				objName = attrInfo.Value;
+				attrInfo =  nodeInformation.Attributes.GetNamedItem("msprop:ObjectDescription");
+				objDsc = attrInfo.Value;
+				attrInfo = nodeInformation.Attributes.GetNamedItem("msprop:NameSpace");
+				nameSpace = attrInfo.Value;
+				// Derived, not read: a NameSpace of "Sales" gives "SalesBusinessFramework".
+				nameAssembly = this.nameSpace + "BusinessFramework";
+				//Low Cardinality
+				attrInfo = nodeInformation.Attributes.GetNamedItem("msprop:Vallevan.LowCardinality");
+				if (attrInfo != null)
+					lowCardinality = attrInfo.Value;
+				attrInfo = nodeInformation.Attributes.GetNamedItem("msprop:ObjectPath");
+				if (attrInfo != null)
+					m_ObjectPath = attrInfo.Value;
+				//Custom Properties	
+				customProperties = LoadCustomProperties(nodeInformation);		
+			}
+			catch(Exception) {
+				throw new Exception("ValleVan Metadata Exception: Can not find Structure element");
+			}
 		}
-		public string	ParameterValue
-		{
-			get{return this.m_ParameterValue;}
-			set{this.m_ParameterValue = value;}
+
+		/// <summary>
+		/// Adds one AttributeItem per typed child element of the level, in document order; Length,
+		/// Decimals and Caption are required and a missing or non-numeric value throws.
+		/// </summary>
+		private void LoadLevel(XmlNode nodeLevel, Level lvl, XmlNamespaceManager nsmgr) {
+			XmlNodeList nodeListLvlAtt = nodeLevel.SelectNodes("./xs:complexType/xs:sequence/xs:element[@type]", nsmgr);
+			foreach(XmlNode attr in nodeListLvlAtt)  {
+				bool bReadOnly = false;
+				bool bAutoNum = false;
+				bool bIsDomainAtt = false;
+				bool bAllowDBNull = false;
+				bool bIsKey = false;
+				bool bAutoGenerated = false;
+				bool bIsEnumeration = false;
+				bool bRightTrim = false;
+				bool bTreatEmptyAsNull = false;
+				bool bIsInReader = false;
+				// Boolean flags in this method accept only "true" or "True"; any other text,
+				// including "TRUE" or "1", counts as false.
+				XmlNode node = attr.Attributes.GetNamedItem("msprop:IsKey");
+				if(node != null)
+					bIsKey = (node.Value == "true" || node.Value == "True");
+				node = attr.Attributes.GetNamedItem("msprop:ReadOnly");
+				if(node != null)
+					bReadOnly = (node.Value == "true" || node.Value == "True");
+				AttributeItem attItem = new AttributeItem(attr.Attributes["name"].Value, bIsKey, bReadOnly);
+				node = attr.Attributes.GetNamedItem("msprop:VallevanType");
+				attItem.DataType = GetDkType(attr.Attributes["type"].Value, node);
+				attItem.Length = Int32.Parse(attr.Attributes["msprop:Length"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				// A Guid always gets length 36 whatever the schema says, matching its hyphenated
+				// text form.
+				if (attItem.DataType == VallevanType.Guid)
+					attItem.Length = 36;
+				attItem.Decimals = Int32.Parse(attr.Attributes["msprop:Decimals"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				attItem.Description = attr.Attributes["msprop:Caption"].Value;
+				node = attr.Attributes.GetNamedItem("msprop:SuperType");
+				if (node != null)
+					attItem.SuperType = node.Value;
+				node = attr.Attributes.GetNamedItem("msprop:AutoNumber");
+				if(node != null)
+					bAutoNum = (node.Value == "true" || node.Value == "True");
+				attItem.AutoNumber = bAutoNum;
+				node = attr.Attributes.GetNamedItem("msprop:AllowDBNulls");
+				if(node != null)
+					bAllowDBNull = (node.Value == "true" || node.Value == "True");
+				attItem.AllowDBNull = bAllowDBNull;
+				node = attr.Attributes.GetNamedItem("msprop:AutoGenerated");
+				if(node != null)
+					bAutoGenerated = (node.Value == "true" || node.Value == "True");
+				attItem.AutoGenerated = bAutoGenerated;
+				node = attr.Attributes.GetNamedItem("msprop:IsEnumeration");
+				if(node != null)
+					bIsEnumeration = (node.Value == "true" || node.Value == "True");
+				attItem.IsEnumeration = bIsEnumeration;
+				node = attr.Attributes.GetNamedItem("msprop:EnumerationType");
+				if(node != null)
+					attItem.EnumerationType = node.Value;
+				//Domain
+				node = attr.Attributes.GetNamedItem("msprop:IsDomainAttribute");
+				if(node != null)
+					bIsDomainAtt = (node.Value == "true" || node.Value == "True");
+				attItem.IsDomainAttribute = bIsDomainAtt;
+				// The first attribute seen with a given DomainType creates the shared Domain from
+				// its own settings; later attributes with the same type reuse it unchanged, even
+				// if their length or type differ.
+				if (bIsDomainAtt) {
+					node = attr.Attributes.GetNamedItem("msprop:DomainType");
+					if(node != null) {
+						string sDomainType = node.Value;
+						if (!this.FrameworkObject.BusinessFramework.Domains.Contains(sDomainType)) {
+							Domain d = new Domain(sDomainType);
+							d.CopyFromAttribute(attItem);
+							this.FrameworkObject.BusinessFramework.Domains[sDomainType] = d;
+						}
+						attItem.Domain = (Domain)this.FrameworkObject.BusinessFramework.Domains[sDomainType]; 
+					}
+				}
+				//RightTrim
+				node = attr.Attributes.GetNamedItem("msprop:RightTrim");
+				if(node != null)
+					bRightTrim = (node.Value == "true" || node.Value == "True");
+				attItem.RightTrim = bRightTrim;
+				//TreatEmptyAsNull
+				node = attr.Attributes.GetNamedItem("msprop:TreatEmptyAsNull");
+				if(node != null)
+					bTreatEmptyAsNull = (node.Value == "true" || node.Value == "True");
+				attItem.TreatEmptyAsNull = bTreatEmptyAsNull;
+				node = attr.Attributes.GetNamedItem("msprop:IsInReader");
+				if(node != null)
+					bIsInReader = (node.Value == "true" || node.Value == "True");
+				attItem.IsInReader = bIsInReader;
+				//Regular Expression
+				node = attr.Attributes.GetNamedItem("msprop:RegularExpression");
+				if(node != null)
+					attItem.RegularExpression = node.Value;
+				// Captures every msprop attribute, including the ones already mapped above, so
+				// templates can read any of them by name.
+				attItem.CustomProperties = LoadCustomProperties(attr);
+				attItem.Level = lvl;
+				lvl.Items.Add(attItem);
+            }
 		}
-		public AttributeItem	AttributeItem
-		{
-			get{return m_AttributeItem;}
-			set{m_AttributeItem = value;}
+
+		/// <summary>
+		/// Keys are local names without the msprop prefix, e.g. "msprop:Caption" is stored as
+		/// "Caption"; attributes in other namespaces are ignored.
+		/// </summary>
+		private Hashtable LoadCustomProperties(XmlNode nodeAtt) {
+			Hashtable customProperties = new Hashtable();
+            foreach (XmlAttribute attr in nodeAtt.Attributes)
+            {
+                if (attr.NamespaceURI == "urn:schemas-microsoft-com:xml-msprop")
+                {
+                    customProperties.Add(attr.LocalName, attr.Value);
+                }
+            }
+			return customProperties;
 		}
-	}
+
+		/// <summary>
+		/// Depth-first search of nested levels only; attributes are skipped, and the name must
+		/// match exactly, including case.
+		/// </summary>
+		private Level FindInLevel(Level lvl, string name) {
+			
+			foreach(IStructureItem item in lvl.Items) {
+				if(item.Type == ItemType.Level) {
+					if(item.Name == name) {
+						return (Level)item;}
+					Level found = FindInLevel((Level)item, name);
+					if(found != null)
+						return found;
+				}
+			}
+			return null; 				 		
+		}
+
+		/// <summary>
+		/// Only the root is matched ignoring case; nested levels go through the exact-match search.
+		/// Throws if no structure was loaded.
+		/// </summary>
+		public Level FindLevel(string idLevel) {
+			Level root = (Level)this.levels[0];  //root Level
+			if (root.Name.ToUpper() == idLevel.ToUpper())
+				return root;
+			return FindInLevel(root, idLevel);
+		}
+
+		/// <summary>
+		/// Compares LevelName, not Name, ignoring case, across the flat list of all levels.
+		/// </summary>
+		public Level FindLevelByLevelName(string levelName) {
+			foreach(Level lvl in this.levels)
+				if(lvl.LevelName.ToUpper() == levelName.ToUpper())
+					return lvl;
+			return null; 				 		
+		}
+
+		/// <summary>
+		/// Returns the first match in Levels order, so with duplicate names the root level wins
+		/// over nested ones.
+		/// </summary>
+		public AttributeItem FindAttributeByName(string attributeName) {
+			AttributeItem ai;
+			foreach (Level lvl in this.Levels) { 
+                ai = lvl.FindAttributeByName(attributeName);
+                if (ai != null) 
+                    return ai; 
+            }
+			return null; 				 		
+		}
+		public AttributeItem FindAttributeBySuperTypeName(string attributeSuperTypeName) {
+			AttributeItem ai;
+			foreach (Level lvl in this.Levels) { 
+                ai = lvl.FindAttributeBySuperTypeName(attributeSuperTypeName);
+				if (ai != null) 
+                    return ai; 
+            }
+			return null; 				 		
+		}
+		/// <summary>
+		/// Builds the level tree: the root is the element whose ParentLvl is empty, and children
+		/// are the elements whose ParentLvl equals their parent's name.
+		/// </summary>
+		private void LoadStructure(XmlDocument doc, XmlNamespaceManager nsmgr) {
+			XmlNode structure;
+			try {
+                structure = doc.SelectSingleNode("//xs:complexType", nsmgr);
+			}
+			catch(Exception) {
+				throw new Exception("ValleVan Metadata Exception: Can not find Structure element");	
+			}
+			XmlNode nodeFirstLevel;
+			string firstLvlName = "";
+			try { 
+				// The leading // searches the whole document, not just the first complexType, so
+				// the first element with an empty ParentLvl anywhere becomes the root.
+				nodeFirstLevel = structure.SelectSingleNode("//xs:element[@msprop:ParentLvl='']", nsmgr);
+				firstLvlName = nodeFirstLevel.Attributes["name"].Value;
+			}
+			catch {
+				throw new Exception("ValleVan Metadata Exception: There isn't a first Level in the structure");
+			}
+			try { 
+				Level firstLvl = new Level(firstLvlName);
+				firstLvl.ParentLevelString = nodeFirstLevel.Attributes["msprop:ParentLvl"].Value;
+				XmlNode node  =  nodeFirstLevel.Attributes.GetNamedItem("msprop:Description");
+				if (node != null) 
+					firstLvl.Description = node.Value;						
+				// EditInDataGrid defaults to true and is turned off only by "false" or "False".
+				bool bEditInDataGrid = true; 
+				node = nodeFirstLevel.Attributes.GetNamedItem("msprop:Vallevan.EditInDataGrid");
+				if(node != null) {
+					if (node.Value == "false" || node.Value == "False")
+						bEditInDataGrid = false;
+				}
+				firstLvl.EditInDataGrid = bEditInDataGrid;
+
+				firstLvl.CustomProperties = LoadCustomProperties(nodeFirstLevel);
+
+				// The root is added first so that it always sits at index 0 of levels; RootLevel
+				// and FindLevel rely on this.
+				levels.Add(firstLvl);
+				LoadLevel(nodeFirstLevel, firstLvl, nsmgr);
+				// The level name is spliced into the XPath literal, so a name containing a single
+				// quote makes the query fail.
+				XmlNodeList nodeListLvl = structure.SelectNodes("//xs:element[@msprop:ParentLvl='" + firstLvlName + "']", nsmgr);
+				LoadStructureLevel(nodeListLvl, firstLvl, structure, nsmgr);
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Error loading Structure. " + e.Message);
+			}
+		}
+		/// <summary>
+		/// Recurses depth-first, so levels ends up in pre-order: each level directly followed by
+		/// its descendants.
+		/// </summary>
+		private void LoadStructureLevel(XmlNodeList nodesRestLevel, Level lvl, XmlNode nodeStructure, XmlNamespaceManager nsmgr) {
+			if(nodesRestLevel != null) {
+				foreach(XmlNode nodeRestLevel in nodesRestLevel) {
+					string lvlName = "";					
+					if(nodeRestLevel != null) {
+						try {
+							lvlName = nodeRestLevel.Attributes["name"].Value;
+						}
+						catch  {
+							throw new Exception("ValleVan Metadata Exception: There isn't a name for Level");
+						}
+						Level nextLvl = new Level(lvlName);
+						nextLvl.ParentLevelString = nodeRestLevel.Attributes["msprop:ParentLvl"].Value;
+						XmlNode node = nodeRestLevel.Attributes.GetNamedItem("msprop:Description");
+						if (node != null) 
+							nextLvl.Description = node.Value;
+						bool bEditInDataGrid = true; 
+						node = nodeRestLevel.Attributes.GetNamedItem("msprop:Vallevan.EditInDataGrid");
+						if(node != null) {
+							if (node.Value == "false" || node.Value == "False")
+								bEditInDataGrid = false;
+						}
+						nextLvl.EditInDataGrid = bEditInDataGrid;
+
+						nextLvl.CustomProperties = LoadCustomProperties(nodeRestLevel);
+
+						// Each level's attributes are loaded before it is linked to its parent and
+						// before its own children are searched.
+						LoadLevel(nodeRestLevel, nextLvl, nsmgr);
+						lvl.Items.Add(nextLvl);
+                        levels.Add(nextLvl);
+						XmlNodeList nodeListLvl = nodeStructure.SelectNodes("//xs:element[@msprop:ParentLvl='" + lvlName + "']", nsmgr);
+						LoadStructureLevel(nodeListLvl, nextLvl, nodeStructure, nsmgr);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Maps an XSD type plus the optional VallevanType hint to VallevanType; unknown XSD types
+		/// fall back to String.
+		/// </summary>
+		private VallevanType GetDkType(string strValue, XmlNode xmlAtt) {
+			if(strValue == "xs:string") {
+                if (xmlAtt != null)
+                {
+                    // For strings the hint picks "svchar" as VarChar, "vchar" as Text and "guid"
+                    // as Guid; any other hint or none gives String.
+                    if (xmlAtt.Value == "svchar")
+                    {
+                        return VallevanType.VarChar;
+                    } else if (xmlAtt.Value == "vchar")
+                        {
+                            return VallevanType.Text;
+                        } else if (xmlAtt.Value == "guid")
+	                            {
+	                                return VallevanType.Guid;
+	                            } else
+	                                return VallevanType.String;
+                } else
+                    return VallevanType.String;
+	        } else if(strValue == "xs:int")
+            {
+				return VallevanType.Int;
+		    } else if(strValue == "xs:short")
+            {
+				return VallevanType.Short;
+			} else if(strValue == "xs:double")
+            {
+				return VallevanType.Double;
+			} else if(strValue == "xs:long")
+            {
+				return VallevanType.Long;
+			} else if(strValue == "xs:decimal")
+            {
+				return VallevanType.Decimal;
+			} else if(strValue == "xs:base64Binary")
+            {
+				return VallevanType.Blob;
+			} else if(strValue == "xs:boolean")
+            {
+				return VallevanType.Boolean;
+			} else if(strValue == "xs:dateTime") {
+                if (xmlAtt != null)
+                {
+                    // For dateTime only the hint "dtime" keeps the time part; anything else, or no
+                    // hint, gives Date.
+                    if (xmlAtt.Value == "dtime")
+                    {
+                        return VallevanType.DateTime;
+                    }
+                    else
+                    {
+                        return VallevanType.Date;
+                    }
+                }
+                else
+                    return VallevanType.Date;
+		    } else
+            {
+				    return VallevanType.String;
+			}
+		}
+
+		/// <summary>
+		/// Parameters use the dkdata attribute names instead of msprop, and all belong to the root
+		/// level.
+		/// </summary>
+		private void LoadParam(XmlDocument doc, XmlNamespaceManager nsmgr) {
+			try {
+				XmlNode nodeParameters = doc.SelectSingleNode("//dkdata:parameters", nsmgr);
+				if(nodeParameters != null) {
+					XmlNodeList nodesListParametersAtt = nodeParameters.SelectNodes("./dkdata:parameter", nsmgr);
+					foreach (XmlNode attr in nodesListParametersAtt) {
+						bool bReadOnly = false;
+						bool bIsKey = false;
+						bool bIsEnumeration = false;
+						bool bIsArray = false;
+						XmlNode node = attr.Attributes.GetNamedItem("dkdata:isKey");
+                         if (node != null)
+                         {
+                             bIsKey = (node.Value == "true" || node.Value == "True");
+                         }
+						 node = attr.Attributes.GetNamedItem("dkdata:readonly");
+                         if (node != null)
+                         {
+                             bReadOnly = (node.Value == "true" || node.Value == "True");
+                         }
+	                     AttributeItem attItem = new AttributeItem( attr.Attributes["name"].Value, bIsKey, bReadOnly);
+	                     node = attr.Attributes.GetNamedItem("dkdata:type");
+	                     attItem.DataType = GetDkType(attr.Attributes["type"].Value, node);
+	                     // Length, decimals and description are required here too; a missing one
+	                     // aborts loading of all parameters.
+	                     attItem.Length = Int32.Parse(attr.Attributes["dkdata:length"].Value, System.Globalization.CultureInfo.InvariantCulture);
+	                     if (attItem.DataType == VallevanType.Guid)
+	                         attItem.Length = 36;
+	                     attItem.Decimals = Int32.Parse(attr.Attributes["dkdata:decimals"].Value, System.Globalization.CultureInfo.InvariantCulture);
+	                     attItem.Description = attr.Attributes["dkdata:description"].Value;
+	                     node = attr.Attributes.GetNamedItem("dkdata:isenumeration");
+	                     if (node != null)
+	                         bIsEnumeration = (node.Value == "true" || node.Value == "True");
+	                     attItem.IsEnumeration = bIsEnumeration;
+	                     node = attr.Attributes.GetNamedItem("dkdata:enumerationtype");
+	                     if (node != null)
+	                         attItem.EnumerationType = node.Value;
+
+	                     node = attr.Attributes.GetNamedItem("dkdata:isArray");
+	                     if (node != null)
+	                         bIsArray = (node.Value == "true" || node.Value == "True");
+	                     attItem.IsArray = bIsArray;
+						 node = attr.Attributes.GetNamedItem("dkdata:basedon");
+                         if (node != null)
+                         {
+                            attItem.BasedOn = node.Value;
+                         }
+
+						 attItem.Level = this.RootLevel;
+                         attItem.CustomProperties = LoadCustomProperties(attr);
+                         param.Add(attItem);
+		 			}
+				}
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Can not load parameters. " + e.Message);
+			}			
+		}
+
+        /// <summary>
+        /// Relation keys that don't match a loaded attribute get a bare placeholder AttributeItem
+        /// that is neither key nor read-only, so the relation keeps its full key list.
+        /// </summary>
+        private void LoadRelation(XmlDocument doc, XmlNamespaceManager nsmgr)
+        {
+			try { 
+				XmlNode nodeRelations = doc.SelectSingleNode("//dkdata:relations", nsmgr);
+				if(nodeRelations != null) {
+					XmlNodeList nodesOneToMany = nodeRelations.SelectNodes("./dkdata:oneToMany/dkdata:relation", nsmgr);
+					foreach (XmlNode nodeOneToMany in nodesOneToMany) {
+						OneToMany oneToMany = new OneToMany(
+							nodeOneToMany.Attributes["name"].Value, 
+							nodeOneToMany.Attributes["dkdata:Description"].Value, 
+							nodeOneToMany.Attributes["dkdata:DataSetName"].Value,
+							nodeOneToMany.Attributes["dkdata:DataAdapterName"].Value);
+						XmlNodeList nodeListAttr = nodeOneToMany.SelectNodes("./dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							oneToMany.Keys.Add(ai);
+						}
+						oneToManys.Add(oneToMany);
+					}
+					XmlNodeList nodesManyToOne = nodeRelations.SelectNodes("./dkdata:manyToOne/dkdata:relation", nsmgr);
+					foreach (XmlNode nodeManyToOne in nodesManyToOne) {
+						// The last argument is derived from the adapter name: "OrderAdapter" gives
+						// "IOrderAdapter".
+						ManyToOne manyToOne = new ManyToOne(
+							nodeManyToOne.Attributes["name"].Value, 
+							nodeManyToOne.Attributes["dkdata:BusinessComponent"].Value,
+							nodeManyToOne.Attributes["dkdata:Description"].Value, 
+							nodeManyToOne.Attributes["dkdata:DataSetName"].Value, 
+							nodeManyToOne.Attributes["dkdata:DataAdapterName"].Value, 
+							"I" + nodeManyToOne.Attributes["dkdata:DataAdapterName"].Value);
+						XmlNodeList nodeListAttr = nodeManyToOne.SelectNodes("./dkdata:foreignKey/dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							manyToOne.ForeignKeys.Add(ai);
+						}
+						nodeListAttr = nodeManyToOne.SelectNodes("./dkdata:foreignTableAttributes/dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							// Unlike the other lists, unknown foreign table attributes are dropped
+							// rather than replaced by a placeholder.
+							if (ai != null)
+								manyToOne.ForeignTableItems.Add(ai);
+						}
+						// Parameter entries in a foreign key are always placeholders, appended
+						// after the attribute keys.
+						nodeListAttr = nodeManyToOne.SelectNodes("./dkdata:foreignKey/dkdata:parameter", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							manyToOne.ForeignKeys.Add(ai);
+						}
+						nodeListAttr = nodeManyToOne.SelectNodes("./dkdata:foreignTablePrimaryKey/dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							manyToOne.ForeignTablePrimaryKey.Add(ai);
+						}
+						// Hashtable.Add throws on a repeated relation name, which aborts loading
+						// with the relations message.
+						manyToOnes.Add(manyToOne.Name, manyToOne);
+					}
+				}
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Can not load relations. " + e.Message);
+			}				
+		}
+
+        private void LoadRoles(XmlDocument doc, XmlNamespaceManager nsmgr)
+        {
+			try { 
+				XmlNode nodeRoles = doc.SelectSingleNode("//dkdata:roles", nsmgr);
+				if(nodeRoles != null) {
+					XmlNodeList nodesRoles = nodeRoles.SelectNodes("./dkdata:role", nsmgr);
+					foreach (XmlNode nodeRole in nodesRoles) {
+						// A role without a name is still added, as an empty string.
+						string role = "";
+						XmlNode nodeName = nodeRole.Attributes.GetNamedItem("name");
+						if (nodeName != null) {
+							role= nodeName.Value;
+						}
+						roles.Add(role);
+					}
+				}
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Can not load object roles. " + e.Message);
+			}				
+		}
+		private void LoadLookupInfo(XmlDocument doc, XmlNamespaceManager nsmgr) {
+			try { 
+				XmlNode nodeRelations = doc.SelectSingleNode("//dkdata:LookupInfo", nsmgr);
+				if(nodeRelations != null) {
+					XmlNodeList nodesLookup = nodeRelations.SelectNodes("./dkdata:Lookup", nsmgr);
+					foreach (XmlNode nodeLookup in nodesLookup) {
+						LookupInfo lookupInfo = new LookupInfo(
+							nodeLookup.Attributes["dkdata:DataProvider"].Value, 
+							nodeLookup.Attributes["dkdata:DataProvider"].Value);
+						XmlNodeList nodeListAttr = nodeLookup.SelectNodes("./dkdata:LookupKey/dkdata:Attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							lookupInfo.LookupKeys.Add(ai);
+						}
+						XmlNodeList nodeListParameters = nodeLookup.SelectNodes("./dkdata:LookupParameters/dkdata:LookupParameter", nsmgr);
+						foreach(XmlNode node in nodeListParameters) {
+							// Only parameters of type Attribute are resolved to an AttributeItem;
+							// other types keep just their text value.
+							LookupInfoParameter lookupInfoParameter = new LookupInfoParameter(node.Attributes["dkdata:ParameterType"].Value, node.Attributes["Value"].Value);
+							if (lookupInfoParameter.ParameterType == LookupParameterType.Attribute) {
+								AttributeItem ai = FindAttributeByName(lookupInfoParameter.ParameterValue);
+								if (ai == null)
+									ai = new AttributeItem(lookupInfoParameter.ParameterValue, false, false);
+								lookupInfoParameter.AttributeItem = ai;
+							}
+							lookupInfo.LookupParameters.Add(lookupInfoParameter);
+
+						}
+						lookupInfos.Add(lookupInfo);
+					}
+				}
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Can not load lookup relations. " + e.Message);
+			}				
+		}
+		private void LoadObjectLinks(XmlDocument doc, XmlNamespaceManager nsmgr) {
+			try { 
+				XmlNode nodeObjectLinks = doc.SelectSingleNode("//dkdata:objectLinks", nsmgr);
+				if(nodeObjectLinks != null) {
+					XmlNodeList nodesRelation = nodeObjectLinks.SelectNodes("./dkdata:relation", nsmgr);
+					foreach (XmlNode nodeRelation in nodesRelation) {
+						ManyToOne manyToOne = new ManyToOne(
+							nodeRelation.Attributes["name"].Value, 
+							nodeRelation.Attributes["dkdata:BusinessComponent"].Value,
+							nodeRelation.Attributes["dkdata:Description"].Value, 
+							nodeRelation.Attributes["dkdata:DataSetName"].Value, 
+							nodeRelation.Attributes["dkdata:DataAdapterName"].Value, 
+							"I" + nodeRelation.Attributes["dkdata:DataAdapterName"].Value);
+						XmlNodeList nodeListAttr = nodeRelation.SelectNodes("./dkdata:foreignKey/dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							manyToOne.ForeignKeys.Add(ai);
+						}
+						nodeListAttr = nodeRelation.SelectNodes("./dkdata:foreignTableAttributes/dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							manyToOne.ForeignTableItems.Add(ai);
+						}
+						nodeListAttr = nodeRelation.SelectNodes("./dkdata:foreignTablePrimaryKey/dkdata:attribute", nsmgr);
+						foreach(XmlNode node in nodeListAttr) {
+							AttributeItem ai = FindAttributeByName(node.Attributes["name"].Value);
+							if (ai == null)
+								ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+							manyToOne.ForeignTablePrimaryKey.Add(ai);
+						}
+						// The indexer is used, so a repeated link name replaces the earlier one
+						// instead of failing.
+						objectLinks[manyToOne.Name] = manyToOne;
+					}
+				}
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Can not load object links relations. " + e.Message);
+			}				
+		}
+		/// <summary>
+		/// A dependency whose formula attribute is not found is skipped entirely; unknown dependent
+		/// attributes become placeholders.
+		/// </summary>
+		private void LoadFormulaDependencies(XmlDocument doc, XmlNamespaceManager nsmgr) {
+			try { 
+				XmlNode nodeDependencies = doc.SelectSingleNode("//dkdata:Dependencies", nsmgr);
+				if(nodeDependencies != null) {
+					XmlNodeList nodesDependency = nodeDependencies.SelectNodes("./dkdata:Dependency", nsmgr);
+					foreach (XmlNode nodeDependency in nodesDependency) {
+						string sFormulaAttributeName = nodeDependency.Attributes["name"].Value;
+						AttributeItem formulaAttribute = this.FindAttributeByName(sFormulaAttributeName);
+						if (formulaAttribute != null) {
+							// Each formula attribute holds its own dependency, which is also
+							// listed in formulaDependencies; a second entry for the same attribute
+							// replaces the one on the attribute but both stay in the list.
+							formulaAttribute.FormulaDependency = new FormulaDependency();
+							formulaAttribute.FormulaDependency.FormulaAttribute = formulaAttribute;
+							XmlNodeList nodeListAttr = nodeDependency.SelectNodes("./dkdata:attribute", nsmgr);
+							foreach(XmlNode node in nodeListAttr) {
+								AttributeItem ai = this.FindAttributeByName(node.Attributes["name"].Value);
+								if (ai == null)
+									ai = new AttributeItem(node.Attributes["name"].Value, false, false);
+								formulaAttribute.FormulaDependency.FormulaDependencyAttributes.Add(ai);
+							}
+							this.formulaDependencies.Add(formulaAttribute.FormulaDependency);
+						}
+					}
+				}
+			}
+			catch(Exception e) {
+				throw new Exception("ValleVan Metadata Exception: Can not load formula dependencies. " + e.Message);
+			}				
+		}
+
+        //Public Properties
+        public Level RootLevel
+        {
+			get {
+				// Relies on LoadStructure putting the root at index 0.
+				return (Level)Levels[0];
+			}
+		}
+
+		public bool HasNestedLevels {
+			get {
+				// Counts levels at any depth: a root with one child and one grandchild gives 3.
+				return this.Levels.Count > 1;
+			}
+		}
+
+		public bool HasMoreThanOneNestedLevel {
+			get {
+				return this.Levels.Count > 2;
+			}
+		}
+
+		/// <summary>
+		/// Counts only direct children of the root; true from two upward.
+		/// </summary>
+		public bool HasMoreThanOneRootNestedLevel {
+			get {
+				int childrenCount = 0;
+				foreach (Level oneChildLevel in this.RootLevel.LevelItems) {
+					string oneChildName = oneChildLevel.Name;
+					childrenCount ++;
+				}
+				return (childrenCount >= 2);
+			}
+		}
+		public bool LowCardinality {
+			get {
+				return (this.lowCardinality == "true" || this.lowCardinality == "True");
+			}
+		}
+		/// <summary>
+		/// Looks for the description attribute on the root level: first the object's
+		/// DescriptionAttribute property, then an attribute flagged IsDescription that has no
+		/// many-to-one prompt, then any flagged attribute; null if none.
+		/// </summary>
+		public AttributeItem DescriptionItem {
+			get {
+				if (this.CustomProperties["Vallevan.DescriptionAttribute"] != null && this.CustomProperties["Vallevan.DescriptionAttribute"].ToString().Length > 0) {
+					AttributeItem attDescriptionAttribute = this.RootLevel.FindAttributeByName(this.CustomProperties["Vallevan.DescriptionAttribute"].ToString());
+					if (attDescriptionAttribute != null)
+						return attDescriptionAttribute;
+				}
+				foreach(AttributeItem ai in this.RootLevel.AttributeItems) {
+					if ((ai.GetCustomPropertyNotNull("Vallevan.IsDescription").ToLower() == "true") && (ai.FindManyToOneForeignItemPrompt == null))
+						return ai;
+				}
+				foreach(AttributeItem ai in this.RootLevel.AttributeItems) {
+					if (ai.GetCustomPropertyNotNull("Vallevan.IsDescription").ToLower() == "true")
+						return ai;
+				}
+				return null;
+			}
+		}
+        public ArrayList Levels
+        {
+			get {
+				return levels;
+			}
+		}
+
+		public ArrayList ParameterCollection {
+			get {
+				return param;
+			}		
+		}
+        /// <summary>
+        /// Built anew on each call; keeps parameters whose FixedValue custom property is empty or
+        /// absent.
+        /// </summary>
+        public ArrayList ParameterNotFixedValueCollection {
+			get {
+				ArrayList nfvParams = new ArrayList();
+				foreach(AttributeItem ai in this.ParameterCollection) {
+					if (ai.GetCustomPropertyNotNull("Vallevan.FixedValue").Length == 0)
+						nfvParams.Add(ai);
+				}
+				return nfvParams;
+			}		
+		}  
+        public ArrayList Roles
+        {
+			get {
+				return roles;
+			}
+		}
+		public ArrayList OneToManyCollection {
+			get {
+				return oneToManys;
+			}
+		}
+		/// <summary>
+		/// Returns a new sorted copy on each call, so callers may change it without touching
+		/// OneToManyCollection.
+		/// </summary>
+		public ArrayList OneToManyDescriptionSortCollection {
+			get {
+				ArrayList arl = new ArrayList();
+				foreach (OneToMany iOneToMany in this.FrameworkObject.Metadata.OneToManyCollection)
+				{
+					arl.Add(iOneToMany);
+				}
+				arl.Sort(new OneToManyBCDescriptionSorter());
+				return arl;
+			}
+		}
+		/// <summary>
+		/// Filled and sorted on first access and then cached; relations or hidden names changed
+		/// afterwards are not reflected.
+		/// </summary>
+		public List<OneToMany> OneToManyDescriptionSortFilteredCollection {
+			get {
+				if (this.oneToManyListSortFiltered == null)
+				{
+					this.oneToManyListSortFiltered = new List<OneToMany>();
+					foreach (OneToMany iOneToMany in this.FrameworkObject.Metadata.OneToManyCollection)
+					{
+						if (! this.FrameworkObject.BusinessComponentNamesHiddenInRelations.Contains(iOneToMany.BusinessComponentObject.ObjectName))
+							this.oneToManyListSortFiltered.Add(iOneToMany);
+					}
+					this.oneToManyListSortFiltered.Sort(new OneToManyBCDescriptionGenericSorter());
+				}
+				return this.oneToManyListSortFiltered;
+			}
+		}
+		public Hashtable ManyToOneCollection {
+			get {
+				return manyToOnes;
+			}
+		}
+		public ArrayList LookupInfoCollection {
+			get {
+				return lookupInfos;
+			}
+		}
+		public Hashtable CustomProperties {
+			get {
+				return customProperties;
+			}
+		}
+		public Hashtable ObjectLinksCollection {
+			get {
+				return objectLinks;
+			}
+		}
+		public List<FormulaDependency> FormulaDependenciesCollection {
+			get {
+				return formulaDependencies;
+			}
+		}
+		public string ObjectName {
+			get {
+				return objName;
+			}
+			set {
+				objName = value;
+			}
+		}
+		public string ObjectDescription {
+			get {
+				return objDsc;
+			}
+			set {
+				objDsc = value;
+			}
+		}
+		public string NameSpace {
+			get {
+				return nameSpace;
+			}
+			set {
+				nameSpace = value;
+			}
+		}
+		public string DataSetName {
+			get {
+				return dataSetName;
+			}
+			set {
+				dataSetName = value;
+			}
+		}
+		public string DataAdapterName {
+			get {
+				return dataAdapterName;
+			}
+			set {
+				dataAdapterName = value;
+			}
+		}
+		public string AssemblyName {
+			get {
+				return this.nameAssembly;
+			}
+			set {
+				this.nameAssembly = value;
+			}
+		}
+		public string ObjectPath {
+			get {
+				return this.m_ObjectPath;
+			}
+			set {
+				this.m_ObjectPath = value;
+			}
+		}
+        public FrameworkObject FrameworkObject {
+            get { return this.m_FrameworkObject; }
+            set { this.m_FrameworkObject = value; }
+        }
+    }
 }

@@ -356,9 +356,8 @@ namespace Vsip.CalviZo
 				pnts[0].x = (short)pnt.X;
 				pnts[0].y = (short)pnt.Y;
 				
-				Guid ggg = GuidList.guidCalviZoCmdSet;
-				int mmm = PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT;
-				mgr.ShowContextMenu(0, ref ggg, mmm, pnts, (IOleCommandTarget)this);
+				Guid guidCmdSet = GuidList.guidCalviZoCmdSet;
+				mgr.ShowContextMenu(0, ref guidCmdSet, PkgCmdIDList.IDMX_EDITOROUTPUTPROJECT, pnts, this);
 			}
 		}
 
