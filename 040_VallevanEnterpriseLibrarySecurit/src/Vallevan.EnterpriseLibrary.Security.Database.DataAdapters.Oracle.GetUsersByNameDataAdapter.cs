@@ -215,8 +215,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         public virtual int Fill(UserDataSet dataSet, string userName) {
             Cache cache = EnterpriseLibrary.Instance.GetCache();
             if (!cache.Retrieve(dataSet, "Fill", FillMethod.FillWithArguments, new string[] {
-                        "UserName"}, new object[] {
-                        userName})) {
+                        "UserName", "Filter", "Order"}, new object[] {
+                        userName, Convert.ToString(filterString), GetOrderString(Order, true)})) {
                 this.Initialize();
                 connDefault = dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
                 this.GetUsersByNameSet = dataSet;
@@ -227,8 +227,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                 try {
                     this.executePrivate(0, (-1));
                     cache.Add(dataSet, "Fill", FillMethod.FillWithArguments, new string[] {
-                                "UserName"}, new object[] {
-                                userName}, Configuration.Cache.PrettyOften);
+                                "UserName", "Filter", "Order"}, new object[] {
+                                userName, Convert.ToString(filterString), orderString}, Configuration.Cache.PrettyOften);
                 }
                 finally {
                     this.Cleanup();
@@ -240,8 +240,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         public virtual int FillPage(UserDataSet dataSet, string userName, int startRow, int maxRows) {
             Cache cache = EnterpriseLibrary.Instance.GetCache();
             if (!cache.Retrieve(dataSet, "FillPage", FillMethod.FillPageWithArguments, new string[] {
-                        "UserName"}, new object[] {
-                        userName}, startRow, maxRows)) {
+                        "UserName", "Filter", "Order"}, new object[] {
+                        userName, Convert.ToString(filterString), GetOrderString(Order, true)}, startRow, maxRows)) {
                 this.Initialize();
                 connDefault = dsDefault.GetReadWriteConnection(this.daCurrentTransaction);
                 this.GetUsersByNameSet = dataSet;
@@ -252,8 +252,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                 try {
                     this.executePrivate(startRow, maxRows);
                     cache.Add(dataSet, "FillPage", FillMethod.FillPageWithArguments, new string[] {
-                                "UserName"}, new object[] {
-                                userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+                                "UserName", "Filter", "Order"}, new object[] {
+                                userName, Convert.ToString(filterString), orderString}, startRow, maxRows, Configuration.Cache.PrettyOften);
                 }
                 finally {
                     this.Cleanup();
