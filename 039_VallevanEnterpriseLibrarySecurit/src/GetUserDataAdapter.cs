@@ -185,7 +185,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
 			if (! cache.Retrieve(dataSet, "Fill", FillMethod.TypedFillSimpleParameters, 
-				new string[]{"UserName"}, new object[]{userName}))
+				new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, GetOrderString(Order, true)}))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -199,7 +199,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				{
 					executePrivate(0, -1);
 					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.TypedFillSimpleParameters, 
-						new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.AlmostNever);
+						new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, orderString}, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{
@@ -218,7 +218,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		{
 			Cache cache = EnterpriseLibrary.Instance.GetCache();
 			if (! cache.Retrieve(dataSet, "FillPage", FillMethod.TypedFillPageSimpleParameters, 
-				new string[]{"UserName"}, new object[]{userName}, startRow, maxRows))
+				new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, GetOrderString(Order, true)}, startRow, maxRows))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -231,7 +231,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				{
 					executePrivate(startRow, maxRows);
 					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.TypedFillPageSimpleParameters, 
-						new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.AlmostNever);
+						new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, orderString}, startRow, maxRows, Configuration.Cache.AlmostNever);
 				}
 				finally
 				{

@@ -165,6 +165,21 @@ namespace SecurityStore.Tests
 			Assert.True(Membership.ValidateUser("kim", "pass2"));
 		}
 
+		[Fact]
+		public void AFillAfterTheFilterChangesIsNotAnsweredFromTheCache()
+		{
+			Create("uma", "uma@example.org");
+			IGetUserDataAdapter adapter = DataAdapterFactory.GetGetUserDataAdapter();
+			GetUserDataSet before = new GetUserDataSet(), after = new GetUserDataSet();
+			// A set whose data seldom change is kept in the cache.
+			before.ExtendedProperties["DataChangeFrequency"] = after.ExtendedProperties["DataChangeFrequency"] = "AlmostNever";
+			adapter.Fill(before, "uma");
+			Assert.Single(before.User);
+			adapter.Filter = "`UserEmail` = 'other@example.org'";
+			adapter.Fill(after, "uma");
+			Assert.Empty(after.User);
+		}
+
 		static string[] Names(MembershipUserCollection users)
 		{
 			string[] names = new string[users.Count];
