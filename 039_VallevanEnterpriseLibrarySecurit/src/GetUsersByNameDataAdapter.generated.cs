@@ -178,7 +178,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet dataSet, string userName) 
 		{
-			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.UserDataSetStringSqlString, new string[]{"UserName"}, new object[]{userName})) 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.UserDataSetStringSqlString, new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, GetOrderString(Order, true)})) 
 			{ 
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -190,7 +190,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				try
 				{
 					executePrivate(0, -1);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.UserDataSetStringSqlString, new string[]{"UserName"}, new object[]{userName}, Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.UserDataSetStringSqlString, new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, orderString}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -202,7 +202,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		
 		public virtual int FillPage(Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet dataSet, string userName, int startRow, int maxRows) 
 		{
-			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.UserDataSetStringSqlStringIntegerInteger, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows)) 
+			if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.UserDataSetStringSqlStringIntegerInteger, new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, GetOrderString(Order, true)}, startRow, maxRows)) 
 			{ 
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -214,7 +214,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				try
 				{
 					executePrivate(startRow, maxRows);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.UserDataSetStringSqlStringIntegerInteger, new string[]{"UserName"}, new object[]{userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.UserDataSetStringSqlStringIntegerInteger, new string[]{"UserName", "Filter", "Order"}, new object[]{userName, "" + filterString, orderString}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
