@@ -300,11 +300,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		public virtual int Fill(GetOnlineUsersDataSet dataSet, DateTime userLastActivityDate)
 		{
 			Cache cache = Vallevan.EnterpriseLibrary.EnterpriseLibrary.Instance.GetCache();
-			// The cache is keyed by method name and date. On a hit the dataSet is filled from the
-			// cache and the database is not queried.
+			// The cache is keyed by method name, date, Filter and Order. On a hit the dataSet is
+			// filled from the cache and the database is not queried.
 			if (!cache.Retrieve(dataSet, "Fill",  FillMethod.DataSet, 
-				new string[]{"UserLastActivityDate"}, 
-				new Object[] {userLastActivityDate}))
+				new string[]{"UserLastActivityDate", "Filter", "Order"}, 
+				new Object[] {userLastActivityDate, "" + filterString, GetOrderString(Order, true)}))
 			{
 				// Variables Initialization
 				// Connections Initialization
@@ -325,8 +325,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					// Execute Query
 					executePrivate(0, -1);
 					cache.Add(dataSet, "Fill",  FillMethod.DataSet, 
-						new string[]{"UserLastActivityDate"}, 
-						new Object[] {userLastActivityDate}, Configuration.Cache.PrettyOften);
+						new string[]{"UserLastActivityDate", "Filter", "Order"}, 
+						new Object[] {userLastActivityDate, "" + filterString, orderString}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{ 
@@ -355,11 +355,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		public virtual int FillPage(GetOnlineUsersDataSet dataSet, DateTime userLastActivityDate, int startRow, int maxRows)
 		{
 			Cache cache = Vallevan.EnterpriseLibrary.EnterpriseLibrary.Instance.GetCache();
-			// Paged results are cached per date together with startRow and maxRows, so each page
-			// is a separate entry.
+			// Paged results are cached per date, Filter and Order together with startRow and
+			// maxRows, so each page is a separate entry.
 			if (!cache.Retrieve(dataSet, "FillPage",  FillMethod.DataSetPage, 
-				new string[]{"UserLastActivityDate"}, 
-				new Object[] {userLastActivityDate},
+				new string[]{"UserLastActivityDate", "Filter", "Order"}, 
+				new Object[] {userLastActivityDate, "" + filterString, GetOrderString(Order, true)},
 				startRow, maxRows))
 			{
 				// Variables Initialization
@@ -381,8 +381,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					// Execute Query
 					executePrivate(startRow, maxRows);
 					cache.Add(dataSet, "FillPage",  FillMethod.DataSetPage, 
-						new string[]{"UserLastActivityDate"}, 
-						new Object[] {userLastActivityDate}, startRow, maxRows, Configuration.Cache.PrettyOften);
+						new string[]{"UserLastActivityDate", "Filter", "Order"}, 
+						new Object[] {userLastActivityDate, "" + filterString, orderString}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{ 

@@ -182,9 +182,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 
 		public virtual int Fill(GetOnlineUsersDataSet dataSet, DateTime userLastActivityDate)
 		{
-			// A cache hit for the same date leaves the data set as the cache filled it and skips
-			// the database entirely; the key does not include Filter or Order.
-			if(!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.WithParameters, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}))
+			// A cache hit for the same date, Filter and Order leaves the data set as the cache filled
+			// it and skips the database entirely.
+			if(!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.WithParameters, new string [] {"UserLastActivityDate", "Filter", "Order"},new object [] {userLastActivityDate, filterString ?? "", GetOrderString(Order, true)}))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -203,7 +203,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 					executePrivate(0,-1);
 					// The result is cached only after executePrivate returns; a failing query
 					// caches nothing.
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.WithParameters, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", FillMethod.WithParameters, new string [] {"UserLastActivityDate", "Filter", "Order"},new object [] {userLastActivityDate, filterString ?? "", orderString}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
@@ -215,7 +215,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 
 		public virtual int FillPage(GetOnlineUsersDataSet dataSet, DateTime userLastActivityDate, int startRow,int maxRows)
 		{
-			if(!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.Page, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, startRow, maxRows))
+			if(!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", FillMethod.Page, new string [] {"UserLastActivityDate", "Filter", "Order"},new object [] {userLastActivityDate, filterString ?? "", GetOrderString(Order, true)}, startRow, maxRows))
 			{
 				Initialize();
 				connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
@@ -227,7 +227,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 				try
 				{
 					executePrivate(startRow,maxRows);
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.Page, new string [] {"UserLastActivityDate"},new object [] {userLastActivityDate}, startRow, maxRows, Configuration.Cache.PrettyOften);
+					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", FillMethod.Page, new string [] {"UserLastActivityDate", "Filter", "Order"},new object [] {userLastActivityDate, filterString ?? "", orderString}, startRow, maxRows, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{
