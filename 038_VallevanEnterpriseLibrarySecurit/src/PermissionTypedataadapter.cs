@@ -556,8 +556,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 				cmStmtDelete.IDbCommand.Parameters.Add(dsDefault.GetDbParameter("PermissionTypeId", DbType.Int32));
 			}
 			// With the not-found mask set, deleting a row that is already gone does not fail at
-			// this call.
-			cmStmtDelete.ErrorMask |= ErrorMask.NotFound;
+			// this call; with the foreign key mask set, a reference violation is reported through
+			// ForeignKeyError instead of failing here.
+			cmStmtDelete.ErrorMask |= ErrorMask.NotFound | ErrorMask.ForeignKey;
 			cmStmtDelete.SetParameter(0, rowPermissionType["PermissionTypeId"]);
 			cmStmtDelete.ExecuteStmt();
 			// Only a foreign key failure leads to the lookup in Permission, which turns a
