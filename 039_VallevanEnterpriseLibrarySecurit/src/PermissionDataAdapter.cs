@@ -353,7 +353,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					LoadByPermissionId(0, -1);
 					dataSet.AcceptChanges();
 
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionId", FillMethod.ByIndex, new string[] {"PermissionId"}, new object[] {permissionId}, Configuration.Cache.PrettyOften);
+					if (RcdFound2 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByPermissionId", FillMethod.ByIndex, new string[] {"PermissionId"}, new object[] {permissionId}, Configuration.Cache.PrettyOften);
 				}
 				finally
 				{

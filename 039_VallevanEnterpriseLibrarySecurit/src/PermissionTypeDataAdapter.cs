@@ -221,7 +221,8 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 			{
 				LoadByPermissionTypeId(0,-1);				
 				dataSet.AcceptChanges();
-                EnterpriseLibrary.Instance.GetCache().Add(
+                if (RcdFound3 != 0)
+                    EnterpriseLibrary.Instance.GetCache().Add(
 					dataSet, 
 					"FillByPermissionTypeId", 
 					FillMethod.ByPK, 

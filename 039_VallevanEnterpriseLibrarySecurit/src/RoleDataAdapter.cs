@@ -190,7 +190,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 					//Accept all that we loaded.
 					dataSet.AcceptChanges();
 						
-					EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByRoleId", FillMethod.Unique, new string[] { "RoleId" }, new object[] { roleId }, Configuration.Cache.PrettyOften );
+					if (RcdFound4 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add( dataSet, "FillByRoleId", FillMethod.Unique, new string[] { "RoleId" }, new object[] { roleId }, Configuration.Cache.PrettyOften );
 				}
 				finally
 				{

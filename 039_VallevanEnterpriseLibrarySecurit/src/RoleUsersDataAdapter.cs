@@ -223,7 +223,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			        LoadByRoleIdUserId(0, 
 			            -1);
 			        dataSet.AcceptChanges();
-			        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdUserId", FillMethod.KeyedFetch, new string[] {
+			        if (RcdFound6 != 0)
+				        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByRoleIdUserId", FillMethod.KeyedFetch, new string[] {
                         "RoleId", "UserId", }, new object[] { roleId, userId },
                         Configuration.Cache.PrettyOften);
 	            }

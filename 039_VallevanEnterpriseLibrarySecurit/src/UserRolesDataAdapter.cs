@@ -235,7 +235,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 					dataSet.AcceptChanges();
 
-					EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.ByPrimaryKey, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);	
+					if (RcdFound7 != 0)
+						EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillByUserId", FillMethod.ByPrimaryKey, new string[] { "UserId" }, new object[] { userId }, Configuration.Cache.PrettyOften);	
 				}
 				finally
 				{

@@ -281,7 +281,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
           // to one row.
           LoadByVersionNumber(0, -1);
           dataSet.AcceptChanges();
-          EnterpriseLibrary.Instance.GetCache().Add(dataSet,
+          if (RcdFound8 != 0)
+            EnterpriseLibrary.Instance.GetCache().Add(dataSet,
                                                     "FillByVersionNumber",
                                                     FillMethod.FillByVersionNumber,
                                                     new string[] { "VersionNumber" },
@@ -292,8 +293,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         {
           Cleanup();
         }
-        // RcdFound8 is only read after a real query. On a cache hit the method returns true, even
-        // when the cached result is empty.
+        // RcdFound8 is only read after a real query. On a cache hit the method returns true, since
+        // only a found row is cached.
         if (RcdFound8 == 0)
           return false;
       }

@@ -6,6 +6,7 @@ using System.Web.Security;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Vallevan.EnterpriseLibrary.Security;
 using Vallevan.EnterpriseLibrary.Security.AspNetProviders;
+using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 using Vallevan.EnterpriseLibrary.Security.Permissions;
 using Xunit;
 
@@ -50,6 +51,19 @@ namespace SecurityStore.Tests
 
 			provider.DeletePermissionType(type.Id);
 			Assert.Null(TypeNamed("Print all"));
+		}
+
+		[Fact]
+		public void AMissingPermissionTypeIsNotFoundAgainWhenCachingIsOn()
+		{
+			// Each fill gets a set that the cache accepts; a cached empty result must not turn
+			// the second look-up into a find.
+			for (int i = 0; i < 2; i++)
+			{
+				PermissionTypeDataSet ds = new PermissionTypeDataSet();
+				ds.ExtendedProperties["DataChangeFrequency"] = "AlmostNever";
+				Assert.False(DataAdapterFactory.GetPermissionTypeDataAdapter().FillByPermissionTypeId(ds, 999999));
+			}
 		}
 
 		[Fact]
