@@ -20,7 +20,7 @@ public class CommandTests
 		List<string> messages = new List<string>();
 		List<string> objects = new List<string>();
 		cmd.NewMessage += delegate(int kind, string message) { messages.Add(kind + ":" + message); };
-		cmd.NewObject += delegate(string name, string desc, string type) { objects.Add(name + "/" + desc + "/" + type); };
+		cmd.NewObject += delegate(string name, string type, string desc) { objects.Add(name + "/" + type + "/" + desc); };
 
 		// The knowledge-base program's service calls these back (DispId 1 and 2).
 		cmd.NotifyMessage("Transaction", "Before", "ignored until the generator starts");

@@ -1,7 +1,7 @@
 namespace Jalnora.Commands
 {
 	/// <summary>
-	/// Receives an object's name, description and type.
+	/// Receives an object's name, type and description.
 	/// </summary>
-	public delegate void ObjectEventHandler(string name, string desc, string type);
+	public delegate void ObjectEventHandler(string name, string type, string desc);
 }
