@@ -55,10 +55,13 @@ namespace Vallevan.AddIns.HelpGenerator
 				// works when the moved files include Documentation.hhc.
 				input = new StreamReader(Path.Combine(tocPath, @"Documentation")+tocExtension);
 			}
-			// The second contents file is appended as raw text after the first, so the result
-			// holds both documents one after the other with no merging of their markup.
-			totalFile += input.ReadToEnd();
+			// The items of the second contents file's outer list are put at the end of the first
+			// file's outer list, so the result is one contents tree.
+			string secondFile = input.ReadToEnd();
 			input.Close();
+			int itemsStart = secondFile.IndexOf('>', secondFile.IndexOf("<UL", StringComparison.OrdinalIgnoreCase)) + 1;
+			int itemsEnd = secondFile.LastIndexOf("</UL>", StringComparison.OrdinalIgnoreCase);
+			totalFile = totalFile.Insert(totalFile.LastIndexOf("</UL>", StringComparison.OrdinalIgnoreCase), secondFile.Substring(itemsStart, itemsEnd - itemsStart));
 
 			StreamWriter output = new StreamWriter(Path.Combine(tocPath, tocName1)+tocExtension);
 			output.Write(totalFile);

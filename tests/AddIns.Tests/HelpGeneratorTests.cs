@@ -64,5 +64,29 @@ namespace AddIns.Tests
 			Assert.Equal(documentation, assembly.GetAttribute("documentation"));
 			Assert.Equal(Path.Combine(workshop, "hhc.exe"), nDocProject.SelectSingleNode("//property[@name='HtmlHelpCompilerFilename']/@value").Value);
 		}
+
+		[Fact]
+		public void CombinesTheNDocContentsIntoOneTree()
+		{
+			string help = Path.Combine(Path.GetTempPath(), "addins-toc-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(help);
+			GenerateTOC toc = new GenerateTOC(help, "HelpShop");
+			toc.StartTOC();
+			toc.InsertTOCElement("Shop", "Default.html");
+			toc.CloseTOC();
+			toc.CloseProjectHelpFile();
+			// An HTML Help contents page as NDoc writes it: site properties, then the outer list.
+			File.WriteAllText(Path.Combine(help, "Documentation.hhc"), "<HTML><HEAD></HEAD><BODY><OBJECT type=\"text/site properties\"></OBJECT>"
+				+ "<UL><LI><OBJECT type=\"text/sitemap\"><param name=\"Name\" value=\"Shop Namespace\" /></OBJECT></LI>"
+				+ "<UL><LI><OBJECT type=\"text/sitemap\"><param name=\"Name\" value=\"Order Class\" /></OBJECT></LI></UL></UL></BODY></HTML>");
+
+			new CombineTocs(help, "HelpShop", "Documentation");
+
+			XmlDocument contents = new XmlDocument();
+			contents.Load(Path.Combine(help, "HelpShop.hhc"));
+			Assert.Equal(2, contents.SelectNodes("/UL/LI").Count);
+			Assert.NotNull(contents.SelectSingleNode("/UL/LI/OBJECT/param[@value='Shop Namespace']"));
+			Assert.NotNull(contents.SelectSingleNode("/UL/UL/LI/OBJECT/param[@value='Order Class']"));
+		}
 	}
 }
