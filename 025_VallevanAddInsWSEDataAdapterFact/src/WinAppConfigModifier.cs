@@ -330,9 +330,10 @@ namespace Vallevan.AddIns.WSEDataAdapterFactory.Designers
 			{
 				name = new FileInfo(path).Name;
 			}
-			catch(ArgumentException)
+			catch(Exception e) when (e is ArgumentException || e is NotSupportedException)
 			{
-				// FileInfo rejects a URI string with ArgumentException; retries on its local path.
+				// FileInfo rejects a URI string (the desktop framework with NotSupportedException);
+				// retries on its local path.
 				// A string that fails both ways throws from the Uri constructor.
 				return GetAssemblyName(new Uri(path).LocalPath);
 			}

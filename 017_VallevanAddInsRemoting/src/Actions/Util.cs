@@ -18,9 +18,10 @@ namespace Vallevan.AddIns.Remoting.Actions
             {
                 filename = new FileInfo(path).Name;
             }
-            catch (ArgumentException)
+            catch (Exception e) when (e is ArgumentException || e is NotSupportedException)
             {
-                // A path FileInfo rejects is retried as a URI's local path, such as a file: URI.
+                // A path FileInfo rejects is retried as a URI's local path, such as a file: URI,
+                // which the desktop framework rejects with NotSupportedException.
                 return GetAssemblyName(new Uri(path).LocalPath);
             }
 
