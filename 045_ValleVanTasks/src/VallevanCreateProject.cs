@@ -36,11 +36,9 @@ namespace ValleVan.Tasks
 
         protected override ICommand CreateCommand(VallevanProject kbase)
         {
-            // This check uses whatever ProjectFile holds before the name is calculated; a null
-            // ProjectFile throws here.
+            CalculateProjectFileName();
             if (File.Exists(ProjectFile))
                 throw new System.ApplicationException("Project Already Exists");
-            CalculateProjectFileName();
             CreateProjectCommand cmd = new CreateProjectCommand(kbase, ProjectFile);
             cmd.AutoClose = true;
             cmd.Info = "Creating Vallevan Project at " + ProjectFile;

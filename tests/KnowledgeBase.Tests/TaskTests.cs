@@ -90,6 +90,14 @@ public class TaskTests
 		create.Name = "Sales";
 		Assert.Equal("CREATE KB \"Sales1\" @\"" + Path.Combine(dir, "Sales1") + "\"", Text(CreateCommand(create, kb)));
 		Assert.Equal(Path.Combine(Path.Combine(dir, "Sales1"), "Sales1.dklp"), create.ProjectOutput);
+		// Without AutoName an existing project file is refused, not overwritten.
+		Directory.CreateDirectory(Path.Combine(dir, "Ledger"));
+		File.WriteAllText(Path.Combine(Path.Combine(dir, "Ledger"), "Ledger.dklp"), "");
+		VallevanCreateProject again = Task<VallevanCreateProject>(dir);
+		again.Folder = dir;
+		again.Name = "Ledger";
+		again.AutoName = false;
+		Assert.Equal("Project Already Exists", Assert.Throws<ApplicationException>(() => CreateCommand(again, kb)).Message);
 
 		// These commands read the project's models while they are made.
 		foreach (VallevanTask task in new VallevanTask[] { Task<VallevanCreateDatabase>(dir), Task<VallevanExecuteReorganization>(dir) })
