@@ -40,6 +40,42 @@ namespace Metadata.Tests
             Assert.Equal(new[] { "Product", "Quantity" }, LoaderLayout.GetGridColumns(order.FrameworkObject.FindLevelByLevelName("OrderLine")).ToArray());
         }
 
+        private static Column AddColumn(Group group, int number, AttributeItem attribute)
+        {
+            Column column = new Column(number, group);
+            group.AddChild(column);
+            column.AddChild(new FieldRow(attribute, column, 0));
+            return column;
+        }
+
+        [Fact]
+        public void SecondColumnsShiftByTheirOwnGroupsFirstColumnWidening()
+        {
+            Level order = new BusinessFramework(ShopFramework.AssemblyPath).FindFrameworkObjectByName("Order").RootLevel;
+            Form form = new Form(order);
+            form.UISettings = new UISettings("Shop.Controls");
+            // A group holding a label itself comes first; the next two have two columns each.
+            Group labels = new Group("Labels", "Labels", form);
+            form.AddChild(labels);
+            labels.AddChild(new FieldRow(order.FrameworkObject.FindAttributeByName("OrderDate"), labels, 0));
+            AddColumn(labels, 1, order.FrameworkObject.FindAttributeByName("Paid"));
+            Group narrow = new Group("Narrow", "Narrow", form);
+            form.AddChild(narrow);
+            Column narrowFirst = AddColumn(narrow, 1, order.FrameworkObject.FindAttributeByName("CustomerId"));
+            Column narrowSecond = AddColumn(narrow, 2, order.FrameworkObject.FindAttributeByName("Paid"));
+            Group wide = new Group("Wide", "Wide", form);
+            form.AddChild(wide);
+            AddColumn(wide, 1, order.FrameworkObject.FindAttributeByName("Product"));
+            Column wideSecond = AddColumn(wide, 2, order.FrameworkObject.FindAttributeByName("Paid"));
+
+            ControlTypeFactory.Factory = new Vallevan.Metadata.Forms.Infragistics.InfragisticsWinTypeFactory("2005.1");
+            form.SetFixedWidths();
+
+            Assert.True(narrowFirst.SizeAdjustment.Width > 0);
+            Assert.Equal(narrowFirst.SizeAdjustment.Width, narrowSecond.LocationAdjustment.XYLocation.X);
+            Assert.Equal(0, wideSecond.LocationAdjustment.XYLocation.X);
+        }
+
         [Fact]
         public void WithoutSavedLayoutEveryFieldButTheAutonumberedKeyIsShown()
         {

@@ -225,15 +225,13 @@ namespace Vallevan.Metadata.Forms
 							{
 								column.LocationAdjustment.XYLocation.X += adj[con];
 								column.ParentControl.SizeAdjustment.Width += adj[con];
-								con++;
 							}
 						}
+						con++;
 					}
 
-					// adj is indexed by the container's position in ContainerList, so cc advances
-					// for every container. con, however, only advances for containers without
-					// labels, so the two indexes can drift apart when label-holding containers
-					// come first.
+					// adj is indexed by the container's position in ContainerList, so both cc and
+					// con advance for every container.
 					adj = new int[horizontalContainersByColumnCount.ContainerList.Count];
 					int cc = 0;
 					foreach(Container container in horizontalContainersByColumnCount.ContainerList)
