@@ -33,6 +33,27 @@ namespace Metadata.Tests
         }
 
         [Fact]
+        public void NearestPointsNameTheSideTheyLieOn()
+        {
+            Netron.GraphLib.Shape left = new Netron.GraphLib.Shape();
+            left.Rectangle = new RectangleF(0, 0, 100, 60);
+            Netron.GraphLib.Shape right = new Netron.GraphLib.Shape();
+            right.Rectangle = new RectangleF(300, 0, 100, 60);
+            float min;
+            Netron.GraphLib.ConnectorLocation location, sourceLocation;
+            PointF from, to;
+
+            Assert.Equal(new PointF(100, 30), Vallevan.Diagrams.Utils.ShapeUtils.NearestPoint(left, new PointF(200, 30), out min, out location));
+            Assert.Equal(Netron.GraphLib.ConnectorLocation.Right, location);
+            Assert.Equal(new PointF(50, 60), Vallevan.Diagrams.Utils.ShapeUtils.NearestPoint(left, new PointF(50, 200), out min, out location));
+            Assert.Equal(Netron.GraphLib.ConnectorLocation.Bottom, location);
+            Vallevan.Diagrams.Utils.ShapeUtils.BestDistance(left, right, out from, out to, out location, out sourceLocation);
+            Assert.Equal(new PointF(300, 30), to);
+            Assert.Equal(Netron.GraphLib.ConnectorLocation.Left, location);
+            Assert.Equal(Netron.GraphLib.ConnectorLocation.Right, sourceLocation);
+        }
+
+        [Fact]
         public void DiagramOfRelatedComponentsSavesAndReopensAsNml()
         {
             DiagramDataProvider provider = new DiagramDataProvider(new BusinessFramework(ShopFramework.AssemblyPath));

@@ -53,10 +53,10 @@ namespace Vallevan.Diagrams.Utils
             min = 0;
             location = ConnectorLocation.Left;
             ConnectorLocation[] array = new ConnectorLocation[4];
-            array[0] = ConnectorLocation.Left;
-            array[1] = ConnectorLocation.Right;
-            array[2] = ConnectorLocation.Bottom;
-            array[3] = ConnectorLocation.Top;
+            array[0] = ConnectorLocation.Right;
+            array[1] = ConnectorLocation.Left;
+            array[2] = ConnectorLocation.Top;
+            array[3] = ConnectorLocation.Bottom;
             int index = 0;
             // Location is taken by position in the candidate list.
             foreach (PointF var in dic) 
@@ -93,10 +93,10 @@ namespace Vallevan.Diagrams.Utils
             list.Add(Top(target));
             list.Add(Bottom(target));
             ConnectorLocation[] array = new ConnectorLocation[4];
-            array[0] = ConnectorLocation.Right;
-            array[1] = ConnectorLocation.Left;
-            array[2] = ConnectorLocation.Bottom;
-            array[3] = ConnectorLocation.Top;
+            array[0] = ConnectorLocation.Left;
+            array[1] = ConnectorLocation.Right;
+            array[2] = ConnectorLocation.Top;
+            array[3] = ConnectorLocation.Bottom;
             float f = 0;
             sourceLocation = ConnectorLocation.Left;
             int index = 0;
