@@ -54,6 +54,25 @@ namespace Metadata.Tests
         }
 
         [Fact]
+        public void EachEndOfALinkSitsOnItsOwnShape()
+        {
+            BusinessComponentShape component = new BusinessComponentShape();
+            component.Rectangle = new RectangleF(0, 0, 100, 60);
+            TableShape table = new TableShape();
+            table.Rectangle = new RectangleF(300, 0, 100, 60);
+            Netron.GraphLib.Connector from = new Netron.GraphLib.Connector(component, "", false);
+            Netron.GraphLib.Connector to = new Netron.GraphLib.Connector(table, "", false);
+            Netron.GraphLib.Connection link = new Netron.GraphLib.Connection(from, to);
+            from.Connections.Add(link);
+            to.Connections.Add(link);
+
+            Assert.Equal(new PointF(100, 30), component.ConnectionPoint(from));
+            Assert.Equal(new PointF(300, 30), table.ConnectionPoint(to));
+            Assert.Equal(Netron.GraphLib.ConnectorLocation.Right, from.ConnectorLocation);
+            Assert.Equal(Netron.GraphLib.ConnectorLocation.Left, to.ConnectorLocation);
+        }
+
+        [Fact]
         public void DiagramOfRelatedComponentsSavesAndReopensAsNml()
         {
             DiagramDataProvider provider = new DiagramDataProvider(new BusinessFramework(ShopFramework.AssemblyPath));

@@ -479,7 +479,7 @@ namespace Vallevan.Diagrams.Shapes
 
 				// The returned point and the stored location depend on whether this shape is the
 				// From or the To end of the first connection.
-				if (oneConn.To.BelongsTo == this)
+				if (oneConn.From.BelongsTo == this)
 				{
 					c.ConnectorLocation = locationFromEast;
 					return pointFromWest;

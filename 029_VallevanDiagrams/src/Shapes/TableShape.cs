@@ -446,13 +446,13 @@ namespace Vallevan.Diagrams.Shapes
                 ShapeUtils.BestDistance(con.From.BelongsTo,con.To.BelongsTo,out point1, out  point2, out loc, out loc2);
                 // BestDistance is called with the From shape as source, so point1 is on From and
                 // point2 on To.
-                if (con.To.BelongsTo == this)
+                if (con.From.BelongsTo == this)
                 {
                     return point1;
                 }
                 else
                 {
-                    // Only the non-To branch updates the connector's location before returning.
+                    // Only the To branch updates the connector's location before returning.
                     c.ConnectorLocation = loc;
                     return point2;
                 }
