@@ -392,6 +392,7 @@ namespace Vallevan.Data {
                 case -601: // Resource error, table does not exist or duplicate file.
                     return true;
                 case -530:
+                case -532: // Delete of a row that other rows refer to.
                     frgnKey = true;
                     errCode = ErrorMask.ForeignKeyViolation;
                     break;

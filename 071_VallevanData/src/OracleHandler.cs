@@ -486,6 +486,7 @@ namespace Vallevan.Data
 						break;
 
 					case 2291: 
+					case 2292: // Child record found on delete.
 						//foreign key (parent key) violation
 						frgnKey = true;
 						errCode = ErrorMask.ForeignKey;
