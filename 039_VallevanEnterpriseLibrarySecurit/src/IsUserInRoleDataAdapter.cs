@@ -194,12 +194,12 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
   }
   
   /// <summary>
-  /// The dataset is filled from the cache when an entry exists for this role and user. Otherwise it
-  /// is queried and then cached for Cache.PrettyOften minutes. The return value is always 0, not a
-  /// row count.
+  /// The dataset is filled from the cache when an entry exists for this role, user, Filter and
+  /// Order. Otherwise it is queried and then cached for Cache.PrettyOften minutes. The return value
+  /// is always 0, not a row count.
   /// </summary>
   public virtual int Fill(IsUserInRoleDataSet dataSet, string roleName, string userName) {
-    if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.FilteredList, new string[] {"RoleName", "UserName"}, new Object[] { roleName, userName} )){
+    if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", Vallevan.Caching.FillMethod.FilteredList, new string[] {"RoleName", "UserName", "Filter", "Order"}, new Object[] { roleName, userName, "" + filterString, GetOrderString(Order, true)} )){
       // Initialize resets the query state and picks up the thread's transaction, so it must run
       // before the connection is taken.
       Initialize();
@@ -214,7 +214,7 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
       try {
         // A maxRows of -1 means no LIMIT and no stop on the row count in the read loop.
         executePrivate(0,-1);	
-        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.FilteredList, new string[] {"RoleName", "UserName"}, new Object[] { roleName, userName},Configuration.Cache.PrettyOften );  
+        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "Fill", Vallevan.Caching.FillMethod.FilteredList, new string[] {"RoleName", "UserName", "Filter", "Order"}, new Object[] { roleName, userName, "" + filterString, orderString},Configuration.Cache.PrettyOften );  
 
       } finally {
         Cleanup();
@@ -228,7 +228,7 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
   /// is cached on its own.
   /// </summary>
   public virtual int FillPage(IsUserInRoleDataSet dataSet, string roleName, string userName, int startRow, int maxRows) {
-    if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.FilteredListPaged, new string[] {"RoleName", "UserName"}, new Object[] { roleName, userName} , startRow, maxRows)){
+    if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "FillPage", Vallevan.Caching.FillMethod.FilteredListPaged, new string[] {"RoleName", "UserName", "Filter", "Order"}, new Object[] { roleName, userName, "" + filterString, GetOrderString(Order, true)} , startRow, maxRows)){
       Initialize();
       connDefault = dsDefault.GetReadWriteConnection(daCurrentTransaction);
       IsUserInRoleSet = dataSet;
@@ -239,7 +239,7 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
       reverseOrderString = GetOrderString(Order, false);
       try {
         executePrivate(startRow, maxRows);	
-        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FilteredListPaged, new string[] {"RoleName", "UserName"}, new Object[] { roleName, userName},startRow, maxRows,Configuration.Cache.PrettyOften );  
+        EnterpriseLibrary.Instance.GetCache().Add(dataSet, "FillPage", Vallevan.Caching.FillMethod.FilteredListPaged, new string[] {"RoleName", "UserName", "Filter", "Order"}, new Object[] { roleName, userName, "" + filterString, orderString},startRow, maxRows,Configuration.Cache.PrettyOften );  
 
       } finally {
         Cleanup();
