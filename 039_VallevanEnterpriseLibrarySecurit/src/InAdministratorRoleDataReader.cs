@@ -8,6 +8,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     {
 
         private System.Data.IDbTransaction                daCurrentTransaction;
+        private System.Data.IDbTransaction                m_SlotTransaction;
         private string                          filterCondition;
         private string                          filterString;
         private string                          filterStringCond;
@@ -246,9 +247,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
             // When no transaction is set, the one in the thread's named data slot is used, which
             // may be null.
-            if (this.Transaction == null)
+            if (this.Transaction == null || this.Transaction == m_SlotTransaction)
             {
-                this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
 

@@ -1,6 +1,9 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Web.Security;
+using Vallevan.Data;
+using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL;
 using Xunit;
 
 namespace SecurityStore.Tests
@@ -52,6 +55,21 @@ namespace SecurityStore.Tests
 			// A user in a role is deleted with its memberships.
 			Assert.True(Membership.DeleteUser("gil"));
 			Assert.Equal(new[] { "hal" }, Roles.GetUsersInRole("Readers"));
+		}
+
+		[Fact]
+		public void AReaderOpenedAgainAfterTheThreadsTransactionEndsRunsWithoutIt()
+		{
+			InAdministratorRoleDataReader reader = new InAdministratorRoleDataReader();
+			using (IVallevanTransaction transaction = new VallevanTransaction())
+			{
+				Assert.False(reader.Open("ivy").Read());
+				reader.Close();
+				transaction.Commit();
+			}
+			IDataReader rows = reader.Open("ivy");
+			Assert.False(rows.Read());
+			reader.Close();
 		}
 	}
 }
