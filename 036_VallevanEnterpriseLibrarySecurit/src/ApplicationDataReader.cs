@@ -11,6 +11,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 		#region Table Adapter Members 
 
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 
 		public ApplicationDataReader() 
         {
@@ -160,8 +161,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			
             // An explicitly set transaction takes precedence; otherwise the one stored in the
             // thread's named slot is joined, which may be null.
-            if(Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if(Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 		string scmdbuf;

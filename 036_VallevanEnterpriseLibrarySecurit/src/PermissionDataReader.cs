@@ -9,6 +9,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 public class PermissionDataReader: IDisposable
 {   
     private IDbTransaction daCurrentTransaction = null;   
+    private IDbTransaction m_SlotTransaction;   
     private string scmdbuf;
     private bool m_Disposed;
 
@@ -285,12 +286,12 @@ public class PermissionDataReader: IDisposable
 	m_Closed = false;
 	scmdbuf = "";
 
-        if (Transaction == null)
+        if (Transaction == null || Transaction == m_SlotTransaction)
         {
             // When no transaction was set, the one stored in the thread's named data slot is
             // adopted, so a reader opened inside an ambient transaction joins it instead of
             // opening its own connection work.
-            Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
         }
     }
 

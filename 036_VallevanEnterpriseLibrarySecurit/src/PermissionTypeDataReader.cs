@@ -17,6 +17,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 	{
 
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		private	string scmdbuf;
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -127,9 +128,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			scmdbuf = "";
 
 			// A transaction assigned before opening wins; otherwise the one stored in the current
-			// thread's named slot is joined, and it stays set for later opens.
-			if(Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			// thread's named slot is joined, and it is read again on later opens.
+			if(Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 	}

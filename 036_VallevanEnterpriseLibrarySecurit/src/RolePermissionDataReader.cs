@@ -13,6 +13,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 	public class RolePermissionDataReader : IDisposable
 	{
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string scmdbuf;
 		bool m_Disposed, m_Closed;
 		DataStore dsDefault;
@@ -208,8 +209,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			// An explicitly set Transaction wins; only when none is set is the one stored in the
 			// thread's named data slot picked up, so work on this thread joins the ambient
 			// transaction.
-			if (Transaction == null)
-				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

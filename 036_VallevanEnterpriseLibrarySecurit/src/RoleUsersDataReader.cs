@@ -12,6 +12,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 	public class RoleUsersDataReader : IDisposable
 	{
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private String scmdbuf;
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -225,12 +226,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			scmdbuf = "";
 
 			// Get the transaction info from the context if there isn't one passed
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// Only looks in the thread slot when no transaction was set through Transaction,
 				// so an explicit transaction always takes precedence over the thread's ambient
 				// one.
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -27,6 +27,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 		/// method runs.
 		/// </summary>
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -278,10 +279,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 			m_Closed = false;
 			scmdbuf = "";
 			// Only fills the transaction when none was set, so an explicit Transaction always wins
-			// over the thread's named data slot. Once filled from the slot it stays set for later
+			// over the thread's named data slot. One filled from the slot is read again on later
 			// calls on this instance.
-			if (Transaction == null) 
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) 
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

@@ -11,6 +11,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 	public class UserRolesDataReader: IDisposable
 	{
 		private System.Data.IDbTransaction daCurrentTransaction = null;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -197,11 +198,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Access
 
 			scmdbuf = "";
 
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// Joins a transaction stored in the thread's named data slot when none was set
 				// explicitly, so reads and deletes share the caller's unit of work.
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -66,6 +66,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         }
 
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
         private string filterCondition;
         private string filterString;
         private string filterStringCond;
@@ -221,11 +222,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
             scmdbuf = "";
             m_WhereString = "";
             
-            if(Transaction == null)
+            if(Transaction == null || Transaction == m_SlotTransaction)
             {
                 // When no transaction was set, the reader joins the one stored in the thread's
                 // named slot.
-                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
 

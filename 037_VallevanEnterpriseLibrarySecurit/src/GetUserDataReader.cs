@@ -43,6 +43,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
 		// the transaction to include this statement in
 		private System.Data.IDbTransaction daCurrentTransaction = null;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		// Get / Set transaction
 		public System.Data.IDbTransaction Transaction
 		{
@@ -249,9 +250,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			m_Closed = false;
 			scmdbuf = "";
 			m_WhereString = "";
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				this.Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#region Custom Variable Declaration

@@ -114,6 +114,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			}
 		}
 		private IDbTransaction daCurrentTransaction	= null;
+		private IDbTransaction m_SlotTransaction;
 		private string         filterCondition		= "";
 		private string         filterString			= "";
 		private string         filterStringCond		= "";
@@ -269,8 +270,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			m_WhereString = "";
 			// This uses the same thread data slot as the adapter, so both pick up the same ambient
 			// transaction.
-			if (Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName)) ;
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName)) ;
 		}
 
 		private string scmdbuf;

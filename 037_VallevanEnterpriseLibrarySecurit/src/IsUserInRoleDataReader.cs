@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
       // Isolation
 
       private IDbTransaction daCurrentTransaction;
+      private IDbTransaction m_SlotTransaction;
 
       private string filterCondition;
       private string filterString;
@@ -201,9 +202,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	     m_Closed = false;
 	     scmdbuf = "";
 	     m_WhereString = "";
-	     if (this.Transaction == null)
+	     if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 	     {
-		    this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+		    this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 	     }	   
       }
 

@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
         #region Private declarations
 
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
         
         private string scmdbuf;
         
@@ -150,11 +151,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
             m_Disposed = false;
             m_Closed = false;
             scmdbuf = "";
-            if (this.Transaction == null)
+            if (this.Transaction == null || this.Transaction == m_SlotTransaction)
             {
                 // When no transaction was set explicitly, the one stored in the thread's named
                 // data slot is picked up, so this reader joins work already running on the thread.
-                this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                this.Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
             

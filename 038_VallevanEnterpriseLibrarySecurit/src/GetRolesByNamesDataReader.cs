@@ -13,6 +13,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
    /// </summary>
    public class GetRolesByNamesDataReader : System.IDisposable {
       private IDbTransaction daCurrentTransaction;
+      private IDbTransaction m_SlotTransaction;
       private string filterCondition;
       private string filterString;
       private string filterStringCond;
@@ -204,8 +205,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
             this.m_Closed = false;
             this.scmdbuf = "";
 
-       if (Transaction == null) {
-         Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+       if (Transaction == null || Transaction == m_SlotTransaction) {
+         Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
        }
       }
 

@@ -29,6 +29,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_Closed = true;
 		}
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		public System.Data.IDbTransaction Transaction
 		{
 			get{ return daCurrentTransaction;}
@@ -162,9 +163,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_Closed = false;
 			scmdbuf = "";
 			sWhereString = "";
-			if(this.Transaction == null)
+			if(this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		private bool m_Disposed;

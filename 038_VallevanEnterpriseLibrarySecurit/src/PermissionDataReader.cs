@@ -10,6 +10,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
 public class PermissionDataReader : IDisposable
 {
     private System.Data.IDbTransaction daCurrentTransaction;
+    private System.Data.IDbTransaction m_SlotTransaction;
     private string scmdbuf;
     private bool m_Disposed;
     private bool m_Closed;
@@ -237,11 +238,11 @@ public class PermissionDataReader : IDisposable
       scmdbuf = "";
       // An explicitly set Transaction always wins; the thread's named slot is read only when none
       // was set, so statements join the transaction shared by the current thread.
-      if (this.Transaction == null)
+      if (this.Transaction == null || this.Transaction == m_SlotTransaction)
       {
         // If the slot holds nothing, Transaction stays null and each call runs outside any
         // transaction.
-        this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+        this.Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
       }
     }
 }

@@ -9,6 +9,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	public class PermissionTypeDataReader : IDisposable
 	{
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -148,12 +149,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_Closed = false;
 			scmdbuf = ""; 
 
-			if(Transaction == null)
+			if(Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// When no transaction was set explicitly, the one stored in the thread's named
 				// data slot is picked up, so a reader opened inside an ongoing transaction joins
 				// it.
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

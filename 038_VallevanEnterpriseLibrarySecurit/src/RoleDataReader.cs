@@ -9,6 +9,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	public class RoleDataReader : IDisposable
 	{
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private string scmdbuf;
 
@@ -181,12 +182,12 @@ n = cmRoleDelete2.ExecuteStmt();
 			// Beginning of user code section: RolePersister.RoleDataReader.init_Properties
 			scmdbuf = "";
 
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// Only fills in a transaction when none was set, so one assigned through
 				// Transaction before opening wins over the one stored in the thread's named data
 				// slot.
-				Transaction = (IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)));
+				Transaction = m_SlotTransaction = (IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)));
 			}
 			// End of user code
 		}

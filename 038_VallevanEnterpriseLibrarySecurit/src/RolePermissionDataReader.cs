@@ -10,6 +10,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	public class RolePermissionDataReader : IDisposable
 	{
 		private IDbTransaction daCurrentTransaction= null;
+		private IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed = false;
 		private bool m_Closed = false;
@@ -396,12 +397,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf= "";
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{	//first try to get the transaction from thread slot
 				// Picks up the ambient transaction stored in the named thread data slot, so a
 				// reader created without an explicit Transaction still joins work already begun on
 				// this thread; an explicitly set Transaction is never replaced.
-				this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}														
 	}

@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		#region Private Vars
 
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed = false;
 		private bool m_Closed = false;
@@ -250,8 +251,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			scmdbuf = "";
 			//if the DA instance was not provided with a transaction then
 			//try to find a transaction started through TransactionScope
-			if(Transaction == null)
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if(Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		#endregion //Initialize
 	}

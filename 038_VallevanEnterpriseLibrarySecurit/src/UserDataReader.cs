@@ -13,6 +13,7 @@ using Vallevan.Data;
 /// </summary>
 public class UserDataReader : IDisposable{
 	private System.Data.IDbTransaction daCurrentTransaction =null;
+	private System.Data.IDbTransaction m_SlotTransaction;
 	
 	private String scmdbuf;
 	
@@ -203,8 +204,8 @@ public class UserDataReader : IDisposable{
 		
 		// An explicitly set transaction wins; otherwise the one stored in the thread's named slot
 		// is joined, so reads and deletes see uncommitted work on that thread.
-		if (Transaction==null)
-		    Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+		if (Transaction==null || Transaction==m_SlotTransaction)
+		    Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		
 	}
 }

@@ -10,6 +10,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	public class UserRolesDataReader : IDisposable
 	{
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -174,11 +175,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			scmdbuf = "";
 			// A transaction assigned through the property before the call is kept and takes
 			// precedence over the thread slot.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// With no transaction set, the one stored in the named thread data slot is picked
 				// up, so a transaction opened earlier on the same thread is joined.
-				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -13,6 +13,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         #region Declarations
 
         private System.Data.IDbTransaction daCurrentTransaction = null;
+        private System.Data.IDbTransaction m_SlotTransaction;
         private System.String scmdbuf;
         private bool m_Disposed;
         private bool m_Closed;
@@ -144,8 +145,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             scmdbuf = "";
             // An explicitly assigned transaction takes precedence over the one stored in the named
             // thread slot.
-            if (Transaction==null)
-                Transaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if (Transaction==null || Transaction==m_SlotTransaction)
+                Transaction = m_SlotTransaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             
             return;
         }

@@ -95,6 +95,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// Transaction
 		/// </summary>
 		private IDbTransaction daCurrentTransaction;  
+		private IDbTransaction m_SlotTransaction;  
 		public IDbTransaction Transaction
 		{
 			get
@@ -292,9 +293,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		 
 			// A transaction set on this instance takes precedence. Otherwise the thread's named
 			// slot is used, and it may be null.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 

@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	{
 
 	private IDbTransaction daCurrentTransaction = null;
+	private IDbTransaction m_SlotTransaction;
 	
 	string filterCondition;
 	string filterString;
@@ -262,11 +263,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf = "";
-			// The thread-slot transaction is used only when none was set explicitly. Once set, it
-			// is kept for later Open calls.
-			if ( this.Transaction == null)
+			// The thread-slot transaction is used only when none was set explicitly. It is read
+			// again on later Open calls.
+			if ( this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-           		this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.Data.VallevanTransaction.TransactionSlotName ));
+           		this.Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.Data.VallevanTransaction.TransactionSlotName ));
 			}
 		}
 

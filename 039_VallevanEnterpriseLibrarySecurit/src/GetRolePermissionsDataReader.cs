@@ -16,6 +16,7 @@ public class GetRolePermissionsDataReader : IDisposable
 
 	#region Class/Instance Variables
 	private IDbTransaction daCurrentTransaction;
+	private IDbTransaction m_SlotTransaction;
 	private string filterCondition = null;
 	private string filterString = null;
 	private string filterStringCond = null;
@@ -260,10 +261,10 @@ public class GetRolePermissionsDataReader : IDisposable
 		this.m_Closed = false;
 		scmdbuf = "";
 		m_WhereString = "";
-		if (Transaction == null) 
+		if (Transaction == null || Transaction == m_SlotTransaction) 
 		{
 			// Falls back to the transaction in the thread's named slot when none was set.
-			this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			this.Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		} // if
 	} //Initialize
 	#endregion Query-Objects

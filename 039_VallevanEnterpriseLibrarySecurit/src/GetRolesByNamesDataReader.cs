@@ -36,6 +36,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		#region Transaction property
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
         public IDbTransaction Transaction
         {
             get { return this.daCurrentTransaction; }
@@ -209,8 +210,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 			// Picks up the thread-slot transaction before Open requests the connection with
 			// daCurrentTransaction.
-			if (Transaction == null)
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
         }
 		#endregion Initialize method
 

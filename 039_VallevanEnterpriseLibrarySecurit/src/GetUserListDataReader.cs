@@ -85,6 +85,7 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	}	
 
 	private System.Data.IDbTransaction daCurrentTransaction;
+	private System.Data.IDbTransaction m_SlotTransaction;
 	private string filterCondition;
 	private string filterString;
 	private string filterStringCond;
@@ -317,8 +318,8 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString = "" ;
 			lV8UserNam = "" ;
 			// The thread-slot transaction is used only when none was set explicitly.
-			if (Transaction == null) {
-				Transaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) {
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

@@ -30,6 +30,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	public class GetUsersByNameDataReader : IDisposable
 	{
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -281,9 +282,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			scmdbuf = "";
 			m_WhereString = "";
 			lV8UserNam = "";
-			if(Transaction == null)
+			if(Transaction == null || Transaction == m_SlotTransaction)
 			{
-                Transaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}//Initialize
 

@@ -12,6 +12,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	public class GetUsersByNamesDataReader : IDisposable
 	{
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition = "";
 		private string filterString = "";
 		private string filterStringCond = "";
@@ -161,9 +162,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			scmdbuf = "";
 
 			// A transaction set by the caller wins. Otherwise the one in the thread's named slot
-			// is taken and kept for later opens.
-			if (Transaction == null) { //Get the transaction object from thread storage.
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			// is taken, again on each open.
+			if (Transaction == null || Transaction == m_SlotTransaction) { //Get the transaction object from thread storage.
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -192,6 +192,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         #region Variable declarations
         private static readonly string[] attributeNames = { "T3.`UserName`" };
         private System.Data.IDbTransaction daCurrentTransaction;
+        private System.Data.IDbTransaction m_SlotTransaction;
         private string filterCondition;
         private string filterString;
         private string filterStringCond;
@@ -215,9 +216,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             sWhereString				=   "";
             #endregion
             #region Preamble
-            if ( Transaction == null )
+            if ( Transaction == null || Transaction == m_SlotTransaction )
             {
-                Transaction					=   (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction					=   m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
             #endregion
         }

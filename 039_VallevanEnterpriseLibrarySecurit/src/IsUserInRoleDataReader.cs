@@ -35,6 +35,7 @@ public class IsUserInRoleDataReader : IDisposable {
     }
 
   private IDbTransaction daCurrentTransaction;
+  private IDbTransaction m_SlotTransaction;
   private string filterCondition;
   private string filterString;
   private string filterStringCond;
@@ -189,8 +190,8 @@ public class IsUserInRoleDataReader : IDisposable {
     m_Closed = false;
     scmdbuf = "";
     m_WhereString = "";
-    if (Transaction == null) {
-      Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+    if (Transaction == null || Transaction == m_SlotTransaction) {
+      Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
     }
   }
 }

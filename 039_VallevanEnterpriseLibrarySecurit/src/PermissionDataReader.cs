@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// ambient transaction.
 		/// </summary>
 		private System.Data.IDbTransaction daCurrentTransaction = null;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private String scmdbuf;
 		private bool m_Disposed; 
 		private bool m_Closed;
@@ -331,11 +332,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			// A transaction set through the Transaction property wins. Only when none is set is
 			// the one stored in the thread's named data slot used, which is how an ambient
 			// transaction is joined.
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
 				// The slot holds null when no ambient transaction exists, and then the connection
 				// is obtained without a transaction.
-				this.Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 	    }
     }

@@ -12,6 +12,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     {
 
         private IDbTransaction daCurrentTransaction = null;
+        private IDbTransaction m_SlotTransaction;
         private string scmdbuf;
         private bool m_Disposed = false;
         private bool m_Closed = false;
@@ -158,11 +159,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			this.m_Disposed = false;
 			this.m_Closed = false;
 			this.scmdbuf = "";
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// An ambient transaction is picked up from the thread's named data slot only when
 				// none was set, so a caller-supplied transaction always takes precedence.
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 

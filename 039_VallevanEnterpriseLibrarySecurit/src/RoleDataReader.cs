@@ -10,6 +10,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	public class RoleDataReader : IDisposable
 	{
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		private bool m_Disposed = false;
 		private bool m_Closed = false;
@@ -160,8 +161,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			
 	        // An explicitly set transaction wins; otherwise the one stored in the thread's named
 	        // slot is joined, and null there means the work runs without a transaction.
-	        if(Transaction == null)
-	            Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName));
+	        if(Transaction == null || Transaction == m_SlotTransaction)
+	            Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

@@ -10,6 +10,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL{
 	/// </summary>
 	public class RolePermissionDataReader: IDisposable {
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private string scmdbuf;
 		private bool m_Disposed;
@@ -242,10 +243,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL{
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf = "";
-			// Only an unset transaction is filled from the thread's named slot, so an explicitly
-			// assigned Transaction always wins over the ambient one.
-			if (Transaction == null) 
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			// Only an unset or slot-taken transaction is filled from the thread's named slot, so an
+			// explicitly assigned Transaction always wins over the ambient one.
+			if (Transaction == null || Transaction == m_SlotTransaction) 
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 

@@ -19,6 +19,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	{
 		//transactions
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		
 		private String 	scmdbuf;
 		private bool m_Disposed;
@@ -229,11 +230,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			this.scmdbuf = "";
 			//If there is an activeTransaction use it, otherwise
 			//	look for any transaction that was marked for this command and use that one.
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{ 
 				// When no transaction was set, the one stored in the thread's named data slot is
 				// adopted, so a caller's running transaction is joined without passing it in.
-				this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)); 
+				this.Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)); 
 			}
 		}
 	}

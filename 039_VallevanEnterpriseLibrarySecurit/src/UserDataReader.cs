@@ -16,6 +16,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	public class UserDataReader : IDisposable
 	{
 		IDbTransaction daCurrentTransaction = null;
+		IDbTransaction m_SlotTransaction;
 		string scmdbuf;
 		bool m_Disposed;
 		bool m_Closed;
@@ -204,12 +205,13 @@ public IDataReader OpenByUserName(string userName)
 
 			// Get the current transaction from the call context if the user didn't set
 			// the transaction with the Transaction property.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// The transaction is taken from the thread's named data slot, so a transaction
 				// another caller stored there is joined without being passed in. An explicitly set
-				// Transaction is kept because this runs only while the property is null.
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				// Transaction is kept because this runs only while the property is null or holds
+				// the slot's transaction taken before.
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

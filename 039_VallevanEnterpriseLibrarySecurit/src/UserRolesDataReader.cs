@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		#region Private Variables
 
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string scmdbuf;
 		bool m_Disposed, m_Closed; //=false
 		DataStore dsDefault;
@@ -290,12 +291,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf = "";
-			if(Transaction == null)
+			if(Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// A caller-set transaction takes precedence. Only when none is set is the
 				// transaction stored in the thread's named data slot picked up, so the reader
 				// joins work already begun on this thread.
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData (System.Threading.Thread.GetNamedDataSlot (Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData (System.Threading.Thread.GetNamedDataSlot (Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion Protected Initialize

@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
   public class VersionDataReader : IDisposable
   {
     private IDbTransaction daCurrentTransaction;
+    private IDbTransaction m_SlotTransaction;
     private string scmdbuf;
     private bool m_Disposed;
     private bool m_Closed;
@@ -136,8 +137,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
       scmdbuf = "";
       // As in the adapter, an explicit transaction takes precedence over the one held in the
       // thread's named slot.
-      if (Transaction == null)
-        Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+      if (Transaction == null || Transaction == m_SlotTransaction)
+        Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
     }
     #endregion
   }

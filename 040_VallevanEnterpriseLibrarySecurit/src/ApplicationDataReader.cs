@@ -14,6 +14,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 		///by the TransactionSlotName.
 		///</summary>
 		private System.Data.IDbTransaction daCurrentTransaction = null;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		
 		/// <summary>
 		///This member holds the current sql text context and command
@@ -151,8 +152,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			scmdbuf = "";
 			// An explicitly assigned transaction wins; only when none is set is it taken from the
 			// thread's named data slot, which may also be null.
-			if ((this.Transaction == null)) {
-				this.Transaction = ((System.Data.IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName))));
+			if ((this.Transaction == null || this.Transaction == m_SlotTransaction)) {
+				this.Transaction = m_SlotTransaction = ((System.Data.IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName))));
 			}
 		}
 	}

@@ -29,6 +29,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		[NonSerialized]
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		public IDbTransaction Transaction
 		{
@@ -157,8 +158,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_Closed = false;
 			scmdbuf = "";
 			dktmp_char2 = "";
-			if (Transaction == null)
-				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(
 					System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		private string scmdbuf = "";

@@ -16,6 +16,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 /// </summary>
 public class GetRolesByNamesDataReader: IDisposable {	
 	private IDbTransaction daCurrentTransaction;
+	private IDbTransaction m_SlotTransaction;
 	private string filterCondition;
 	private string filterString;
 	private string filterStringCond;
@@ -215,8 +216,8 @@ public class GetRolesByNamesDataReader: IDisposable {
 		m_Disposed = false;
 		m_Closed = false;
         scmdbuf = "";
-            if (Transaction == null) {
-                Transaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if (Transaction == null || Transaction == m_SlotTransaction) {
+                Transaction = m_SlotTransaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
 	}
 }

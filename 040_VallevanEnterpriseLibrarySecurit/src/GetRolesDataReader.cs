@@ -20,6 +20,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// <para>Transaction Handle where the Data Adapter is Enrolled</para> 
 		/// </summary>
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private string filterCondition;
 
@@ -248,8 +249,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			this.scmdbuf = "";
 			this.m_WhereString = "";
 			// The thread-slot transaction is used only when none was assigned before Open.
-			if ( Transaction == null )
-				this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if ( Transaction == null || Transaction == m_SlotTransaction )
+				this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 
 		}
 	}	// End of GetRolesDataReader Class

@@ -1,6 +1,7 @@
 namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
   public class GetUserListDataReader:System.IDisposable {
   protected 	System.Data.IDbTransaction daCurrentTransaction = null;
+  private 	System.Data.IDbTransaction m_SlotTransaction;
     public GetUserListDataReader() {
       Init_order_User();
       orderString = GetOrderString(Order, true);
@@ -200,7 +201,7 @@ public void Close()
       m_Disposed = false;
       m_Closed = false;
 
-      if(Transaction==null) Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+      if(Transaction==null || Transaction==m_SlotTransaction) Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 
       #endregion Inicialization
     }

@@ -65,6 +65,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			}
 		}
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string	filterCondition=null;
 		string	filterString=null;
 		string	filterStringCond=null;
@@ -213,8 +214,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			scmdbuf = "";
 			m_WhereString = "";
 			lV8Userema = "";
-			if (Transaction == null)
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}    
 	}
 }

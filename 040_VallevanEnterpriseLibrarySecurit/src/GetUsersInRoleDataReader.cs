@@ -50,6 +50,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
                                   "T3.UserName"
                               };
         private IDbTransaction daCurrentTransaction = null;
+        private IDbTransaction m_SlotTransaction;
         private string filterCondition;
         private string filterString;
         private string filterStringCond;
@@ -188,8 +189,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
             dktmp_char2 = "";
             sWhereString = "";
 
-            if (Transaction == null) {
-                Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if (Transaction == null || Transaction == m_SlotTransaction) {
+                Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
     }

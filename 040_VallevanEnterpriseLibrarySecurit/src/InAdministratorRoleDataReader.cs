@@ -28,6 +28,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		private ArrayList orderArray;
 
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
 		/// <value>Set the transaction used for all queries</value>
 		public IDbTransaction Transaction
@@ -266,9 +267,9 @@ UserName ,
             
             // When no transaction is set, the one in the named thread slot is used, which may be
             // null.
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
         }
 

@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		// Variables
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string scmdbuf;
 		bool m_Disposed;
 		bool m_Closed;
@@ -360,12 +361,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf = "";
-    		if (Transaction == null)
+    		if (Transaction == null || Transaction == m_SlotTransaction)
             {
 	    		// When no transaction was assigned, the one stored in the thread's named slot is
 	    		// taken, so work joins the ambient transaction. If the slot is empty, the value
 	    		// stays null and the commands run without a transaction.
-	    		Transaction = (IDbTransaction)Thread.GetData(
+	    		Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(
                     Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
 		}

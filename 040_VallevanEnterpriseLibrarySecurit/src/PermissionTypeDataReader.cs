@@ -7,6 +7,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		// Local Transaction active only for this class
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 	
 		private string scmdbuf;
 		private bool m_Disposed;
@@ -122,8 +123,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 			// A transaction set through the Transaction property takes precedence; otherwise the
 			// one stored in the thread's named slot is joined, or none if the slot is empty.
-			if (Transaction == null) {
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) {
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
       /// Class level transaction member variable used for namespace management.
       /// </summary>
       IDbTransaction daCurrentTransaction;
+      IDbTransaction m_SlotTransaction;
       #endregion
 
       #region Non-public members
@@ -223,11 +224,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
          scmdbuf = "";
          // A transaction set explicitly through the Transaction property takes priority over the
          // thread slot.
-         if ((Transaction==null))
+         if ((Transaction==null || Transaction==m_SlotTransaction))
          {
             // No transaction was set through the property, so the one stored in this thread's
             // named slot is joined. If the slot is empty, the reader runs outside any transaction.
-            daCurrentTransaction = (IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)));
+            daCurrentTransaction = m_SlotTransaction = (IDbTransaction)(System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)));
          }
       }
       #endregion

@@ -11,6 +11,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 	public class RolePermissionDataReader: System.IDisposable
 	{
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		private string scmdbuf = "";
 		private bool m_Disposed;
 		private bool m_Closed;
@@ -198,13 +199,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			// clear misc buffers
 			scmdbuf = "";
 			
-			if (this.Transaction == null) 
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction) 
 			{
 				// With no transaction set by the caller, the one stored in the named thread slot
-				// is used, so commands on this thread join that ambient transaction. Once
-				// assigned, it stays for later calls, because this branch runs only while
-				// Transaction is null.
-				this.Transaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)) ;
+				// is used, so commands on this thread join that ambient transaction. It is read
+				// again on later calls, so a transaction that has ended is not kept.
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)) ;
 			}
 		}
 	}

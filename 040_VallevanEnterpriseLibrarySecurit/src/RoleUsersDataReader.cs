@@ -10,6 +10,7 @@ using Vallevan.Data;
 
 
         IDbTransaction daCurrentTransaction;
+        IDbTransaction m_SlotTransaction;
         string scmdbuf;
         bool m_Disposed;
         bool m_Closed;
@@ -244,12 +245,12 @@ using Vallevan.Data;
             m_Disposed = false;
             m_Closed = false;
             scmdbuf = "";
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
             {
                 // A transaction set explicitly is kept; only when none is set is it picked up from
-                // the thread's named data slot, so later calls on this instance reuse whatever
-                // transaction was found first.
-                Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                // the thread's named data slot, and later calls on this instance read the slot
+                // again.
+                Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
 

@@ -19,6 +19,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         /// When this is null, Initialize takes the transaction from the thread's named data slot.
         /// </summary>
         IDbTransaction daCurrentTransaction;
+        IDbTransaction m_SlotTransaction;
 
         public UserDataReader()
         {
@@ -242,11 +243,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
             m_Disposed = false;
             m_Closed = false;
             scmdbuf = "";
-            // Only fills the transaction when none is set. Once the thread's named-slot
-            // transaction is stored here, later calls on this instance reuse it and do not read
-            // the slot again.
-            if (Transaction == null)
-                Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            // Only fills the transaction when none is set or it came from the thread's named
+            // slot, so later calls on this instance read the slot again.
+            if (Transaction == null || Transaction == m_SlotTransaction)
+                Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
         }
     } // End UserDataReader
 }

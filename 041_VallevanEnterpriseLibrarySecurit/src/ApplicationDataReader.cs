@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
         #region Class Members
 
         IDbTransaction daCurrentTransaction = null;
+        IDbTransaction m_SlotTransaction;
         String scmdbuf;
         private bool m_Disposed;
         private bool m_Closed;
@@ -142,8 +143,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
             // of the thread-local slot provided for storing objects which are
             // transactions. If no such object is found, then transaction
             // remains null.
-            if (Transaction == null)
-                Transaction = (IDbTransaction) System.Threading.Thread.GetData
+            if (Transaction == null || Transaction == m_SlotTransaction)
+                Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData
                     (System.Threading.Thread.GetNamedDataSlot
                     (VallevanTransaction.TransactionSlotName));
         }

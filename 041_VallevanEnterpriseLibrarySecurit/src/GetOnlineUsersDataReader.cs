@@ -13,6 +13,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 	public class GetOnlineUsersDataReader : IDisposable
 	{
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -193,9 +194,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			m_WhereString = "";
                         // An explicit transaction wins; otherwise the one stored in the thread's
                         // named slot is used.
-                        if (Transaction == null)
+                        if (Transaction == null || Transaction == m_SlotTransaction)
                         {
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
                         }
 		}
 	}

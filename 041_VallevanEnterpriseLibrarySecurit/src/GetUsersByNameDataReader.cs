@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 	public class GetUsersByNameDataReader: IDisposable
 	{
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string          filterCondition;
 		string          filterString;
 		string          filterStringCond;
@@ -237,9 +238,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			scmdbuf = "";
 			m_WhereString="";
 			lV8UserNam="";
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

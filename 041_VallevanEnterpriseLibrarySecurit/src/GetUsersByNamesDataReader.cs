@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 	public class GetUsersByNamesDataReader: IDisposable
 	{
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string          filterCondition;
 		string          filterString;
 		string          filterStringCond;
@@ -215,9 +216,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf = "";
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

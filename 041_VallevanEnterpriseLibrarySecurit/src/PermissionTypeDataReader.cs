@@ -15,6 +15,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
     public class PermissionTypeDataReader : IDisposable
     {
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
         private string scmdbuf = "";
         private bool m_Disposed = false;
         private bool m_Closed = false;
@@ -147,12 +148,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
             m_Disposed = false;
             m_Closed = false;
             scmdbuf = "";
-            if ((Transaction == null))
+            if ((Transaction == null || Transaction == m_SlotTransaction))
             {
                 // Joins a transaction already stored in the thread's named data slot, so this
                 // reader sees uncommitted rows of that work; an explicitly set Transaction takes
                 // precedence.
-                Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
     }

@@ -11,6 +11,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
         /// </summary>
         public class RoleDataReader : IDisposable {
                 private IDbTransaction daCurrentTransaction = null;
+                private IDbTransaction m_SlotTransaction;
                 private string scmdbuf;
                 private bool m_Disposed;
                 private bool m_Closed;
@@ -133,8 +134,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                         // Joins the transaction stored in the thread's named data slot only when
                         // none was set through the Transaction property, so an explicit
                         // transaction takes precedence.
-                        if (Transaction == null)
-                                Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                        if (Transaction == null || Transaction == m_SlotTransaction)
+                                Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
                 }
         }
 }

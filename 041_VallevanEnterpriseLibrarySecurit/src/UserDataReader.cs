@@ -9,6 +9,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 	/// </summary>
 	public class UserDataReader: IDisposable {
 		IDbTransaction daCurrentTransaction = null;
+		IDbTransaction m_SlotTransaction;
 		string scmdbuf;
 		bool m_Disposed;
 		bool m_Closed;
@@ -163,10 +164,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 			m_Disposed = false;
 			m_Closed = false;
 			scmdbuf = "";
-			// Only an unset transaction is replaced, so one assigned through the Transaction
-			// property wins over the one stored in the thread's named data slot.
-			if(Transaction == null) {
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			// Only an unset or slot-taken transaction is replaced, so one assigned through the
+			// Transaction property wins over the one stored in the thread's named data slot.
+			if(Transaction == null || Transaction == m_SlotTransaction) {
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 	
 		}
