@@ -468,9 +468,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
             }
             UserSelect2.Close();
 
-            // The reverse order is applied to the derived table aliased DK_A1, so it must name
-            // that alias instead of TM1. With an empty order string both replacements leave it
-            // empty.
+            // The user-id subqueries below order by unqualified columns; the reverse order string
+            // is renamed for the alias DK_A1 but is not used by them.
             sDynRevOrderString = sDynRevOrderString.Replace("TM1", "DK_A1");
             sDynOrderString = sDynOrderString.Replace("TM1.", "");
             m_WhereString3 = "";
@@ -483,17 +482,17 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                     scmdbuf = @"SELECT T1.[UserId], T1.[RoleId], T2.[RoleName] FROM (([RoleUser] T1 INNER JOIN [Role] T2 ON T2.[RoleId] = T1.[RoleId]) INNER JOIN  " + m_SubSelTopString6 + "  TMX ON TMX.[UserId] = T1.[UserId])";
                     scmdbuf = scmdbuf + m_WhereString3 + " ORDER BY T1.[UserId]";
                 } else {
-                    // The count is taken again so that the role page covers the same accounts as
-                    // the user page above.
+                    // The count is taken again so that a page past the last account loads no
+                    // roles, as the user page above loads no accounts.
                     m_TopRowCount = GetInternalRecordCount(AV8UserNam);
                     m_TopRowCount = (m_TopRowCount >= startRow + maxRows) ? maxRows: ((m_TopRowCount >= startRow) ? m_TopRowCount - startRow: 0);
                     if(m_TopRowCount == 0) return;
                     
-                    // This selects the last m_TopRowCount ids of the first startRow + maxRows ids,
-                    // by applying the reversed order. With 25 matches, startRow 20 and maxRows 10,
-                    // the inner TOP 30 yields 25 ids and the outer TOP 5 keeps rows 21 to 25.
-                    m_SubSelTopString6 = @"( SELECT TOP "+m_TopRowCount.ToString() + @" * FROM ( SELECT TOP "+ (startRow + maxRows).ToString() +@" TM1.[UserId] FROM [User] TM1";
-                    m_SubSelTopString6 = m_SubSelTopString6 + sDynWhereString + sDynOrderString + ") DK_A1 " + sDynRevOrderString + ")";
+                    // This selects the same ids as the user page above: the first maxRows ids that
+                    // are not among the first startRow ids, under the same filter and order. With 25
+                    // matches, startRow 20 and maxRows 10 that is rows 21 to 25.
+                    m_SubSelTopString6 = @"( SELECT TOP "+maxRows.ToString()+@" TM1.[UserId] FROM [User] TM1" + sDynWhereString + sWhereSep + "TM1.[UserId] NOT IN ( SELECT TOP " + startRow.ToString() + " TM1.[UserId] FROM [User] TM1";
+                    m_SubSelTopString6 = m_SubSelTopString6 + sDynWhereString + sDynOrderString + ")" + sDynOrderString + ")";
                     scmdbuf = @"SELECT T1.[UserId], T1.[RoleId], T2.[RoleName] FROM (([RoleUser] T1 INNER JOIN [Role] T2 ON T2.[RoleId] = T1.[RoleId]) INNER JOIN  " + m_SubSelTopString6 + "  TMX ON TMX.[UserId] = T1.[UserId])";
                     scmdbuf = scmdbuf + m_WhereString3 + " ORDER BY T1.[UserId]";
                 }
