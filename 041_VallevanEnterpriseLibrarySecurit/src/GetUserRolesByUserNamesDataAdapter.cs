@@ -241,7 +241,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
         public virtual int Fill(UserRolesDataSet dataSet, string[] userName) {
             Cache cache = EnterpriseLibrary.Instance.GetCache();
             // On a cache hit the data set is filled from the cache, and no connection is opened.
-            if (!cache.Retrieve(dataSet, "Fill", FillMethod.Fill, new string[] { "UserName" }, new object[] { userName })) {
+            if (!cache.Retrieve(dataSet, "Fill", FillMethod.Fill, new string[] { "UserName", "Order" }, new object[] { userName, GetOrderString(this.Order, true) })) {
                 Initialize();
                 this.connDefault = dsDefault.GetReadWriteConnection(this.Transaction);
                 this.GetUserRolesByUserNamesSet = dataSet;
@@ -258,7 +258,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                     cache = EnterpriseLibrary.Instance.GetCache();
                     // Results are cached only after both queries have succeeded. A failure reaches
                     // the finally block without adding anything to the cache.
-                    cache.Add(dataSet, "Fill", FillMethod.Fill, new string[] { "UserName" }, new object[] { userName }, Configuration.Cache.PrettyOften);
+                    cache.Add(dataSet, "Fill", FillMethod.Fill, new string[] { "UserName", "Order" }, new object[] { userName, orderString }, Configuration.Cache.PrettyOften);
                 } finally {
                     Cleanup();
                 }
@@ -270,7 +270,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
         public virtual int FillPage(UserRolesDataSet dataSet, string[] userName, int startRow, int maxRows) {
             Cache cache = EnterpriseLibrary.Instance.GetCache();
             // The page bounds are part of the cache key, so each page is cached separately.
-            if (!cache.Retrieve(dataSet, "FillPage", FillMethod.FillPage, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows)) {
+            if (!cache.Retrieve(dataSet, "FillPage", FillMethod.FillPage, new string[] { "UserName", "Order" }, new object[] { userName, GetOrderString(this.Order, true) }, startRow, maxRows)) {
                 Initialize();
                 this.connDefault = dsDefault.GetReadWriteConnection(this.Transaction);
                 this.GetUserRolesByUserNamesSet = dataSet;
@@ -284,7 +284,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
                 try {
                     this.executePrivate(startRow, maxRows);
                     cache = EnterpriseLibrary.Instance.GetCache();
-                    cache.Add(dataSet, "FillPage", FillMethod.FillPage, new string[] { "UserName" }, new object[] { userName }, startRow, maxRows, Configuration.Cache.PrettyOften );
+                    cache.Add(dataSet, "FillPage", FillMethod.FillPage, new string[] { "UserName", "Order" }, new object[] { userName, orderString }, startRow, maxRows, Configuration.Cache.PrettyOften );
                 } finally {
                     Cleanup();
                 }
