@@ -389,16 +389,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 					if (startRow==0){
 						// The role query rebuilds the same user filter and the same row limit as a
 						// subquery of UserIds. Joining on it keeps roles to the users of this
-						// page. It orders by UserId, which matches the user page only while no
-						// other order is in effect.
-						m_SubSelTopString6 = "(  SELECT TM1.UserId FROM User TM1" + sDynWhereString + " ORDER BY TM1.UserId " + " FETCH FIRST " + (maxRows).ToString() + " ROWS ONLY" + "  )";
+						// page. It orders by the user page's order, or by UserId when none is set.
+						m_SubSelTopString6 = "(  SELECT TM1.UserId FROM User TM1" + sDynWhereString + (sDynOrderString.TrimEnd() == "" ? " ORDER BY TM1.UserId " : sDynOrderString) + " FETCH FIRST " + (maxRows).ToString() + " ROWS ONLY" + "  )";
 						scmdbuf = "SELECT T1.UserId, T1.RoleId, T2.RoleName FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN  " + m_SubSelTopString6 + "  TMX ON TMX.UserId = T1.UserId)" + m_WhereString3 + " ORDER BY T1.UserId";						
 					}
 					else{
-						// Same 1-based range as the user page, again numbered by UserId. For
+						// Same 1-based range as the user page, numbered in the same order. For
 						// startRow 20 and maxRows 10, roles are loaded for users 21 to 30 of that
 						// numbering.
-						m_SubSelTopString6 = "( SELECT * FROM ( SELECT TM1.UserId, rownumber() OVER  (  ORDER BY TM1.UserId  ) AS DK_PAGENUM  FROM User TM1 " + sDynWhereString + " ) AS DK_PAGE WHERE DK_PAGENUM BETWEEN " + (startRow+1).ToString() + " AND " + (startRow+maxRows).ToString() + " )";
+						m_SubSelTopString6 = "( SELECT * FROM ( SELECT TM1.UserId, rownumber() OVER  ( " + (sDynOrderString.TrimEnd() == "" ? " ORDER BY TM1.UserId " : sDynOrderString) + " ) AS DK_PAGENUM  FROM User TM1 " + sDynWhereString + " ) AS DK_PAGE WHERE DK_PAGENUM BETWEEN " + (startRow+1).ToString() + " AND " + (startRow+maxRows).ToString() + " )";
 						scmdbuf = "SELECT T1.UserId, T1.RoleId, T2.RoleName FROM ((RoleUser T1 INNER JOIN Role T2 ON T2.RoleId = T1.RoleId) INNER JOIN  " + m_SubSelTopString6 + "  TMX ON TMX.UserId = T1.UserId)" + m_WhereString3 + " ORDER BY T1.UserId";						
 					}
 				}
