@@ -47,14 +47,14 @@ namespace Vallevan.Security.UI
         /// </summary>
         protected override void Update(Role simpleType)
         {
-            string[] addedUsers = GetAddedUsers();
-            if (addedUsers.Length > 0)
-                Roles.AddUsersToRole(addedUsers, simpleType.Name);
-            // Additions run before removals, so a user both added and deleted in the same edit
-            // ends removed.
+            // Removals run before additions, so a member removed and picked again in the same
+            // edit is taken out and put back in.
             string[] deletedUsers = GetDeletedUsers();
             if (deletedUsers.Length > 0)
                 Roles.RemoveUsersFromRole(deletedUsers, simpleType.Name); 
+            string[] addedUsers = GetAddedUsers();
+            if (addedUsers.Length > 0)
+                Roles.AddUsersToRole(addedUsers, simpleType.Name);
         }
 
         protected override void Delete(Role simpleType)

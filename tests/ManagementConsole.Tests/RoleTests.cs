@@ -86,6 +86,34 @@ namespace ManagementConsole.Tests
 		}
 
 		/// <summary>
+		/// A member removed and picked again before the save stays in the role, and the save goes through.
+		/// </summary>
+		[Fact]
+		public void AMemberRemovedAndPickedAgainStaysInTheRole()
+		{
+			Roles.CreateRole("Admins");
+			Roles.AddUserToRole("bob", "Admins");
+			ConsoleHost.Run(UserTests.Config, host =>
+			{
+				host.Execute("Vallevan.Security.UI.WorkWithRoles");
+				Select(RolesGrid(host), "Admins");
+				host.OnDialog(form =>
+				{
+					DataGridView users = ConsoleHost.Find<DataGridView>(form, "usersDataGridView");
+					users.CurrentCell = users.Rows[0].Cells[0];
+					ConsoleHost.Find<Button>(form, "buttonRemoveUser").PerformClick();
+					PickUser(host, form, "bob");
+					ConsoleHost.Click(form, "SaveAndClose");
+					if (form.Visible)
+						form.Close();
+				});
+				host.Execute("Update");
+				Assert.Empty(host.Messages);
+				Assert.Equal(new[] { "bob" }, Roles.GetUsersInRole("Admins"));
+			});
+		}
+
+		/// <summary>
 		/// An empty role name (the provider's ArgumentException) and a name taken already (the
 		/// controller's message): each refusal is shown and the form stays open.
 		/// </summary>
