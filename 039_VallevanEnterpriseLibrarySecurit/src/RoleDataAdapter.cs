@@ -646,7 +646,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				cmRoleIns.IDbCommand.Parameters.Add( dsDefault.GetDbParameter( "@RoleDescription", DbType.AnsiString ) );
 				cmRoleIns.IDbCommand.Parameters.Add( dsDefault.GetDbParameter( "@RoleIsAdministrator", DbType.Int16 ) );
 			}
-			cmRoleIns.ErrorMask |= ErrorMask.ForeignKeyError;
+			cmRoleIns.ErrorMask |= ErrorMask.ForeignKeyError | ErrorMask.DuplicateKeyError;
 			cmRoleIns.SetParameter(0, rowRole["RoleName"]);
 			cmRoleIns.SetParameter(1, rowRole["RoleDescription"]);
 			cmRoleIns.SetParameter(2, rowRole["RoleIsAdministrator"]);

@@ -32,6 +32,8 @@ namespace SecurityStore.Tests
 			Roles.CreateRole("Readers");
 			Assert.True(Roles.RoleExists("Writers"));
 			Assert.Contains("Writers", Roles.GetAllRoles());
+			// A name taken already is refused as the role name index's duplicate.
+			Assert.ThrowsAny<Vallevan.IndexAlreadyExistsException>(() => Roles.CreateRole("Readers"));
 
 			Roles.AddUsersToRoles(new[] { "gil", "hal" }, new[] { "Writers", "Readers" });
 			Assert.True(Roles.IsUserInRole("gil", "Writers"));
