@@ -1,6 +1,7 @@
 namespace Vallevan.Security.Database.Reorganization
 {
 	using System;
+	using System.Data;
 	using System.Text;
 	using Vallevan.Data;
 	using Vallevan.EnterpriseLibrary.Security;
@@ -52,6 +53,12 @@ namespace Vallevan.Security.Database.Reorganization
 				}
 				catch(AlreadyExistsException)
 				{
+				}
+				// a role of that name exists already: the user joins that one
+				if(roles.Role[0].RowState == DataRowState.Added)
+				{
+					roles = new RoleDataSet();
+					DataAdapterFactory.GetRoleDataAdapter().FillByRoleName(roles, roleName);
 				}
 
 				// create admin user

@@ -42,6 +42,12 @@ namespace Reorganization.Tests
 			Assert.Equal(9, Count("reorg_t_create", "SELECT COUNT(*) FROM PermissionType"));
 			Assert.Equal(1, Count("reorg_t_create", "SELECT COUNT(*) FROM Role r JOIN RoleUser ru ON ru.RoleId = r.RoleId JOIN User u ON u.UserId = ru.UserId WHERE r.RoleName = 'Administrators' AND r.RoleIsAdministrator AND u.UserName = 'admin'"));
 
+			// Another administrator in the role that exists now joins that role.
+			IConfigurationSource source = new FileConfigurationSource(configuration);
+			DeveloperConsoleController.AddAdministrator(ReorganizationFactory.GetReorganizationProvider("ReorganizationProvider", source).ConnectedDataAdapterFactory,
+				"admin2", "Secret2", "Administrators", "Administrators");
+			Assert.Equal(1, Count("reorg_t_create", "SELECT COUNT(*) FROM Role r JOIN RoleUser ru ON ru.RoleId = r.RoleId JOIN User u ON u.UserId = ru.UserId WHERE r.RoleName = 'Administrators' AND u.UserName = 'admin2'"));
+
 			using (DatabaseReorganizationForm window = new DatabaseReorganizationForm(configuration))
 				Assert.Contains("up-to-date version", Find(window, "labelSchemaVersion").Text);
 		}
