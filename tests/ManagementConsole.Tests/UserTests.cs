@@ -139,11 +139,19 @@ namespace ManagementConsole.Tests
 			{
 				host.Execute("Vallevan.Security.UI.WorkWithUsers");
 				DataGridView grid = UsersGrid(host);
-				Assert.Equal(60, grid.Rows.Count);
-				// As the grid does when its user scrolls down to row 50.
-				typeof(DataGridView).GetMethod("OnScroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-					.Invoke(grid, new object[] { new ScrollEventArgs(ScrollEventType.SmallIncrement, 50) });
-				Assert.Equal(65, grid.Rows.Cast<DataGridViewRow>().Select(r => ((MembershipUser)r.DataBoundItem).UserName).Distinct().Count());
+				// Unfiltered, then filtered by name and by e-mail: the same pages.
+				foreach (string[] filter in new[] { new[] { "textBoxUserName", "" }, new[] { "textBoxUserName", "user" }, new[] { "textBoxEmail", "example.org" } })
+				{
+					Control view = grid.Parent.Parent;
+					ConsoleHost.Find<TextBox>(view, "textBoxUserName").Text = "";
+					ConsoleHost.Find<TextBox>(view, filter[0]).Text = filter[1];
+					host.Execute("Refresh");
+					Assert.Equal(60, grid.Rows.Count);
+					// As the grid does when its user scrolls down to row 50.
+					typeof(DataGridView).GetMethod("OnScroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+						.Invoke(grid, new object[] { new ScrollEventArgs(ScrollEventType.SmallIncrement, 50) });
+					Assert.Equal(65, grid.Rows.Cast<DataGridViewRow>().Select(r => ((MembershipUser)r.DataBoundItem).UserName).Distinct().Count());
+				}
 			});
 		}
 
