@@ -89,6 +89,30 @@ namespace VisualStudio.Tests
 		}
 
 		[Fact]
+		public void TemplateEditorFoldsEachTemplateBlock()
+		{
+			using (Example vs = new Example())
+			{
+				string template = vs.Write("Count.dkt",
+					"<%@ Template Language=\"C#\" TargetLanguage=\"C#\" Description=\"Count\" %>\n" +
+					"<% int count = 2; %>\n" +
+					"public class Counted { }\n" +
+					"<% for (int i = 0; i < count; i++) { %>\n" +
+					"// <%= i %>\n" +
+					"<% } %>\n");
+				vs.Load<ValleVan.TemplateProject.TemplateProject>();
+				WindowFrame frame = vs.Open(template, typeof(ValleVan.TemplateProject.EditorFactory).GUID, null);
+				TextView view = ((CodeWindow)frame.DocView).View;
+				ValleVan.TemplateProject.Editors.EditorManager editor = (ValleVan.TemplateProject.Editors.EditorManager)typeof(TextView)
+					.GetField("first", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+
+				// A block opened and closed on one line is a region of its own.
+				Assert.Equal(new[] { "1,0-1,20", "3,0-3,39", "5,0-5,7" }, editor.CollapseTemplateCode((IVsTextLines)frame.DocData, 1).Cast<NewHiddenRegion>()
+					.Select(r => r.tsHiddenText.iStartLine + "," + r.tsHiddenText.iStartIndex + "-" + r.tsHiddenText.iEndLine + "," + r.tsHiddenText.iEndIndex));
+			}
+		}
+
+		[Fact]
 		public void TemplateEditorInsertsItsDirectiveSnippets()
 		{
 			using (Example vs = new Example())

@@ -1834,9 +1834,10 @@ namespace ValleVan.TemplateProject.Editors
                         }
                         bGatheringMembers = true;
                     }
-                    // Scanning resumes one past the later marker found. Example: "<%" at 0 and
-                    // "%>" at 8 continue the scan from 9.
-                    currentIndex = Math.Max(iStartIndex, iEndIndex) + 1;
+                    // Scanning resumes one past the later marker found. When a region was just
+                    // opened before a "%>" on the same line, it resumes one past the "<%" instead,
+                    // so that "%>" closes it. Example: "<% x %>" is one region from 0 to 7.
+                    currentIndex = (bGatheringMembers && iStartIndex >= 0 && iEndIndex > iStartIndex) ? iStartIndex + 1 : Math.Max(iStartIndex, iEndIndex) + 1;
                 }
             }
             return regions;
