@@ -312,10 +312,13 @@ namespace Vallevan.TemplateProjectRunner
 					generator.GenerateAllProjects(dte, settings, businessFramework);
 				}
 
-				// Only the first output project's file path is returned; it is read after
-				// generation so the project reflects what was generated.
+				// Only the first generated output project's file path is returned; it is read
+				// after generation so the project reflects what was generated. A project its
+				// conditions left out has no IProject.
 				foreach (OutputProject oProject in settings.AddInDefinition.OutputProjects)
 				{
+					if (oProject.IProject == null)
+						continue;
 					outputProjectFile = oProject.IProject.ProjectFilePath;
 					break;
 				}

@@ -99,7 +99,7 @@ namespace Vallevan.TemplateProjectRunner
                             // A referenced project whose conditions excluded it, or which was
                             // never generated, has no ProjectManager. In that case the reference
                             // is silently skipped.
-                            if (referencedProject != null && outputProject.ProjectManager != null)
+                            if (referencedProject != null && referencedProject.ProjectManager != null && outputProject.ProjectManager != null)
                             {
                                 outputProject.ProjectManager.AddProjectReference(referencedProject.IProject);
                                 outputProject.ProjectManager.SaveDoc();

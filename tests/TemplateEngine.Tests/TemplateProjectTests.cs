@@ -133,6 +133,44 @@ namespace TemplateEngine.Tests
 		}
 
 		[Fact]
+		public void SkipsTheReferenceToAProjectItsConditionLeftOut()
+		{
+			// The BusinessObjects template project with its Objects project, which Services
+			// references, left out by its business framework condition.
+			string folder = NewFolder();
+			string framework = ShopProject(folder);
+			string shipped = Path.Combine(TestEnvironment.BinDirectory, "Addins/TemplateProjects");
+			foreach (string file in Directory.GetFiles(Path.Combine(shipped, "BusinessObjects"), "*", SearchOption.AllDirectories))
+			{
+				string copy = Path.Combine(folder, file.Substring(shipped.Length + 1));
+				Directory.CreateDirectory(Path.GetDirectoryName(copy));
+				File.Copy(file, copy);
+			}
+			string addIn = Path.Combine(folder, "BusinessObjects.dktp");
+			File.WriteAllText(addIn, File.ReadAllText(Path.Combine(shipped, "BusinessObjects.dktp"))
+				.Replace("<OutputProject Id=\"Objects\"", "<OutputProject Id=\"Objects\" XPathBusinessFrameworkCondition=\"false()\""));
+			ProcessStartInfo start = new ProcessStartInfo("xbuild", "/nologo /t:Generate \"" + Path.Combine(TestEnvironment.BinDirectory, "MSBuild/Generate.proj") + "\"" +
+				" /p:TasksAssembly=" + Path.Combine(TestEnvironment.BinDirectory, "Vallevan.TemplateProjectRunner.MsBuild.Tasks.dll") +
+				" /p:Framework=" + framework + " /p:OutputDirectory=" + folder + " /p:AddIn=" + addIn);
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			// A failed run shows its message box, which fails here instead of waiting for a click.
+			start.EnvironmentVariables.Remove("DISPLAY");
+			using (System.Diagnostics.Process xbuild = System.Diagnostics.Process.Start(start))
+			{
+				string log = xbuild.StandardOutput.ReadToEnd();
+				xbuild.WaitForExit();
+				Assert.True(xbuild.ExitCode == 0, log);
+			}
+
+			Assert.False(Directory.Exists(Path.Combine(folder, "ShopObjects")));
+			XmlNamespaceManager names;
+			XmlDocument services = Load(Path.Combine(folder, "ShopObjectsServices/ShopObjectsServices.csproj"), out names);
+			Assert.NotNull(services.SelectSingleNode("//b:Compile[@Include='ShopService.cs']", names));
+			Assert.Null(services.SelectSingleNode("//b:ProjectReference", names));
+		}
+
+		[Fact]
 		public void RunsTheTemplateProjectFromVisualStudio()
 		{
 			string folder = NewFolder();
