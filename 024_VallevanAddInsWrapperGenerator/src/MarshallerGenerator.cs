@@ -18,9 +18,9 @@ namespace Vallevan.AddIns.WrapperGenerator
         {
         }
         /// <summary>
-        /// Writes one file per framework object, containing the namespace, imports and an empty
-        /// class named after the object's data adapter; members come from the other Generate
-        /// overload.
+        /// Writes one file per framework object, containing the namespace, imports and a class
+        /// named after the object's data adapter, whose members the other Generate overload
+        /// builds.
         /// </summary>
         public void Generate(BusinessFramework businessFramework)
         {
@@ -35,6 +35,7 @@ namespace Vallevan.AddIns.WrapperGenerator
 				
                 CodeTypeDeclaration outputClass = new CodeTypeDeclaration(fo.DataAdapterName);
                 ns.Types.Add(outputClass);
+                Generate(fo, outputClass);
 				
                 // The file name comes from the metadata's adapter name, while the class name comes
                 // from fo.DataAdapterName, so the two can differ.

@@ -45,6 +45,15 @@ namespace AddIns.Tests
 		}
 
 		[Fact]
+		public void MarshallerWritesEachObjectsConverters()
+		{
+			new MarshallerGenerator().Generate(new BusinessFramework(ShopBusinessFramework.AssemblyPath));
+			string order = File.ReadAllText("c:\\Tests\\WindowsApplication6\\OrderDataAdapter.cs");
+			Assert.Contains("public class OrderDataAdapter", order);
+			Assert.Contains("DataSetToOrder(", order);
+		}
+
+		[Fact]
 		public void GeneratedServicesCompile()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "addins-wrapper-" + Guid.NewGuid().ToString("N"));
