@@ -85,6 +85,20 @@ public class WizardJobTests : Session
 	}
 
 	[Fact]
+	public void ReportsABrokenMetadataFile()
+	{
+		string file = Path.Combine(Folder, "broken.xml");
+		File.WriteAllText(file,
+			"<Metadata><Info><DBMS>MySQL</DBMS></Info><Tables>" +
+			"<Table><Name>one</Name><Attributes><Attribute><Name>id</Name><Type>int</Type></Attribute></Attributes></Table>" +
+			"<Table><Name>two</Name><Attributes><Attribute><Name>id</Type></Attribute>");
+		DVGSystemClass.Instance.MetadataPath = file;
+		DVGSystemClass.Instance.LoadMetadata();
+
+		Assert.Contains(Errors.ToArray(), e => ((string)e).StartsWith("Error loading metadata\n"));
+	}
+
+	[Fact]
 	public void AnalyzesTheSelectionIntoTransactionsAndAttributes()
 	{
 		Analyze();

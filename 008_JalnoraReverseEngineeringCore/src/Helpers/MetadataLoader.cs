@@ -57,8 +57,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 		/* METHODS */
 		public void Load(string filePath)
 		{
-			// The reader is closed only when the load gets to the end; if an exception escapes
-			// before that, the file stays open.
+			// The reader is closed also when an error ends the load, which the caller reports.
 			StreamReader sr = new StreamReader(filePath);
 			reader = new XmlTextReader(sr);
 
@@ -68,10 +67,15 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 
 			// Must run first, because it consumes the input up to the closing Info tag and
 			// ReadObjects resumes from that point.
-			ReadConnectionInformation();
-			ReadObjects();
-			
-			reader.Close();
+			try
+			{
+				ReadConnectionInformation();
+				ReadObjects();
+			}
+			finally
+			{
+				reader.Close();
+			}
 		}
 
 		private void ReadConnectionInformation()
@@ -116,11 +120,12 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 			}
 			catch(Exception e)
 			{
-				// Errors are swallowed, and they are logged only when debug logging is on.
+				// Errors are logged only when debug logging is on, and passed on so the load fails.
 				if (Log.IsDebugEnabled)
 				{
 					Log.Error("Error reading connection information", e);
 				}
+				throw;
 			}
 		}
 
@@ -151,6 +156,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading objects information", e);
 				}
+				throw;
 			}
 		}
 
@@ -160,7 +166,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 
 			XmlNodeType nType;
 			// Stays null until a Table element starts; a Name or Attributes element before it
-			// makes the catch swallow the error and end the table read.
+			// makes the load fail.
 			DBTable newTable = null;
 			try
 			{
@@ -219,6 +225,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading tables information", e);
 				}
+				throw;
 			}
 		}
 
@@ -272,6 +279,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading views information", e);
 				}
+				throw;
 			}
 		}
 		
@@ -455,6 +463,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading attributes information", e);
 				}
+				throw;
 			}
 		}
 
@@ -488,6 +497,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading enumerated attribute", e);
 				}
+				throw;
 			}
 			return listOfEnumValues;
 		}
@@ -547,6 +557,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading table foreign keys", e);
 				}
+				throw;
 			}
 		}
 
@@ -593,6 +604,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading foreign key relations", e);
 				}
+				throw;
 			}
 		}
 
@@ -645,6 +657,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading attributes foreign keys", e);
 				}
+				throw;
 			}
 		}
 
@@ -738,6 +751,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading indexes information", e);
 				}
+				throw;
 			}
 		}
 
@@ -795,6 +809,7 @@ namespace Jalnora.ReverseEngineering.Core.Helpers
 				{
 					Log.Error("Error reading index attributes information", e);
 				}
+				throw;
 			}
 		}
 
