@@ -162,6 +162,27 @@ namespace Data.Tests
 			}
 		}
 
+		[Fact]
+		public void AutocommitCommandsOpenReaders()
+		{
+			DataStore ds = NewDataStore("connector");
+			try
+			{
+				ds.AutoCommit = true;
+				ReadWriteConnection conn = ds.GetReadWriteConnection(null);
+				IDataReader reader = conn.GetCommand("SELECT 7", false).ExecuteReader();
+				Assert.True(reader.Read());
+				reader.Close();
+				reader = conn.GetCommand("SELECT 8", false).ExecuteReader(CommandBehavior.Default);
+				Assert.True(reader.Read());
+				reader.Close();
+			}
+			finally
+			{
+				ds.Dispose();
+			}
+		}
+
 		[Theory]
 		[InlineData("driver")]
 		[InlineData("connector")]

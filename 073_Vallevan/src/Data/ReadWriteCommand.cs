@@ -49,9 +49,10 @@ namespace Vallevan.Data
 
 		public IDataReader ExecuteReader()
 		{	
-			// Unlike FetchData, this assumes a connection was given and throws if the command was
-			// built without one.
-			rwConnection.CloseReader();
+			// As in FetchData, a command from the autocommit connection has no connection to close
+			// readers on.
+			if (rwConnection!=null)
+				rwConnection.CloseReader();
 
 			dbmsHandler.PrepareExecuteCommand(dbCommand);
 
@@ -63,7 +64,8 @@ namespace Vallevan.Data
 
 		public IDataReader ExecuteReader(CommandBehavior behavior)
 		{
-			rwConnection.CloseReader();
+			if (rwConnection!=null)
+				rwConnection.CloseReader();
 
 			dbmsHandler.PrepareExecuteCommand(dbCommand);
 
