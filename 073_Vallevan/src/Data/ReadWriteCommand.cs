@@ -50,9 +50,12 @@ namespace Vallevan.Data
 		public IDataReader ExecuteReader()
 		{	
 			// As in FetchData, a command from the autocommit connection has no connection to close
-			// readers on.
+			// readers on, and one from a connection joins its transaction at each run.
 			if (rwConnection!=null)
+			{
 				rwConnection.CloseReader();
+				dbCommand.Transaction = rwConnection.CurrentTransaction;
+			}
 
 			dbmsHandler.PrepareExecuteCommand(dbCommand);
 
@@ -65,7 +68,10 @@ namespace Vallevan.Data
 		public IDataReader ExecuteReader(CommandBehavior behavior)
 		{
 			if (rwConnection!=null)
+			{
 				rwConnection.CloseReader();
+				dbCommand.Transaction = rwConnection.CurrentTransaction;
+			}
 
 			dbmsHandler.PrepareExecuteCommand(dbCommand);
 

@@ -123,7 +123,7 @@ namespace Vallevan.Data
 		public string ServerUserId()
 		{
 			// Runs outside any transaction, since commands do not take the transaction until
-			// ExecuteStmt or FetchData.
+			// ExecuteReader, ExecuteStmt or FetchData.
 			ReadWriteCommand command=GetCommand(m_DbmsHandler.GetUserStmt(),false);
 			return (string)command.IDbCommand.ExecuteScalar();
 		}
