@@ -49,9 +49,13 @@ namespace Vallevan.Data
 
 		public IDataReader ExecuteReader()
 		{	
-			// Unlike FetchData, this assumes a connection was given and throws if the command was
-			// built without one.
-			rwConnection.CloseReader();
+			// As in FetchData, a command from the autocommit connection has no connection to close
+			// readers on, and one from a connection joins its transaction at each run.
+			if (rwConnection!=null)
+			{
+				rwConnection.CloseReader();
+				dbCommand.Transaction = rwConnection.CurrentTransaction;
+			}
 
 			dbmsHandler.PrepareExecuteCommand(dbCommand);
 
@@ -63,7 +67,11 @@ namespace Vallevan.Data
 
 		public IDataReader ExecuteReader(CommandBehavior behavior)
 		{
-			rwConnection.CloseReader();
+			if (rwConnection!=null)
+			{
+				rwConnection.CloseReader();
+				dbCommand.Transaction = rwConnection.CurrentTransaction;
+			}
 
 			dbmsHandler.PrepareExecuteCommand(dbCommand);
 
