@@ -1,6 +1,9 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Web.Security;
+using Vallevan.Data;
+using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL;
 using Xunit;
 
 namespace SecurityStore.Tests
@@ -32,6 +35,8 @@ namespace SecurityStore.Tests
 			Roles.CreateRole("Readers");
 			Assert.True(Roles.RoleExists("Writers"));
 			Assert.Contains("Writers", Roles.GetAllRoles());
+			// A name taken already is refused as the role name index's duplicate.
+			Assert.ThrowsAny<Vallevan.IndexAlreadyExistsException>(() => Roles.CreateRole("Readers"));
 
 			Roles.AddUsersToRoles(new[] { "gil", "hal" }, new[] { "Writers", "Readers" });
 			Assert.True(Roles.IsUserInRole("gil", "Writers"));
@@ -52,6 +57,21 @@ namespace SecurityStore.Tests
 			// A user in a role is deleted with its memberships.
 			Assert.True(Membership.DeleteUser("gil"));
 			Assert.Equal(new[] { "hal" }, Roles.GetUsersInRole("Readers"));
+		}
+
+		[Fact]
+		public void AReaderOpenedAgainAfterTheThreadsTransactionEndsRunsWithoutIt()
+		{
+			InAdministratorRoleDataReader reader = new InAdministratorRoleDataReader();
+			using (IVallevanTransaction transaction = new VallevanTransaction())
+			{
+				Assert.False(reader.Open("ivy").Read());
+				reader.Close();
+				transaction.Commit();
+			}
+			IDataReader rows = reader.Open("ivy");
+			Assert.False(rows.Read());
+			reader.Close();
 		}
 	}
 }
