@@ -108,7 +108,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 			if (us.UserName == null) return null;
 			// Same struct-to-user conversion as CreateUser. Any change to the field order must
 			// match the MembershipUser constructor signature.
-			return new MembershipUser(us.ProviderName, us.UserName, us.ProviderUserKey, us.Email,
+			return new MembershipUser(Name, us.UserName, us.ProviderUserKey, us.Email,
 				us.PasswordQuestion, us.Comment, us.IsApproved, us.IsLockedOut,
 				us.CreationDate, us.LastLoginDate, us.LastActivityDate,
 				us.LastPasswordChangedDate, us.LastLockoutDate);

@@ -33,6 +33,16 @@ namespace RemoteProviders.Tests
 				.Cast<MembershipUser>().Select(u => u.UserName).ToArray();
 		}
 
+		/// <summary>
+		/// Changes the password through the user fetched by name, then back through the user fetched by key.
+		/// </summary>
+		public bool ChangePasswordThroughTheUser(string provider, string userName, string password, string newPassword)
+		{
+			MembershipUser user = Membership.Providers[provider].GetUser(userName, false);
+			return user.ChangePassword(password, newPassword)
+				&& Membership.Providers[provider].GetUser(user.ProviderUserKey, false).ChangePassword(newPassword, password);
+		}
+
 		public bool UserExists(string provider, string userName)
 		{
 			int totalRecords;

@@ -32,6 +32,13 @@ namespace RemoteProviders.Tests
 		}
 
 		[Theory, InlineData("Remoting"), InlineData("WCF"), InlineData("Wse")]
+		public void ChangesThePasswordThroughAFetchedUser(string transport)
+		{
+			clients.CreateUser(transport + "Membership", transport + "eve", "secret1");
+			Assert.True(clients.ChangePasswordThroughTheUser(transport + "Membership", transport + "eve", "secret1", "secret2"));
+		}
+
+		[Theory, InlineData("Remoting"), InlineData("WCF"), InlineData("Wse")]
 		public void AddsAUserToARole(string transport)
 		{
 			clients.CreateUser(transport + "Membership", transport + "cid", "secret1");
