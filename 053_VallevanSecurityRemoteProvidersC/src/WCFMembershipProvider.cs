@@ -120,7 +120,7 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 			// serialize.
 			MembershipUserStruct us = wcfMembershipProxy.GetUserByKey(providerUserKey, userIsOnline);
 			if (us.UserName == null) return null;
-			return new MembershipUser(us.ProviderName, us.UserName, us.ProviderUserKey, us.Email,
+			return new MembershipUser(Name, us.UserName, us.ProviderUserKey, us.Email,
 				us.PasswordQuestion, us.Comment, us.IsApproved, us.IsLockedOut,
 				us.CreationDate, us.LastLoginDate, us.LastActivityDate,
 				us.LastPasswordChangedDate, us.LastLockoutDate);
