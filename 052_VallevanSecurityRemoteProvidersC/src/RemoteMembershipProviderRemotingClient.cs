@@ -59,10 +59,10 @@ namespace Vallevan.Security.RemoteProvidersClient {
 				out status);
 			if (result.UserName == null) return null;
 
-			// The user is rebuilt locally from the struct, keeping the provider name the server
-			// reported rather than this provider's Name.
+			// The user is rebuilt locally from the struct under this provider's Name, as the
+			// provider name the server reported is not registered here.
 			return new MembershipUser(
-				result.ProviderName, 
+				this.Name, 
 				result.UserName, 
 				result.ProviderUserKey, 
 				result.Email, 
@@ -150,13 +150,13 @@ namespace Vallevan.Security.RemoteProvidersClient {
 		}
 
 		/// <summary>
-		/// Rebuilds the user from the server's struct, keeping the provider name from the struct.
+		/// Rebuilds the user from the server's struct under this provider's Name.
 		/// </summary>
 		public override MembershipUser GetUser(string username, bool userIsOnline) {
 			MembershipUserStruct result = remoteServer.GetUserByName(username, userIsOnline);
 			if (result.UserName == null) return null;
 			return new MembershipUser(
-				result.ProviderName, 
+				this.Name, 
 				result.UserName, 
 				result.ProviderUserKey, 
 				result.Email, 
@@ -175,7 +175,7 @@ namespace Vallevan.Security.RemoteProvidersClient {
 			MembershipUserStruct result = remoteServer.GetUserByKey(providerUserKey, userIsOnline);
 			if (result.UserName == null) return null;
 			return new MembershipUser(
-				result.ProviderName, 
+				this.Name, 
 				result.UserName, 
 				result.ProviderUserKey, 
 				result.Email, 

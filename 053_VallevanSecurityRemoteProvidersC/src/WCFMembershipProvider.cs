@@ -39,10 +39,10 @@ namespace Vallevan.Security.RemoteProvidersClient.WCF
 			MembershipUserStruct us = wcfMembershipProxy.CreateUser(username, password, email, passwordQuestion,
 				passwordAnswer, isApproved, providerUserKey, out status);
 			if (us.UserName == null) return null;
-			// Builds the user from the returned struct field by field. The provider name comes
-			// from the service, not from this provider's Name, and status is set by the service
+			// Builds the user from the returned struct field by field, under this provider's Name
+			// (the service's provider is not registered here); status is set by the service
 			// through the out parameter.
-			return new MembershipUser(us.ProviderName, us.UserName, us.ProviderUserKey, us.Email,
+			return new MembershipUser(Name, us.UserName, us.ProviderUserKey, us.Email,
 				us.PasswordQuestion, us.Comment, us.IsApproved, us.IsLockedOut,
 				us.CreationDate, us.LastLoginDate, us.LastActivityDate,
 				us.LastPasswordChangedDate, us.LastLockoutDate);
