@@ -140,6 +140,33 @@ namespace VisualStudio.Tests
 		}
 
 		[Fact]
+		public void TemplateEditorOpensTheSubtemplateItCreates()
+		{
+			using (Example vs = new Example())
+			{
+				string template = vs.Write("Main.dkt", "<%@ Template Language=\"C#\" TargetLanguage=\"C#\" Description=\"Main\" %>\r\n<%@ SubTemplate Name=\"Part\" %>\r\n");
+				vs.Load<ValleVan.TemplateProject.TemplateProject>();
+				TextView view = ((CodeWindow)vs.Open(template, typeof(ValleVan.TemplateProject.EditorFactory).GUID, null).DocView).View;
+				EventHandler yes = null;
+				yes = delegate
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+					if (box != null)
+					{
+						Application.Idle -= yes;
+						box.DialogResult = DialogResult.Yes;
+					}
+				};
+				Application.Idle += yes;
+
+				// Open Subtemplate on a directive with no File: it is created, then opened.
+				((IVsTextView)view).SetCaretPos(1, 0);
+				view.Exec(new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5"), 0x25b);
+				Assert.Contains(vs.Shell.Frames, f => f.Moniker != null && f.Moniker.EndsWith("Part.dkt"));
+			}
+		}
+
+		[Fact]
 		public void FormulaWindowShowsAndEditsTheSelectedAttributesFormula()
 		{
 			using (Example vs = new Example())

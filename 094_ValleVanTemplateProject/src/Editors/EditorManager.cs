@@ -685,6 +685,7 @@ namespace ValleVan.TemplateProject.Editors
                                             byte[] content = ToByteArray(header.ToString());
                                             newFile.Write(content, 0, content.Length);
                                         }
+                                        newSubtemplate.FullPath = newPath;
                                     }
                                 }
                                 OpenFile(newSubtemplate.FullPath);
