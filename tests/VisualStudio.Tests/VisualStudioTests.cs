@@ -159,10 +159,10 @@ namespace VisualStudio.Tests
 				};
 				Application.Idle += yes;
 
-				// Open Subtemplate on a directive with no File: it is created, then opened.
+				// Open Subtemplate on a directive with no File: it is created beside the template, then opened.
 				((IVsTextView)view).SetCaretPos(1, 0);
 				view.Exec(new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5"), 0x25b);
-				Assert.Contains(vs.Shell.Frames, f => f.Moniker != null && f.Moniker.EndsWith("Part.dkt"));
+				Assert.Contains(vs.Shell.Frames, f => f.Moniker == Path.Combine(vs.Folder, "Part.dkt"));
 			}
 		}
 

@@ -661,7 +661,7 @@ namespace ValleVan.TemplateProject.Editors
                                         string newPath = newSubtemplate.FullPath;
                                         if (newSubtemplate.FullPath.Length == 0)
                                         {
-                                            newPath = currentTemplate.SourcePath + newSubtemplate.Name + ".dkt";
+                                            newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(currentTemplate.SourcePath), newSubtemplate.Name + ".dkt");
                                         }
                                         using (FileStream newFile = File.Create(newPath))
                                         {
