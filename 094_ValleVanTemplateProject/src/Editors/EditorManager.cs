@@ -1319,7 +1319,9 @@ namespace ValleVan.TemplateProject.Editors
         {
             try
             {
-                m_TemplateCompiler.Compile();
+                // The open's background compile and a save's synchronous one take turns.
+                lock (m_TemplateCompiler)
+                    m_TemplateCompiler.Compile();
             }
             catch
             {
