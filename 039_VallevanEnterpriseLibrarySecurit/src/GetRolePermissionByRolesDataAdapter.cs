@@ -27,6 +27,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	    private RolePermissionDataSet GetRolePermissionByRolesSet;
 
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 
 	    private string filterCondition;
 	    private string filterString;
@@ -575,10 +576,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m__ApplicationIdIsNull =  false;
 			m_ApplicationId = "";
 			
-			// The thread-slot transaction is used only when no transaction was set explicitly.
-			if ( this.Transaction == null)
+			// The thread-slot transaction is used only when no transaction was set explicitly; one
+			// taken from the slot is read again on each call.
+			if ( this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-           		this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.Data.VallevanTransaction.TransactionSlotName ));
+           		this.Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot( Vallevan.Data.VallevanTransaction.TransactionSlotName ));
 			}
 		}
 		// DataStore for the MySQL server

@@ -55,6 +55,7 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 	}	
 	
 	private IDbTransaction daCurrentTransaction ;
+	private IDbTransaction m_SlotTransaction;
 
 	/// <summary>
 	/// Always Passthrough.
@@ -1094,10 +1095,10 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 		m_WhereString = "";
 
 		// A transaction set by the caller takes priority. Otherwise the transaction stored in the
-		// thread's named slot is used, and this may be null.
-		if (Transaction == null)
+		// thread's named slot is used, and this may be null; it is read again on each call.
+		if (Transaction == null || Transaction == m_SlotTransaction)
 		{
-			Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)) ;
+			Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)) ;
 		}
 	}
 

@@ -4,8 +4,10 @@ using System.Linq;
 using System.Security.Principal;
 using System.Web.Security;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
+using Vallevan.Data;
 using Vallevan.EnterpriseLibrary.Security;
 using Vallevan.EnterpriseLibrary.Security.AspNetProviders;
+using Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL;
 using Vallevan.EnterpriseLibrary.Security.Database.DataSets;
 using Vallevan.EnterpriseLibrary.Security.Permissions;
 using Xunit;
@@ -64,6 +66,18 @@ namespace SecurityStore.Tests
 				ds.ExtendedProperties["DataChangeFrequency"] = "AlmostNever";
 				Assert.False(DataAdapterFactory.GetPermissionTypeDataAdapter().FillByPermissionTypeId(ds, 999999));
 			}
+		}
+
+		[Fact]
+		public void AnAdapterFilledAgainAfterTheThreadsTransactionEndsRunsWithoutIt()
+		{
+			PermissionTypeDataAdapter adapter = new PermissionTypeDataAdapter();
+			using (IVallevanTransaction transaction = new VallevanTransaction())
+			{
+				Assert.False(adapter.FillByPermissionTypeId(new PermissionTypeDataSet(), 999999));
+				transaction.Commit();
+			}
+			Assert.False(adapter.FillByPermissionTypeId(new PermissionTypeDataSet(), 999999));
 		}
 
 		[Fact]
