@@ -62,6 +62,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         ///Transaction in which the adapter is currently doing an operation. null if it is none.
         ///</summary>
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
         /// <summary>
         ///A partial or complete filter string used by the adapter
@@ -443,8 +444,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
             m_RoleId = 0;
             this.m__RoleNameIsNull = false;
             m_RoleName = "";
-            if ((Transaction == null)) {
-                 Transaction = ((IDbTransaction) (Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
+            if ((Transaction == null || Transaction == m_SlotTransaction)) {
+                 Transaction = m_SlotTransaction = ((IDbTransaction) (Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
             }
         }
     }
@@ -481,6 +482,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
         ///Transaction in which the values are fetched. Null if it is none.
         ///</summary>
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
         /// <summary>
         ///A partial or complete filter string used by the adapter
@@ -628,8 +630,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2{
             this.m_Disposed = false;
             this.m_Closed = false;
             this.scmdbuf = "";
-            if ((this.Transaction == null)) {
-                 this.Transaction = ((IDbTransaction) (Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
+            if ((this.Transaction == null || this.Transaction == m_SlotTransaction)) {
+                 this.Transaction = m_SlotTransaction = ((IDbTransaction) (Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
             }
         }
     }

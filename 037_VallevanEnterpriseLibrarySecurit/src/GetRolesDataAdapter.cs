@@ -65,6 +65,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         }
         private GetRolesDataSet GetRolesSet;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
         private string filterCondition;
         private string filterString;
@@ -537,9 +538,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 
             // When no transaction was set, the one stored in the thread's named slot is used, so
             // the query joins the caller's ambient transaction.
-            if(Transaction == null)
+            if(Transaction == null || Transaction == m_SlotTransaction)
             {
-                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
     }

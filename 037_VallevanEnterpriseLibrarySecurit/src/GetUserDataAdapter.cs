@@ -510,6 +510,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		}
 		private GetUserDataSet GetUserSet = null;
 		private System.Data.IDbTransaction daCurrentTransaction = null;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private string filterString;
 		private string filterStringCond;
 		private string orderString;
@@ -540,11 +541,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			m_UserFullName = "";
 			m__UserNameIsNull = false;
 			m_UserName = "";
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
 				// When no transaction is set, the one stored in the named thread slot is used. The
 				// slot may be empty.
-				this.Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		private  GetUserDataSet.UserRow rowUser = null;

@@ -11,6 +11,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	public class GetUserListDataAdapter: IDataAdapter, IGetUserListDataAdapter {
 			GetUserListDataSet GetUserListSet;
 			IDbTransaction daCurrentTransaction;
+			IDbTransaction m_SlotTransaction;
 			string filterCondition;
 			string filterString;
 			string filterStringCond;
@@ -435,8 +436,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			m_UserName = "";
 			m__UserPasswordIsNull = false;
 			m_UserPassword = new byte[] {};
-			if (Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 	}
@@ -444,6 +445,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	public class GetUserListDataReader: IDisposable
 	{
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		string filterCondition;
 		string filterString;
 		string filterStringCond;
@@ -639,8 +641,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 		scmdbuf = "";
 		m_WhereString = "";
 			lV8UserNam = "";
-			if (Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 	}
 
 	}

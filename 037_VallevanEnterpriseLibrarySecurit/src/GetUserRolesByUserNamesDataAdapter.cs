@@ -17,6 +17,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	public class GetUserRolesByUserNamesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Security.Database.DataSets.IGetUserRolesByUserNamesDataAdapter {
 		private UserRolesDataSet GetUserRolesByUserNamesSet;
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		public IDbTransaction Transaction {
 			get { return daCurrentTransaction; }
 			set { daCurrentTransaction = value; }
@@ -285,8 +286,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			m_RoleName="";
 
             // If transaction slot exists
-            if(Transaction==null)
-                Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if(Transaction==null || Transaction==m_SlotTransaction)
+                Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
         }
 
 		/// <summary>Performs the SQL query from the SQL server (method where the SQL string is build).</summary>

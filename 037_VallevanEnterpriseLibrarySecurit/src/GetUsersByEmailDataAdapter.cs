@@ -77,6 +77,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
         UserDataSet GetUsersByEmailSet = null;
 
 		private IDbTransaction	daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string			filterCondition;
 		private string			filterString;
 		private string			filterStringCond;
@@ -712,8 +713,8 @@ scmdbuf = "SELECT TM1.UserId, TM1.UserName, TM1.UserFullName, TM1.UserCanLogin, 
 
 			// If no transaction was passed in, attempt to get the transaction from thread-local storage.
 			// This is a concession for applications using multiple data adapters or data access components.
-			if (Transaction == null)
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 	}

@@ -16,6 +16,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	public class GetUsersByNameDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Security.Database.DataSets.IGetUsersByNameDataAdapter {
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.UserDataSet GetUsersByNameSet;
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -631,9 +632,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 			m_UserPassword = new byte[0];
 			m__UserPasswordAnswerIsNull = false;
 			m_UserPasswordAnswer = new byte[0];
-            if( this.Transaction == null)
+            if( this.Transaction == null || this.Transaction == m_SlotTransaction)
             {
-                Transaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
 

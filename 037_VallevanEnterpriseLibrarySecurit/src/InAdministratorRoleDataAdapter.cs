@@ -158,6 +158,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			}
 		}
 		private IDbTransaction daCurrentTransaction	= null;
+		private IDbTransaction m_SlotTransaction;
 		private string         filterCondition		= "";
 		private string         filterString			= "";
 		private string         filterStringCond		= "";
@@ -615,8 +616,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			m_UserId = 0;
 			// When no transaction was assigned, the one stored in the thread's named data slot is
 			// used, which may also be null.
-			if (Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName)) ;
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName)) ;
 		}
 
 		private int m_RecordCount;

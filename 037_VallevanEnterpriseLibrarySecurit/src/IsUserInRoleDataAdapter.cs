@@ -19,6 +19,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
       private IsUserInRoleDataSet IsUserInRoleSet;
 
       private IDbTransaction daCurrentTransaction;
+      private IDbTransaction m_SlotTransaction;
       private string filterCondition;
       private string filterString;
       private string filterStringCond;
@@ -573,10 +574,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2 {
 	     m__UserIdIsNull = false;
 	     m_UserId = 0;
 	     // A transaction stored in the named thread slot is picked up only if none was set
-	     // explicitly. Once picked up, it stays for later calls.
-	     if (this.Transaction == null)
+	     // explicitly. Once picked up, it is read again from the slot on later calls.
+	     if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 	     {
-		    this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+		    this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 	     }	   
       }
 

@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 		#region Members
 		private VersionDataSet VersionSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private VersionDataSet.VersionRow rowVersion;
 		private DbParameter[] fillDataParameters;
 		#endregion
@@ -749,9 +750,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2
 			m_WhereString = "";
 			// With no transaction set, the one stored in the thread's named data slot is used so
 			// this adapter joins the caller's transaction.
-			if( Transaction == null )
+			if( Transaction == null || Transaction == m_SlotTransaction )
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
       GetRolesByNamesDataSet GetRolesByNamesSet;
 
       private IDbTransaction daCurrentTransaction;
+      private IDbTransaction m_SlotTransaction;
       private string filterCondition;
       private string filterString;
       private string filterStringCond;
@@ -497,8 +498,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries {
             this.m__RoleNameIsNull = false;
             this.m_RoleName = "";
 
-       if (Transaction == null) {
-          Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+       if (Transaction == null || Transaction == m_SlotTransaction) {
+          Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
        }
 
       }

@@ -42,6 +42,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		private GetUsersByNamesDataSet GetUsersByNamesSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private string filterCondition = null;
 		private string filterString = null;
@@ -539,8 +540,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_UserName = "";
 			// A transaction set explicitly takes priority. The thread slot is consulted only while
 			// Transaction is null.
-			if (Transaction == null)
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 		#endregion // DB2ISeries.GetUsersByNamesDataAdapter - Initialize
@@ -600,6 +601,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		#region Fields
 
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private string filterCondition = null;
 		private string filterString = null;
@@ -842,8 +844,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_Closed = false;
 			scmdbuf = "";
 			// The thread's transaction is adopted only if none was set on the reader before Open.
-			if (Transaction == null)
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 		#endregion // DB2ISeries.GetUsersByNamesDataReader - Initialize

@@ -24,6 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			reverseOrderString = GetOrderString(Order, false);
 		}
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		public System.Data.IDbTransaction Transaction
 		{
 			get{ return daCurrentTransaction;}
@@ -410,9 +411,9 @@ userName}, startRow, maxRows, Configuration.Cache.PrettyOften);
 			m_UserId = 0;
 			m__RoleNameIsNull = false;
 			m_RoleName = "";
-			if(this.Transaction == null)
+			if(this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		private Vallevan.Data.DataStore dsDefault;

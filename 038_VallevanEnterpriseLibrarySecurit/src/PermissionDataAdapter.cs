@@ -23,6 +23,7 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 {
 	private PermissionDataSet PermissionSet;
 	private IDbTransaction daCurrentTransaction;
+	private IDbTransaction m_SlotTransaction;
 	private PermissionDataSet.PermissionRow rowPermission = null;
 	private DbParameter[] fillDataParameters;
 	public PermissionDataAdapter()
@@ -1506,11 +1507,11 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 		m_PermissionTypeDescription = "";
 		IsModified = 0;
 		m_WhereString = "";
-		if (Transaction == null)
+		if (Transaction == null || Transaction == m_SlotTransaction)
 		{
 			// When no transaction was set, the one stored in the thread's named slot is used, so
 			// calls on the same thread share the ambient transaction.
-			Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 	}

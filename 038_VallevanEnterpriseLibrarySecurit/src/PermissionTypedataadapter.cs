@@ -52,6 +52,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		public IDbTransaction Transaction
 		{
 			get
@@ -918,9 +919,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_WhereString = "";
 			// A transaction that was set explicitly takes precedence. Otherwise the one stored in
 			// the thread's named slot is used, which may be null.
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -13,6 +13,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// Data adapter current transaction.
 		/// </summary>
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		/// <summary>
 		/// Current row of data being edited.
 		/// </summary>
@@ -1244,9 +1245,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_WhereString = "";
 			// When no transaction was set, the one stored in the thread's named data slot is used,
 			// so adapters on the same thread share it.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			} // Make Transaction session variable
 		}
 	} // end class RoleDataAdapter

@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
     private RolePermissionDataSet RolePermissionSet; 
     
     private IDbTransaction daCurrentTransaction;
+    private IDbTransaction m_SlotTransaction;
     private RolePermissionDataSet.RolePermissionRow rowRolePermission;
     private DbParameter[] fillDataParameters = null;
 
@@ -1235,7 +1236,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       m_WhereString = "";
       // With no explicit transaction set, the one in the thread's named data slot is used, so work
       // on the same thread can join an ambient transaction.
-      if (daCurrentTransaction == null) daCurrentTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+      if (daCurrentTransaction == null || daCurrentTransaction == m_SlotTransaction) daCurrentTransaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
     }
     [Serializable]public class RolePermissionNotFoundException : DataNotFoundException
     {

@@ -28,6 +28,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		#region Transactions
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		#endregion
 
 		#region Entities
@@ -1301,9 +1302,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_WhereString = "";
 			// When no transaction was set explicitly, the one stored in the thread's named slot is
 			// used. That slot may also be empty.
-			if (Transaction == null) 
+			if (Transaction == null || Transaction == m_SlotTransaction) 
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 

@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	{
 		private UserRolesDataSet UserRolesSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private UserRolesDataSet.RoleUserRow rowRoleUser;
 		private UserRolesDataSet.UserRow rowUser;
 		private DbParameter[] fillDataParameters;
@@ -1600,8 +1601,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			this.m_WhereString = "";
 			// When no transaction was set, the one stored in the thread's named slot is used, so
 			// adapters called on the same thread share it.
-			if (this.Transaction == null)
-				this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 		#region ResourceManager

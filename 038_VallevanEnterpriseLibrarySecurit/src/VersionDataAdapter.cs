@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	{
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet VersionSet;
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet.VersionRow rowVersion;
 		private System.Data.Common.DbParameter[] fillDataParameters;
 
@@ -761,9 +762,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 			// An explicit Transaction set by the caller wins. Otherwise the transaction stored in
 			// the named thread data slot is picked up, so adapters on the same thread share it.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{	
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 
@@ -821,6 +822,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	public class VersionDataReader : System.IDisposable
 	{
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		private string scmdbuf;
 		bool m_Disposed;
 		bool m_Closed;
@@ -944,12 +946,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_Disposed=false;
 			m_Closed=false;
 			scmdbuf="";
-			// The slot is read only when it holds a value, so a null slot leaves an unset
-			// Transaction unchanged.
-			if (Transaction == null &&
-				System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName)) != null)
+			// An unset Transaction, or one taken from the slot before, is read again from the
+			// slot, so one that has ended is not kept.
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{	
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

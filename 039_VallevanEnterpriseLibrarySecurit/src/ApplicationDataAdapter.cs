@@ -25,6 +25,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		#region Member Variables
 		ApplicationDataSet			ApplicationSet;
 		IDbTransaction			daCurrentTransaction=null;
+		IDbTransaction m_SlotTransaction;
 		#region Standard Member Variables
 		ApplicationDataSet.ApplicationRow rowApplication;
 		
@@ -1063,8 +1064,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m__ApplicationDescriptionOriginal = new object ();
 			// Transaction is read only once per InitializeMembers call; a transaction set on the
 			// adapter takes precedence over the one stored in the thread slot.
-			if (Transaction==null) // If no transaction was set, try to retrieve it from the thread data
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)); // Gets the transaction from threadslot if it exists
+			if (Transaction==null || Transaction==m_SlotTransaction) // If no transaction was set, try to retrieve it from the thread data
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName)); // Gets the transaction from threadslot if it exists
 		}
 	}
 

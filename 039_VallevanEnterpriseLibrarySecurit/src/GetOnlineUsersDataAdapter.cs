@@ -53,6 +53,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private GetOnlineUsersDataSet GetOnlineUsersSet;
 		// Current Transaction
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		// Filter Condition
 		private string filterCondition;
 		// Filter String
@@ -653,9 +654,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_UserLastActivityDate = DateTime.MinValue;
 			// If no transaction was set, the one stored in the thread's named data slot is used.
 			// That value may be null.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
         #endregion

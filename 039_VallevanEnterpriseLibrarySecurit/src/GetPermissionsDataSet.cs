@@ -531,8 +531,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_PermissionName="";
 			// An explicitly set transaction takes priority. Otherwise the transaction stored in
 			// the thread's named slot is used, which may be null.
-			if (Transaction == null)
-				Transaction=(System.Data.IDbTransaction)System.Threading.Thread.GetData
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction=m_SlotTransaction=(System.Data.IDbTransaction)System.Threading.Thread.GetData
 				(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		#endregion Utility
@@ -541,6 +541,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		string m_WhereString;
 		string scmdbuf ;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 		#endregion filter data members
 
 		#region private data members
@@ -792,8 +793,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_Closed=false;
 			scmdbuf="";
 			m_WhereString="";
-			if (Transaction == null)
-				Transaction=(System.Data.IDbTransaction)System.Threading.Thread.GetData
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction=m_SlotTransaction=(System.Data.IDbTransaction)System.Threading.Thread.GetData
 				(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
@@ -805,6 +806,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		string filterString;
 		string filterStringCond;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 		string orderString;
 		string reverseOrderString;
 		ArrayList orderArray;

@@ -12,6 +12,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolePermissionDataSet GetRolePermissionSet;
 
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 
 		public System.Data.IDbTransaction Transaction
 		{
@@ -489,8 +490,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m__ApplicationIdIsNull=false;
 			m_ApplicationId = "";
 			
-			if (Transaction == null)
-				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData (System.Threading.Thread.GetNamedDataSlot (Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData (System.Threading.Thread.GetNamedDataSlot (Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

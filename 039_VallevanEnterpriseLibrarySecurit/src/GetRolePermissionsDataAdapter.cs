@@ -20,6 +20,7 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 
     private Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet GetRolePermissionsSet;
 	private IDbTransaction daCurrentTransaction;
+	private IDbTransaction m_SlotTransaction;
 	private string filterCondition = null;
 	private string filterString = null;
 	private string filterStringCond = null;
@@ -680,11 +681,11 @@ public class GetRolePermissionsDataAdapter : IDataAdapter, Vallevan.EnterpriseLi
 		m_PermissionTypeId = 0;
 		m__ApplicationIdIsNull = false;
 		m_ApplicationId = "";
-		if (Transaction == null) 
+		if (Transaction == null || Transaction == m_SlotTransaction) 
 		{
 			// If no transaction was set, the one stored in the thread's named slot is used, so
 			// fills on that thread join it.
-			this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			this.Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		} // if
 	} //Initialize
 	#endregion Initialize

@@ -17,6 +17,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     {
         private Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetRolesByNamesDataSet GetRolesByNamesSet;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
         public GetRolesByNamesDataAdapter()
         {
@@ -498,8 +499,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 			// Falls back to the transaction stored in the thread's named data slot, so a fill
 			// takes part in an ambient transaction opened on the same thread.
-			if (Transaction == null)
-				Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
         }
 		#endregion Initialize method
 

@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueVallevanObjectsDataAdapter
 {	GetUniqueVallevanObjectsDataSet GetUniqueVallevanObjectsSet;
 	IDbTransaction daCurrentTransaction;
+	IDbTransaction m_SlotTransaction;
 	DataStore dsDefault;
 	System.Resources.ResourceManager resourceManager;
 	System.Resources.ResourceManager resourceManagerTables;
@@ -529,8 +530,8 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 	m_PermissionScope = 0;
 		// An explicit Transaction is kept. Without one, the transaction stored in the thread's
 		// named data slot is used, which may also be null.
-		if (Transaction == null) {
-			Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+		if (Transaction == null || Transaction == m_SlotTransaction) {
+			Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }
@@ -540,6 +541,7 @@ public class GetUniqueVallevanObjectsDataAdapter : IDataAdapter, IGetUniqueValle
 /// </summary>
 public class GetUniqueVallevanObjectsDataReader : IDisposable
 {	IDbTransaction daCurrentTransaction;
+	IDbTransaction m_SlotTransaction;
 	DataStore dsDefault;
 	ReadWriteConnection connDefault;
 	ReadWriteCommand cmPermissionSelect3;
@@ -770,8 +772,8 @@ public class GetUniqueVallevanObjectsDataReader : IDisposable
 	m_WhereString = "";
 		// An explicit Transaction is kept. Without one, the transaction stored in the thread's
 		// named data slot is used.
-		if (Transaction == null) {
-			Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+		if (Transaction == null || Transaction == m_SlotTransaction) {
+			Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

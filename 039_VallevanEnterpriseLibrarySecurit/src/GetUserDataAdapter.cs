@@ -32,6 +32,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		private GetUserDataSet GetUserSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		/// <summary>
 		/// Transaction associated with the procedure invocations.
 		/// </summary>
@@ -466,8 +467,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_UserFullName = "";
 			m__UserNameIsNull = false;
 			m_UserName = "";
-			if (Transaction == null)
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 		private DataStore dsDefault;

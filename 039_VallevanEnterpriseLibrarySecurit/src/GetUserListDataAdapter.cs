@@ -99,6 +99,7 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	/// </summary>
 	private GetUserListDataSet GetUserListSet;
 	private System.Data.IDbTransaction daCurrentTransaction;
+	private System.Data.IDbTransaction m_SlotTransaction;
 	private string filterCondition;
 	private string filterString;
 	private string filterStringCond;
@@ -649,8 +650,8 @@ namespace  Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 			// The thread-slot transaction is used only when none was set explicitly; an explicit
 			// Transaction takes priority.
-			if (Transaction == null) {
-				Transaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) {
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion

@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private UserRolesDataSet GetUserRolesByUserNamesSet = null;
 		//current transaction object
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		//query filter condition
 		private string filterCondition = string.Empty;
 		private string filterString = string.Empty;
@@ -930,9 +931,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			//Using transaction:
 			//pick up the transaction pointer
 
-			if(Transaction == null )
+			if(Transaction == null || Transaction == m_SlotTransaction )
 			{
-				Transaction =(IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}			
 		}
 		#endregion //Init

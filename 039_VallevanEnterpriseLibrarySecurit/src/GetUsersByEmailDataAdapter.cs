@@ -90,6 +90,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		private UserDataSet GetUsersByEmailSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString = "";
 		private string filterStringCond;
@@ -645,8 +646,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_UserPassword = new byte[0];
 			m__UserPasswordAnswerIsNull = false;
 			m_UserPasswordAnswer = new byte[0];
-			if (Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

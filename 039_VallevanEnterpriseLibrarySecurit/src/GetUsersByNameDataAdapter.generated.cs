@@ -33,6 +33,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		UserDataSet GetUsersByNameSet;
 		//An IDbTransaction to be used by the GetUsersByNameDataAdapter
 		System.Data.IDbTransaction daCurrentTransaction;
+		System.Data.IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -742,9 +743,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m__UserPasswordAnswerIsNull = false;
 			//initial value 
 			m_UserPasswordAnswer = new byte[0];
-			if(Transaction == null)
+			if(Transaction == null || Transaction == m_SlotTransaction)
 			{
-                Transaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (System.Data.IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 
 		}

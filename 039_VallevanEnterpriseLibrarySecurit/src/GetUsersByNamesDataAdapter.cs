@@ -14,6 +14,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	public class GetUsersByNamesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Security.Database.DataSets.IGetUsersByNamesDataAdapter {
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUsersByNamesDataSet GetUsersByNamesSet; //typed dataset
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition = "";
 		private string filterString = "";
 		private string filterStringCond = "";
@@ -291,9 +292,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_UserName = "";
 
 			// A transaction set by the caller wins. Otherwise the one stored in the thread's named
-			// slot is used, and it stays set for later calls.
-			if (Transaction == null) { //Get the transaction object from thread storage.
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			// slot is used, and it is read again from the slot on later calls.
+			if (Transaction == null || Transaction == m_SlotTransaction) { //Get the transaction object from thread storage.
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		public class OrderAttribute {

@@ -430,6 +430,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         #region Variable declarations
         private GetUsersInRoleDataSet GetUsersInRoleSet;
         private System.Data.IDbTransaction daCurrentTransaction;
+        private System.Data.IDbTransaction m_SlotTransaction;
         private static readonly string[] attributeNames = { "T3.`UserName`" };
         private string filterCondition;
         private string filterString;
@@ -487,9 +488,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             
             #endregion
             #region Preamble
-            if ( Transaction == null )
+            if ( Transaction == null || Transaction == m_SlotTransaction )
             {
-                Transaction					=   (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction					=   m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
             #endregion
         }

@@ -14,6 +14,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
         private DataSets.InAdministratorRoleDataSet                 InAdministratorRoleSet;
 
         private System.Data.IDbTransaction                daCurrentTransaction;
+        private System.Data.IDbTransaction m_SlotTransaction;
         private string                          filterCondition;
         private string                          filterString;
         private string                          filterStringCond;
@@ -622,11 +623,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             m__UserIdIsNull = false;
             m_UserId = 0;
 
-            if (this.Transaction == null)
+            if (this.Transaction == null || this.Transaction == m_SlotTransaction)
             {
                 // When no transaction is set, the one stored in the thread's named data slot is
                 // used, which may be null.
-                this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+                this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
             }
         }
 

@@ -46,6 +46,7 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
 
   private IsUserInRoleDataSet IsUserInRoleSet;
   private IDbTransaction daCurrentTransaction;
+  private IDbTransaction m_SlotTransaction;
   private string filterCondition;
   private string filterString;
   private string filterStringCond;
@@ -448,8 +449,8 @@ public class IsUserInRoleDataAdapter : IDataAdapter, IIsUserInRoleDataAdapter {
     m_UserId = 0;
     // An explicit transaction takes precedence. Otherwise the one stored in the thread's named
     // slot is used, if any.
-    if (Transaction == null) {
-      Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+    if (Transaction == null || Transaction == m_SlotTransaction) {
+      Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
     }
   }
 

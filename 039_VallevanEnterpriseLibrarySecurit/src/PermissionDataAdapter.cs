@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	{
 		private PermissionDataSet PermissionSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private PermissionDataSet.PermissionRow rowPermission;
 		private DbParameter[] fillDataParameters = null;
@@ -1659,9 +1660,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			#endregion
 			// An explicitly set Transaction wins. Otherwise the transaction stored in the thread's
 			// named data slot is used, which may also be null.
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		// DataAdapter Current Transaction
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 
 		// Custom Members
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet.RoleRow rowRole;		// Row for current table
@@ -1031,11 +1032,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString= "";
 
 			// Set the transaction if needed
-			if(this.Transaction == null)
+			if(this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
 				// A transaction stored in the named thread slot is reused, so adapters on one
 				// thread can share it.
-				this.Transaction = System.Threading.Thread.GetData( System.Threading.Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName ) ) as IDbTransaction;
+				this.Transaction = m_SlotTransaction = System.Threading.Thread.GetData( System.Threading.Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName ) ) as IDbTransaction;
 			}
 		}
 

@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private RolePermissionDataSet RolePermissionSet;
 		// other variables
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		// data row
 		private RolePermissionDataSet.RolePermissionRow rowRolePermission;
 		// fill data parameters
@@ -1561,7 +1562,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString = "";
 			// When no transaction was assigned, the one stored in the thread's named data slot is
 			// used, so calls on one thread can share an ambient transaction.
-			if (Transaction == null) Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

@@ -24,6 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     {
         private RoleUsersDataSet RoleUsersSet;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
         private RoleUsersDataSet.RoleUserRow rowRoleUser;
         private DbParameter[] fillDataParameters;
         private short RcdFound6;
@@ -1146,9 +1147,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             m_WhereString = "";
             // With no transaction set, the one stored in the thread's named data slot is picked
             // up, so calls made on a thread that has one join it.
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
             {
-                Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
 

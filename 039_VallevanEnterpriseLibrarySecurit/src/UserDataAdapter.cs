@@ -1604,10 +1604,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			IsModified = 0;
 			m_WhereString = "";
 			// An explicitly set Transaction takes precedence over the thread slot.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
 				// This returns null when no transaction has been stored in the thread slot.
-				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 		#endregion Initialize
@@ -1718,6 +1718,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// Holds a value of current transaction state, guide global Transaction variable
 		/// </summary>
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private ReadWriteConnection connDefault;
 		private DataSets.UserDataSet.UserRow rowUser;
 		private object m__UserCanLoginOriginal;

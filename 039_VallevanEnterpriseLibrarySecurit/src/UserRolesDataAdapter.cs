@@ -27,6 +27,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	{
 		UserRolesDataSet UserRolesSet;
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		UserRolesDataSet.RoleUserRow rowRoleUser;
 		UserRolesDataSet.UserRow rowUser;
 		DbParameter[] fillDataParameters;
@@ -1805,9 +1806,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString = "";
 			// When no transaction was assigned, one is picked up from the thread's named data
 			// slot, so adapters on the same thread can share it.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 

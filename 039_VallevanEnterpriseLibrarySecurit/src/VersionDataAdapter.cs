@@ -24,6 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
     // Transaction to use to execute the commands
     private IDbTransaction daCurrentTransaction;
+    private IDbTransaction m_SlotTransaction;
     private VersionDataSet.VersionRow rowVersion;
     private DbParameter[] fillDataParameters;
     public delegate void VersionUpdateEventHandler(object sender, VersionEventArgs e);
@@ -924,8 +925,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
       m_WhereString = "";
       // A transaction set explicitly takes precedence. Otherwise the one stored in the thread's
       // named slot is used, which may be null.
-      if (Transaction == null)
-        Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+      if (Transaction == null || Transaction == m_SlotTransaction)
+        Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
     }
     #endregion
   }

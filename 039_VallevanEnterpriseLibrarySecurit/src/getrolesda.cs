@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 
 		private string AV8userNam;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -445,9 +446,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 
 			// When no transaction has been set, the one stored in the thread's named data slot is
 			// used. That value may itself be null.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}
@@ -459,6 +460,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 	public class GetRolesDataReader: IDisposable
 	{
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -632,9 +634,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL {
 			scmdbuf = "";
 			m_WhereString = "";
 
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

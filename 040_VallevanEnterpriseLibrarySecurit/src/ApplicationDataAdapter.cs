@@ -29,6 +29,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
       private ApplicationDataSet                         ApplicationSet;
 
       private IDbTransaction                             daCurrentTransaction;
+      private IDbTransaction m_SlotTransaction;
       private Database.DataSets.ApplicationDataSet.ApplicationRow             rowApplication;
       private DbParameter[]                              fillDataParameters;
 
@@ -855,8 +856,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
          m_WhereString = "";
          // When no transaction was set, the one stored in the thread's named data slot is used.
          // This lets callers on the same thread share a transaction.
-         if (this.Transaction == null) {
-            this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+         if (this.Transaction == null || this.Transaction == m_SlotTransaction) {
+            this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
          }
       }
    }

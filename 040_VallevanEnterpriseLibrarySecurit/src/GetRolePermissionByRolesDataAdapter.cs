@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		[NonSerialized]
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		public IDbTransaction Transaction
 		{
@@ -433,8 +434,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_PermissionTypeId = 0;
 			m__ApplicationIdIsNull = false;
 			m_ApplicationId = "";
-			if (Transaction == null)
-				Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(
 					System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		private RolePermissionDataSet GetRolePermissionByRolesSet;

@@ -19,6 +19,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
     [NonSerialized()]
     private IDbTransaction daCurrentTransaction = null;
+    private IDbTransaction m_SlotTransaction;
 
     public enum Attribute
     {
@@ -568,9 +569,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
       m_ApplicationId = "";
 
 
-      if (Transaction == null)
+      if (Transaction == null || Transaction == m_SlotTransaction)
       {
-        Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+        Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 
       }
     }

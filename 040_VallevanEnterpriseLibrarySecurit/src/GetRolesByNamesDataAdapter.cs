@@ -18,6 +18,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapter {	
 	private GetRolesByNamesDataSet GetRolesByNamesSet;
 	private IDbTransaction daCurrentTransaction;
+	private IDbTransaction m_SlotTransaction;
 	private string filterCondition;
 	private string filterString;
 	private string filterStringCond;
@@ -459,8 +460,8 @@ public class GetRolesByNamesDataAdapter: IDataAdapter, IGetRolesByNamesDataAdapt
             m_RoleId = 0;
             m__RoleNameIsNull = false;
             m_RoleName = "";
-            if (Transaction == null) {
-                Transaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if (Transaction == null || Transaction == m_SlotTransaction) {
+                Transaction = m_SlotTransaction = (System.Data.IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
 }

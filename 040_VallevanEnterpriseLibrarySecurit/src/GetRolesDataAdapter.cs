@@ -30,6 +30,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// <para>Transaction Handle where the Data Adapter is Enrolled</para> 
 		/// </summary>
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		private string filterCondition;
 
@@ -567,8 +568,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			this.m_UserName = "";
 			// The thread-slot transaction is used only when no transaction was assigned
 			// explicitly.
-			if ( Transaction == null )
-				this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if ( Transaction == null || Transaction == m_SlotTransaction )
+				this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 
 		}
 	}	// End of GetRolesDataAdapter Class

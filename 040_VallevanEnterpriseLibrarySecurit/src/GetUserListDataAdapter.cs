@@ -9,6 +9,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.EnterpriseLibrary.Security.Database.DataSets.IGetUserListDataAdapter {
     protected Vallevan.EnterpriseLibrary.Security.Database.DataSets.GetUserListDataSet GetUserListSet;
   protected	System.Data.IDbTransaction daCurrentTransaction = null;
+  private	System.Data.IDbTransaction m_SlotTransaction;
 
     public GetUserListDataAdapter() {
       dsDefault = new Vallevan.Data.DataStore( new Vallevan.Data.OracleHandler() , "System.Data.OracleClient", Configuration.ConnectionString, Vallevan.Data.VallevanTransaction.TransactionSlotName );
@@ -462,7 +463,7 @@ public class GetUserListDataAdapter : System.Data.IDataAdapter, Vallevan.Enterpr
       m_UserPassword = new byte [1];
       #endregion
 
-      if(Transaction==null) Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+      if(Transaction==null || Transaction==m_SlotTransaction) Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 
       #endregion Inicialization
     }

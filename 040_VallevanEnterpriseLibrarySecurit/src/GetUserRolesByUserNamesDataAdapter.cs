@@ -25,6 +25,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		private DataSets.UserRolesDataSet GetUserRolesByUserNamesSet;
 
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -630,8 +631,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_RoleId = 0;
 			m__RoleNameIsNull = false;
 			m_RoleName = "";
-			if(Transaction==null)
-				this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if(Transaction==null || Transaction==m_SlotTransaction)
+				this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 
 		/// <summary>

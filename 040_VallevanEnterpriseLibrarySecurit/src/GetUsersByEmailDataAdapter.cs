@@ -18,6 +18,7 @@ public class GetUsersByEmailDataAdapter : IDataAdapter, IGetUsersByEmailDataAdap
 
 private UserDataSet                                 GetUsersByEmailSet;
 private System.Data.IDbTransaction					daCurrentTransaction;
+private System.Data.IDbTransaction m_SlotTransaction;
 
 private string                                            filterCondition;
 private string                                            filterString;
@@ -534,8 +535,8 @@ UserLastPasswordChangedDate = 14
 		m_UserPassword = new byte[1];
 		m__UserPasswordAnswerIsNull = false;
 		m_UserPasswordAnswer = new byte[1];
-		if (Transaction == null) {
-			Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+		if (Transaction == null || Transaction == m_SlotTransaction) {
+			Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

@@ -53,6 +53,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
     
         private GetUsersInRoleDataSet GetUsersInRoleSet;
         private IDbTransaction daCurrentTransaction = null;
+        private IDbTransaction m_SlotTransaction;
         private static string [] attributeNames = 
                 new string [] {
                                   "T3.UserName"
@@ -392,8 +393,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
             m__RoleNameIsNull = false;
             m_RoleName = "";
 
-            if (Transaction == null) {
-                Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+            if (Transaction == null || Transaction == m_SlotTransaction) {
+                Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
     }

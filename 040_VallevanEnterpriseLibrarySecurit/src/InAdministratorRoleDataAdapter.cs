@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		private InAdministratorRoleDataSet InAdministratorRoleSet;
 
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 
 		// Variables used to implement Filter and Order
 		private String filterCondition;
@@ -603,9 +604,9 @@ UserName ,
             
             // When no transaction is set, the one stored in the named thread slot is picked up,
             // which may be null.
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
         }
 

@@ -19,6 +19,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 	{
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet PermissionSet;
 		private IDbTransaction  daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet.PermissionRow rowPermission;
 		private DbParameter[]  fillDataParameters;
 		public delegate void PermissionUpdateEventHandler(object sender, PermissionEventArgs e);
@@ -1380,9 +1381,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			this.m_WhereString = "";
 			// An explicit Transaction takes precedence. Otherwise the transaction stored in the
 			// thread's named data slot, if any, is used.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction  = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction  = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 

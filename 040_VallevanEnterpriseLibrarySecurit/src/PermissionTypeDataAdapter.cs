@@ -26,6 +26,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		///   Contains current transaction.
 		///</summary>
 		private IDbTransaction daCurrentTransaction ;
+		private IDbTransaction m_SlotTransaction;
 		///<summary>
 		///   Represents a row of table PermissionType.
 		///</summary>
@@ -985,8 +986,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_WhereString = "";
 			// A transaction set on the adapter takes precedence. Otherwise the one stored in the
 			// thread's named slot is used, if there is one.
-			if (Transaction==null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction==null || Transaction==m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 

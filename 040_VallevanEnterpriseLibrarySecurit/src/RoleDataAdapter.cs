@@ -20,6 +20,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet RoleSet;
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 
 		// ROW VARIABLES
 		Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet.RoleRow rowRole = null;
@@ -1162,8 +1163,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			#endregion
 			// Falls back to the transaction stored in the thread's named data slot. This lets the
 			// adapter join an ambient transaction opened on the same thread.
-			if (Transaction == null)
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 		#region CLASS EXCEPTIONS

@@ -1552,12 +1552,13 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_WhereString = "";
 			// An explicitly set transaction is kept. Otherwise the adapter uses the one stored in
 			// the thread's named data slot, which may be null.
-			if (Transaction == null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet RolePermissionSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet.RolePermissionRow rowRolePermission;
 		private System.Data.Common.DbParameter[] fillDataParameters;
 		private DataStore dsDefault;

@@ -24,6 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 	{
 		private DataSets.RoleUsersDataSet RoleUsersSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private DataSets.RoleUsersDataSet.RoleUserRow rowRoleUser = null;
 		DbParameter[] fillDataParameters;
 		private short RcdFound6;
@@ -1492,9 +1493,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			m_WhereString = "";
 			// When no transaction has been set, the one stored in the thread's named data slot is
 			// used, so work joins a transaction already started on the same thread.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

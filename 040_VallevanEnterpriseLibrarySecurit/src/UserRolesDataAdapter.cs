@@ -18,6 +18,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 {
 	private UserRolesDataSet UserRolesSet;
 	private IDbTransaction daCurrentTransaction;
+	private IDbTransaction m_SlotTransaction;
 	#region Generated Declarations
 
 		private UserRolesDataSet.RoleUserRow rowRoleUser;
@@ -1663,9 +1664,9 @@ rowUser = UserRolesSet.User.NewUserRow();
 			_Condition =false;
 			IsModified=0;
 			m_WhereString="";
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
             {
-                Transaction = (IDbTransaction)System.Threading.Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
 
         }

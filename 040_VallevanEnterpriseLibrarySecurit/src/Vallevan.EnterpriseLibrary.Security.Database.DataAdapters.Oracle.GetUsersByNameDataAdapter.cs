@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
         private UserDataSet GetUsersByNameSet;
 
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
         public enum Attribute {
             
@@ -584,8 +585,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
             m_UserPassword = new byte[1];
             m__UserPasswordAnswerIsNull = false;
             m_UserPasswordAnswer = new byte[1];
-            if ((Transaction == null)) {
-                Transaction = ((IDbTransaction)(Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
+            if ((Transaction == null || Transaction == m_SlotTransaction)) {
+                Transaction = m_SlotTransaction = ((IDbTransaction)(Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName))));
             }
         }
     }

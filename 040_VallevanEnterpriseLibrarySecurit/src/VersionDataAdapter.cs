@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		//*** Required attributes
 		private VersionDataSet VersionSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private VersionDataSet.VersionRow rowVersion;
 		private DbParameter[] fillDataParameters;
 		private short RcdFound8;
@@ -850,9 +851,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 			// An explicitly set transaction wins; otherwise the one stored in the thread's named
 			// slot is used, which may also be null.
-			if(this.Transaction == null)
+			if(this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 
 		}

@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 	{
 		private GetOnlineUsersDataSet GetOnlineUsersSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private string filterCondition;
 		private string filterString;
 		private string filterStringCond;
@@ -461,9 +462,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer
 			m_UserLastActivityDate = DateTime.MinValue;
             // Joins a transaction published in the thread's named data slot when none was set
             // explicitly.
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
             {
-                Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
 		}
 	}

@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 
         UserRolesDataSet GetUserRolesByUserNamesSet;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
 
         #region All sort of variables
 
@@ -648,8 +649,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.SqlServer {
 
 			// With no explicit transaction, the one stored in the thread's named slot is used, if
 			// there is one.
-			if (Transaction == null) {
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) {
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 			#endregion
 		}
