@@ -152,9 +152,9 @@ public class PermissionTypeDataAdapter: System.Data.IDataAdapter, IPermissionTyp
 	///</summary>
 	public virtual int Fill(PermissionTypeDataSet dataSet)
 	{
-		if (fillDataParameters != null)
+		if (fillDataParameters != null && fillDataParameters[0].Value != null)
 		{
-			// With fill parameters set, only the first parameter is used, and it is parsed as the
+			// With a fill parameter value set, only the first parameter is used, and it is parsed as the
 			// id. A missing id makes Fill throw PermissionTypeNotFoundException.
 			Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 		}

@@ -81,6 +81,17 @@ namespace SecurityStore.Tests
 		}
 
 		[Fact]
+		public void AFillAfterGetFillParametersWithNoValueSetLoadsAllRows()
+		{
+			provider.AddPermissionType(new PermissionType(0, "Print", PermissionScope.WebPage));
+			PermissionTypeDataAdapter adapter = new PermissionTypeDataAdapter();
+			adapter.GetFillParameters();
+			PermissionTypeDataSet ds = new PermissionTypeDataSet();
+			adapter.Fill(ds);
+			Assert.Single(ds.PermissionType.Select("PermissionTypeDescription = 'Print'"));
+		}
+
+		[Fact]
 		public void AddUpdateAndDeletePermissions()
 		{
 			provider.AddPermissionType(new PermissionType(0, "Export", PermissionScope.Transaction));
