@@ -118,9 +118,9 @@ public class PermissionDataAdapter : IDataAdapter, IPermissionDataAdapter
 	public virtual int Fill(PermissionDataSet dataSet)
 	{
 		// When fill parameters were requested through GetFillParameters, this loads the single
-		// permission whose id is in the first parameter, instead of the whole table. An unset or
-		// non-numeric value makes int.Parse throw.
-		if (fillDataParameters != null)
+		// permission whose id is in the first parameter, instead of the whole table. An unset
+		// value loads the whole table; a non-numeric one makes int.Parse throw.
+		if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 		else
 		{

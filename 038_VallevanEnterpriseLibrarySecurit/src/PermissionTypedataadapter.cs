@@ -148,9 +148,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet dataSet)
 		{
-            // Once GetFillParameters has been called, this overload loads the single row whose key
-            // is in the first parameter and skips the load of all rows.
-            if (fillDataParameters != null)
+            // Once GetFillParameters has been called and a value set, this overload loads the single
+            // row whose key is in the first parameter and skips the load of all rows.
+            if (fillDataParameters != null && fillDataParameters[0].Value != null)
             {
                 Fill(dataSet, Int32.Parse(fillDataParameters[0].Value.ToString()));
                 return 0;

@@ -340,11 +340,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// </remarks>
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// When GetFillParameters has created the parameter array, its first value is
-				// parsed as the RoleId, so that value must be set to an integer string before Fill
-				// is called.
+				// When GetFillParameters has created the parameter array and a value is set, that
+				// first value is parsed as the RoleId, so it must be an integer string. With no
+				// value set the whole table is loaded.
 				this.Fill(dataSet, int.Parse(this.fillDataParameters[0].Value.ToString()));
 			}
 			else
@@ -661,8 +661,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// </remarks>
 		public virtual System.Data.IDataParameter[] GetFillParameters()
 		{
-			// The parameter array is created once and reused; after this call the parameterless
-			// Fill switches to filling by the RoleId it carries.
+			// The parameter array is created once and reused; after this call and once a value is
+			// set, the parameterless Fill switches to filling by the RoleId it carries.
 			if (fillDataParameters == null)
 			{
 				System.Data.Common.DbProviderFactory factory;

@@ -144,7 +144,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       // When fill parameters have been requested and set, a parameterless Fill becomes a
       // primary-key fill; parameter 0 is RoleId and 1 is PermissionId, both parsed from their
       // string form, so a non-numeric value throws FormatException.
-      if (null != fillDataParameters)
+      if (null != fillDataParameters && null != fillDataParameters[0].Value)
       {
         // A missing link makes the keyed Fill throw RolePermissionNotFoundException instead of
         // returning an empty set.

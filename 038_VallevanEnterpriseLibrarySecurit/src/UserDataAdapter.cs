@@ -190,10 +190,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int Fill(UserDataSet dataSet)
 		{
-			// When GetFillParameters has been called, its first parameter's value is parsed as an
-			// integer id. That fill then throws UserNotFoundException if no row exists, and the
-			// cache is bypassed for the whole-table case.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, its first parameter's value
+			// is parsed as an integer id. That fill then throws UserNotFoundException if no row
+			// exists, and the cache is bypassed for the whole-table case.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}

@@ -140,10 +140,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// When fill parameters were prepared through GetFillParameters, the first value is
-				// treated as a UserId, and only that user is loaded.
+				// When fill parameters were prepared through GetFillParameters and a value set, the
+				// first value is treated as a UserId, and only that user is loaded.
 				Fill(dataSet,int.Parse(fillDataParameters[0].Value.ToString()));
 				return 0;
 			}

@@ -199,11 +199,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// <PARAM name="dataSet">DataSet to receive the rows.</PARAM>
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// Once GetFillParameters has been called, this overload fills by the key held in
-				// the first parameter. That parameter's value must then be set, or parsing it
-				// fails.
+				// Once GetFillParameters has been called and a value set, this overload fills by
+				// the key held in the first parameter. With no value set the whole table is
+				// loaded.
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
 			else

@@ -153,17 +153,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		}
 		
 		/// <summary>
-		/// When GetFillParameters has been called, this fills one row by the parameter's value, and
-		/// Fill(…, string) throws if it is absent. Without parameters the whole table is loaded,
-		/// ordered by ApplicationId.
+		/// When GetFillParameters has been called and a value set, this fills one row by the
+		/// parameter's value, and Fill(…, string) throws if it is absent. Without parameters or a
+		/// value the whole table is loaded, ordered by ApplicationId.
 		/// </summary>
 		public virtual int Fill(ApplicationDataSet dataSet)
 		{
 		
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// Throws NullReferenceException if the parameter was created but its Value was
-				// never set.
 				Fill(dataSet, fillDataParameters[0].Value.ToString());
 			}
 			else if(!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.ENTIRE_TABLE, new string[]{}, new object[]{}))
@@ -304,8 +302,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		}
 		
 		/// <summary>
-		/// The parameter is created once and kept; after this call Fill(ApplicationDataSet)
-		/// switches from a whole table load to a single row load for every later call.
+		/// The parameter is created once and kept; after this call and once a value is set,
+		/// Fill(ApplicationDataSet) switches from a whole table load to a single row load.
 		/// </summary>
 		public virtual IDataParameter[] GetFillParameters()
 		{

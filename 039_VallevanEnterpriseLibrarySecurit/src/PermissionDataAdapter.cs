@@ -298,11 +298,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		/// <summary>
 		/// With fill parameters set, only the first one's value is used, parsed as a PermissionId.
-		/// Otherwise all permissions are loaded, with the cache tried first.
+		/// Otherwise, or with no value set, all permissions are loaded, with the cache tried first.
 		/// </summary>
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 				return 0;

@@ -143,10 +143,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet)
 		{
-			if ( fillDataParameters != null )
+			if ( fillDataParameters != null && fillDataParameters[0].Value != null )
 			{
-				// The parameter value goes through ToString and int.Parse, so a null or
-				// non-numeric value throws here.
+				// The parameter value goes through ToString and int.Parse, so a non-numeric value
+				// throws here.
 				this.Fill( dataSet, int.Parse( fillDataParameters[0].Value.ToString() ) );
 			}
 			else if( ! EnterpriseLibrary.Instance.GetCache().Retrieve( dataSet, "Fill", FillMethod.Full, new string[0], new object[0] ) )

@@ -204,7 +204,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// <param name="dataSet">RolePermission DataSet instance to be filled.</param>
 		public virtual int Fill(RolePermissionDataSet dataSet) 
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				// filling by parameters.  We assume that the user has set the proper values
 				// accodording to the number and order of arguments.

@@ -164,11 +164,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
         /// <summary>
         /// With fill parameters set, this loads the single link whose keys are held in those
-        /// parameters; otherwise it loads every link. The parameter values must parse as integers.
+        /// parameters; otherwise, or with no value set, it loads every link. The parameter values
+        /// must parse as integers.
         /// </summary>
         public virtual int Fill(RoleUsersDataSet dataSet)
         {
-            if (fillDataParameters != null)
+            if (fillDataParameters != null && fillDataParameters[0].Value != null)
             {
                 Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()), 
                     int.Parse(fillDataParameters[1].Value.ToString()));

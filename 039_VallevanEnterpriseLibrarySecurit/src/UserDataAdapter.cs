@@ -279,10 +279,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     /// <remarks>Does not support MaxRecords setting</remarks>
 		public virtual int Fill(DataSets.UserDataSet dataSet)
 		{
-			// When GetFillParameters has been called, the first parameter is taken as a UserId
-			// filter. Its Value must be set, because a null Value throws on ToString and a
-			// non-numeric one fails in Int32.Parse.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, the first parameter is taken
+			// as a UserId filter; a non-numeric Value fails in Int32.Parse. With no value set the
+			// whole table is loaded.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, Int32.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -762,8 +762,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 				userIdParameter.ParameterName = "UserId";
 				userIdParameter.DbType = DbType.Int32;
 
-        // The array is created once and kept. Fill(UserDataSet) filters by its Value from then on,
-        // for as long as this instance lives.
+        // The array is created once and kept. Fill(UserDataSet) filters by its Value, once one is
+        // set, for as long as this instance lives.
         fillDataParameters = new DbParameter[]{
         userIdParameter};
 			}

@@ -183,15 +183,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, Int32.Parse(fillDataParameters[0].Value.ToString()));
 			}
 			else
 			{
-				// This path is taken only when no fill parameters are set. With GetFillParameters
-				// called, Fill parses the first parameter's value as UserId and loads that single
-				// user. A null value there throws.
+				// This path is taken only when no fill parameters or no value are set. With
+				// GetFillParameters called and a value set, Fill parses the first parameter's value
+				// as UserId and loads that single user.
 				if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.Single, new string[0], new object[0]))
 					return 0;
 

@@ -213,10 +213,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     /// </returns>
     public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.VersionDataSet dataSet)
     {
-      // Once GetFillParameters has created the parameter array, Fill always loads the single row
-      // whose number is held in the first parameter. The value must then be set and must parse as
-      // an int, or int.Parse throws.
-      if (this.fillDataParameters != null)
+      // Once GetFillParameters has created the parameter array and a value is set, Fill loads the
+      // single row whose number is held in the first parameter. The value must parse as an int,
+      // or int.Parse throws; with no value set the whole table is loaded.
+      if (this.fillDataParameters != null && this.fillDataParameters[0].Value != null)
       {
         Fill(dataSet, int.Parse(this.fillDataParameters[0].Value.ToString()));
       }
@@ -429,8 +429,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     /// </returns>
     public virtual IDataParameter[] GetFillParameters()
     {
-      // Creates the parameter on first call. From then on, Fill(VersionDataSet) is switched to a
-      // single-row fill by that parameter's value.
+      // Creates the parameter on first call. Once a value is set, Fill(VersionDataSet) is switched
+      // to a single-row fill by that parameter's value.
       if (this.fillDataParameters == null)
       {
         DbProviderFactory factory = DbProviderFactories.GetFactory("MySQLDriverCS");

@@ -257,10 +257,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
       }
 
       public virtual int Fill(ApplicationDataSet dataSet) {
-         // When GetFillParameters has been called, Fill loads the single record with that
-         // ApplicationId. Otherwise it loads the whole table, either from the cache or from the
-         // database.
-         if (fillDataParameters != null) {
+         // When GetFillParameters has been called and a value set, Fill loads the single record
+         // with that ApplicationId. Otherwise it loads the whole table, either from the cache or
+         // from the database.
+         if (fillDataParameters != null && fillDataParameters[0].Value != null) {
             Fill(dataSet, fillDataParameters[0].Value.ToString());
          }
          else if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.Default, new string[0], new object[0])) {

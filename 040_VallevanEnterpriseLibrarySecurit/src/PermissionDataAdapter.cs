@@ -103,10 +103,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet dataSet)
 		{
-            // When GetFillParameters has been called, a plain Fill loads only the PermissionId in
-            // parameter 0, and its Value must be set and parse as an int. It also bypasses the
-            // full-table cache.
-            if (fillDataParameters != null)
+            // When GetFillParameters has been called and a value set, a plain Fill loads only the
+            // PermissionId in parameter 0, and its Value must parse as an int. It also bypasses the
+            // full-table cache. With no value set the whole table is loaded.
+            if (fillDataParameters != null && fillDataParameters[ 0 ].Value != null)
             {
                 Fill(dataSet, Int32.Parse(fillDataParameters[ 0 ].Value.ToString()));
             }

@@ -242,10 +242,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		///<returns>Records that were loaded in the DataSet.</returns>
 		public virtual int Fill(PermissionTypeDataSet dataSet)
 		{
-			// Once GetFillParameters has been called, this overload loads by the id in the first
-			// parameter instead of loading every row. The value must parse as int; a parameter
-			// with no value fails here.
-			if (fillDataParameters != null)
+			// Once GetFillParameters has been called and a value set, this overload loads by the
+			// id in the first parameter instead of loading every row. The value must parse as
+			// int; a parameter with no value loads every row.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -402,8 +402,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		///<returns>A DbParameter array containing an array of SQL input parameters used within the Fill statement.</returns>
 		public virtual IDataParameter[] GetFillParameters()
 		{
-			// The parameter array is built once and then reused. Its presence changes the behavior
-			// of Fill(PermissionTypeDataSet).
+			// The parameter array is built once and then reused. Its presence, with a value set,
+			// changes the behavior of Fill(PermissionTypeDataSet).
 			if (fillDataParameters == null )
 			{
 				DbProviderFactory factory = DbProviderFactories.GetFactory("System.Data.OracleClient");

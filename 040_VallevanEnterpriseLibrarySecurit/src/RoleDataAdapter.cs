@@ -214,9 +214,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet)
 		{
-			// When GetFillParameters has been called, this fills one role by the RoleId in its
-			// first parameter. Its Value must then be set, or ToString fails on null.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, this fills one role by the
+			// RoleId in its first parameter. With no value set every role is loaded.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}

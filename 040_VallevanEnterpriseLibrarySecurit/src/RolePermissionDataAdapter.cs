@@ -140,11 +140,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// </summary>
 		public virtual int Fill( Vallevan.EnterpriseLibrary.Security.Database.DataSets.RolePermissionDataSet dataSet)
 		{
-			if( fillDataParameters != null)
+			if( fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// Once GetFillParameters has been called, this overload no longer reads the whole
-				// table; it fills by the key held in those two parameters, which must then hold
-				// integer values. A null Value throws before any query runs.
+				// Once GetFillParameters has been called and a value set, this overload no longer
+				// reads the whole table; it fills by the key held in those two parameters, which
+				// must then hold integer values.
 				Fill( dataSet, int.Parse( fillDataParameters[0].Value.ToString()), 
 					int.Parse( fillDataParameters[1].Value.ToString()));
 			}
@@ -453,7 +453,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		public virtual IDataParameter[] GetFillParameters()
 		{
 			// The parameters are built once and reused. Their Values start unset, and once this
-			// array exists the key-based path in Fill is taken.
+			// array exists and a value is set the key-based path in Fill is taken.
 			if( fillDataParameters == null)
 			{
 				// The factory is looked up by the invariant name System.Data.OracleClient, which

@@ -156,10 +156,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 		/// </summary>
 		public virtual int Fill(DataSets.RoleUsersDataSet dataSet)
 		{
-			// When GetFillParameters has been called, the fill is driven by the two parameter
-			// values: RoleId at index 0 and UserId at index 1. Both must hold text that parses as
-			// an int, and a missing row throws RoleUserNotFoundException.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, the fill is driven by the
+			// two parameter values: RoleId at index 0 and UserId at index 1. Both must hold text
+			// that parses as an int, and a missing row throws RoleUserNotFoundException.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 			    Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()), int.Parse(fillDataParameters[1].Value.ToString()));
 			}

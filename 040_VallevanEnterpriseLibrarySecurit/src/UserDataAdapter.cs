@@ -152,15 +152,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
         }
 
         /// <summary>
-        /// When GetFillParameters has been called, the first parameter's value is parsed as the
-        /// UserId and only that row is loaded. Otherwise every user is loaded, and the result is
-        /// cached under the "Fill" key.
+        /// When GetFillParameters has been called and a value set, the first parameter's value is
+        /// parsed as the UserId and only that row is loaded. Otherwise every user is loaded, and
+        /// the result is cached under the "Fill" key.
         /// </summary>
         public virtual int Fill(UserDataSet dataSet)
         {
-	        if ( fillDataParameters != null )
+	        if ( fillDataParameters != null && fillDataParameters[0].Value != null )
 	        {
-		        // int.Parse throws if the parameter value is null or not an integer string.
+		        // int.Parse throws if the parameter value is not an integer string.
 		        Fill( dataSet, int.Parse( fillDataParameters[0].Value.ToString() ) );
 	        }
 	        else

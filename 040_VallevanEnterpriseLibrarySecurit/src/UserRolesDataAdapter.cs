@@ -129,7 +129,7 @@ public class UserRolesDataAdapter : IDataAdapter, Vallevan.EnterpriseLibrary.Sec
 
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(this.fillDataParameters[0].Value.ToString()));
 				return 0;

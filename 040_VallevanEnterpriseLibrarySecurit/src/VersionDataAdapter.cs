@@ -167,10 +167,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// <returns>Always 0.</returns>
 		public virtual int Fill(VersionDataSet dataSet)
 		{
-			// Once GetFillParameters has been called, Fill loads the single row whose key is the
-			// first parameter's value, parsed from its string form; a null Value throws before any
-			// query.
-			if(fillDataParameters != null)
+			// Once GetFillParameters has been called and a value set, Fill loads the single row
+			// whose key is the first parameter's value, parsed from its string form; with no value
+			// set the whole table is loaded.
+			if(fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -319,7 +319,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// <returns>Array of dynamically created parameters.</returns>
 		public virtual IDataParameter[] GetFillParameters()
 		{
-			// The parameter array is created once and reused; from then on Fill(VersionDataSet)
+			// The parameter array is created once and reused; once a value is set Fill(VersionDataSet)
 			// loads by key instead of loading all rows.
 			if(fillDataParameters == null)
 			{
