@@ -13,6 +13,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// Data adapter current transaction.
 		/// </summary>
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		/// <summary>
 		/// Current row of data being edited.
 		/// </summary>
@@ -339,11 +340,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// </remarks>
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// When GetFillParameters has created the parameter array, its first value is
-				// parsed as the RoleId, so that value must be set to an integer string before Fill
-				// is called.
+				// When GetFillParameters has created the parameter array and a value is set, that
+				// first value is parsed as the RoleId, so it must be an integer string. With no
+				// value set the whole table is loaded.
 				this.Fill(dataSet, int.Parse(this.fillDataParameters[0].Value.ToString()));
 			}
 			else
@@ -660,8 +661,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		/// </remarks>
 		public virtual System.Data.IDataParameter[] GetFillParameters()
 		{
-			// The parameter array is created once and reused; after this call the parameterless
-			// Fill switches to filling by the RoleId it carries.
+			// The parameter array is created once and reused; after this call and once a value is
+			// set, the parameterless Fill switches to filling by the RoleId it carries.
 			if (fillDataParameters == null)
 			{
 				System.Data.Common.DbProviderFactory factory;
@@ -1244,9 +1245,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_WhereString = "";
 			// When no transaction was set, the one stored in the thread's named data slot is used,
 			// so adapters on the same thread share it.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (System.Data.IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			} // Make Transaction session variable
 		}
 	} // end class RoleDataAdapter

@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		// DataAdapter Current Transaction
 		private IDbTransaction daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 
 		// Custom Members
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet.RoleRow rowRole;		// Row for current table
@@ -142,10 +143,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// </summary>
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet)
 		{
-			if ( fillDataParameters != null )
+			if ( fillDataParameters != null && fillDataParameters[0].Value != null )
 			{
-				// The parameter value goes through ToString and int.Parse, so a null or
-				// non-numeric value throws here.
+				// The parameter value goes through ToString and int.Parse, so a non-numeric value
+				// throws here.
 				this.Fill( dataSet, int.Parse( fillDataParameters[0].Value.ToString() ) );
 			}
 			else if( ! EnterpriseLibrary.Instance.GetCache().Retrieve( dataSet, "Fill", FillMethod.Full, new string[0], new object[0] ) )
@@ -1031,11 +1032,11 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString= "";
 
 			// Set the transaction if needed
-			if(this.Transaction == null)
+			if(this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
 				// A transaction stored in the named thread slot is reused, so adapters on one
 				// thread can share it.
-				this.Transaction = System.Threading.Thread.GetData( System.Threading.Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName ) ) as IDbTransaction;
+				this.Transaction = m_SlotTransaction = System.Threading.Thread.GetData( System.Threading.Thread.GetNamedDataSlot( VallevanTransaction.TransactionSlotName ) ) as IDbTransaction;
 			}
 		}
 

@@ -22,6 +22,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		private RolePermissionDataSet RolePermissionSet;
 		// other variables
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		// data row
 		private RolePermissionDataSet.RolePermissionRow rowRolePermission;
 		// fill data parameters
@@ -203,7 +204,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 		/// <param name="dataSet">RolePermission DataSet instance to be filled.</param>
 		public virtual int Fill(RolePermissionDataSet dataSet) 
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				// filling by parameters.  We assume that the user has set the proper values
 				// accodording to the number and order of arguments.
@@ -1561,7 +1562,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString = "";
 			// When no transaction was assigned, the one stored in the thread's named data slot is
 			// used, so calls on one thread can share an ambient transaction.
-			if (Transaction == null) Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction) Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 	}
 }

@@ -24,6 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
     {
         private RoleUsersDataSet RoleUsersSet;
         private IDbTransaction daCurrentTransaction;
+        private IDbTransaction m_SlotTransaction;
         private RoleUsersDataSet.RoleUserRow rowRoleUser;
         private DbParameter[] fillDataParameters;
         private short RcdFound6;
@@ -163,11 +164,12 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
         /// <summary>
         /// With fill parameters set, this loads the single link whose keys are held in those
-        /// parameters; otherwise it loads every link. The parameter values must parse as integers.
+        /// parameters; otherwise, or with no value set, it loads every link. The parameter values
+        /// must parse as integers.
         /// </summary>
         public virtual int Fill(RoleUsersDataSet dataSet)
         {
-            if (fillDataParameters != null)
+            if (fillDataParameters != null && fillDataParameters[0].Value != null)
             {
                 Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()), 
                     int.Parse(fillDataParameters[1].Value.ToString()));
@@ -1146,9 +1148,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
             m_WhereString = "";
             // With no transaction set, the one stored in the thread's named data slot is picked
             // up, so calls made on a thread that has one join it.
-            if (Transaction == null)
+            if (Transaction == null || Transaction == m_SlotTransaction)
             {
-                Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+                Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
             }
         }
 

@@ -29,6 +29,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
       private ApplicationDataSet                         ApplicationSet;
 
       private IDbTransaction                             daCurrentTransaction;
+      private IDbTransaction m_SlotTransaction;
       private Database.DataSets.ApplicationDataSet.ApplicationRow             rowApplication;
       private DbParameter[]                              fillDataParameters;
 
@@ -256,10 +257,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
       }
 
       public virtual int Fill(ApplicationDataSet dataSet) {
-         // When GetFillParameters has been called, Fill loads the single record with that
-         // ApplicationId. Otherwise it loads the whole table, either from the cache or from the
-         // database.
-         if (fillDataParameters != null) {
+         // When GetFillParameters has been called and a value set, Fill loads the single record
+         // with that ApplicationId. Otherwise it loads the whole table, either from the cache or
+         // from the database.
+         if (fillDataParameters != null && fillDataParameters[0].Value != null) {
             Fill(dataSet, fillDataParameters[0].Value.ToString());
          }
          else if (!EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.Default, new string[0], new object[0])) {
@@ -855,8 +856,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
          m_WhereString = "";
          // When no transaction was set, the one stored in the thread's named data slot is used.
          // This lets callers on the same thread share a transaction.
-         if (this.Transaction == null) {
-            this.Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+         if (this.Transaction == null || this.Transaction == m_SlotTransaction) {
+            this.Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
          }
       }
    }

@@ -19,6 +19,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 	{
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet PermissionSet;
 		private IDbTransaction  daCurrentTransaction = null;
+		private IDbTransaction m_SlotTransaction;
 		private Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet.PermissionRow rowPermission;
 		private DbParameter[]  fillDataParameters;
 		public delegate void PermissionUpdateEventHandler(object sender, PermissionEventArgs e);
@@ -102,10 +103,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionDataSet dataSet)
 		{
-            // When GetFillParameters has been called, a plain Fill loads only the PermissionId in
-            // parameter 0, and its Value must be set and parse as an int. It also bypasses the
-            // full-table cache.
-            if (fillDataParameters != null)
+            // When GetFillParameters has been called and a value set, a plain Fill loads only the
+            // PermissionId in parameter 0, and its Value must parse as an int. It also bypasses the
+            // full-table cache. With no value set the whole table is loaded.
+            if (fillDataParameters != null && fillDataParameters[ 0 ].Value != null)
             {
                 Fill(dataSet, Int32.Parse(fillDataParameters[ 0 ].Value.ToString()));
             }
@@ -1380,9 +1381,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			this.m_WhereString = "";
 			// An explicit Transaction takes precedence. Otherwise the transaction stored in the
 			// thread's named data slot, if any, is used.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction  = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction  = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 

@@ -26,6 +26,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		///   Contains current transaction.
 		///</summary>
 		private IDbTransaction daCurrentTransaction ;
+		private IDbTransaction m_SlotTransaction;
 		///<summary>
 		///   Represents a row of table PermissionType.
 		///</summary>
@@ -241,10 +242,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		///<returns>Records that were loaded in the DataSet.</returns>
 		public virtual int Fill(PermissionTypeDataSet dataSet)
 		{
-			// Once GetFillParameters has been called, this overload loads by the id in the first
-			// parameter instead of loading every row. The value must parse as int; a parameter
-			// with no value fails here.
-			if (fillDataParameters != null)
+			// Once GetFillParameters has been called and a value set, this overload loads by the
+			// id in the first parameter instead of loading every row. The value must parse as
+			// int; a parameter with no value loads every row.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -401,8 +402,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		///<returns>A DbParameter array containing an array of SQL input parameters used within the Fill statement.</returns>
 		public virtual IDataParameter[] GetFillParameters()
 		{
-			// The parameter array is built once and then reused. Its presence changes the behavior
-			// of Fill(PermissionTypeDataSet).
+			// The parameter array is built once and then reused. Its presence, with a value set,
+			// changes the behavior of Fill(PermissionTypeDataSet).
 			if (fillDataParameters == null )
 			{
 				DbProviderFactory factory = DbProviderFactories.GetFactory("System.Data.OracleClient");
@@ -985,8 +986,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			m_WhereString = "";
 			// A transaction set on the adapter takes precedence. Otherwise the one stored in the
 			// thread's named slot is used, if there is one.
-			if (Transaction==null)
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (Transaction==null || Transaction==m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 

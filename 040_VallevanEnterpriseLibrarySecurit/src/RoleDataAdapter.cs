@@ -20,6 +20,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet RoleSet;
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 
 		// ROW VARIABLES
 		Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet.RoleRow rowRole = null;
@@ -213,9 +214,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.RoleDataSet dataSet)
 		{
-			// When GetFillParameters has been called, this fills one role by the RoleId in its
-			// first parameter. Its Value must then be set, or ToString fails on null.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, this fills one role by the
+			// RoleId in its first parameter. With no value set every role is loaded.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -1162,8 +1163,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 			#endregion
 			// Falls back to the transaction stored in the thread's named data slot. This lets the
 			// adapter join an ambient transaction opened on the same thread.
-			if (Transaction == null)
-				Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+			if (Transaction == null || Transaction == m_SlotTransaction)
+				Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 		#region CLASS EXCEPTIONS
