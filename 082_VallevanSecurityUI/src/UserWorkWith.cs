@@ -48,9 +48,9 @@ namespace Vallevan.Security.UI
         MembershipUserCollection m_UserList;
 
         /// <summary>
-        /// loadedRows is the count of users in Data, and totalRows is the count the controller
-        /// reports as matching the filter. Scrolling fetches more only while loadedRows is below
-        /// totalRows.
+        /// loadedRows is the count of users in the controller's Data, and totalRows is the count the
+        /// controller reports as matching the filter. Scrolling fetches more only while loadedRows is
+        /// below totalRows.
         /// </summary>
         private int loadedRows;
         private int totalRows;
@@ -72,8 +72,8 @@ namespace Vallevan.Security.UI
         }
 
         /// <summary>
-        /// Data comes from the work item state key WorkWithList. The scroll handler binds to it and
-        /// counts it after each fetch.
+        /// Data comes from the work item state key WorkWithList when the view is built. The scroll
+        /// handler, like Reload, binds to the controller's Data instead, the list each fetch fills.
         /// </summary>
         [State("WorkWithList")]
         public MembershipUserCollection Data
@@ -117,8 +117,8 @@ namespace Vallevan.Security.UI
                 // Both filters are trimmed, so surrounding spaces do not change the search.
                 m_Controller.AddUsersToState(loadedRows, pageSize, textBoxUserName.Text.Trim(), this.textBoxEmail.Text.Trim(), out totalRows);
 
-                loadedRows = Data.Count;
-                membershipUserBindingSource.DataSource = Data;
+                loadedRows = m_Controller.Data.Count;
+                membershipUserBindingSource.DataSource = m_Controller.Data;
             }
         }
 
