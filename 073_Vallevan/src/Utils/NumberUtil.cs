@@ -39,9 +39,9 @@ namespace Vallevan.Utils
         /// <returns></returns>
         public static int Int(double value)
         {
-            // Floor rounds down, not toward zero: 2.5 gives 2 and -2.5 gives -3. Results outside
-            // the Int32 range throw OverflowException.
-            return Convert.ToInt32(Math.Floor(value));
+            // Truncate rounds toward zero: 2.5 gives 2 and -2.5 gives -2. Results outside the
+            // Int32 range throw OverflowException.
+            return Convert.ToInt32(Math.Truncate(value));
         }
 
         /// <summary>
