@@ -52,8 +52,8 @@ namespace Vallevan.Utils
         public static int Int(decimal value)
         {
             // The value goes through double, so digits beyond double precision are lost before
-            // flooring.
-            return Convert.ToInt32(Math.Floor((double)value));
+            // truncating.
+            return Convert.ToInt32(Math.Truncate((double)value));
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Vallevan.Utils
         /// <returns></returns>
         public static Int64 Integer(double number)
         {
-            return Convert.ToInt64(Math.Floor(number));
+            return Convert.ToInt64(Math.Truncate(number));
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Vallevan.Utils
         /// <returns></returns>
         public static Int64 Integer(decimal number)
         {
-            return Convert.ToInt64(Math.Floor((double)number));
+            return Convert.ToInt64(Math.Truncate((double)number));
         }
 
         /// <summary>
@@ -84,10 +84,10 @@ namespace Vallevan.Utils
         /// <returns></returns>
         public static double Truncate(double number, int decimals)
         {
-            // Example: 3.14159 with 2 decimals gives factor 100, floor 314 and result 3.14.
-            // -3.14159 gives -3.15, because Floor rounds down.
+            // Example: 3.14159 with 2 decimals gives factor 100, truncated 314 and result 3.14.
+            // -3.14159 gives -3.14, because Truncate rounds toward zero.
             double factor = Math.Pow(10, decimals);
-            number = Math.Floor(number * factor);
+            number = Math.Truncate(number * factor);
             return number / factor;
         }
 
@@ -99,10 +99,10 @@ namespace Vallevan.Utils
         /// <returns></returns>
         public static decimal Truncate(decimal number, int decimals)
         {
-            // Flooring goes through double. decimals above 28 give a factor outside the decimal
+            // Truncating goes through double. decimals above 28 give a factor outside the decimal
             // range, and the cast throws OverflowException.
             decimal factor = (decimal)Math.Pow(10, decimals);
-            number = (decimal)Math.Floor((double)(number * factor));
+            number = (decimal)Math.Truncate((double)(number * factor));
             return number / factor;
         }
 
