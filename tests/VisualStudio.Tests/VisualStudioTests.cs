@@ -163,6 +163,17 @@ namespace VisualStudio.Tests
 			}
 		}
 
+		[Fact]
+		public void PropertyEditorTakesAColoursLettersAndRefusesThemInANumber()
+		{
+			Label label = new Label();
+			KeyPressEventArgs colour = new KeyPressEventArgs('R'), width = new KeyPressEventArgs('R');
+			Example.Raise(new Jalnora.Common.Controls.Properties.PropertyEditor(label, "BackColor"), "OnKeyPress", colour);
+			Example.Raise(new Jalnora.Common.Controls.Properties.PropertyEditor(label, "Width"), "OnKeyPress", width);
+			Assert.False(colour.Handled);
+			Assert.True(width.Handled);
+		}
+
 		private const string Definition =
 			"<?xml version=\"1.0\"?>\r\n<AddInDefinition xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">\r\n" +
 			"  <Configuration Name=\"Shop\" Description=\"Shop generator\" />\r\n" +

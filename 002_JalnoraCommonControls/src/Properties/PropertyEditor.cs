@@ -864,7 +864,7 @@ namespace Jalnora.Common.Controls.Properties
                 ke.Handled = false;
             } 
 
-            else if (EditedType != typeof(string))  
+            else if (!EditedType.IsEnum && Type.GetTypeCode(EditedType) >= TypeCode.SByte && Type.GetTypeCode(EditedType) <= TypeCode.Decimal)
             {
                 ke.Handled = true;
             }
