@@ -303,6 +303,32 @@ namespace VisualStudio.Tests
 			}
 		}
 
+		[Fact]
+		public void ToolWindowShowsNoErrorForAModelWithoutUserDefinedProperties()
+		{
+			using (Example vs = new Example())
+			{
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				kb.AttributeProperties = kb.ObjectProperties = "";
+				Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+				int boxes = 0;
+				EventHandler idle = delegate
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+					{
+						boxes++;
+						box.Close();
+					}
+				};
+				Application.Idle += idle;
+				vs.Shell.Select(kb, 1, Selection(new KnowledgeBaseObject("Orders", "DP", null)));
+				Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
+				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
+				Application.Idle -= idle;
+				Assert.Equal(0, boxes);
+			}
+		}
+
 		private const string Service = "System.ServiceProcess, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a";
 
 		/// <summary>

@@ -285,8 +285,7 @@ namespace Vallevan.ToolWindows
 				string propsOg = model.GetCustomProperties(1);
 				string propsEx = model.GetCustomProperties(0);
 				// When both property strings are empty no file is written, yet the path is still
-				// returned; ProcessSelection then catches the failed read, shows it in a message
-				// box and continues with a null definition.
+				// returned; ProcessSelection then reads no file and goes on with a null definition.
 				if (propsOg.Length > 0 || propsEx.Length > 0)
 				{
 					Vallevan.AddIns.Definition.AddInDefinition customProps = new Vallevan.AddIns.Definition.AddInDefinition();
@@ -429,9 +428,12 @@ namespace Vallevan.ToolWindows
 			try
 			{
 				string file = ConvertCustomProperties();
-				XmlTextReader reader = new XmlTextReader(file);
-				reader.XmlResolver = null;
-				addinDef = s.Deserialize(reader) as AddInDefinition;
+				if (File.Exists(file))
+				{
+					XmlTextReader reader = new XmlTextReader(file);
+					reader.XmlResolver = null;
+					addinDef = s.Deserialize(reader) as AddInDefinition;
+				}
 			}
 			catch (Exception e)
 			{
