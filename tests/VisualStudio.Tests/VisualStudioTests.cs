@@ -190,6 +190,17 @@ namespace VisualStudio.Tests
 			}
 		}
 
+		[Fact]
+		public void PropertyEditorTakesAColoursLettersAndRefusesThemInANumber()
+		{
+			Label label = new Label();
+			KeyPressEventArgs colour = new KeyPressEventArgs('R'), width = new KeyPressEventArgs('R');
+			Example.Raise(new Jalnora.Common.Controls.Properties.PropertyEditor(label, "BackColor"), "OnKeyPress", colour);
+			Example.Raise(new Jalnora.Common.Controls.Properties.PropertyEditor(label, "Width"), "OnKeyPress", width);
+			Assert.False(colour.Handled);
+			Assert.True(width.Handled);
+		}
+
 		private const string Definition =
 			"<?xml version=\"1.0\"?>\r\n<AddInDefinition xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">\r\n" +
 			"  <Configuration Name=\"Shop\" Description=\"Shop generator\" />\r\n" +
@@ -316,6 +327,32 @@ namespace VisualStudio.Tests
 				Vallevan.ToolWindows.AddinToolWindowPane pane = (Vallevan.ToolWindows.AddinToolWindowPane)package.FindToolWindow(typeof(Vallevan.ToolWindows.AddinToolWindowPane), 0, false);
 				object shown = Example.Find<PropertyGrid>(pane.ToolWindow).SelectedObject;
 				Assert.Equal(7, TypeDescriptor.GetProperties(shown)["Region"].GetValue(shown));
+			}
+		}
+
+		[Fact]
+		public void ToolWindowShowsNoErrorForAModelWithoutUserDefinedProperties()
+		{
+			using (Example vs = new Example())
+			{
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				kb.AttributeProperties = kb.ObjectProperties = "";
+				Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+				int boxes = 0;
+				EventHandler idle = delegate
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+					{
+						boxes++;
+						box.Close();
+					}
+				};
+				Application.Idle += idle;
+				vs.Shell.Select(kb, 1, Selection(new KnowledgeBaseObject("Orders", "DP", null)));
+				Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
+				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
+				Application.Idle -= idle;
+				Assert.Equal(0, boxes);
 			}
 		}
 
