@@ -52,6 +52,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 		}
 
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		public IDbTransaction Transaction
 		{
 			get
@@ -147,9 +148,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int Fill(Vallevan.EnterpriseLibrary.Security.Database.DataSets.PermissionTypeDataSet dataSet)
 		{
-            // Once GetFillParameters has been called, this overload loads the single row whose key
-            // is in the first parameter and skips the load of all rows.
-            if (fillDataParameters != null)
+            // Once GetFillParameters has been called and a value set, this overload loads the single
+            // row whose key is in the first parameter and skips the load of all rows.
+            if (fillDataParameters != null && fillDataParameters[0].Value != null)
             {
                 Fill(dataSet, Int32.Parse(fillDataParameters[0].Value.ToString()));
                 return 0;
@@ -918,9 +919,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_WhereString = "";
 			// A transaction that was set explicitly takes precedence. Otherwise the one stored in
 			// the thread's named slot is used, which may be null.
-			if (this.Transaction == null)
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				this.Transaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (IDbTransaction) System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
     private RolePermissionDataSet RolePermissionSet; 
     
     private IDbTransaction daCurrentTransaction;
+    private IDbTransaction m_SlotTransaction;
     private RolePermissionDataSet.RolePermissionRow rowRolePermission;
     private DbParameter[] fillDataParameters = null;
 
@@ -143,7 +144,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       // When fill parameters have been requested and set, a parameterless Fill becomes a
       // primary-key fill; parameter 0 is RoleId and 1 is PermissionId, both parsed from their
       // string form, so a non-numeric value throws FormatException.
-      if (null != fillDataParameters)
+      if (null != fillDataParameters && null != fillDataParameters[0].Value)
       {
         // A missing link makes the keyed Fill throw RolePermissionNotFoundException instead of
         // returning an empty set.
@@ -1235,7 +1236,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
       m_WhereString = "";
       // With no explicit transaction set, the one in the thread's named data slot is used, so work
       // on the same thread can join an ambient transaction.
-      if (daCurrentTransaction == null) daCurrentTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+      if (daCurrentTransaction == null || daCurrentTransaction == m_SlotTransaction) daCurrentTransaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
     }
     [Serializable]public class RolePermissionNotFoundException : DataNotFoundException
     {

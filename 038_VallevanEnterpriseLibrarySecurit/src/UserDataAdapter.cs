@@ -28,6 +28,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		#region Transactions
 		private System.Data.IDbTransaction daCurrentTransaction;
+		private System.Data.IDbTransaction m_SlotTransaction;
 		#endregion
 
 		#region Entities
@@ -189,10 +190,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int Fill(UserDataSet dataSet)
 		{
-			// When GetFillParameters has been called, its first parameter's value is parsed as an
-			// integer id. That fill then throws UserNotFoundException if no row exists, and the
-			// cache is bypassed for the whole-table case.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, its first parameter's value
+			// is parsed as an integer id. That fill then throws UserNotFoundException if no row
+			// exists, and the cache is bypassed for the whole-table case.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -1301,9 +1302,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			m_WhereString = "";
 			// When no transaction was set explicitly, the one stored in the thread's named slot is
 			// used. That slot may also be empty.
-			if (Transaction == null) 
+			if (Transaction == null || Transaction == m_SlotTransaction) 
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 

@@ -23,6 +23,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 	{
 		private UserRolesDataSet UserRolesSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private UserRolesDataSet.RoleUserRow rowRoleUser;
 		private UserRolesDataSet.UserRow rowUser;
 		private DbParameter[] fillDataParameters;
@@ -139,10 +140,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
-				// When fill parameters were prepared through GetFillParameters, the first value is
-				// treated as a UserId, and only that user is loaded.
+				// When fill parameters were prepared through GetFillParameters and a value set, the
+				// first value is treated as a UserId, and only that user is loaded.
 				Fill(dataSet,int.Parse(fillDataParameters[0].Value.ToString()));
 				return 0;
 			}
@@ -1600,8 +1601,8 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.DB2ISeries
 			this.m_WhereString = "";
 			// When no transaction was set, the one stored in the thread's named slot is used, so
 			// adapters called on the same thread share it.
-			if (this.Transaction == null)
-				this.Transaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+			if (this.Transaction == null || this.Transaction == m_SlotTransaction)
+				this.Transaction = m_SlotTransaction = (System.Data.IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 		}
 		#endregion
 		#region ResourceManager

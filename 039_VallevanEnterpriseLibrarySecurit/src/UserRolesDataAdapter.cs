@@ -27,6 +27,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 	{
 		UserRolesDataSet UserRolesSet;
 		IDbTransaction daCurrentTransaction;
+		IDbTransaction m_SlotTransaction;
 		UserRolesDataSet.RoleUserRow rowRoleUser;
 		UserRolesDataSet.UserRow rowUser;
 		DbParameter[] fillDataParameters;
@@ -182,15 +183,15 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 
 		public virtual int Fill(UserRolesDataSet dataSet)
 		{
-			if (fillDataParameters != null)
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, Int32.Parse(fillDataParameters[0].Value.ToString()));
 			}
 			else
 			{
-				// This path is taken only when no fill parameters are set. With GetFillParameters
-				// called, Fill parses the first parameter's value as UserId and loads that single
-				// user. A null value there throws.
+				// This path is taken only when no fill parameters or no value are set. With
+				// GetFillParameters called and a value set, Fill parses the first parameter's value
+				// as UserId and loads that single user.
 				if (EnterpriseLibrary.Instance.GetCache().Retrieve(dataSet, "Fill", FillMethod.Single, new string[0], new object[0]))
 					return 0;
 
@@ -1805,9 +1806,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.MySQL
 			m_WhereString = "";
 			// When no transaction was assigned, one is picked up from the thread's named data
 			// slot, so adapters on the same thread can share it.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction)Thread.GetData(Thread.GetNamedDataSlot(VallevanTransaction.TransactionSlotName));
 			}
 		}
 

@@ -24,6 +24,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 	{
 		private DataSets.RoleUsersDataSet RoleUsersSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private DataSets.RoleUsersDataSet.RoleUserRow rowRoleUser = null;
 		DbParameter[] fillDataParameters;
 		private short RcdFound6;
@@ -155,10 +156,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 		/// </summary>
 		public virtual int Fill(DataSets.RoleUsersDataSet dataSet)
 		{
-			// When GetFillParameters has been called, the fill is driven by the two parameter
-			// values: RoleId at index 0 and UserId at index 1. Both must hold text that parses as
-			// an int, and a missing row throws RoleUserNotFoundException.
-			if (fillDataParameters != null)
+			// When GetFillParameters has been called and a value set, the fill is driven by the
+			// two parameter values: RoleId at index 0 and UserId at index 1. Both must hold text
+			// that parses as an int, and a missing row throws RoleUserNotFoundException.
+			if (fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 			    Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()), int.Parse(fillDataParameters[1].Value.ToString()));
 			}
@@ -1492,9 +1493,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle {
 			m_WhereString = "";
 			// When no transaction has been set, the one stored in the thread's named data slot is
 			// used, so work joins a transaction already started on the same thread.
-			if (Transaction == null)
+			if (Transaction == null || Transaction == m_SlotTransaction)
 			{
-				Transaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				Transaction = m_SlotTransaction = (IDbTransaction) Thread.GetData(Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 		}
 	}

@@ -21,6 +21,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		//*** Required attributes
 		private VersionDataSet VersionSet;
 		private IDbTransaction daCurrentTransaction;
+		private IDbTransaction m_SlotTransaction;
 		private VersionDataSet.VersionRow rowVersion;
 		private DbParameter[] fillDataParameters;
 		private short RcdFound8;
@@ -166,10 +167,10 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// <returns>Always 0.</returns>
 		public virtual int Fill(VersionDataSet dataSet)
 		{
-			// Once GetFillParameters has been called, Fill loads the single row whose key is the
-			// first parameter's value, parsed from its string form; a null Value throws before any
-			// query.
-			if(fillDataParameters != null)
+			// Once GetFillParameters has been called and a value set, Fill loads the single row
+			// whose key is the first parameter's value, parsed from its string form; with no value
+			// set the whole table is loaded.
+			if(fillDataParameters != null && fillDataParameters[0].Value != null)
 			{
 				Fill(dataSet, int.Parse(fillDataParameters[0].Value.ToString()));
 			}
@@ -318,7 +319,7 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 		/// <returns>Array of dynamically created parameters.</returns>
 		public virtual IDataParameter[] GetFillParameters()
 		{
-			// The parameter array is created once and reused; from then on Fill(VersionDataSet)
+			// The parameter array is created once and reused; once a value is set Fill(VersionDataSet)
 			// loads by key instead of loading all rows.
 			if(fillDataParameters == null)
 			{
@@ -850,9 +851,9 @@ namespace Vallevan.EnterpriseLibrary.Security.Database.DataAdapters.Oracle
 
 			// An explicitly set transaction wins; otherwise the one stored in the thread's named
 			// slot is used, which may also be null.
-			if(this.Transaction == null)
+			if(this.Transaction == null || this.Transaction == m_SlotTransaction)
 			{
-				this.Transaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
+				this.Transaction = m_SlotTransaction = (IDbTransaction)System.Threading.Thread.GetData(System.Threading.Thread.GetNamedDataSlot(Vallevan.Data.VallevanTransaction.TransactionSlotName));
 			}
 
 		}

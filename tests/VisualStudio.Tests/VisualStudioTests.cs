@@ -140,6 +140,33 @@ namespace VisualStudio.Tests
 		}
 
 		[Fact]
+		public void TemplateEditorOpensTheSubtemplateItCreates()
+		{
+			using (Example vs = new Example())
+			{
+				string template = vs.Write("Main.dkt", "<%@ Template Language=\"C#\" TargetLanguage=\"C#\" Description=\"Main\" %>\r\n<%@ SubTemplate Name=\"Part\" %>\r\n");
+				vs.Load<ValleVan.TemplateProject.TemplateProject>();
+				TextView view = ((CodeWindow)vs.Open(template, typeof(ValleVan.TemplateProject.EditorFactory).GUID, null).DocView).View;
+				EventHandler yes = null;
+				yes = delegate
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+					if (box != null)
+					{
+						Application.Idle -= yes;
+						box.DialogResult = DialogResult.Yes;
+					}
+				};
+				Application.Idle += yes;
+
+				// Open Subtemplate on a directive with no File: it is created beside the template, then opened.
+				((IVsTextView)view).SetCaretPos(1, 0);
+				view.Exec(new Guid("1a088bf5-5c7f-4a89-8449-10e66bd215a5"), 0x25b);
+				Assert.Contains(vs.Shell.Frames, f => f.Moniker == Path.Combine(vs.Folder, "Part.dkt"));
+			}
+		}
+
+		[Fact]
 		public void FormulaWindowShowsAndEditsTheSelectedAttributesFormula()
 		{
 			using (Example vs = new Example())
@@ -161,6 +188,17 @@ namespace VisualStudio.Tests
 				Assert.Equal("sum(LineAmount)*2", total.Formula);
 				Example.Shot("094-formula-window");
 			}
+		}
+
+		[Fact]
+		public void PropertyEditorTakesAColoursLettersAndRefusesThemInANumber()
+		{
+			Label label = new Label();
+			KeyPressEventArgs colour = new KeyPressEventArgs('R'), width = new KeyPressEventArgs('R');
+			Example.Raise(new Jalnora.Common.Controls.Properties.PropertyEditor(label, "BackColor"), "OnKeyPress", colour);
+			Example.Raise(new Jalnora.Common.Controls.Properties.PropertyEditor(label, "Width"), "OnKeyPress", width);
+			Assert.False(colour.Handled);
+			Assert.True(width.Handled);
 		}
 
 		private const string Definition =
@@ -289,6 +327,32 @@ namespace VisualStudio.Tests
 				Vallevan.ToolWindows.AddinToolWindowPane pane = (Vallevan.ToolWindows.AddinToolWindowPane)package.FindToolWindow(typeof(Vallevan.ToolWindows.AddinToolWindowPane), 0, false);
 				object shown = Example.Find<PropertyGrid>(pane.ToolWindow).SelectedObject;
 				Assert.Equal(7, TypeDescriptor.GetProperties(shown)["Region"].GetValue(shown));
+			}
+		}
+
+		[Fact]
+		public void ToolWindowShowsNoErrorForAModelWithoutUserDefinedProperties()
+		{
+			using (Example vs = new Example())
+			{
+				KnowledgeBaseProject kb = new KnowledgeBaseProject(vs.Folder);
+				kb.AttributeProperties = kb.ObjectProperties = "";
+				Vallevan.ToolWindows.Vallevan_ToolWindows package = vs.Load<Vallevan.ToolWindows.Vallevan_ToolWindows>();
+				int boxes = 0;
+				EventHandler idle = delegate
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+					{
+						boxes++;
+						box.Close();
+					}
+				};
+				Application.Idle += idle;
+				vs.Shell.Select(kb, 1, Selection(new KnowledgeBaseObject("Orders", "DP", null)));
+				Guid commands = new Guid("6fb7a02a-1035-4861-aa86-49c255aeeb6c");
+				Assert.Equal(0, ((IOleCommandTarget)package).Exec(ref commands, 257, 0, IntPtr.Zero, IntPtr.Zero));
+				Application.Idle -= idle;
+				Assert.Equal(0, boxes);
 			}
 		}
 

@@ -661,7 +661,7 @@ namespace ValleVan.TemplateProject.Editors
                                         string newPath = newSubtemplate.FullPath;
                                         if (newSubtemplate.FullPath.Length == 0)
                                         {
-                                            newPath = currentTemplate.SourcePath + newSubtemplate.Name + ".dkt";
+                                            newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(currentTemplate.SourcePath), newSubtemplate.Name + ".dkt");
                                         }
                                         using (FileStream newFile = File.Create(newPath))
                                         {
@@ -685,6 +685,7 @@ namespace ValleVan.TemplateProject.Editors
                                             byte[] content = ToByteArray(header.ToString());
                                             newFile.Write(content, 0, content.Length);
                                         }
+                                        newSubtemplate.FullPath = newPath;
                                     }
                                 }
                                 OpenFile(newSubtemplate.FullPath);
@@ -1318,7 +1319,9 @@ namespace ValleVan.TemplateProject.Editors
         {
             try
             {
-                m_TemplateCompiler.Compile();
+                // The open's background compile and a save's synchronous one take turns.
+                lock (m_TemplateCompiler)
+                    m_TemplateCompiler.Compile();
             }
             catch
             {
